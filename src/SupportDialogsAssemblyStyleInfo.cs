@@ -1,0 +1,12 @@
+namespace Infragistics.Win.SupportDialogs
+{
+	/// <summary>
+	/// Anchors the assembly's resources: the toolbox bitmaps are embedded under this class's namespace.
+	/// </summary>
+	public sealed class SupportDialogsAssemblyStyleInfo
+	{
+		private SupportDialogsAssemblyStyleInfo()
+		{
+		}
+	}
+}

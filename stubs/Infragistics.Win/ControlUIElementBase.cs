@@ -1,0 +1,339 @@
+// Stand-in for the vendor's control main element, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win
+{
+	/// <summary>
+	/// The main element of a control: it covers the client area, paints the element tree and routes the mouse
+	/// to the element under the pointer.
+	/// </summary>
+	public class ControlUIElementBase : UIElement
+	{
+		#region Private Members
+
+		private readonly Control control;
+		private readonly object ultraControl;
+		private readonly List<UIElement> elementsWithMouse = new List<UIElement>();
+		private UIElement captureElement;
+		private UIElement mouseDownElement;
+
+		#endregion // Private Members
+
+		#region Constructors
+
+		/// <summary>
+		/// Creates the main element of the control.
+		/// </summary>
+		public ControlUIElementBase(Control control) : this(control, control)
+		{
+		}
+
+		/// <summary>
+		/// Creates the main element of the control for the given control or component (which supplies the filters).
+		/// </summary>
+		public ControlUIElementBase(Control control, object ultraControl) : base(null)
+		{
+			this.control = control;
+			this.ultraControl = ultraControl;
+		}
+
+		#endregion // Constructors
+
+		#region Properties
+
+		/// <summary>The control.</summary>
+		public override Control Control
+		{
+			get { return this.control; }
+		}
+
+		/// <summary>The control or component the element belongs to.</summary>
+		public object UltraControl
+		{
+			get { return this.ultraControl; }
+		}
+
+		/// <summary>This element.</summary>
+		public override ControlUIElementBase ControlElement
+		{
+			get { return this; }
+		}
+
+		/// <summary>The control's client area.</summary>
+		public override Rectangle Rect
+		{
+			get
+			{
+				if (this.control != null)
+					return this.control.ClientRectangle;
+
+				return base.Rect;
+			}
+			set
+			{
+				base.Rect = this.control != null ? this.control.ClientRectangle : value;
+			}
+		}
+
+		/// <summary>The draw filter of the control or component, or null.</summary>
+		public virtual IUIElementDrawFilter DrawFilter
+		{
+			get
+			{
+				UltraControlBase ultra = this.ultraControl as UltraControlBase;
+				if (ultra != null)
+					return ultra.DrawFilter;
+
+				UltraComponentControlManagerBase manager = this.ultraControl as UltraComponentControlManagerBase;
+				return manager != null ? manager.DrawFilter : null;
+			}
+		}
+
+		/// <summary>The creation filter of the control or component, or null.</summary>
+		public virtual IUIElementCreationFilter CreationFilter
+		{
+			get
+			{
+				UltraControlBase ultra = this.ultraControl as UltraControlBase;
+				if (ultra != null)
+					return ultra.CreationFilter;
+
+				UltraComponentControlManagerBase manager = this.ultraControl as UltraComponentControlManagerBase;
+				return manager != null ? manager.CreationFilter : null;
+			}
+		}
+
+		/// <summary>The cursor filter of the control or component, or null.</summary>
+		public virtual IUIElementCursorFilter CursorFilter
+		{
+			get
+			{
+				UltraControlBase ultra = this.ultraControl as UltraControlBase;
+				if (ultra != null)
+					return ultra.CursorFilter;
+
+				UltraComponentControlManagerBase manager = this.ultraControl as UltraComponentControlManagerBase;
+				return manager != null ? manager.CursorFilter : null;
+			}
+		}
+
+		/// <summary>The deepest element the mouse is over, or null.</summary>
+		public UIElement ElementWithMouse
+		{
+			get { return this.elementsWithMouse.Count > 0 ? this.elementsWithMouse[this.elementsWithMouse.Count - 1] : null; }
+		}
+
+		/// <summary>The element that has captured the mouse, or null.</summary>
+		public UIElement ElementWithCapture
+		{
+			get { return this.captureElement; }
+		}
+
+		#endregion // Properties
+
+		#region Appearance
+
+		/// <summary>
+		/// Gives the control's back and fore colour and font.
+		/// </summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if (this.control == null)
+				return;
+
+			if ((requestedProps & AppearancePropFlags.BackColor) != 0 && !appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor))
+			{
+				appearance.BackColor = this.control.BackColor;
+				requestedProps &= ~AppearancePropFlags.BackColor;
+			}
+
+			if ((requestedProps & AppearancePropFlags.ForeColor) != 0 && !appearance.HasPropertyBeenSet(AppearancePropFlags.ForeColor))
+			{
+				appearance.ForeColor = this.control.ForeColor;
+				requestedProps &= ~AppearancePropFlags.ForeColor;
+			}
+		}
+
+		#endregion // Appearance
+
+		#region Drawing
+
+		/// <summary>
+		/// Paints the element tree in the area (client coordinates).
+		/// </summary>
+		public void Draw(Graphics graphics, Rectangle invalidRect)
+		{
+			using (DrawCache cache = new DrawCache())
+				this.Draw(graphics, invalidRect, cache, this.DrawFilter);
+		}
+
+		#endregion // Drawing
+
+		#region Mouse routing
+
+		/// <summary>
+		/// Routes a mouse down to the element under the pointer and then to its ancestors until one handles it.
+		/// </summary>
+		public void ProcessMouseDown(MouseEventArgs e)
+		{
+			this.ProcessMouseMove(e);
+
+			UIElement element = this.ElementFromPoint(e.Location);
+			this.mouseDownElement = element;
+			this.captureElement = null;
+
+			for (UIElement target = element; target != null; target = target.Parent)
+			{
+				if (!target.Enabled)
+					continue;
+
+				UIElement capture = null;
+
+				if (target.RouteMouseDown(e, ref capture))
+				{
+					this.captureElement = capture ?? target;
+					break;
+				}
+
+				if (capture != null)
+				{
+					this.captureElement = capture;
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Routes a mouse up to the element with the capture (clicking it when the pointer is still over it),
+		/// or to the element under the pointer and its ancestors.
+		/// </summary>
+		public void ProcessMouseUp(MouseEventArgs e)
+		{
+			UIElement capture = this.captureElement;
+			UIElement downElement = this.mouseDownElement;
+			this.captureElement = null;
+			this.mouseDownElement = null;
+
+			if (capture != null && !capture.Disposed)
+			{
+				capture.RouteMouseUp(e);
+
+				if (!capture.Disposed && capture.Rect.Contains(e.Location) && capture.Enabled && e.Button == MouseButtons.Left)
+					capture.RouteClick();
+			}
+			else
+			{
+				UIElement element = this.ElementFromPoint(e.Location);
+
+				for (UIElement target = element; target != null; target = target.Parent)
+				{
+					if (target.RouteMouseUp(e))
+						break;
+				}
+
+				if (element != null && element == downElement && element.Enabled && e.Button == MouseButtons.Left)
+					element.RouteClick();
+			}
+
+			this.ProcessMouseMove(e);
+		}
+
+		/// <summary>
+		/// Routes a mouse move: enter / leave for the elements under the pointer, the move to the element with the capture
+		/// or under the pointer, and the control's cursor.
+		/// </summary>
+		public void ProcessMouseMove(MouseEventArgs e)
+		{
+			UIElement element = this.ElementFromPoint(e.Location);
+			List<UIElement> chain = new List<UIElement>();
+
+			for (UIElement target = element; target != null; target = target.Parent)
+				chain.Insert(0, target);
+
+			for (int i = this.elementsWithMouse.Count - 1; i >= 0; i--)
+			{
+				UIElement old = this.elementsWithMouse[i];
+
+				if (!chain.Contains(old))
+				{
+					this.elementsWithMouse.RemoveAt(i);
+
+					if (!old.Disposed)
+						old.RouteMouseLeave();
+				}
+			}
+
+			foreach (UIElement target in chain)
+			{
+				if (!this.elementsWithMouse.Contains(target))
+				{
+					this.elementsWithMouse.Add(target);
+					target.RouteMouseEnter();
+				}
+			}
+
+			if (this.captureElement != null && !this.captureElement.Disposed)
+				this.captureElement.RouteMouseMove(e);
+			else if (element != null)
+				element.RouteMouseMove(e);
+
+			this.UpdateCursor(element);
+		}
+
+		/// <summary>
+		/// The mouse left the control: every element it was over gets a leave.
+		/// </summary>
+		public void ProcessMouseLeave()
+		{
+			for (int i = this.elementsWithMouse.Count - 1; i >= 0; i--)
+			{
+				UIElement old = this.elementsWithMouse[i];
+
+				if (!old.Disposed)
+					old.RouteMouseLeave();
+			}
+
+			this.elementsWithMouse.Clear();
+		}
+
+		/// <summary>
+		/// Routes a double click to the element under the pointer and then to its ancestors until one handles it.
+		/// </summary>
+		public void ProcessDoubleClick(Point location)
+		{
+			for (UIElement target = this.ElementFromPoint(location); target != null; target = target.Parent)
+			{
+				if (target.Enabled && target.RouteDoubleClick())
+					break;
+			}
+		}
+
+		private void UpdateCursor(UIElement element)
+		{
+			if (this.control == null)
+				return;
+
+			Cursor cursor = null;
+			IUIElementCursorFilter filter = this.CursorFilter;
+
+			for (UIElement target = element; target != null && cursor == null; target = target.Parent)
+			{
+				if (filter != null)
+					cursor = filter.BeforeSetCursor(target);
+
+				if (cursor == null && target != this)
+					cursor = target.Cursor;
+			}
+
+			Cursor wanted = cursor ?? Cursors.Default;
+
+			if (this.control.Cursor != wanted)
+				this.control.Cursor = wanted;
+		}
+
+		#endregion // Mouse routing
+	}
+}
