@@ -105,14 +105,6 @@ namespace Infragistics.Win.SupportDialogs.Glyphs
 			get { return this.listGlyphs.SelectedItem as GlyphInfoBase; }
 		}
 
-		/// <summary>
-		/// The list of glyphs the user chooses from.
-		/// </summary>
-		internal ListBox GlyphList
-		{
-			get { return this.listGlyphs; }
-		}
-
 		#endregion //Properties
 
 		#region Event Handlers
