@@ -58,6 +58,7 @@ namespace Infragistics.Win
 		private bool useAppStyling = true;
 		private DefaultableBoolean useOsThemes;
 		private DefaultableBoolean useFlatMode;
+		private ToolTip toolTip;
 
 		#endregion // Private Members
 
@@ -380,6 +381,9 @@ namespace Infragistics.Win
 			if (element != null)
 				element.ProcessMouseLeave();
 
+			if (this.toolTip != null)
+				this.toolTip.Hide(this);
+
 			base.OnMouseLeave(e);
 		}
 
@@ -392,6 +396,33 @@ namespace Infragistics.Win
 				element.ProcessDoubleClick(this.PointToClient(Control.MousePosition));
 
 			base.OnDoubleClick(e);
+		}
+
+		/// <summary>Shows the tool tip of the element under the pointer (the first with a tool tip item, going up).</summary>
+		protected override void OnMouseHover(EventArgs e)
+		{
+			base.OnMouseHover(e);
+
+			ControlUIElementBase main = this.ControlUIElement;
+			Point location = this.PointToClient(Control.MousePosition);
+			UIElement element = main != null ? main.ElementFromPoint(location) : null;
+
+			while (element != null && element.ToolTipItem == null)
+				element = element.Parent;
+
+			if (element == null)
+				return;
+
+			ToolTipInfo info = element.ToolTipItem.GetToolTipInfo(location, element, null, new ToolTipInfo());
+
+			if (info == null || string.IsNullOrEmpty(info.ToolTipText))
+				return;
+
+			if (this.toolTip == null)
+				this.toolTip = new ToolTip();
+
+			this.toolTip.ToolTipTitle = info.Title ?? string.Empty;
+			this.toolTip.Show(info.ToolTipText, this, location.X, location.Y + 20, 5000);
 		}
 
 		/// <summary>Repaints for the focus rectangle.</summary>
@@ -422,6 +453,12 @@ namespace Infragistics.Win
 			{
 				this.defaultControlElement.Dispose();
 				this.defaultControlElement = null;
+			}
+
+			if (disposing && this.toolTip != null)
+			{
+				this.toolTip.Dispose();
+				this.toolTip = null;
 			}
 
 			base.Dispose(disposing);
