@@ -1,0 +1,532 @@
+// Stand-in for the vendor's tree UI elements, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinTree
+{
+	#region UltraTreeUIElement
+
+	/// <summary>
+	/// The main element of a tree: the node client area (the scroll bar is a child control).
+	/// </summary>
+	public class UltraTreeUIElement : ControlUIElementBase
+	{
+		private readonly UltraTree tree;
+
+		/// <summary>
+		/// Creates the main element of the tree.
+		/// </summary>
+		public UltraTreeUIElement(UltraTree tree) : base(tree, tree)
+		{
+			this.tree = tree;
+		}
+
+		/// <summary>The tree.</summary>
+		public UltraTree Tree
+		{
+			get { return this.tree; }
+		}
+
+		/// <summary>Places the node client area.</summary>
+		protected override void PositionChildElements()
+		{
+			NodeClientAreaUIElement area = UIElement.ExtractExistingElement(this.ChildElements, typeof(NodeClientAreaUIElement), true) as NodeClientAreaUIElement;
+
+			if (area == null)
+				area = new NodeClientAreaUIElement(this);
+
+			this.ChildElements.Clear();
+			area.Rect = this.tree.NodeArea;
+			area.DirtyChildElements(false);
+			this.ChildElements.Add(area);
+		}
+
+		/// <summary>The tree's appearance, then the control's colours.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			this.tree.Appearance.MergeData(ref appearance, ref requestedProps);
+			base.InitAppearance(ref appearance, ref requestedProps);
+		}
+
+		/// <summary>A thin border around the tree.</summary>
+		public override UIElementBorderStyle BorderStyle
+		{
+			get { return UIElementBorderStyle.None; }
+			set { base.BorderStyle = value; }
+		}
+	}
+
+	#endregion // UltraTreeUIElement
+
+	#region NodeClientAreaUIElement
+
+	/// <summary>
+	/// The area the node rows are in; the empty space below the last row is this element.
+	/// </summary>
+	public class NodeClientAreaUIElement : UIElement
+	{
+		/// <summary>
+		/// Creates the area under the tree's main element.
+		/// </summary>
+		public NodeClientAreaUIElement(UIElement parent) : base(parent)
+		{
+		}
+
+		/// <summary>The tree.</summary>
+		public UltraTree Tree
+		{
+			get { return this.Control as UltraTree; }
+		}
+
+		/// <summary>One row element per node shown, from the top row down.</summary>
+		protected override void PositionChildElements()
+		{
+			UltraTree tree = this.Tree;
+			UIElementsCollection oldElements = this.childElementsCollection;
+			this.childElementsCollection = null;
+
+			if (tree != null)
+			{
+				List<UltraTreeNode> rows = tree.VisibleRows;
+				Rectangle area = this.Rect;
+				int y = area.Top;
+
+				for (int i = tree.TopIndex; i < rows.Count && y < area.Bottom; i++)
+				{
+					UltraTreeNode node = rows[i];
+					int height = tree.GetItemHeight(node);
+
+					TreeNodeUIElement element = UIElement.ExtractExistingElement(oldElements, typeof(TreeNodeUIElement), node, true) as TreeNodeUIElement;
+					if (element == null)
+						element = new TreeNodeUIElement(this, node);
+
+					element.Rect = new Rectangle(area.Left, y, area.Width, height);
+					element.DirtyChildElements(false);
+					this.ChildElements.Add(element);
+
+					y += height;
+				}
+			}
+
+			if (oldElements != null)
+			{
+				foreach (UIElement old in oldElements)
+					old.Dispose();
+			}
+		}
+
+		/// <summary>Takes the tree's appearance.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
+		}
+
+		/// <summary>The main element draws the background.</summary>
+		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+		}
+	}
+
+	#endregion // NodeClientAreaUIElement
+
+	#region TreeNodeUIElement
+
+	/// <summary>
+	/// The row of one node: the pre-node area with the expansion indicator, the check box and the text.
+	/// A creation filter may replace these children.
+	/// </summary>
+	public class TreeNodeUIElement : UIElement
+	{
+		private const int CheckBoxWidth = 18;
+		private readonly UltraTreeNode node;
+
+		/// <summary>
+		/// Creates the row element of the node.
+		/// </summary>
+		public TreeNodeUIElement(UIElement parent, UltraTreeNode node) : base(parent)
+		{
+			this.node = node;
+			this.PrimaryContext = node;
+		}
+
+		/// <summary>The node.</summary>
+		public UltraTreeNode Node
+		{
+			get { return this.node; }
+		}
+
+		/// <summary>The tree.</summary>
+		public UltraTree Tree
+		{
+			get { return this.Control as UltraTree; }
+		}
+
+		/// <summary>The node's resolved border style.</summary>
+		public override UIElementBorderStyle BorderStyle
+		{
+			get
+			{
+				UltraTree tree = this.Tree;
+				return tree != null ? tree.GetBorderStyle(this.node) : UIElementBorderStyle.None;
+			}
+			set { base.BorderStyle = value; }
+		}
+
+		/// <summary>The active node draws a focus rectangle.</summary>
+		protected override bool DrawsFocusRect
+		{
+			get
+			{
+				UltraTree tree = this.Tree;
+				return tree != null && tree.ActiveNode == this.node && tree.DrawsFocusRect != DefaultableBoolean.False;
+			}
+		}
+
+		/// <summary>Pre-node area (indentation and expansion indicator), check box, text.</summary>
+		protected override void PositionChildElements()
+		{
+			this.ChildElements.Clear();
+
+			UltraTree tree = this.Tree;
+			if (tree == null)
+				return;
+
+			Rectangle rect = this.RectInsideBorders;
+			int indent = tree.IndentResolved;
+			int levels = this.node.Level + (tree.ShowRootLines ? 1 : 0);
+			int preWidth = levels * indent;
+
+			PreNodeAreaUIElement preNodeArea = new PreNodeAreaUIElement(this);
+			preNodeArea.Rect = new Rectangle(rect.Left, rect.Top, Math.Min(preWidth, rect.Width), rect.Height);
+			this.ChildElements.Add(preNodeArea);
+
+			if (preWidth > 0 && tree.ShowsExpansionIndicator(this.node))
+			{
+				Size size = tree.ExpansionIndicatorSize.IsEmpty ? new Size(9, 9) : tree.ExpansionIndicatorSize;
+				int columnLeft = rect.Left + preWidth - indent;
+				ExpansionIndicatorUIElement indicator = new ExpansionIndicatorUIElement(preNodeArea, this.node);
+				indicator.Rect = new Rectangle(columnLeft + (indent - size.Width) / 2, rect.Top + (rect.Height - size.Height) / 2, size.Width, size.Height);
+				preNodeArea.ChildElements.Add(indicator);
+			}
+
+			int x = rect.Left + preWidth;
+
+			if (tree.GetNodeStyle(this.node) != NodeStyle.Standard)
+			{
+				NodeCheckBoxUIElement checkBox = new NodeCheckBoxUIElement(this, this.node);
+				checkBox.Rect = new Rectangle(x, rect.Top, CheckBoxWidth, rect.Height);
+				this.ChildElements.Add(checkBox);
+				x += CheckBoxWidth;
+			}
+
+			int textWidth = Math.Min(this.node.TextWidth + 6, Math.Max(0, rect.Right - x));
+			if (tree.FullRowSelect)
+				textWidth = Math.Max(0, rect.Right - x);
+
+			NodeTextUIElement text = new NodeTextUIElement(this, this.node);
+			text.Rect = new Rectangle(x, rect.Top, textWidth, rect.Height);
+			this.ChildElements.Add(text);
+		}
+
+		/// <summary>The node's appearance; the selection colours over the whole row with FullRowSelect.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			UltraTree tree = this.Tree;
+
+			if (tree != null)
+				tree.ResolveNodeAppearance(this.node, ref appearance, ref requestedProps, tree.FullRowSelect);
+		}
+
+		/// <summary>Focus rectangle around the text (or the row).</summary>
+		protected override void DrawFocus(ref UIElementDrawParams drawParams)
+		{
+			UltraTree tree = this.Tree;
+			NodeTextUIElement text = UIElement.ExtractExistingElement(this.ChildElements, typeof(NodeTextUIElement), false) as NodeTextUIElement;
+
+			if (text != null && tree != null && !tree.FullRowSelect)
+				drawParams.DrawFocusRectangle(text.Rect);
+			else
+				drawParams.DrawFocusRectangle(Rectangle.Inflate(this.RectInsideBorders, -1, -1));
+		}
+
+		/// <summary>Activates and selects the node; arms the selection drag.</summary>
+		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+		{
+			UltraTree tree = this.Tree;
+
+			if (tree == null || !this.node.Enabled)
+				return false;
+
+			tree.OnNodeMouseDown(this.node, e);
+			return true;
+		}
+
+		/// <summary>Expands or collapses the node.</summary>
+		protected override bool OnDoubleClick(bool adjustableArea)
+		{
+			if (!this.node.HasNodes)
+				return false;
+
+			this.node.Expanded = !this.node.Expanded;
+			return true;
+		}
+	}
+
+	#endregion // TreeNodeUIElement
+
+	#region PreNodeAreaUIElement
+
+	/// <summary>
+	/// The space in front of a node: its indentation and expansion indicator.
+	/// </summary>
+	public class PreNodeAreaUIElement : UIElement
+	{
+		/// <summary>
+		/// Creates the area under the parent.
+		/// </summary>
+		public PreNodeAreaUIElement(UIElement parent) : base(parent)
+		{
+		}
+
+		/// <summary>The row draws the background.</summary>
+		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+		}
+
+		/// <summary>No borders.</summary>
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+		}
+	}
+
+	#endregion // PreNodeAreaUIElement
+
+	#region ExpansionIndicatorUIElement
+
+	/// <summary>
+	/// The plus / minus box that expands and collapses a node.
+	/// </summary>
+	public class ExpansionIndicatorUIElement : UIElement
+	{
+		private readonly UltraTreeNode node;
+		private bool hot;
+
+		/// <summary>
+		/// Creates the indicator of the node.
+		/// </summary>
+		public ExpansionIndicatorUIElement(UIElement parent, UltraTreeNode node) : base(parent)
+		{
+			this.node = node;
+			this.PrimaryContext = node;
+		}
+
+		/// <summary>The node.</summary>
+		public UltraTreeNode Node
+		{
+			get { return this.node; }
+		}
+
+		/// <summary>Toggles the node's expansion.</summary>
+		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+		{
+			if (e.Button != MouseButtons.Left)
+				return false;
+
+			this.node.Expanded = !this.node.Expanded;
+			return true;
+		}
+
+		/// <summary>Hot-tracks the indicator.</summary>
+		protected override void OnMouseEnter()
+		{
+			this.hot = true;
+			this.Invalidate();
+		}
+
+		/// <summary>Ends hot-tracking.</summary>
+		protected override void OnMouseLeave()
+		{
+			this.hot = false;
+			this.Invalidate();
+		}
+
+		/// <summary>No background.</summary>
+		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+		}
+
+		/// <summary>Draws the box, or the tree's indicator image.</summary>
+		protected override void DrawImage(ref UIElementDrawParams drawParams)
+		{
+			Graphics graphics = drawParams.Graphics;
+			UltraTree tree = this.Control as UltraTree;
+
+			if (graphics == null || tree == null)
+				return;
+
+			Image image = this.node.Expanded
+				? (this.hot && tree.ExpansionIndicatorImageExpandedHotTracked != null ? tree.ExpansionIndicatorImageExpandedHotTracked : tree.ExpansionIndicatorImageExpanded)
+				: (this.hot && tree.ExpansionIndicatorImageCollapsedHotTracked != null ? tree.ExpansionIndicatorImageCollapsedHotTracked : tree.ExpansionIndicatorImageCollapsed);
+
+			if (image != null)
+			{
+				drawParams.DrawImage(image, this.Rect, true);
+				return;
+			}
+
+			Rectangle box = this.Rect;
+			box.Width -= 1;
+			box.Height -= 1;
+			Color color = tree.ExpansionIndicatorColor.IsEmpty ? SystemColors.ControlDarkDark : tree.ExpansionIndicatorColor;
+			Pen pen = drawParams.GetPen(DrawCache.PenType.Solid, color);
+
+			graphics.FillRectangle(SystemBrushes.Window, box);
+			graphics.DrawRectangle(pen, box);
+
+			int midY = box.Top + box.Height / 2;
+			int midX = box.Left + box.Width / 2;
+			graphics.DrawLine(pen, box.Left + 2, midY, box.Right - 2, midY);
+
+			if (!this.node.Expanded)
+				graphics.DrawLine(pen, midX, box.Top + 2, midX, box.Bottom - 2);
+		}
+
+		/// <summary>No borders.</summary>
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+		}
+	}
+
+	#endregion // ExpansionIndicatorUIElement
+
+	#region NodeCheckBoxUIElement
+
+	/// <summary>
+	/// The check box of a node: a click toggles it through BeforeCheck / AfterCheck.
+	/// </summary>
+	public class NodeCheckBoxUIElement : CheckIndicatorUIElement
+	{
+		private readonly UltraTreeNode node;
+
+		/// <summary>
+		/// Creates the check box of the node.
+		/// </summary>
+		public NodeCheckBoxUIElement(UIElement parent, UltraTreeNode node) : base(parent)
+		{
+			this.node = node;
+			this.PrimaryContext = node;
+			this.CheckState = node.CheckedState;
+		}
+
+		/// <summary>The node.</summary>
+		public UltraTreeNode Node
+		{
+			get { return this.node; }
+		}
+
+		/// <summary>Activates the node and toggles its check state.</summary>
+		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+		{
+			UltraTree tree = this.Control as UltraTree;
+
+			if (tree == null || e.Button != MouseButtons.Left || !this.node.Enabled)
+				return false;
+
+			if (tree.CanFocus && !tree.Focused)
+				tree.Focus();
+
+			tree.ActiveNode = this.node;
+			tree.ToggleCheck(this.node);
+			return true;
+		}
+
+		/// <summary>No background.</summary>
+		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+		}
+
+		/// <summary>No borders.</summary>
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+		}
+
+		/// <summary>Draws the node's current state.</summary>
+		protected override void DrawImage(ref UIElementDrawParams drawParams)
+		{
+			if (this.CheckState != this.node.CheckedState)
+				this.CheckState = this.node.CheckedState;
+
+			base.DrawImage(ref drawParams);
+		}
+	}
+
+	#endregion // NodeCheckBoxUIElement
+
+	#region NodeTextUIElement
+
+	/// <summary>
+	/// The text of a node, highlighted when the node is selected.
+	/// </summary>
+	public class NodeTextUIElement : TextUIElement
+	{
+		private readonly UltraTreeNode node;
+
+		/// <summary>
+		/// Creates the text element of the node.
+		/// </summary>
+		public NodeTextUIElement(UIElement parent, UltraTreeNode node) : base(parent, node.Text)
+		{
+			this.node = node;
+			this.PrimaryContext = node;
+			this.TextVAlign = VAlign.Middle;
+			this.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
+		}
+
+		/// <summary>The node.</summary>
+		public UltraTreeNode Node
+		{
+			get { return this.node; }
+		}
+
+		/// <summary>Whether the node (and the tree) is enabled.</summary>
+		public override bool Enabled
+		{
+			get { return this.node.Enabled && base.Enabled; }
+			set { base.Enabled = value; }
+		}
+
+		/// <summary>The node's appearance with the selection colours.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			UltraTree tree = this.Control as UltraTree;
+
+			if (tree != null)
+				tree.ResolveNodeAppearance(this.node, ref appearance, ref requestedProps, true);
+		}
+
+		/// <summary>Fills the highlight when the node is selected.</summary>
+		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		{
+			UltraTree tree = this.Control as UltraTree;
+
+			if (tree == null || tree.FullRowSelect || !tree.IsNodeHighlighted(this.node))
+				return;
+
+			AppearanceData appearance = drawParams.AppearanceData;
+			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, this.Enabled);
+		}
+
+		/// <summary>Draws the node's current text.</summary>
+		protected override void DrawForeground(ref UIElementDrawParams drawParams)
+		{
+			if (this.Text != this.node.Text)
+				this.Text = this.node.Text;
+
+			base.DrawForeground(ref drawParams);
+		}
+	}
+
+	#endregion // NodeTextUIElement
+}

@@ -1,0 +1,1069 @@
+// Stand-in for the vendor's tree node and node collections, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinTree
+{
+	/// <summary>
+	/// A node of an <see cref="UltraTree"/>. It can be built and filled before it is added to a tree.
+	/// </summary>
+	[Serializable]
+	public class UltraTreeNode : IDisposable, ISerializable
+	{
+		#region Members
+
+		private string key;
+		private string text;
+		private object tag;
+		private bool visible = true;
+		private bool expanded;
+		private bool enabled = true;
+		internal bool selected;
+		private CheckState checkedState = CheckState.Unchecked;
+		private TreeNodesCollection nodes;
+		internal TreeNodesCollection parentCollection;
+		private Override nodeOverride;
+		private bool disposed;
+
+		#endregion // Members
+
+		#region Constructors
+
+		/// <summary>
+		/// Creates a node without key or text.
+		/// </summary>
+		public UltraTreeNode()
+		{
+		}
+
+		/// <summary>
+		/// Creates a node with the given key (may be null).
+		/// </summary>
+		public UltraTreeNode(string key)
+		{
+			this.key = key;
+		}
+
+		/// <summary>
+		/// Creates a node with the given key (may be null) and text.
+		/// </summary>
+		public UltraTreeNode(string key, string text)
+		{
+			this.key = key;
+			this.text = text;
+		}
+
+		#endregion // Constructors
+
+		#region Properties
+
+		/// <summary>
+		/// The key that finds the node in its collection; may be null.
+		/// </summary>
+		public string Key
+		{
+			get { return this.key; }
+			set { this.key = value; }
+		}
+
+		/// <summary>
+		/// The text shown for the node.
+		/// </summary>
+		public string Text
+		{
+			get { return this.text == null ? string.Empty : this.text; }
+			set
+			{
+				this.text = value;
+				this.NotifyLayoutChanged(false);
+			}
+		}
+
+		/// <summary>
+		/// Any object the application keeps with the node.
+		/// </summary>
+		public object Tag
+		{
+			get { return this.tag; }
+			set { this.tag = value; }
+		}
+
+		/// <summary>
+		/// Whether the node (and so its child nodes) is shown.
+		/// </summary>
+		public bool Visible
+		{
+			get { return this.visible; }
+			set
+			{
+				if (this.visible == value)
+					return;
+
+				this.visible = value;
+				this.NotifyLayoutChanged(true);
+			}
+		}
+
+		/// <summary>
+		/// Whether the node responds to the user.
+		/// </summary>
+		public bool Enabled
+		{
+			get { return this.enabled; }
+			set
+			{
+				this.enabled = value;
+				this.NotifyLayoutChanged(false);
+			}
+		}
+
+		/// <summary>
+		/// Whether the child nodes are shown. In a tree, changing it raises the cancelable
+		/// BeforeExpand / BeforeCollapse and then AfterExpand / AfterCollapse.
+		/// </summary>
+		public bool Expanded
+		{
+			get { return this.expanded; }
+			set
+			{
+				if (this.expanded == value)
+					return;
+
+				UltraTree tree = this.Control;
+
+				if (tree != null && !tree.FireBeforeExpandedChange(this, value))
+					return;
+
+				this.expanded = value;
+
+				if (tree != null)
+				{
+					tree.OnNodesChanged(true);
+					tree.FireAfterExpandedChange(this, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Whether the node is selected. Selecting a node in a tree raises AfterSelect.
+		/// </summary>
+		public bool Selected
+		{
+			get { return this.selected; }
+			set
+			{
+				UltraTree tree = this.Control;
+
+				if (tree == null)
+				{
+					this.selected = value;
+					return;
+				}
+
+				tree.SetNodeSelected(this, value);
+			}
+		}
+
+		/// <summary>
+		/// Whether the node can be selected.
+		/// </summary>
+		public virtual bool IsSelectable
+		{
+			get { return this.enabled; }
+		}
+
+		/// <summary>
+		/// Whether the node is the tree's active node.
+		/// </summary>
+		public bool IsActive
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				return tree != null && tree.ActiveNode == this;
+			}
+		}
+
+		/// <summary>
+		/// The check state of the node. In a tree, a change raises BeforeCheck (which may alter or
+		/// cancel it) and AfterCheck.
+		/// </summary>
+		public CheckState CheckedState
+		{
+			get { return this.checkedState; }
+			set
+			{
+				if (this.checkedState == value)
+					return;
+
+				UltraTree tree = this.Control;
+
+				if (tree != null)
+				{
+					CheckState newValue = value;
+
+					if (!tree.FireBeforeCheck(this, ref newValue))
+						return;
+
+					if (newValue == this.checkedState)
+						return;
+
+					this.checkedState = newValue;
+					tree.OnNodesChanged(false);
+					tree.FireAfterCheck(this);
+				}
+				else
+				{
+					this.checkedState = value;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The child nodes.
+		/// </summary>
+		public TreeNodesCollection Nodes
+		{
+			get
+			{
+				if (this.nodes == null)
+					this.nodes = new TreeNodesCollection(null, this);
+
+				return this.nodes;
+			}
+		}
+
+		/// <summary>
+		/// Whether the node has child nodes.
+		/// </summary>
+		public bool HasNodes
+		{
+			get { return this.nodes != null && this.nodes.Count > 0; }
+		}
+
+		/// <summary>
+		/// Whether the node has child nodes that are visible.
+		/// </summary>
+		public bool HasVisibleNodes
+		{
+			get
+			{
+				if (this.nodes == null)
+					return false;
+
+				foreach (UltraTreeNode node in this.nodes)
+				{
+					if (node.Visible)
+						return true;
+				}
+
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The parent node, or null for a root node.
+		/// </summary>
+		public UltraTreeNode Parent
+		{
+			get { return this.parentCollection == null ? null : this.parentCollection.ParentNode; }
+		}
+
+		/// <summary>
+		/// The collection the node is in, or null.
+		/// </summary>
+		public TreeNodesCollection ParentNodesCollection
+		{
+			get { return this.parentCollection; }
+		}
+
+		/// <summary>
+		/// The tree the node is in, or null.
+		/// </summary>
+		public UltraTree Control
+		{
+			get { return this.parentCollection == null ? null : this.parentCollection.Control; }
+		}
+
+		/// <summary>
+		/// The position of the node in its collection, or -1.
+		/// </summary>
+		public int Index
+		{
+			get { return this.parentCollection == null ? -1 : this.parentCollection.IndexOf(this); }
+		}
+
+		/// <summary>
+		/// The depth of the node: 0 for a root node.
+		/// </summary>
+		public int Level
+		{
+			get
+			{
+				int level = 0;
+				for (UltraTreeNode parent = this.Parent; parent != null; parent = parent.Parent)
+					level++;
+
+				return level;
+			}
+		}
+
+		/// <summary>
+		/// The settings of this node alone.
+		/// </summary>
+		public Override Override
+		{
+			get
+			{
+				if (this.nodeOverride == null)
+				{
+					this.nodeOverride = new Override();
+					this.nodeOverride.Changed += this.OnOverrideChanged;
+				}
+
+				return this.nodeOverride;
+			}
+		}
+
+		/// <summary>
+		/// Whether the node has its own settings.
+		/// </summary>
+		public bool HasOverride
+		{
+			get { return this.nodeOverride != null; }
+		}
+
+		/// <summary>
+		/// The texts of the node and its ancestors joined with the tree's PathSeparator.
+		/// </summary>
+		public string FullPath
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				string separator = tree != null ? tree.PathSeparator : "\\";
+
+				return this.Parent == null ? this.Text : this.Parent.FullPath + separator + this.Text;
+			}
+		}
+
+		/// <summary>
+		/// The width of the node's text in the tree's font.
+		/// </summary>
+		public int TextWidth
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				Font font = tree != null ? tree.Font : System.Windows.Forms.Control.DefaultFont;
+
+				return TextRenderer.MeasureText(this.Text, font).Width;
+			}
+		}
+
+		/// <summary>
+		/// The element that shows the node, or null when the node is not in view.
+		/// </summary>
+		public UIElement UIElement
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				return tree == null ? null : tree.GetNodeUIElement(this);
+			}
+		}
+
+		/// <summary>
+		/// The nearest node shown above this one (whether or not this one is shown), or null.
+		/// </summary>
+		public UltraTreeNode PrevVisibleNode
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				return tree == null ? null : tree.GetAdjacentVisibleNode(this, false);
+			}
+		}
+
+		/// <summary>
+		/// The nearest node shown below this one (whether or not this one is shown), or null.
+		/// </summary>
+		public UltraTreeNode NextVisibleNode
+		{
+			get
+			{
+				UltraTree tree = this.Control;
+				return tree == null ? null : tree.GetAdjacentVisibleNode(this, true);
+			}
+		}
+
+		#endregion // Properties
+
+		#region Methods
+
+		/// <summary>
+		/// A sibling of this node, or null.
+		/// </summary>
+		public UltraTreeNode GetSibling(NodePosition position)
+		{
+			TreeNodesCollection collection = this.parentCollection;
+			if (collection == null || collection.Count == 0)
+				return null;
+
+			int index = collection.IndexOf(this);
+
+			switch (position)
+			{
+				case NodePosition.First:
+					return collection[0];
+				case NodePosition.Last:
+					return collection[collection.Count - 1];
+				case NodePosition.Next:
+					return index + 1 < collection.Count ? collection[index + 1] : null;
+				case NodePosition.Previous:
+					return index > 0 ? collection[index - 1] : null;
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Takes the node out of its collection.
+		/// </summary>
+		public void Remove()
+		{
+			if (this.parentCollection != null)
+				this.parentCollection.Remove(this);
+		}
+
+		/// <summary>
+		/// Moves the node into the given collection at the given index (its index afterwards).
+		/// </summary>
+		public void Reposition(TreeNodesCollection nodes, int index)
+		{
+			if (nodes == null)
+				throw new ArgumentNullException("nodes");
+
+			// Within one tree the selection and activation stay with the node.
+			bool sameTree = this.Control != null && this.Control == nodes.Control;
+
+			if (this.parentCollection != null)
+				this.parentCollection.RemoveInternal(this, !sameTree);
+
+			index = Math.Max(0, Math.Min(index, nodes.Count));
+			nodes.InsertInternal(index, this);
+		}
+
+		/// <summary>
+		/// Expands the ancestors of the node and scrolls the tree so that the node shows.
+		/// </summary>
+		public void BringIntoView()
+		{
+			for (UltraTreeNode parent = this.Parent; parent != null; parent = parent.Parent)
+				parent.Expanded = true;
+
+			UltraTree tree = this.Control;
+			if (tree != null)
+				tree.ScrollIntoView(this);
+		}
+
+		/// <summary>
+		/// Expands this node and all its descendants.
+		/// </summary>
+		public void ExpandAll()
+		{
+			this.Expanded = true;
+
+			if (this.nodes != null)
+			{
+				foreach (UltraTreeNode node in this.nodes.ToArray())
+					node.ExpandAll();
+			}
+		}
+
+		/// <summary>
+		/// Collapses this node and all its descendants.
+		/// </summary>
+		public void CollapseAll()
+		{
+			if (this.nodes != null)
+			{
+				foreach (UltraTreeNode node in this.nodes.ToArray())
+					node.CollapseAll();
+			}
+
+			this.Expanded = false;
+		}
+
+		/// <summary>
+		/// Returns the text.
+		/// </summary>
+		public override string ToString()
+		{
+			return this.Text;
+		}
+
+		internal void OnRemovedFromTree()
+		{
+			this.selected = false;
+		}
+
+		private void OnOverrideChanged(object sender, EventArgs e)
+		{
+			this.NotifyLayoutChanged(true);
+		}
+
+		private void NotifyLayoutChanged(bool layout)
+		{
+			UltraTree tree = this.Control;
+			if (tree != null)
+				tree.OnNodesChanged(layout);
+		}
+
+		#endregion // Methods
+
+		#region Dispose
+
+		/// <summary>
+		/// Whether the node was disposed.
+		/// </summary>
+		public bool Disposed
+		{
+			get { return this.disposed; }
+		}
+
+		/// <summary>
+		/// Disposes the node and its child nodes.
+		/// </summary>
+		public void Dispose()
+		{
+			if (this.disposed)
+				return;
+
+			this.disposed = true;
+			this.OnDispose();
+		}
+
+		/// <summary>
+		/// Called once when the node is disposed.
+		/// </summary>
+		protected virtual void OnDispose()
+		{
+			if (this.nodes != null)
+			{
+				foreach (UltraTreeNode node in this.nodes.ToArray())
+					node.Dispose();
+			}
+		}
+
+		#endregion // Dispose
+
+		#region ISerializable
+
+		/// <summary>
+		/// Writes the key and text (the node is serializable so that it can be dragged).
+		/// </summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("Key", this.key);
+			info.AddValue("Text", this.text);
+		}
+
+		#endregion // ISerializable
+	}
+
+	/// <summary>
+	/// The root nodes of a tree, or the child nodes of a node.
+	/// </summary>
+	public class TreeNodesCollection : IEnumerable<UltraTreeNode>
+	{
+		#region Members
+
+		private readonly List<UltraTreeNode> list = new List<UltraTreeNode>();
+		private readonly UltraTree control;
+		private readonly UltraTreeNode parentNode;
+		private Override collectionOverride;
+
+		#endregion // Members
+
+		#region Constructor
+
+		internal TreeNodesCollection(UltraTree control, UltraTreeNode parentNode)
+		{
+			this.control = control;
+			this.parentNode = parentNode;
+		}
+
+		#endregion // Constructor
+
+		#region Properties
+
+		/// <summary>
+		/// The tree the collection belongs to, or null.
+		/// </summary>
+		public UltraTree Control
+		{
+			get
+			{
+				if (this.control != null)
+					return this.control;
+
+				return this.parentNode == null ? null : this.parentNode.Control;
+			}
+		}
+
+		/// <summary>
+		/// The node that owns the collection, or null for the root nodes.
+		/// </summary>
+		public UltraTreeNode ParentNode
+		{
+			get { return this.parentNode; }
+		}
+
+		/// <summary>
+		/// The number of nodes.
+		/// </summary>
+		public int Count
+		{
+			get { return this.list.Count; }
+		}
+
+		/// <summary>
+		/// The node at the index.
+		/// </summary>
+		public UltraTreeNode this[int index]
+		{
+			get { return this.list[index]; }
+		}
+
+		/// <summary>
+		/// The first node with the key, or null.
+		/// </summary>
+		public UltraTreeNode this[string key]
+		{
+			get
+			{
+				foreach (UltraTreeNode node in this.list)
+				{
+					if (key != null && node.Key == key)
+						return node;
+				}
+
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Settings for the nodes of this collection.
+		/// </summary>
+		public Override Override
+		{
+			get
+			{
+				if (this.collectionOverride == null)
+				{
+					this.collectionOverride = new Override();
+					this.collectionOverride.Changed += this.OnOverrideChanged;
+				}
+
+				return this.collectionOverride;
+			}
+		}
+
+		/// <summary>
+		/// Whether the collection has its own settings.
+		/// </summary>
+		public bool HasOverride
+		{
+			get { return this.collectionOverride != null; }
+		}
+
+		#endregion // Properties
+
+		#region Methods
+
+		/// <summary>
+		/// Adds a new node with the key (may be null) and returns it.
+		/// </summary>
+		public UltraTreeNode Add(string key)
+		{
+			return this.Add(key, null);
+		}
+
+		/// <summary>
+		/// Adds a new node with the key (may be null) and text and returns it.
+		/// </summary>
+		public UltraTreeNode Add(string key, string text)
+		{
+			UltraTreeNode node = new UltraTreeNode(key, text);
+			this.Add(node);
+			return node;
+		}
+
+		/// <summary>
+		/// Adds the node (taking it out of the collection it was in). A null node is ignored.
+		/// </summary>
+		public void Add(UltraTreeNode node)
+		{
+			if (node == null)
+				return;
+
+			if (node.parentCollection != null)
+				node.parentCollection.RemoveInternal(node, true);
+
+			int index = this.list.Count;
+			IComparer comparer;
+			if (this.IsSorted(out comparer))
+			{
+				index = 0;
+				while (index < this.list.Count && comparer.Compare(this.list[index], node) <= 0)
+					index++;
+			}
+
+			this.InsertInternal(index, node);
+		}
+
+		/// <summary>
+		/// Adds the nodes.
+		/// </summary>
+		public void AddRange(UltraTreeNode[] nodes)
+		{
+			foreach (UltraTreeNode node in nodes)
+				this.Add(node);
+		}
+
+		/// <summary>
+		/// Inserts the node at the index (taking it out of the collection it was in).
+		/// </summary>
+		public void Insert(int index, UltraTreeNode node)
+		{
+			if (node == null)
+				throw new ArgumentNullException("node");
+
+			if (node.parentCollection != null)
+				node.parentCollection.RemoveInternal(node, true);
+
+			if (index < 0 || index > this.list.Count)
+				throw new ArgumentOutOfRangeException("index");
+
+			this.InsertInternal(index, node);
+			this.Sort();
+		}
+
+		/// <summary>
+		/// Removes the node.
+		/// </summary>
+		public void Remove(UltraTreeNode node)
+		{
+			if (node != null && node.parentCollection == this)
+				this.RemoveInternal(node, true);
+		}
+
+		/// <summary>
+		/// Removes the node at the index.
+		/// </summary>
+		public void RemoveAt(int index)
+		{
+			this.RemoveInternal(this.list[index], true);
+		}
+
+		/// <summary>
+		/// Removes every node.
+		/// </summary>
+		public void Clear()
+		{
+			UltraTree tree = this.Control;
+
+			foreach (UltraTreeNode node in this.list)
+			{
+				if (tree != null)
+					tree.OnNodeRemoving(node);
+
+				node.parentCollection = null;
+				node.OnRemovedFromTree();
+			}
+
+			this.list.Clear();
+
+			if (tree != null)
+				tree.OnNodesChanged(true);
+		}
+
+		/// <summary>
+		/// Whether the node is in this collection.
+		/// </summary>
+		public bool Contains(UltraTreeNode node)
+		{
+			return node != null && this.list.Contains(node);
+		}
+
+		/// <summary>
+		/// Whether a node with the key is in this collection.
+		/// </summary>
+		public bool Exists(string key)
+		{
+			return this[key] != null;
+		}
+
+		/// <summary>
+		/// The index of the node, or -1.
+		/// </summary>
+		public int IndexOf(UltraTreeNode node)
+		{
+			return this.list.IndexOf(node);
+		}
+
+		/// <summary>
+		/// Removes the collection's own settings.
+		/// </summary>
+		public void ResetOverride()
+		{
+			if (this.collectionOverride != null)
+			{
+				this.collectionOverride.Changed -= this.OnOverrideChanged;
+				this.collectionOverride = null;
+			}
+
+			UltraTree tree = this.Control;
+			if (tree != null)
+				tree.OnNodesChanged(true);
+		}
+
+		/// <summary>
+		/// Sorts the nodes when the resolved Sort asks for it.
+		/// </summary>
+		public void Sort()
+		{
+			IComparer comparer;
+			if (!this.IsSorted(out comparer))
+				return;
+
+			// A stable insertion sort: the comparer may look at (and cache into) the nodes.
+			for (int i = 1; i < this.list.Count; i++)
+			{
+				UltraTreeNode node = this.list[i];
+				int j = i - 1;
+				while (j >= 0 && comparer.Compare(this.list[j], node) > 0)
+				{
+					this.list[j + 1] = this.list[j];
+					j--;
+				}
+
+				this.list[j + 1] = node;
+			}
+
+			UltraTree tree = this.Control;
+			if (tree != null)
+				tree.OnNodesChanged(true);
+		}
+
+		/// <summary>
+		/// The nodes as an array.
+		/// </summary>
+		public UltraTreeNode[] ToArray()
+		{
+			return this.list.ToArray();
+		}
+
+		/// <summary>
+		/// Enumerates the nodes.
+		/// </summary>
+		public IEnumerator<UltraTreeNode> GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+
+		internal void InsertInternal(int index, UltraTreeNode node)
+		{
+			this.list.Insert(index, node);
+			node.parentCollection = this;
+
+			UltraTree tree = this.Control;
+			if (tree != null)
+			{
+				if (node.selected && !tree.SelectedNodes.Contains(node))
+				{
+					node.selected = false;
+					tree.SetNodeSelected(node, true);
+				}
+
+				tree.OnNodesChanged(true);
+			}
+		}
+
+		internal void RemoveInternal(UltraTreeNode node, bool clearState)
+		{
+			UltraTree tree = this.Control;
+
+			if (tree != null && clearState)
+				tree.OnNodeRemoving(node);
+
+			this.list.Remove(node);
+			node.parentCollection = null;
+
+			if (clearState)
+				node.OnRemovedFromTree();
+
+			if (tree != null)
+				tree.OnNodesChanged(true);
+		}
+
+		internal void SortAll()
+		{
+			this.Sort();
+
+			foreach (UltraTreeNode node in this.list)
+			{
+				if (node.HasNodes)
+					node.Nodes.SortAll();
+			}
+		}
+
+		private bool IsSorted(out IComparer comparer)
+		{
+			SortType sort = SortType.Default;
+			comparer = null;
+
+			if (this.collectionOverride != null)
+			{
+				sort = this.collectionOverride.Sort;
+				comparer = this.collectionOverride.SortComparer;
+			}
+
+			UltraTree tree = this.Control;
+			if (sort == SortType.Default && tree != null)
+			{
+				sort = tree.Override.Sort;
+				if (comparer == null)
+					comparer = tree.Override.SortComparer;
+			}
+
+			if (sort != SortType.Ascending && sort != SortType.Descending)
+				return false;
+
+			if (comparer == null)
+				comparer = new NodeTextComparer();
+
+			if (sort == SortType.Descending)
+				comparer = new ReverseComparer(comparer);
+
+			return true;
+		}
+
+		private void OnOverrideChanged(object sender, EventArgs e)
+		{
+			this.Sort();
+
+			UltraTree tree = this.Control;
+			if (tree != null)
+				tree.OnNodesChanged(true);
+		}
+
+		#endregion // Methods
+
+		#region Comparers
+
+		private class NodeTextComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return string.Compare(((UltraTreeNode)x).Text, ((UltraTreeNode)y).Text, StringComparison.CurrentCulture);
+			}
+		}
+
+		private class ReverseComparer : IComparer
+		{
+			private readonly IComparer inner;
+
+			public ReverseComparer(IComparer inner)
+			{
+				this.inner = inner;
+			}
+
+			public int Compare(object x, object y)
+			{
+				return this.inner.Compare(y, x);
+			}
+		}
+
+		#endregion // Comparers
+	}
+
+	/// <summary>
+	/// The selected nodes of a tree.
+	/// </summary>
+	public class SelectedNodesCollection : IEnumerable<UltraTreeNode>
+	{
+		private readonly List<UltraTreeNode> list = new List<UltraTreeNode>();
+
+		internal SelectedNodesCollection()
+		{
+		}
+
+		internal SelectedNodesCollection(IEnumerable<UltraTreeNode> nodes)
+		{
+			this.list.AddRange(nodes);
+		}
+
+		/// <summary>
+		/// The number of selected nodes.
+		/// </summary>
+		public int Count
+		{
+			get { return this.list.Count; }
+		}
+
+		/// <summary>
+		/// The selected node at the index.
+		/// </summary>
+		public UltraTreeNode this[int index]
+		{
+			get { return this.list[index]; }
+		}
+
+		/// <summary>
+		/// Whether the node is selected.
+		/// </summary>
+		public bool Contains(UltraTreeNode node)
+		{
+			return this.list.Contains(node);
+		}
+
+		/// <summary>
+		/// Enumerates the selected nodes.
+		/// </summary>
+		public IEnumerator<UltraTreeNode> GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+
+		internal void AddInternal(UltraTreeNode node)
+		{
+			this.list.Add(node);
+		}
+
+		internal bool RemoveInternal(UltraTreeNode node)
+		{
+			return this.list.Remove(node);
+		}
+
+		internal void ClearInternal()
+		{
+			this.list.Clear();
+		}
+	}
+}
