@@ -1,0 +1,114 @@
+// Stand-in for the vendor's formula builder dialog, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win.CalcEngine;
+using Infragistics.Win.FormulaUtility;
+using Infragistics.Win.UltraWinGrid;
+
+namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
+{
+	/// <summary>
+	/// A plain formula builder: a text box with the formula, the columns it may refer to (double-click inserts one),
+	/// a line telling whether the formula can be read, and OK / Cancel. OK keeps the text as <see cref="Formula"/>.
+	/// </summary>
+	public class FormulaBuilderDialog : Form
+	{
+		private readonly IFormulaProvider formulaProvider;
+		private readonly TextBox formulaTextBox = new TextBox();
+		private readonly ListBox referencesListBox = new ListBox();
+		private readonly Label statusLabel = new Label();
+		private readonly Button okButton = new Button();
+		private readonly Button cancelButton = new Button();
+
+		/// <summary>
+		/// Creates the dialog on a formula provider; references are offered from the column of compileReference.
+		/// </summary>
+		public FormulaBuilderDialog(IFormulaProvider formulaProvider, bool showHelpLinks, IUltraCalcReference compileReference)
+		{
+			this.formulaProvider = formulaProvider;
+			this.InitializeComponent();
+			this.formulaTextBox.Text = formulaProvider != null ? formulaProvider.Formula ?? string.Empty : string.Empty;
+
+			UltraGridColumn column = compileReference != null ? compileReference.Context as UltraGridColumn : null;
+			if (column != null && column.Band != null)
+			{
+				foreach (UltraGridColumn other in column.Band.Columns)
+					this.referencesListBox.Items.Add("[" + other.Key + "]");
+			}
+
+			this.UpdateStatus();
+		}
+
+		/// <summary>The formula in the text box.</summary>
+		public string Formula
+		{
+			get { return this.formulaTextBox.Text; }
+			set { this.formulaTextBox.Text = value ?? string.Empty; }
+		}
+
+		/// <summary>The provider whose formula is edited.</summary>
+		public IFormulaProvider FormulaProvider
+		{
+			get { return this.formulaProvider; }
+		}
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			this.formulaTextBox.Multiline = true;
+			this.formulaTextBox.Location = new Point(8, 8);
+			this.formulaTextBox.Size = new Size(376, 80);
+			this.formulaTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			this.formulaTextBox.TextChanged += delegate { this.UpdateStatus(); };
+			this.referencesListBox.Location = new Point(8, 96);
+			this.referencesListBox.Size = new Size(376, 96);
+			this.referencesListBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			this.referencesListBox.DoubleClick += new EventHandler(this.OnReferenceDoubleClick);
+			this.statusLabel.Location = new Point(8, 200);
+			this.statusLabel.Size = new Size(376, 20);
+			this.statusLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			this.okButton.Text = "OK";
+			this.okButton.DialogResult = DialogResult.OK;
+			this.okButton.Location = new Point(228, 228);
+			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			this.cancelButton.Text = "Cancel";
+			this.cancelButton.DialogResult = DialogResult.Cancel;
+			this.cancelButton.Location = new Point(309, 228);
+			this.cancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			this.AcceptButton = this.okButton;
+			this.CancelButton = this.cancelButton;
+			this.ClientSize = new Size(392, 260);
+			this.Controls.AddRange(new Control[] { this.formulaTextBox, this.referencesListBox, this.statusLabel, this.okButton, this.cancelButton });
+			this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
+			this.StartPosition = FormStartPosition.CenterParent;
+			this.ShowInTaskbar = false;
+			this.Text = "Formula Builder";
+			this.ResumeLayout(false);
+		}
+
+		private void OnReferenceDoubleClick(object sender, EventArgs e)
+		{
+			if (this.referencesListBox.SelectedItem == null)
+				return;
+
+			int start = this.formulaTextBox.SelectionStart;
+			string reference = this.referencesListBox.SelectedItem.ToString();
+			this.formulaTextBox.Text = this.formulaTextBox.Text.Insert(start, reference);
+			this.formulaTextBox.SelectionStart = start + reference.Length;
+		}
+
+		private void UpdateStatus()
+		{
+			try
+			{
+				FormulaEvaluator.Evaluate(this.formulaTextBox.Text, delegate(string name) { return null; });
+				this.statusLabel.Text = "The formula can be read.";
+			}
+			catch (FormulaException exception)
+			{
+				this.statusLabel.Text = exception.Message;
+			}
+		}
+	}
+}

@@ -1,0 +1,1102 @@
+// Stand-in for the vendor grid's row filtering, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	#region Enums
+
+	/// <summary>
+	/// The comparison of a <see cref="FilterCondition"/> (spelled as the grid spells it).
+	/// </summary>
+	public enum FilterComparisionOperator
+	{
+		Equals = 0,
+		NotEquals = 1,
+		LessThan = 2,
+		LessThanOrEqualTo = 3,
+		GreaterThan = 4,
+		GreaterThanOrEqualTo = 5,
+		Like = 6,
+		NotLike = 7,
+		Match = 8,
+		DoesNotMatch = 9,
+		StartsWith = 10,
+		DoesNotStartWith = 11,
+		EndsWith = 12,
+		DoesNotEndWith = 13,
+		Contains = 14,
+		DoesNotContain = 15,
+		In = 16,
+		NotIn = 17,
+		Custom = 18
+	}
+
+	/// <summary>
+	/// How the conditions of a <see cref="ColumnFilter"/> are combined.
+	/// </summary>
+	public enum FilterLogicalOperator
+	{
+		And,
+		Or
+	}
+
+	/// <summary>
+	/// Whether filters apply to all the rows of a band or to each rows collection separately.
+	/// </summary>
+	public enum RowFilterMode
+	{
+		Default,
+		AllRowsInBand,
+		SiblingRowsOnly
+	}
+
+	/// <summary>
+	/// Which values the grid offers in a column's filter list.
+	/// </summary>
+	public enum OperandListFilterBehavior
+	{
+		Default,
+		NoCascading,
+		Cascading
+	}
+
+	/// <summary>
+	/// Where the grid shows its filter user interface.
+	/// </summary>
+	public enum FilterUIType
+	{
+		Default,
+		HeaderIcons,
+		FilterRow
+	}
+
+	/// <summary>
+	/// How the operand of a filter row cell is edited.
+	/// </summary>
+	public enum FilterOperandStyle
+	{
+		Default,
+		None,
+		Edit,
+		DropDownList,
+		Combo,
+		FilterUIProvider
+	}
+
+	#endregion // Enums
+
+	#region IFilterUIProvider
+
+	/// <summary>
+	/// A component that shows the filter user interface of a column for the grid.
+	/// </summary>
+	public interface IFilterUIProvider
+	{
+		/// <summary>Shows the filter user interface for a column filter below the exclusion rectangle (screen coordinates).</summary>
+		void Show(ColumnFilter columnFilter, RowsCollection rows, Rectangle exclusionRect, ValueList values);
+
+		/// <summary>Returns the editor of the column's filter row cell.</summary>
+		EmbeddableEditorBase GetFilterCellEditor(UltraGridColumn column);
+
+		/// <summary>Closes the user interface, applying its changes or not.</summary>
+		void Close(bool applyChanges);
+	}
+
+	/// <summary>
+	/// More of the filter provider the grid reads.
+	/// </summary>
+	public interface IFilterUIProviderEx
+	{
+		/// <summary>Which values the grid collects for the filter list.</summary>
+		OperandListFilterBehavior OperandListFilterBehaviorResolved { get; }
+	}
+
+	#endregion // IFilterUIProvider
+
+	#region Special values
+
+	/// <summary>The (Blanks) value of a filter condition.</summary>
+	public sealed class BlanksClass
+	{
+		private static readonly BlanksClass value = new BlanksClass();
+
+		private BlanksClass()
+		{
+		}
+
+		/// <summary>The one instance.</summary>
+		public static object Value
+		{
+			get { return value; }
+		}
+
+		/// <summary>Returns the display text.</summary>
+		public override string ToString()
+		{
+			return Resources.GetString("RowFilterDropDownBlanksItem");
+		}
+	}
+
+	/// <summary>The (NonBlanks) value of a filter condition.</summary>
+	public sealed class NonBlanksClass
+	{
+		private static readonly NonBlanksClass value = new NonBlanksClass();
+
+		private NonBlanksClass()
+		{
+		}
+
+		/// <summary>The one instance.</summary>
+		public static object Value
+		{
+			get { return value; }
+		}
+
+		/// <summary>Returns the display text.</summary>
+		public override string ToString()
+		{
+			return Resources.GetString("RowFilterDropDownNonBlanksItem");
+		}
+	}
+
+	/// <summary>The (Errors) item value of the filter list.</summary>
+	public sealed class ErrorsClass
+	{
+		private static readonly ErrorsClass value = new ErrorsClass();
+
+		private ErrorsClass()
+		{
+		}
+
+		/// <summary>The one instance.</summary>
+		public static object Value
+		{
+			get { return value; }
+		}
+	}
+
+	/// <summary>The (NonErrors) item value of the filter list.</summary>
+	public sealed class NonErrorsClass
+	{
+		private static readonly NonErrorsClass value = new NonErrorsClass();
+
+		private NonErrorsClass()
+		{
+		}
+
+		/// <summary>The one instance.</summary>
+		public static object Value
+		{
+			get { return value; }
+		}
+	}
+
+	/// <summary>
+	/// An item of the filter list the grid adds itself: (All), (Blanks), (NonBlanks), (Errors), (NonErrors).
+	/// </summary>
+	public class FilterValueListItem : ValueListItem
+	{
+		/// <summary>Creates the item.</summary>
+		public FilterValueListItem(object dataValue, string displayText) : base(dataValue, displayText)
+		{
+		}
+	}
+
+	/// <summary>
+	/// The values of an In condition.
+	/// </summary>
+	[Serializable]
+	public class InOperand
+	{
+		private readonly List<object> values;
+
+		/// <summary>Creates the operand from its values.</summary>
+		public InOperand(List<object> values)
+		{
+			this.values = values != null ? new List<object>(values) : new List<object>();
+		}
+
+		/// <summary>Returns the values (the condition is not needed by the stand-in).</summary>
+		public List<object> GetValues(FilterCondition condition)
+		{
+			return new List<object>(this.values);
+		}
+
+		/// <summary>Returns the values as a comma list.</summary>
+		public override string ToString()
+		{
+			List<string> texts = new List<string>();
+			foreach (object value in this.values)
+				texts.Add(ValueComparison.ToText(value));
+
+			return ListParser.CreateDefault(',').ConstructList(texts, true);
+		}
+	}
+
+	/// <summary>
+	/// Builds and parses delimited lists; items holding the delimiter, quotes or spaces at the ends are quoted with ".
+	/// </summary>
+	public class ListParser
+	{
+		private readonly char delimiter;
+
+		private ListParser(char delimiter)
+		{
+			this.delimiter = delimiter;
+		}
+
+		/// <summary>Returns a parser for the delimiter.</summary>
+		public static ListParser CreateDefault(char delimiter)
+		{
+			return new ListParser(delimiter);
+		}
+
+		/// <summary>Joins the items into a list.</summary>
+		public string ConstructList(List<string> items, bool quoteIfNeeded)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (string item in items)
+			{
+				if (sb.Length > 0)
+					sb.Append(this.delimiter);
+
+				string text = item ?? string.Empty;
+				bool quote = quoteIfNeeded && (text.IndexOf(this.delimiter) >= 0 || text.IndexOf('"') >= 0 || text.Trim() != text);
+				sb.Append(quote ? "\"" + text.Replace("\"", "\"\"") + "\"" : text);
+			}
+
+			return sb.ToString();
+		}
+
+		/// <summary>Splits a list into its items (quoted items unquoted; others trimmed when trim is true).</summary>
+		public List<object> ParseList(string list, bool trim)
+		{
+			List<object> result = new List<object>();
+			if (list == null)
+				return result;
+
+			StringBuilder item = new StringBuilder();
+			bool inQuotes = false;
+			bool wasQuoted = false;
+			for (int i = 0; i < list.Length; i++)
+			{
+				char c = list[i];
+				if (inQuotes)
+				{
+					if (c == '"' && i + 1 < list.Length && list[i + 1] == '"')
+					{
+						item.Append('"');
+						i++;
+					}
+					else if (c == '"')
+						inQuotes = false;
+					else
+						item.Append(c);
+				}
+				else if (c == '"' && item.ToString().Trim().Length == 0)
+				{
+					item.Length = 0;
+					inQuotes = true;
+					wasQuoted = true;
+				}
+				else if (c == this.delimiter)
+				{
+					result.Add(wasQuoted || !trim ? item.ToString() : item.ToString().Trim());
+					item.Length = 0;
+					wasQuoted = false;
+				}
+				else if (!(wasQuoted && char.IsWhiteSpace(c)))
+					item.Append(c);
+			}
+
+			result.Add(wasQuoted || !trim ? item.ToString() : item.ToString().Trim());
+			return result;
+		}
+	}
+
+	#endregion // Special values
+
+	#region Special operands
+
+	/// <summary>
+	/// A named operand a filter condition compares with (Today, This Month, Quarter 1, ...).
+	/// </summary>
+	[Serializable]
+	public abstract class SpecialFilterOperand
+	{
+		private readonly string name;
+		private readonly string displayText;
+
+		/// <summary>Creates the operand.</summary>
+		protected SpecialFilterOperand(string name, string displayText)
+		{
+			this.name = name;
+			this.displayText = displayText;
+		}
+
+		/// <summary>The name (also the menu tool's key).</summary>
+		public string Name
+		{
+			get { return this.name; }
+		}
+
+		/// <summary>The text shown to the user.</summary>
+		public string DisplayText
+		{
+			get { return this.displayText; }
+		}
+
+		/// <summary>Returns whether a value meets "value op this operand".</summary>
+		public abstract bool Match(FilterComparisionOperator comparisionOperator, object value);
+
+		/// <summary>Whether the operand applies to columns of the type.</summary>
+		public virtual bool SupportsDataType(Type dataType)
+		{
+			return true;
+		}
+
+		/// <summary>Returns the display text.</summary>
+		public override string ToString()
+		{
+			return this.displayText;
+		}
+	}
+
+	/// <summary>
+	/// A date operand meaning the dates of a period [Start, End).
+	/// </summary>
+	[Serializable]
+	internal sealed class DatePeriodFilterOperand : SpecialFilterOperand
+	{
+		private readonly Func<DateTime, DateTime[]> period;
+
+		internal DatePeriodFilterOperand(string name, Func<DateTime, DateTime[]> period) : base(name, Resources.GetString("SpecialFilterOperand_" + name))
+		{
+			this.period = period;
+		}
+
+		public override bool SupportsDataType(Type dataType)
+		{
+			return Utilities.GetUnderlyingType(dataType) == typeof(DateTime);
+		}
+
+		public override bool Match(FilterComparisionOperator comparisionOperator, object value)
+		{
+			if (!(value is DateTime))
+				return comparisionOperator == FilterComparisionOperator.NotEquals;
+
+			DateTime date = (DateTime)value;
+			DateTime[] range = this.period(DateTime.Today);
+			bool inside = date >= range[0] && date < range[1];
+			switch (comparisionOperator)
+			{
+				case FilterComparisionOperator.Equals: return inside;
+				case FilterComparisionOperator.NotEquals: return !inside;
+				case FilterComparisionOperator.LessThan: return date < range[0];
+				case FilterComparisionOperator.LessThanOrEqualTo: return date < range[1];
+				case FilterComparisionOperator.GreaterThan: return date >= range[1];
+				case FilterComparisionOperator.GreaterThanOrEqualTo: return date >= range[0];
+				default: return false;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The registered special operands.
+	/// </summary>
+	public static class SpecialFilterOperands
+	{
+		private static readonly List<SpecialFilterOperand> registered = new List<SpecialFilterOperand>();
+
+		#region Operands
+
+		public static readonly SpecialFilterOperand Tomorrow = Days("Tomorrow", 1);
+		public static readonly SpecialFilterOperand Today = Days("Today", 0);
+		public static readonly SpecialFilterOperand Yesterday = Days("Yesterday", -1);
+		public static readonly SpecialFilterOperand NextWeek = Weeks("NextWeek", 1);
+		public static readonly SpecialFilterOperand ThisWeek = Weeks("ThisWeek", 0);
+		public static readonly SpecialFilterOperand LastWeek = Weeks("LastWeek", -1);
+		public static readonly SpecialFilterOperand NextMonth = Months("NextMonth", 1, 1);
+		public static readonly SpecialFilterOperand ThisMonth = Months("ThisMonth", 0, 1);
+		public static readonly SpecialFilterOperand LastMonth = Months("LastMonth", -1, 1);
+		public static readonly SpecialFilterOperand NextQuarter = Months("NextQuarter", 3, 3);
+		public static readonly SpecialFilterOperand ThisQuarter = Months("ThisQuarter", 0, 3);
+		public static readonly SpecialFilterOperand LastQuarter = Months("LastQuarter", -3, 3);
+		public static readonly SpecialFilterOperand NextYear = Months("NextYear", 12, 12);
+		public static readonly SpecialFilterOperand ThisYear = Months("ThisYear", 0, 12);
+		public static readonly SpecialFilterOperand LastYear = Months("LastYear", -12, 12);
+		public static readonly SpecialFilterOperand YearToDate = Register(new DatePeriodFilterOperand("YearToDate", t => new DateTime[] { new DateTime(t.Year, 1, 1), t.AddDays(1) }));
+		public static readonly SpecialFilterOperand Quarter1 = Period("Quarter1", 1, 3);
+		public static readonly SpecialFilterOperand Quarter2 = Period("Quarter2", 4, 3);
+		public static readonly SpecialFilterOperand Quarter3 = Period("Quarter3", 7, 3);
+		public static readonly SpecialFilterOperand Quarter4 = Period("Quarter4", 10, 3);
+		public static readonly SpecialFilterOperand January = Period("January", 1, 1);
+		public static readonly SpecialFilterOperand February = Period("February", 2, 1);
+		public static readonly SpecialFilterOperand March = Period("March", 3, 1);
+		public static readonly SpecialFilterOperand April = Period("April", 4, 1);
+		public static readonly SpecialFilterOperand May = Period("May", 5, 1);
+		public static readonly SpecialFilterOperand June = Period("June", 6, 1);
+		public static readonly SpecialFilterOperand July = Period("July", 7, 1);
+		public static readonly SpecialFilterOperand August = Period("August", 8, 1);
+		public static readonly SpecialFilterOperand September = Period("September", 9, 1);
+		public static readonly SpecialFilterOperand October = Period("October", 10, 1);
+		public static readonly SpecialFilterOperand November = Period("November", 11, 1);
+		public static readonly SpecialFilterOperand December = Period("December", 12, 1);
+
+		#endregion // Operands
+
+		/// <summary>Registers an operand so the filter user interface offers it.</summary>
+		public static SpecialFilterOperand Register(SpecialFilterOperand operand)
+		{
+			if (operand != null && !registered.Contains(operand))
+				registered.Add(operand);
+
+			return operand;
+		}
+
+		/// <summary>Removes a registered operand.</summary>
+		public static void Unregister(SpecialFilterOperand operand)
+		{
+			registered.Remove(operand);
+		}
+
+		/// <summary>Returns the registered operands that apply to a data type, in registration order.</summary>
+		public static SpecialFilterOperand[] GetRegisteredOperands(Type dataType)
+		{
+			List<SpecialFilterOperand> result = new List<SpecialFilterOperand>();
+			foreach (SpecialFilterOperand operand in registered)
+			{
+				if (dataType == null || operand.SupportsDataType(dataType))
+					result.Add(operand);
+			}
+
+			return result.ToArray();
+		}
+
+		private static SpecialFilterOperand Days(string name, int offset)
+		{
+			return Register(new DatePeriodFilterOperand(name, t => new DateTime[] { t.AddDays(offset), t.AddDays(offset + 1) }));
+		}
+
+		private static SpecialFilterOperand Weeks(string name, int offset)
+		{
+			return Register(new DatePeriodFilterOperand(name, delegate(DateTime t)
+			{
+				int diff = ((int)t.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7;
+				DateTime start = t.AddDays(-diff + 7 * offset);
+				return new DateTime[] { start, start.AddDays(7) };
+			}));
+		}
+
+		private static SpecialFilterOperand Months(string name, int offset, int length)
+		{
+			return Register(new DatePeriodFilterOperand(name, delegate(DateTime t)
+			{
+				int firstMonth = length == 12 ? 1 : length == 3 ? ((t.Month - 1) / 3) * 3 + 1 : t.Month;
+				DateTime start = new DateTime(t.Year, firstMonth, 1).AddMonths(offset);
+				return new DateTime[] { start, start.AddMonths(length) };
+			}));
+		}
+
+		private static SpecialFilterOperand Period(string name, int firstMonth, int length)
+		{
+			return Register(new PeriodOfAnyYearOperand(name, firstMonth, length));
+		}
+
+		[Serializable]
+		private sealed class PeriodOfAnyYearOperand : SpecialFilterOperand
+		{
+			private readonly int firstMonth;
+			private readonly int length;
+
+			internal PeriodOfAnyYearOperand(string name, int firstMonth, int length) : base(name, Resources.GetString("SpecialFilterOperand_" + name))
+			{
+				this.firstMonth = firstMonth;
+				this.length = length;
+			}
+
+			public override bool SupportsDataType(Type dataType)
+			{
+				return Utilities.GetUnderlyingType(dataType) == typeof(DateTime);
+			}
+
+			public override bool Match(FilterComparisionOperator comparisionOperator, object value)
+			{
+				bool inside = value is DateTime && ((DateTime)value).Month >= this.firstMonth && ((DateTime)value).Month < this.firstMonth + this.length;
+				if (comparisionOperator == FilterComparisionOperator.Equals)
+					return inside;
+
+				return comparisionOperator == FilterComparisionOperator.NotEquals && !inside;
+			}
+		}
+	}
+
+	#endregion // Special operands
+
+	#region FilterCondition
+
+	/// <summary>
+	/// One condition of a column filter: the cell value compared by an operator with a compare value.
+	/// </summary>
+	[Serializable]
+	public class FilterCondition : ISerializable
+	{
+		private FilterComparisionOperator comparisionOperator;
+		private object compareValue;
+		private UltraGridColumn column;
+
+		/// <summary>Creates the condition.</summary>
+		public FilterCondition(FilterComparisionOperator comparisionOperator, object compareValue)
+		{
+			this.comparisionOperator = comparisionOperator;
+			this.compareValue = compareValue;
+		}
+
+		/// <summary>Creates the condition for a column.</summary>
+		public FilterCondition(UltraGridColumn column, FilterComparisionOperator comparisionOperator, object compareValue) : this(comparisionOperator, compareValue)
+		{
+			this.column = column;
+		}
+
+		/// <summary>Deserializes the condition.</summary>
+		protected FilterCondition(SerializationInfo info, StreamingContext context)
+		{
+			this.comparisionOperator = (FilterComparisionOperator)info.GetInt32("Operator");
+			this.compareValue = info.GetValue("CompareValue", typeof(object));
+		}
+
+		/// <summary>The operator.</summary>
+		public FilterComparisionOperator ComparisionOperator
+		{
+			get { return this.comparisionOperator; }
+			set { this.comparisionOperator = value; }
+		}
+
+		/// <summary>The value compared with (a value, BlanksClass.Value, a SpecialFilterOperand, an InOperand or a list text for In).</summary>
+		public object CompareValue
+		{
+			get { return this.compareValue; }
+			set { this.compareValue = value; }
+		}
+
+		/// <summary>The column, once the condition is in a column filter.</summary>
+		public UltraGridColumn Column
+		{
+			get { return this.column; }
+		}
+
+		internal void InitializeColumn(UltraGridColumn column)
+		{
+			if (this.column == null)
+				this.column = column;
+		}
+
+		/// <summary>Returns whether the row's cell of the column meets the condition.</summary>
+		public virtual bool MeetsCriteria(UltraGridRow row)
+		{
+			UltraGridColumn resolvedColumn = this.column;
+			if (row == null || resolvedColumn == null)
+				return true;
+
+			return this.MeetsCriteria(row.GetCellValue(resolvedColumn), row.GetCellText(resolvedColumn));
+		}
+
+		/// <summary>Returns whether a value (shown as text) meets the condition.</summary>
+		public bool MeetsCriteria(object value, string text)
+		{
+			return ValueComparison.Matches(this.comparisionOperator, value, this.compareValue, false, text);
+		}
+
+		/// <summary>Saves the condition.</summary>
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("Operator", (int)this.comparisionOperator);
+			info.AddValue("CompareValue", this.compareValue);
+		}
+
+		/// <summary>Returns a copy.</summary>
+		public virtual FilterCondition Clone()
+		{
+			FilterCondition clone = (FilterCondition)this.MemberwiseClone();
+			return clone;
+		}
+
+		/// <summary>Returns the condition as text.</summary>
+		public override string ToString()
+		{
+			return this.comparisionOperator + " " + ValueComparison.ToText(this.compareValue);
+		}
+	}
+
+	/// <summary>
+	/// Matches rows whose cell has a data error (or, with false, rows whose cell has none).
+	/// A cell has a data error when its row's list object reports one through IDataErrorInfo, or its value cannot be read.
+	/// </summary>
+	[Serializable]
+	public class DataErrorFilterCondition : FilterCondition
+	{
+		private readonly bool shouldMatchError;
+
+		/// <summary>Creates the condition.</summary>
+		public DataErrorFilterCondition(bool shouldMatchError) : base(FilterComparisionOperator.Equals, shouldMatchError ? ErrorsClass.Value : NonErrorsClass.Value)
+		{
+			this.shouldMatchError = shouldMatchError;
+		}
+
+		/// <summary>Deserializes the condition.</summary>
+		protected DataErrorFilterCondition(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+			this.shouldMatchError = info.GetBoolean("ShouldMatchError");
+		}
+
+		/// <summary>Whether rows with an error match.</summary>
+		public bool ShouldMatchError
+		{
+			get { return this.shouldMatchError; }
+		}
+
+		/// <summary>Returns whether the cell's error state is the one matched.</summary>
+		public override bool MeetsCriteria(UltraGridRow row)
+		{
+			if (row == null || this.Column == null)
+				return true;
+
+			return row.HasDataError(this.Column) == this.shouldMatchError;
+		}
+
+		/// <summary>Saves the condition.</summary>
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("ShouldMatchError", this.shouldMatchError);
+		}
+	}
+
+	/// <summary>
+	/// The conditions of a column filter.
+	/// </summary>
+	public class FilterConditionsCollection : IEnumerable<FilterCondition>, IEnumerable
+	{
+		private readonly ColumnFilter owner;
+		private readonly List<FilterCondition> list = new List<FilterCondition>();
+
+		internal FilterConditionsCollection(ColumnFilter owner)
+		{
+			this.owner = owner;
+		}
+
+		/// <summary>The number of conditions.</summary>
+		public int Count
+		{
+			get { return this.list.Count; }
+		}
+
+		/// <summary>The condition at an index.</summary>
+		public FilterCondition this[int index]
+		{
+			get { return this.list[index]; }
+		}
+
+		/// <summary>Adds a condition.</summary>
+		public int Add(FilterCondition condition)
+		{
+			if (condition == null)
+				throw new ArgumentNullException("condition");
+
+			condition.InitializeColumn(this.owner.Column);
+			this.list.Add(condition);
+			return this.list.Count - 1;
+		}
+
+		/// <summary>Adds a condition comparing with a value.</summary>
+		public FilterCondition Add(FilterComparisionOperator comparisionOperator, object compareValue)
+		{
+			FilterCondition condition = new FilterCondition(this.owner.Column, comparisionOperator, compareValue);
+			this.Add(condition);
+			return condition;
+		}
+
+		/// <summary>Adds a condition comparing with a special operand (may be null for an operand still to be given).</summary>
+		public FilterCondition Add(FilterComparisionOperator comparisionOperator, SpecialFilterOperand operand)
+		{
+			return this.Add(comparisionOperator, (object)operand);
+		}
+
+		/// <summary>Removes a condition.</summary>
+		public void Remove(FilterCondition condition)
+		{
+			this.list.Remove(condition);
+		}
+
+		/// <summary>Removes every condition.</summary>
+		public void Clear()
+		{
+			this.list.Clear();
+		}
+
+		/// <summary>Enumerates the conditions.</summary>
+		public IEnumerator<FilterCondition> GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.list.GetEnumerator();
+		}
+	}
+
+	#endregion // FilterCondition
+
+	#region ColumnFilter
+
+	/// <summary>
+	/// The filter of one column: conditions combined with And or Or.
+	/// </summary>
+	public class ColumnFilter
+	{
+		private readonly UltraGridColumn column;
+		private readonly FilterConditionsCollection filterConditions;
+		private FilterLogicalOperator logicalOperator;
+		private object owner;
+
+		/// <summary>Creates an empty filter of a column.</summary>
+		public ColumnFilter(UltraGridColumn column, FilterLogicalOperator logicalOperator)
+		{
+			this.column = column;
+			this.logicalOperator = logicalOperator;
+			this.filterConditions = new FilterConditionsCollection(this);
+		}
+
+		/// <summary>Creates an empty And filter of a column.</summary>
+		public ColumnFilter(UltraGridColumn column) : this(column, FilterLogicalOperator.And)
+		{
+		}
+
+		/// <summary>The column.</summary>
+		public UltraGridColumn Column
+		{
+			get { return this.column; }
+		}
+
+		/// <summary>The conditions.</summary>
+		public FilterConditionsCollection FilterConditions
+		{
+			get { return this.filterConditions; }
+		}
+
+		/// <summary>How the conditions are combined.</summary>
+		public FilterLogicalOperator LogicalOperator
+		{
+			get { return this.logicalOperator; }
+			set { this.logicalOperator = value; }
+		}
+
+		/// <summary>The band or rows collection whose filters this is, or null for a free filter.</summary>
+		internal object Owner
+		{
+			get { return this.owner; }
+			set { this.owner = value; }
+		}
+
+		/// <summary>Removes every condition.</summary>
+		public void ClearFilterConditions()
+		{
+			this.filterConditions.Clear();
+		}
+
+		/// <summary>Returns a free copy (the conditions are cloned).</summary>
+		public ColumnFilter Clone()
+		{
+			ColumnFilter clone = new ColumnFilter(this.column, this.logicalOperator);
+			foreach (FilterCondition condition in this.filterConditions)
+				clone.FilterConditions.Add(condition.Clone());
+
+			return clone;
+		}
+
+		/// <summary>Returns whether the row passes the filter (always when there are no conditions).</summary>
+		public bool MeetsCriteria(UltraGridRow row)
+		{
+			if (this.filterConditions.Count == 0)
+				return true;
+
+			foreach (FilterCondition condition in this.filterConditions)
+			{
+				bool match = condition.MeetsCriteria(row);
+				if (match && this.logicalOperator == FilterLogicalOperator.Or)
+					return true;
+
+				if (!match && this.logicalOperator == FilterLogicalOperator.And)
+					return false;
+			}
+
+			return this.logicalOperator == FilterLogicalOperator.And;
+		}
+
+		internal void CopyFrom(ColumnFilter source)
+		{
+			this.filterConditions.Clear();
+			this.logicalOperator = source.LogicalOperator;
+			foreach (FilterCondition condition in source.FilterConditions)
+				this.filterConditions.Add(condition);
+		}
+	}
+
+	/// <summary>
+	/// The column filters of a band or a rows collection, one per column, made on first use.
+	/// </summary>
+	public class ColumnFiltersCollection : IEnumerable<ColumnFilter>
+	{
+		private readonly object owner;
+		private readonly Dictionary<UltraGridColumn, ColumnFilter> filters = new Dictionary<UltraGridColumn, ColumnFilter>();
+		private FilterLogicalOperator logicalOperator = FilterLogicalOperator.And;
+
+		internal ColumnFiltersCollection(object owner)
+		{
+			this.owner = owner;
+		}
+
+		/// <summary>The filter of a column.</summary>
+		public ColumnFilter this[UltraGridColumn column]
+		{
+			get
+			{
+				ColumnFilter filter;
+				if (!this.filters.TryGetValue(column, out filter))
+				{
+					filter = new ColumnFilter(column, FilterLogicalOperator.And);
+					filter.Owner = this.owner;
+					this.filters[column] = filter;
+				}
+
+				return filter;
+			}
+		}
+
+		/// <summary>How the filters of different columns combine (the stand-in always requires all).</summary>
+		public FilterLogicalOperator LogicalOperator
+		{
+			get { return this.logicalOperator; }
+			set { this.logicalOperator = value; }
+		}
+
+		/// <summary>Removes the conditions of every column.</summary>
+		public void ClearAllFilters()
+		{
+			foreach (ColumnFilter filter in this.filters.Values)
+				filter.ClearFilterConditions();
+		}
+
+		/// <summary>Returns whether the row passes every column filter.</summary>
+		internal bool MeetsCriteria(UltraGridRow row)
+		{
+			foreach (ColumnFilter filter in this.filters.Values)
+			{
+				if (!filter.MeetsCriteria(row))
+					return false;
+			}
+
+			return true;
+		}
+
+		/// <summary>Enumerates the filters made so far.</summary>
+		public IEnumerator<ColumnFilter> GetEnumerator()
+		{
+			return this.filters.Values.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+	}
+
+	#endregion // ColumnFilter
+
+	#region ValueComparison
+
+	/// <summary>
+	/// The comparisons shared by filter conditions and operator conditions.
+	/// </summary>
+	internal static class ValueComparison
+	{
+		internal static bool IsBlank(object value)
+		{
+			return value == null || value is DBNull || (value is string && ((string)value).Length == 0) || value == BlanksClass.Value;
+		}
+
+		internal static string ToText(object value)
+		{
+			if (value == null || value is DBNull)
+				return string.Empty;
+
+			IFormattable formattable = value as IFormattable;
+			return formattable != null ? formattable.ToString(null, CultureInfo.CurrentCulture) : value.ToString();
+		}
+
+		internal static FilterComparisionOperator ToFilterOperator(ConditionOperator op)
+		{
+			switch (op)
+			{
+				case ConditionOperator.Equals: return FilterComparisionOperator.Equals;
+				case ConditionOperator.NotEquals: return FilterComparisionOperator.NotEquals;
+				case ConditionOperator.GreaterThan: return FilterComparisionOperator.GreaterThan;
+				case ConditionOperator.GreaterThanOrEqualTo: return FilterComparisionOperator.GreaterThanOrEqualTo;
+				case ConditionOperator.LessThan: return FilterComparisionOperator.LessThan;
+				case ConditionOperator.LessThanOrEqualTo: return FilterComparisionOperator.LessThanOrEqualTo;
+				case ConditionOperator.Like: return FilterComparisionOperator.Like;
+				case ConditionOperator.NotLike: return FilterComparisionOperator.NotLike;
+				case ConditionOperator.Match: return FilterComparisionOperator.Match;
+				case ConditionOperator.DoesNotMatch: return FilterComparisionOperator.DoesNotMatch;
+				case ConditionOperator.StartsWith: return FilterComparisionOperator.StartsWith;
+				case ConditionOperator.DoesNotStartWith: return FilterComparisionOperator.DoesNotStartWith;
+				case ConditionOperator.EndsWith: return FilterComparisionOperator.EndsWith;
+				case ConditionOperator.DoesNotEndWith: return FilterComparisionOperator.DoesNotEndWith;
+				case ConditionOperator.Contains: return FilterComparisionOperator.Contains;
+				default: return FilterComparisionOperator.DoesNotContain;
+			}
+		}
+
+		/// <summary>Converts the compare value to the value's type where it can; null when it cannot.</summary>
+		private static object Coerce(object compareValue, object value)
+		{
+			if (compareValue == null || value == null || compareValue.GetType() == value.GetType())
+				return compareValue;
+
+			try
+			{
+				if (value is string)
+					return ToText(compareValue);
+
+				if (value is IConvertible && compareValue is IConvertible)
+					return Convert.ChangeType(compareValue, value.GetType(), CultureInfo.CurrentCulture);
+			}
+			catch (FormatException)
+			{
+			}
+			catch (InvalidCastException)
+			{
+			}
+			catch (OverflowException)
+			{
+			}
+
+			return null;
+		}
+
+		/// <summary>Compares value with compareValue; null when either is blank or they cannot be compared.</summary>
+		internal static int? Compare(object value, object compareValue, bool caseSensitive)
+		{
+			if (IsBlank(value) || IsBlank(compareValue))
+				return null;
+
+			if (value is string || compareValue is string && !(value is IComparable))
+				return string.Compare(ToText(value), ToText(compareValue), caseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase);
+
+			object coerced = Coerce(compareValue, value);
+			IComparable comparable = value as IComparable;
+			if (coerced == null || comparable == null)
+				return null;
+
+			return comparable.CompareTo(coerced);
+		}
+
+		internal static bool AreEqual(object value, object compareValue, bool caseSensitive, string text)
+		{
+			if (IsBlank(compareValue))
+				return IsBlank(value);
+
+			if (compareValue == NonBlanksClass.Value)
+				return !IsBlank(value);
+
+			if (IsBlank(value))
+				return false;
+
+			int? result = Compare(value, compareValue, caseSensitive);
+			if (result == 0)
+				return true;
+
+			return text != null && string.Equals(text, ToText(compareValue), caseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase);
+		}
+
+		internal static bool Matches(FilterComparisionOperator op, object value, object compareValue, bool caseSensitive, string text)
+		{
+			SpecialFilterOperand operand = compareValue as SpecialFilterOperand;
+			if (operand != null)
+				return operand.Match(op, value);
+
+			StringComparison comparison = caseSensitive ? StringComparison.CurrentCulture : StringComparison.CurrentCultureIgnoreCase;
+			string valueText = text ?? ToText(value);
+			string compareText = ToText(compareValue);
+			int? result;
+			switch (op)
+			{
+				case FilterComparisionOperator.Equals:
+					return AreEqual(value, compareValue, caseSensitive, text);
+				case FilterComparisionOperator.NotEquals:
+					return !AreEqual(value, compareValue, caseSensitive, text);
+				case FilterComparisionOperator.LessThan:
+					result = Compare(value, compareValue, caseSensitive);
+					return result.HasValue && result < 0;
+				case FilterComparisionOperator.LessThanOrEqualTo:
+					result = Compare(value, compareValue, caseSensitive);
+					return result.HasValue && result <= 0;
+				case FilterComparisionOperator.GreaterThan:
+					result = Compare(value, compareValue, caseSensitive);
+					return result.HasValue && result > 0;
+				case FilterComparisionOperator.GreaterThanOrEqualTo:
+					result = Compare(value, compareValue, caseSensitive);
+					return result.HasValue && result >= 0;
+				case FilterComparisionOperator.Like:
+				case FilterComparisionOperator.NotLike:
+					bool like = Regex.IsMatch(valueText, "^" + Regex.Escape(compareText).Replace("\\*", ".*").Replace("\\?", ".").Replace("\\#", "[0-9]") + "$", caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
+					return like == (op == FilterComparisionOperator.Like);
+				case FilterComparisionOperator.Match:
+				case FilterComparisionOperator.DoesNotMatch:
+					bool match;
+					try
+					{
+						match = Regex.IsMatch(valueText, compareText, caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
+					}
+					catch (ArgumentException)
+					{
+						match = false;
+					}
+
+					return match == (op == FilterComparisionOperator.Match);
+				case FilterComparisionOperator.StartsWith: return valueText.StartsWith(compareText, comparison);
+				case FilterComparisionOperator.DoesNotStartWith: return !valueText.StartsWith(compareText, comparison);
+				case FilterComparisionOperator.EndsWith: return valueText.EndsWith(compareText, comparison);
+				case FilterComparisionOperator.DoesNotEndWith: return !valueText.EndsWith(compareText, comparison);
+				case FilterComparisionOperator.Contains: return valueText.IndexOf(compareText, comparison) >= 0;
+				case FilterComparisionOperator.DoesNotContain: return valueText.IndexOf(compareText, comparison) < 0;
+				case FilterComparisionOperator.In:
+				case FilterComparisionOperator.NotIn:
+					IEnumerable<object> values = compareValue is InOperand ? ((InOperand)compareValue).GetValues(null) : ListParser.CreateDefault(',').ParseList(compareText, true);
+					bool found = false;
+					foreach (object item in values)
+					{
+						if (AreEqual(value, item, caseSensitive, valueText))
+						{
+							found = true;
+							break;
+						}
+					}
+
+					return found == (op == FilterComparisionOperator.In);
+				default:
+					return true;
+			}
+		}
+	}
+
+	#endregion // ValueComparison
+}

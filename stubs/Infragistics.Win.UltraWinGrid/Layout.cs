@@ -1,0 +1,859 @@
+// Stand-in for the vendor grid's layout, bands and columns, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win.CalcEngine;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	#region UltraGridLayout
+
+	/// <summary>
+	/// The layout of a grid: its bands (made from the bound list's item properties), the override defaults and the value lists.
+	/// </summary>
+	public class UltraGridLayout
+	{
+		private readonly UltraGridBase grid;
+		private readonly BandsCollection bands = new BandsCollection();
+		private readonly UltraGridOverride gridOverride = new UltraGridOverride();
+		private readonly ValueListsCollection valueLists = new ValueListsCollection();
+		private RowsCollection rows;
+		private IList boundList;
+		private int maxBandDepth = 5;
+
+		internal UltraGridLayout(UltraGridBase grid)
+		{
+			this.grid = grid;
+		}
+
+		/// <summary>The grid.</summary>
+		public UltraGridBase Grid
+		{
+			get { return this.grid; }
+		}
+
+		/// <summary>The bands, the root band first.</summary>
+		public BandsCollection Bands
+		{
+			get { return this.bands; }
+		}
+
+		/// <summary>The defaults of every band.</summary>
+		public UltraGridOverride Override
+		{
+			get { return this.gridOverride; }
+		}
+
+		/// <summary>The value lists columns may use.</summary>
+		public ValueListsCollection ValueLists
+		{
+			get { return this.valueLists; }
+		}
+
+		/// <summary>How deep child bands are made for lists of lists (the stand-in's default is 5; set it before binding).</summary>
+		public int MaxBandDepth
+		{
+			get { return this.maxBandDepth; }
+			set { this.maxBandDepth = Math.Max(1, value); }
+		}
+
+		/// <summary>The grid's main element.</summary>
+		public UIElement UIElement
+		{
+			get { return this.grid != null ? this.grid.MainElement : null; }
+		}
+
+		/// <summary>The root rows.</summary>
+		public RowsCollection Rows
+		{
+			get
+			{
+				if (this.rows == null)
+				{
+					if (this.bands.Count == 0)
+						return null;
+
+					this.rows = new RowsCollection(this.bands[0], null);
+				}
+
+				return this.rows;
+			}
+		}
+
+		internal IList BoundList
+		{
+			get { return this.boundList; }
+		}
+
+		internal void Bind(IList list, string itemName)
+		{
+			if (this.rows != null)
+				this.rows.Discard();
+
+			this.rows = null;
+			this.boundList = list;
+			this.bands.Clear();
+			if (list == null)
+				return;
+
+			UltraGridBand root = new UltraGridBand(this, string.IsNullOrEmpty(itemName) ? "Band 0" : itemName, null, null);
+			this.bands.Add(root);
+			this.CreateBands(root, list, new List<PropertyDescriptor>(), 1);
+		}
+
+		private void CreateBands(UltraGridBand band, IList list, List<PropertyDescriptor> accessors, int depth)
+		{
+			PropertyDescriptorCollection properties = ListBindingHelper.GetListItemProperties(list, accessors.ToArray());
+			List<KeyValuePair<UltraGridBand, PropertyDescriptor>> childBands = new List<KeyValuePair<UltraGridBand, PropertyDescriptor>>();
+			foreach (PropertyDescriptor property in properties)
+			{
+				bool isList = property.PropertyType != typeof(string) && !property.PropertyType.IsArray &&
+					(typeof(IList).IsAssignableFrom(property.PropertyType) || typeof(IListSource).IsAssignableFrom(property.PropertyType));
+				if (!isList)
+					band.Columns.AddBound(property);
+				else if (depth < this.maxBandDepth)
+				{
+					UltraGridBand child = new UltraGridBand(this, property.Name, band, property);
+					band.ChildBandList.Add(child);
+					this.bands.Add(child);
+					childBands.Add(new KeyValuePair<UltraGridBand, PropertyDescriptor>(child, property));
+				}
+			}
+
+			foreach (KeyValuePair<UltraGridBand, PropertyDescriptor> pair in childBands)
+			{
+				List<PropertyDescriptor> childAccessors = new List<PropertyDescriptor>(accessors);
+				childAccessors.Add(pair.Value);
+				this.CreateBands(pair.Key, list, childAccessors, depth + 1);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The bands of a layout.
+	/// </summary>
+	public class BandsCollection : IEnumerable<UltraGridBand>
+	{
+		private readonly List<UltraGridBand> bands = new List<UltraGridBand>();
+
+		/// <summary>The number of bands.</summary>
+		public int Count
+		{
+			get { return this.bands.Count; }
+		}
+
+		/// <summary>The band at an index.</summary>
+		public UltraGridBand this[int index]
+		{
+			get { return this.bands[index]; }
+		}
+
+		/// <summary>The band with a key.</summary>
+		public UltraGridBand this[string key]
+		{
+			get
+			{
+				UltraGridBand band = this.bands.Find(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+				if (band == null)
+					throw new ArgumentException("No band with the key " + key + ".", "key");
+
+				return band;
+			}
+		}
+
+		/// <summary>Whether a band with the key exists.</summary>
+		public bool Exists(string key)
+		{
+			return this.bands.Exists(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>Enumerates the bands.</summary>
+		public IEnumerator<UltraGridBand> GetEnumerator()
+		{
+			return this.bands.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+
+		internal void Add(UltraGridBand band)
+		{
+			band.Index = this.bands.Count;
+			this.bands.Add(band);
+		}
+
+		internal void Clear()
+		{
+			this.bands.Clear();
+		}
+	}
+
+	/// <summary>
+	/// The value lists of a layout, by key.
+	/// </summary>
+	public class ValueListsCollection : IEnumerable<ValueList>
+	{
+		private readonly Dictionary<string, ValueList> lists = new Dictionary<string, ValueList>(StringComparer.OrdinalIgnoreCase);
+		private readonly List<ValueList> order = new List<ValueList>();
+
+		/// <summary>The number of value lists.</summary>
+		public int Count
+		{
+			get { return this.order.Count; }
+		}
+
+		/// <summary>The value list with a key.</summary>
+		public ValueList this[string key]
+		{
+			get { return this.lists[key]; }
+		}
+
+		/// <summary>The value list at an index.</summary>
+		public ValueList this[int index]
+		{
+			get { return this.order[index]; }
+		}
+
+		/// <summary>Adds an empty value list with a key.</summary>
+		public ValueList Add(string key)
+		{
+			ValueList list = new ValueList(key);
+			this.lists[key ?? string.Empty] = list;
+			this.order.Add(list);
+			return list;
+		}
+
+		/// <summary>Whether a value list with the key exists.</summary>
+		public bool Exists(string key)
+		{
+			return this.lists.ContainsKey(key ?? string.Empty);
+		}
+
+		/// <summary>Enumerates the value lists.</summary>
+		public IEnumerator<ValueList> GetEnumerator()
+		{
+			return this.order.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+	}
+
+	#endregion // UltraGridLayout
+
+	#region UltraGridOverride
+
+	/// <summary>
+	/// Settings of a band, or the defaults of every band (DisplayLayout.Override); Default values fall back to the layout's.
+	/// </summary>
+	public class UltraGridOverride
+	{
+		private Appearance rowAppearance;
+		private Appearance cellAppearance;
+		private Appearance activeRowAppearance;
+		private Appearance headerAppearance;
+
+		/// <summary>Whether the columns can be filtered.</summary>
+		public DefaultableBoolean AllowRowFiltering { get; set; }
+
+		/// <summary>Where the filter user interface is shown (header icons by default).</summary>
+		public FilterUIType FilterUIType { get; set; }
+
+		/// <summary>The component that shows the filter user interface.</summary>
+		public IFilterUIProvider FilterUIProvider { get; set; }
+
+		/// <summary>How filter row cells edit their operand.</summary>
+		public FilterOperandStyle FilterOperandStyle { get; set; }
+
+		/// <summary>Whether filters apply to the whole band (the default) or to each rows collection.</summary>
+		public RowFilterMode RowFilterMode { get; set; }
+
+		/// <summary>The height of rows; -1 (or 0) for the default of 20.</summary>
+		public int DefaultRowHeight { get; set; }
+
+		/// <summary>Whether a +/- indicator is drawn before rows that have child rows (True by default).</summary>
+		public DefaultableBoolean ShowExpansionIndicators { get; set; }
+
+		/// <summary>Whether a rows collection shows a thin summary footer row below its rows (False by default).</summary>
+		public DefaultableBoolean SummaryFooterVisible { get; set; }
+
+		/// <summary>The appearance of rows.</summary>
+		public Appearance RowAppearance
+		{
+			get { return this.rowAppearance ?? (this.rowAppearance = new Appearance()); }
+			set { this.rowAppearance = value; }
+		}
+
+		/// <summary>The appearance of cells.</summary>
+		public Appearance CellAppearance
+		{
+			get { return this.cellAppearance ?? (this.cellAppearance = new Appearance()); }
+			set { this.cellAppearance = value; }
+		}
+
+		/// <summary>The appearance of the active row.</summary>
+		public Appearance ActiveRowAppearance
+		{
+			get { return this.activeRowAppearance ?? (this.activeRowAppearance = new Appearance()); }
+			set { this.activeRowAppearance = value; }
+		}
+
+		/// <summary>The appearance of column headers.</summary>
+		public Appearance HeaderAppearance
+		{
+			get { return this.headerAppearance ?? (this.headerAppearance = new Appearance()); }
+			set { this.headerAppearance = value; }
+		}
+
+		internal Appearance RowAppearanceIfAny
+		{
+			get { return this.rowAppearance; }
+		}
+
+		internal Appearance CellAppearanceIfAny
+		{
+			get { return this.cellAppearance; }
+		}
+
+		internal Appearance ActiveRowAppearanceIfAny
+		{
+			get { return this.activeRowAppearance; }
+		}
+
+		internal Appearance HeaderAppearanceIfAny
+		{
+			get { return this.headerAppearance; }
+		}
+	}
+
+	#endregion // UltraGridOverride
+
+	#region UltraGridBand
+
+	/// <summary>
+	/// A band: the columns of the items of one list level.
+	/// </summary>
+	public class UltraGridBand
+	{
+		private readonly UltraGridLayout layout;
+		private readonly string key;
+		private readonly UltraGridBand parentBand;
+		private readonly PropertyDescriptor listPropertyDescriptor;
+		private readonly ColumnsCollection columns;
+		private readonly List<UltraGridBand> childBandList = new List<UltraGridBand>();
+		private readonly UltraGridOverride bandOverride = new UltraGridOverride();
+		private ColumnFiltersCollection columnFilters;
+		private bool colHeadersVisible = true;
+		private bool hidden;
+		private int indentation = 18;
+
+		internal UltraGridBand(UltraGridLayout layout, string key, UltraGridBand parentBand, PropertyDescriptor listPropertyDescriptor)
+		{
+			this.layout = layout;
+			this.key = key;
+			this.parentBand = parentBand;
+			this.listPropertyDescriptor = listPropertyDescriptor;
+			this.columns = new ColumnsCollection(this);
+		}
+
+		/// <summary>The key (the list property's name; "Band 0" or the data member for the root band).</summary>
+		public string Key
+		{
+			get { return this.key; }
+		}
+
+		/// <summary>The index in the layout's bands.</summary>
+		public int Index { get; internal set; }
+
+		/// <summary>The layout.</summary>
+		public UltraGridLayout Layout
+		{
+			get { return this.layout; }
+		}
+
+		/// <summary>The parent band, or null for the root band.</summary>
+		public UltraGridBand ParentBand
+		{
+			get { return this.parentBand; }
+		}
+
+		/// <summary>The columns.</summary>
+		public ColumnsCollection Columns
+		{
+			get { return this.columns; }
+		}
+
+		/// <summary>The band's own settings.</summary>
+		public UltraGridOverride Override
+		{
+			get { return this.bandOverride; }
+		}
+
+		/// <summary>Whether the column headers are shown (the stand-in shows the root band's headers only).</summary>
+		public bool ColHeadersVisible
+		{
+			get { return this.colHeadersVisible; }
+			set
+			{
+				this.colHeadersVisible = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>Whether the band's rows are hidden.</summary>
+		public bool Hidden
+		{
+			get { return this.hidden; }
+			set
+			{
+				this.hidden = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>The indentation of the band's rows below their parent rows, in pixels.</summary>
+		public int Indentation
+		{
+			get { return this.indentation; }
+			set
+			{
+				this.indentation = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>The filters of the band's columns.</summary>
+		public ColumnFiltersCollection ColumnFilters
+		{
+			get
+			{
+				if (this.columnFilters == null)
+					this.columnFilters = new ColumnFiltersCollection(this);
+
+				return this.columnFilters;
+			}
+		}
+
+		/// <summary>The resolved row filter mode (AllRowsInBand unless set).</summary>
+		public RowFilterMode RowFilterModeResolved
+		{
+			get
+			{
+				RowFilterMode mode = this.bandOverride.RowFilterMode != RowFilterMode.Default ? this.bandOverride.RowFilterMode : this.layout.Override.RowFilterMode;
+				return mode == RowFilterMode.Default ? RowFilterMode.AllRowsInBand : mode;
+			}
+		}
+
+		/// <summary>The resolved filter UI type.</summary>
+		public FilterUIType FilterUITypeResolved
+		{
+			get
+			{
+				FilterUIType type = this.bandOverride.FilterUIType != FilterUIType.Default ? this.bandOverride.FilterUIType : this.layout.Override.FilterUIType;
+				return type == FilterUIType.Default ? FilterUIType.HeaderIcons : type;
+			}
+		}
+
+		/// <summary>The resolved filter UI provider.</summary>
+		public IFilterUIProvider FilterUIProviderResolved
+		{
+			get { return this.bandOverride.FilterUIProvider ?? this.layout.Override.FilterUIProvider; }
+		}
+
+		internal bool AllowRowFilteringResolved
+		{
+			get { return Resolve(this.bandOverride.AllowRowFiltering, this.layout.Override.AllowRowFiltering, false); }
+		}
+
+		internal bool ShowExpansionIndicatorsResolved
+		{
+			get { return Resolve(this.bandOverride.ShowExpansionIndicators, this.layout.Override.ShowExpansionIndicators, true); }
+		}
+
+		internal bool SummaryFooterVisibleResolved
+		{
+			get { return Resolve(this.bandOverride.SummaryFooterVisible, this.layout.Override.SummaryFooterVisible, false); }
+		}
+
+		internal int DefaultRowHeightResolved
+		{
+			get
+			{
+				int height = this.bandOverride.DefaultRowHeight > 0 ? this.bandOverride.DefaultRowHeight : this.layout.Override.DefaultRowHeight;
+				return height > 0 ? height : 20;
+			}
+		}
+
+		internal PropertyDescriptor ListPropertyDescriptor
+		{
+			get { return this.listPropertyDescriptor; }
+		}
+
+		internal List<UltraGridBand> ChildBandList
+		{
+			get { return this.childBandList; }
+		}
+
+		/// <summary>The depth of the band (0 for the root band).</summary>
+		internal int Level
+		{
+			get { return this.parentBand == null ? 0 : this.parentBand.Level + 1; }
+		}
+
+		internal void MergeOverrideAppearances(ref AppearanceData appData, ref AppearancePropFlags flags, bool cells)
+		{
+			UltraGridOverride[] overrides = new UltraGridOverride[] { this.bandOverride, this.layout.Override };
+			foreach (UltraGridOverride item in overrides)
+			{
+				Appearance appearance = cells ? item.CellAppearanceIfAny : item.RowAppearanceIfAny;
+				if (appearance != null)
+					appearance.MergeData(ref appData, ref flags);
+			}
+		}
+
+		private static bool Resolve(DefaultableBoolean bandValue, DefaultableBoolean layoutValue, bool defaultValue)
+		{
+			DefaultableBoolean value = bandValue != DefaultableBoolean.Default ? bandValue : layoutValue;
+			return value == DefaultableBoolean.Default ? defaultValue : value == DefaultableBoolean.True;
+		}
+
+		private void Dirty()
+		{
+			if (this.layout.Grid != null)
+				this.layout.Grid.DirtyLayout();
+		}
+	}
+
+	#endregion // UltraGridBand
+
+	#region Columns
+
+	/// <summary>
+	/// The columns of a band.
+	/// </summary>
+	public class ColumnsCollection : IEnumerable<UltraGridColumn>
+	{
+		private readonly UltraGridBand band;
+		private readonly List<UltraGridColumn> columns = new List<UltraGridColumn>();
+
+		internal ColumnsCollection(UltraGridBand band)
+		{
+			this.band = band;
+		}
+
+		/// <summary>The number of columns.</summary>
+		public int Count
+		{
+			get { return this.columns.Count; }
+		}
+
+		/// <summary>The column at an index.</summary>
+		public UltraGridColumn this[int index]
+		{
+			get { return this.columns[index]; }
+		}
+
+		/// <summary>The column with a key.</summary>
+		public UltraGridColumn this[string key]
+		{
+			get
+			{
+				UltraGridColumn column = this.Find(key);
+				if (column == null)
+					throw new ArgumentException("No column with the key " + key + ".", "key");
+
+				return column;
+			}
+		}
+
+		/// <summary>Whether a column with the key exists.</summary>
+		public bool Exists(string key)
+		{
+			return this.Find(key) != null;
+		}
+
+		/// <summary>Adds an unbound column (its values are kept by the rows).</summary>
+		public UltraGridColumn Add(string key)
+		{
+			UltraGridColumn column = new UltraGridColumn(this.band, key, null);
+			column.Index = this.columns.Count;
+			this.columns.Add(column);
+			return column;
+		}
+
+		/// <summary>Enumerates the columns.</summary>
+		public IEnumerator<UltraGridColumn> GetEnumerator()
+		{
+			return this.columns.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+
+		internal void AddBound(PropertyDescriptor property)
+		{
+			UltraGridColumn column = new UltraGridColumn(this.band, property.Name, property);
+			column.Index = this.columns.Count;
+			this.columns.Add(column);
+		}
+
+		private UltraGridColumn Find(string key)
+		{
+			return this.columns.Find(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase));
+		}
+	}
+
+	/// <summary>
+	/// The header of a column.
+	/// </summary>
+	public class ColumnHeader
+	{
+		private readonly UltraGridColumn column;
+		private string caption;
+
+		internal ColumnHeader(UltraGridColumn column)
+		{
+			this.column = column;
+		}
+
+		/// <summary>The caption (the property's display name unless set).</summary>
+		public string Caption
+		{
+			get { return this.caption ?? (this.column.PropertyDescriptor != null ? this.column.PropertyDescriptor.DisplayName : this.column.Key); }
+			set
+			{
+				this.caption = value;
+				if (this.column.Layout.Grid != null)
+					this.column.Layout.Grid.DirtyLayout();
+			}
+		}
+
+		/// <summary>The column.</summary>
+		public UltraGridColumn Column
+		{
+			get { return this.column; }
+		}
+	}
+
+	/// <summary>
+	/// A column of a band: one property of the band's list items.
+	/// </summary>
+	public class UltraGridColumn : IFormulaProvider
+	{
+		private readonly UltraGridBand band;
+		private readonly string key;
+		private readonly PropertyDescriptor propertyDescriptor;
+		private readonly ColumnHeader header;
+		private Type dataType;
+		private IValueList valueList;
+		private IValueAppearance valueBasedAppearance;
+		private Appearance cellAppearance;
+		private int width = 100;
+		private bool hidden;
+		private string formula;
+		private ColumnReference reference;
+
+		internal UltraGridColumn(UltraGridBand band, string key, PropertyDescriptor propertyDescriptor)
+		{
+			this.band = band;
+			this.key = key;
+			this.propertyDescriptor = propertyDescriptor;
+			this.header = new ColumnHeader(this);
+		}
+
+		/// <summary>The key (the property's name).</summary>
+		public string Key
+		{
+			get { return this.key; }
+		}
+
+		/// <summary>The index in the band's columns.</summary>
+		public int Index { get; internal set; }
+
+		/// <summary>The band.</summary>
+		public UltraGridBand Band
+		{
+			get { return this.band; }
+		}
+
+		/// <summary>The layout.</summary>
+		public UltraGridLayout Layout
+		{
+			get { return this.band.Layout; }
+		}
+
+		/// <summary>The header.</summary>
+		public ColumnHeader Header
+		{
+			get { return this.header; }
+		}
+
+		/// <summary>The type of the values (the property's type unless set).</summary>
+		public Type DataType
+		{
+			get { return this.dataType ?? (this.propertyDescriptor != null ? this.propertyDescriptor.PropertyType : typeof(object)); }
+			set { this.dataType = value; }
+		}
+
+		/// <summary>The value list that maps values to display texts.</summary>
+		public IValueList ValueList
+		{
+			get { return this.valueList; }
+			set
+			{
+				this.valueList = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>The appearance cells get from their value (conditional formatting).</summary>
+		public IValueAppearance ValueBasedAppearance
+		{
+			get { return this.valueBasedAppearance; }
+			set
+			{
+				this.valueBasedAppearance = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>How the filter row cell of the column edits its operand.</summary>
+		public FilterOperandStyle FilterOperandStyle { get; set; }
+
+		/// <summary>Whether the column can be filtered (Default: the override's setting).</summary>
+		public DefaultableBoolean AllowRowFiltering { get; set; }
+
+		/// <summary>The format of the values' text (IFormattable format string).</summary>
+		public string Format { get; set; }
+
+		/// <summary>The appearance of the column's cells.</summary>
+		public Appearance CellAppearance
+		{
+			get { return this.cellAppearance ?? (this.cellAppearance = new Appearance()); }
+			set { this.cellAppearance = value; }
+		}
+
+		/// <summary>The width in pixels.</summary>
+		public int Width
+		{
+			get { return this.width; }
+			set
+			{
+				this.width = Math.Max(1, value);
+				this.Dirty();
+			}
+		}
+
+		/// <summary>Whether the column is hidden.</summary>
+		public bool Hidden
+		{
+			get { return this.hidden; }
+			set
+			{
+				this.hidden = value;
+				this.Dirty();
+			}
+		}
+
+		/// <summary>The column's formula (not evaluated by the stand-in's grid).</summary>
+		public string Formula
+		{
+			get { return this.formula; }
+			set { this.formula = value; }
+		}
+
+		/// <summary>The grid's calc manager, or null.</summary>
+		public IUltraCalcManager CalcManager
+		{
+			get { return this.Layout.Grid != null ? this.Layout.Grid.CalcManager : null; }
+		}
+
+		/// <summary>The calc reference of the column.</summary>
+		public IUltraCalcReference Reference
+		{
+			get { return this.reference ?? (this.reference = new ColumnReference(this)); }
+		}
+
+		internal bool HasCellAppearance
+		{
+			get { return this.cellAppearance != null; }
+		}
+
+		internal PropertyDescriptor PropertyDescriptor
+		{
+			get { return this.propertyDescriptor; }
+		}
+
+		internal bool AllowRowFilteringResolved
+		{
+			get { return this.AllowRowFiltering == DefaultableBoolean.Default ? this.band.AllowRowFilteringResolved : this.AllowRowFiltering == DefaultableBoolean.True; }
+		}
+
+		/// <summary>Returns the font of the column's cells (a new font the caller disposes).</summary>
+		public Font GetResolvedFont()
+		{
+			Control grid = this.Layout.Grid;
+			return (Font)(grid != null ? grid.Font : Control.DefaultFont).Clone();
+		}
+
+		/// <summary>Returns the text shown for a value: the value list's display text, or the formatted value.</summary>
+		public string GetDisplayText(object value)
+		{
+			if (value == null || value is DBNull)
+				return string.Empty;
+
+			ValueList list = this.valueList as ValueList;
+			if (list != null)
+			{
+				foreach (ValueListItem item in list.ValueListItems)
+				{
+					if (Equals(item.DataValue, value))
+						return item.DisplayText;
+				}
+			}
+
+			if (value is DateTime && string.IsNullOrEmpty(this.Format) && ((DateTime)value).TimeOfDay == TimeSpan.Zero)
+				return ((DateTime)value).ToShortDateString();
+
+			IFormattable formattable = value as IFormattable;
+			return formattable != null ? formattable.ToString(this.Format, null) : value.ToString();
+		}
+
+		private void Dirty()
+		{
+			if (this.Layout.Grid != null)
+				this.Layout.Grid.DirtyLayout();
+		}
+
+		private sealed class ColumnReference : IUltraCalcReference
+		{
+			private readonly UltraGridColumn column;
+
+			internal ColumnReference(UltraGridColumn column)
+			{
+				this.column = column;
+			}
+
+			public string AbsoluteName
+			{
+				get { return "//" + (this.column.Layout.Grid != null ? this.column.Layout.Grid.Name : "Grid") + "/" + this.column.Band.Key + "/" + this.column.Key; }
+			}
+
+			public object Context
+			{
+				get { return this.column; }
+			}
+		}
+	}
+
+	#endregion // Columns
+}

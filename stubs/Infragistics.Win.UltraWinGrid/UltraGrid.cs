@@ -1,0 +1,1047 @@
+// Stand-in for the vendor grid control, written from the callers in src/. Not the vendor's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win.CalcEngine;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+	#region Events
+
+	/// <summary>Arguments of InitializeLayout.</summary>
+	public class InitializeLayoutEventArgs : EventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public InitializeLayoutEventArgs(UltraGridLayout layout)
+		{
+			this.Layout = layout;
+		}
+
+		/// <summary>The layout.</summary>
+		public UltraGridLayout Layout { get; private set; }
+	}
+
+	/// <summary>Handles InitializeLayout.</summary>
+	public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
+
+	/// <summary>Arguments of InitializeRow.</summary>
+	public class InitializeRowEventArgs : EventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public InitializeRowEventArgs(UltraGridRow row, bool reInitialize)
+		{
+			this.Row = row;
+			this.ReInitialize = reInitialize;
+		}
+
+		/// <summary>The row.</summary>
+		public UltraGridRow Row { get; private set; }
+
+		/// <summary>Whether the row was initialized before.</summary>
+		public bool ReInitialize { get; private set; }
+	}
+
+	/// <summary>Handles InitializeRow.</summary>
+	public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
+
+	/// <summary>Arguments of row events.</summary>
+	public class RowEventArgs : EventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public RowEventArgs(UltraGridRow row)
+		{
+			this.Row = row;
+		}
+
+		/// <summary>The row.</summary>
+		public UltraGridRow Row { get; private set; }
+	}
+
+	/// <summary>Handles row events.</summary>
+	public delegate void RowEventHandler(object sender, RowEventArgs e);
+
+	/// <summary>Arguments of cancelable row events.</summary>
+	public class CancelableRowEventArgs : CancelEventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public CancelableRowEventArgs(UltraGridRow row)
+		{
+			this.Row = row;
+		}
+
+		/// <summary>The row.</summary>
+		public UltraGridRow Row { get; private set; }
+	}
+
+	/// <summary>Handles cancelable row events.</summary>
+	public delegate void CancelableRowEventHandler(object sender, CancelableRowEventArgs e);
+
+	/// <summary>Arguments of AfterRowFilterChanged.</summary>
+	public class AfterRowFilterChangedEventArgs : EventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public AfterRowFilterChangedEventArgs(UltraGridColumn column, ColumnFilter newColumnFilter)
+		{
+			this.Column = column;
+			this.NewColumnFilter = newColumnFilter;
+		}
+
+		/// <summary>The column.</summary>
+		public UltraGridColumn Column { get; private set; }
+
+		/// <summary>The column's filter now.</summary>
+		public ColumnFilter NewColumnFilter { get; private set; }
+	}
+
+	/// <summary>Handles AfterRowFilterChanged.</summary>
+	public delegate void AfterRowFilterChangedEventHandler(object sender, AfterRowFilterChangedEventArgs e);
+
+	/// <summary>Arguments of BeforeCustomRowFilterDialog: the dialog about to be shown.</summary>
+	public class BeforeCustomRowFilterDialogEventArgs : CancelEventArgs
+	{
+		/// <summary>Creates the arguments.</summary>
+		public BeforeCustomRowFilterDialogEventArgs(CustomRowFiltersDialog dialog)
+		{
+			this.CustomRowFiltersDialog = dialog;
+		}
+
+		/// <summary>The dialog.</summary>
+		public CustomRowFiltersDialog CustomRowFiltersDialog { get; private set; }
+	}
+
+	/// <summary>Handles BeforeCustomRowFilterDialog.</summary>
+	public delegate void BeforeCustomRowFilterDialogEventHandler(object sender, BeforeCustomRowFilterDialogEventArgs e);
+
+	#endregion // Events
+
+	#region UltraGridBase
+
+	/// <summary>
+	/// The plain stand-in grid: binds a list (whose items may hold child lists), shows the rows of the bands with
+	/// indented child rows, column headers with filter icons, an optional filter row, cells painted with the columns'
+	/// value-based appearances, and hosts per-row controls.
+	/// </summary>
+	public abstract partial class UltraGridBase : UltraControlBase
+	{
+		#region Members
+
+		private readonly UltraGridLayout layout;
+		private readonly RowScrollRegion activeRowScrollRegion;
+		private readonly VScrollBar scrollBar = new VScrollBar();
+		private readonly List<Control> hostedControls = new List<Control>();
+		private UltraGridUIElement mainElement;
+		private object dataSource;
+		private string dataMember = string.Empty;
+		private UltraGridRow activeRow;
+		private IUltraCalcManager calcManager;
+		private List<UltraGridRow> displayRows;
+		private int firstDisplayIndex;
+		private bool updatingScrollBar;
+
+		#endregion // Members
+
+		#region Constructor
+
+		/// <summary>Creates the grid.</summary>
+		protected UltraGridBase()
+		{
+			this.layout = new UltraGridLayout(this);
+			this.activeRowScrollRegion = new RowScrollRegion(this);
+			this.BackColor = SystemColors.Window;
+			this.scrollBar.Visible = false;
+			this.scrollBar.Dock = DockStyle.Right;
+			this.scrollBar.Scroll += new ScrollEventHandler(this.OnScrollBarScroll);
+			this.Controls.Add(this.scrollBar);
+			this.SetStyle(ControlStyles.Selectable, true);
+			this.Size = new Size(300, 200);
+		}
+
+		#endregion // Constructor
+
+		#region Events
+
+		/// <summary>Raised after binding, when the bands and columns are made.</summary>
+		public event InitializeLayoutEventHandler InitializeLayout;
+
+		/// <summary>Raised for every new row.</summary>
+		public event InitializeRowEventHandler InitializeRow;
+
+		/// <summary>Raised before the active row changes.</summary>
+		public event CancelableRowEventHandler BeforeRowActivate;
+
+		/// <summary>Raised after the active row changed.</summary>
+		public event EventHandler AfterRowActivate;
+
+		/// <summary>Raised after a row was expanded.</summary>
+		public event RowEventHandler AfterRowExpanded;
+
+		/// <summary>Raised after a row was collapsed.</summary>
+		public event RowEventHandler AfterRowCollapsed;
+
+		/// <summary>Raised after a column filter changed.</summary>
+		public event AfterRowFilterChangedEventHandler AfterRowFilterChanged;
+
+		/// <summary>Raised before the custom filter dialog is shown.</summary>
+		public event BeforeCustomRowFilterDialogEventHandler BeforeCustomRowFilterDialog;
+
+		#endregion // Events
+
+		#region Properties
+
+		/// <summary>The layout: bands, override, value lists.</summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public UltraGridLayout DisplayLayout
+		{
+			get { return this.layout; }
+		}
+
+		/// <summary>The root rows.</summary>
+		[Browsable(false)]
+		public RowsCollection Rows
+		{
+			get { return this.layout.Rows; }
+		}
+
+		/// <summary>The bound list, list source, data set or data table.</summary>
+		[DefaultValue(null)]
+		public object DataSource
+		{
+			get { return this.dataSource; }
+			set { this.SetDataBinding(value, this.dataMember); }
+		}
+
+		/// <summary>The list of the data source to bind (e.g. a table of a data set).</summary>
+		[DefaultValue("")]
+		public string DataMember
+		{
+			get { return this.dataMember; }
+			set { this.SetDataBinding(this.dataSource, value); }
+		}
+
+		/// <summary>The active row, or null.</summary>
+		[Browsable(false)]
+		public UltraGridRow ActiveRow
+		{
+			get { return this.activeRow; }
+			set
+			{
+				if (this.activeRow == value)
+					return;
+
+				if (value != null)
+				{
+					CancelableRowEventHandler before = this.BeforeRowActivate;
+					if (before != null)
+					{
+						CancelableRowEventArgs args = new CancelableRowEventArgs(value);
+						before(this, args);
+						if (args.Cancel)
+							return;
+					}
+				}
+
+				this.activeRow = value;
+				if (value != null)
+					this.activeRowScrollRegion.ScrollRowIntoView(value);
+
+				this.DirtyLayout();
+				EventHandler after = this.AfterRowActivate;
+				if (after != null)
+					after(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>The scroll region of the rows.</summary>
+		[Browsable(false)]
+		public RowScrollRegion ActiveRowScrollRegion
+		{
+			get { return this.activeRowScrollRegion; }
+		}
+
+		/// <summary>The calc manager formulas are evaluated with, or null.</summary>
+		[DefaultValue(null)]
+		public IUltraCalcManager CalcManager
+		{
+			get { return this.calcManager; }
+			set { this.calcManager = value; }
+		}
+
+		/// <summary>The grid's main element.</summary>
+		protected override ControlUIElementBase ControlUIElement
+		{
+			get
+			{
+				if (this.mainElement == null)
+					this.mainElement = new UltraGridUIElement(this);
+
+				return this.mainElement;
+			}
+		}
+
+		internal UltraGridUIElement MainElement
+		{
+			get { return (UltraGridUIElement)this.ControlUIElement; }
+		}
+
+		internal VScrollBar ScrollBar
+		{
+			get { return this.scrollBar; }
+		}
+
+		internal int FirstDisplayIndex
+		{
+			get { return this.firstDisplayIndex; }
+			set
+			{
+				int max = this.GetMaxFirstDisplayIndex();
+				int index = Math.Max(0, Math.Min(value, max));
+				if (index == this.firstDisplayIndex)
+					return;
+
+				this.firstDisplayIndex = index;
+				this.DirtyLayout();
+			}
+		}
+
+		#endregion // Properties
+
+		#region Binding
+
+		/// <summary>Binds the grid to a data source and member; the bands and columns are made from the items' properties.</summary>
+		public void SetDataBinding(object dataSource, string dataMember)
+		{
+			this.dataSource = dataSource;
+			this.dataMember = dataMember ?? string.Empty;
+			this.activeRow = null;
+			this.firstDisplayIndex = 0;
+			foreach (Control control in this.hostedControls.ToArray())
+				this.UnhostControl(control);
+
+			IList list = null;
+			if (dataSource != null)
+			{
+				object resolved = ListBindingHelper.GetList(dataSource, this.dataMember.Length > 0 ? this.dataMember : null);
+				IListSource listSource = resolved as IListSource;
+				list = listSource != null ? listSource.GetList() : resolved as IList;
+			}
+
+			this.layout.Bind(list, this.dataMember);
+			if (list != null)
+			{
+				InitializeLayoutEventHandler handler = this.InitializeLayout;
+				if (handler != null)
+					handler(this, new InitializeLayoutEventArgs(this.layout));
+
+				this.layout.Rows.Refresh(RefreshRow.ReloadData, false);
+			}
+
+			this.DirtyLayout();
+		}
+
+		#endregion // Binding
+
+		#region Filtering
+
+		/// <summary>
+		/// Does what clicking a column's filter icon does: builds the filter list of the column's values and shows the
+		/// filter UI provider's menu for it (or, with no provider, the custom filter dialog).
+		/// </summary>
+		public void ShowColumnFilterDropDown(UltraGridColumn column, RowsCollection rows, Rectangle exclusionRect)
+		{
+			if (column == null)
+				throw new ArgumentNullException("column");
+
+			rows = rows ?? this.Rows;
+			ColumnFilter filter = column.Band.RowFilterModeResolved == RowFilterMode.SiblingRowsOnly ? rows.ColumnFilters[column] : column.Band.ColumnFilters[column];
+			IFilterUIProvider provider = column.Band.FilterUIProviderResolved;
+			if (provider != null)
+			{
+				provider.Show(filter, rows, exclusionRect, this.GetFilterValueList(column, rows));
+				return;
+			}
+
+			ColumnFilter edited = filter.Clone();
+			if (UltraGridBase.ShowCustomFilterDialogHelper(edited, rows))
+				UltraGridFilterRow.ApplyNewFiltersHelper(filter, edited, rows.FilterRow, true, rows);
+		}
+
+		/// <summary>Shows the filter drop-down of a column of the root band below its header.</summary>
+		public void ShowColumnFilterDropDown(UltraGridColumn column)
+		{
+			Rectangle rect = Rectangle.Empty;
+			UIElement header = this.MainElement.GetDescendant(typeof(ColumnHeaderUIElement), column);
+			if (header != null)
+				rect = this.RectangleToScreen(header.Rect);
+
+			this.ShowColumnFilterDropDown(column, this.Rows, rect);
+		}
+
+		/// <summary>
+		/// The filter list of a column as the grid gives it to the filter UI provider: (Select All), (Blanks), the distinct
+		/// values sorted, and (Errors) / (NonErrors) when a cell has a data error. With the provider's
+		/// OperandListFilterBehavior NoCascading all rows count; otherwise only those passing the other columns' filters.
+		/// </summary>
+		public ValueList GetFilterValueList(UltraGridColumn column, RowsCollection rows)
+		{
+			rows = rows ?? this.Rows;
+			IFilterUIProviderEx providerEx = column.Band.FilterUIProviderResolved as IFilterUIProviderEx;
+			bool cascading = providerEx == null || providerEx.OperandListFilterBehaviorResolved != OperandListFilterBehavior.NoCascading;
+			ValueList list = new ValueList();
+			list.ValueListItems.Add(new FilterValueListItem(null, Resources.GetString("RowFilterDropDownAllItem")));
+			list.ValueListItems.Add(new FilterValueListItem(BlanksClass.Value, Resources.GetString("RowFilterDropDownBlanksItem")));
+
+			SortedList<object, string> values = new SortedList<object, string>(new ValueSorter());
+			bool hasErrors = false;
+			IEnumerable<UltraGridRow> source = column.Band.RowFilterModeResolved == RowFilterMode.SiblingRowsOnly || rows.ParentRow == null ? (IEnumerable<UltraGridRow>)rows : this.GetBandRows(column.Band);
+			foreach (UltraGridRow row in source)
+			{
+				if (row.Hidden || (cascading && !this.PassesOtherFilters(row, column)))
+					continue;
+
+				if (row.HasDataError(column))
+				{
+					hasErrors = true;
+					continue;
+				}
+
+				object value = row.GetCellValue(column);
+				if (ValueComparison.IsBlank(value) || values.ContainsKey(value))
+					continue;
+
+				values.Add(value, column.GetDisplayText(value));
+			}
+
+			foreach (KeyValuePair<object, string> pair in values)
+				list.ValueListItems.Add(pair.Key, pair.Value);
+
+			if (hasErrors)
+			{
+				list.ValueListItems.Add(new FilterValueListItem(ErrorsClass.Value, Resources.GetString("RowFilterDropDownErrorsItem")));
+				list.ValueListItems.Add(new FilterValueListItem(NonErrorsClass.Value, Resources.GetString("RowFilterDropDownNonErrorsItem")));
+			}
+
+			return list;
+		}
+
+		/// <summary>
+		/// Shows the grid's custom filter dialog on a column filter; on OK the dialog's conditions are in the filter and true is returned.
+		/// </summary>
+		public static bool ShowCustomFilterDialogHelper(ColumnFilter columnFilter, RowsCollection rows)
+		{
+			if (columnFilter == null)
+				throw new ArgumentNullException("columnFilter");
+
+			UltraGridBase grid = columnFilter.Column != null ? columnFilter.Column.Layout.Grid : null;
+			using (CustomRowFiltersDialog dialog = new CustomRowFiltersDialog(columnFilter, rows))
+			{
+				if (grid != null)
+				{
+					BeforeCustomRowFilterDialogEventHandler handler = grid.BeforeCustomRowFilterDialog;
+					if (handler != null)
+					{
+						BeforeCustomRowFilterDialogEventArgs args = new BeforeCustomRowFilterDialogEventArgs(dialog);
+						handler(grid, args);
+						if (args.Cancel)
+							return false;
+					}
+				}
+
+				Form owner = grid != null ? grid.FindForm() : null;
+				return (owner != null && owner.Visible ? dialog.ShowDialog(owner) : dialog.ShowDialog()) == DialogResult.OK;
+			}
+		}
+
+		internal IEnumerable<UltraGridRow> GetBandRows(UltraGridBand band)
+		{
+			List<UltraGridRow> result = new List<UltraGridRow>();
+			this.CollectBandRows(this.Rows, band, result);
+			return result;
+		}
+
+		private void CollectBandRows(RowsCollection rows, UltraGridBand band, List<UltraGridRow> result)
+		{
+			if (rows == null)
+				return;
+
+			if (rows.Band == band)
+			{
+				result.AddRange(rows);
+				return;
+			}
+
+			foreach (UltraGridRow row in rows)
+			{
+				ChildBandsCollection childBands = row.ChildBands;
+				if (childBands == null)
+					continue;
+
+				foreach (UltraGridChildBand childBand in childBands)
+					this.CollectBandRows(childBand.Rows, band, result);
+			}
+		}
+
+		private bool PassesOtherFilters(UltraGridRow row, UltraGridColumn column)
+		{
+			ColumnFiltersCollection filters = row.Band.RowFilterModeResolved == RowFilterMode.SiblingRowsOnly ? row.ParentCollection.ColumnFilters : row.Band.ColumnFilters;
+			foreach (ColumnFilter filter in filters)
+			{
+				if (filter.Column != column && !filter.MeetsCriteria(row))
+					return false;
+			}
+
+			return true;
+		}
+
+		internal void RaiseAfterRowFilterChanged(ColumnFilter filter)
+		{
+			AfterRowFilterChangedEventHandler handler = this.AfterRowFilterChanged;
+			if (handler != null)
+				handler(this, new AfterRowFilterChangedEventArgs(filter.Column, filter));
+		}
+
+		#endregion // Filtering
+
+		#region Layout
+
+		/// <summary>Makes the grid lay out and paint its rows again.</summary>
+		internal void DirtyLayout()
+		{
+			this.displayRows = null;
+			if (this.mainElement != null)
+				this.mainElement.DirtyChildElements(false);
+
+			this.Invalidate();
+		}
+
+		/// <summary>The rows shown in order: rows, the child rows of expanded rows, and summary footer rows.</summary>
+		internal List<UltraGridRow> DisplayRows
+		{
+			get
+			{
+				if (this.displayRows == null)
+				{
+					this.displayRows = new List<UltraGridRow>();
+					if (this.Rows != null)
+						this.AddDisplayRows(this.Rows, this.displayRows);
+				}
+
+				return this.displayRows;
+			}
+		}
+
+		private void AddDisplayRows(RowsCollection rows, List<UltraGridRow> result)
+		{
+			if (rows.Band.Hidden)
+				return;
+
+			foreach (UltraGridRow row in rows.GetVisibleRows())
+			{
+				result.Add(row);
+				if (row is UltraGridSummaryRow || !row.Expanded || row.ChildBands == null)
+					continue;
+
+				foreach (UltraGridChildBand childBand in row.ChildBands)
+					this.AddDisplayRows(childBand.Rows, result);
+			}
+		}
+
+		internal int GetMaxFirstDisplayIndex()
+		{
+			List<UltraGridRow> rows = this.DisplayRows;
+			int available = this.MainElement.RowAreaHeight;
+			int height = 0;
+			for (int i = rows.Count - 1; i >= 0; i--)
+			{
+				height += UltraGridUIElement.GetRowHeight(rows[i]);
+				if (height > available)
+					return Math.Min(rows.Count - 1, i + 1);
+			}
+
+			return 0;
+		}
+
+		internal void UpdateScrollBar(int visibleCount)
+		{
+			List<UltraGridRow> rows = this.DisplayRows;
+			bool needed = this.GetMaxFirstDisplayIndex() > 0 || this.firstDisplayIndex > 0;
+			this.updatingScrollBar = true;
+			try
+			{
+				if (this.scrollBar.Visible != needed)
+					this.scrollBar.Visible = needed;
+
+				if (needed)
+				{
+					this.scrollBar.Minimum = 0;
+					this.scrollBar.LargeChange = Math.Max(1, visibleCount);
+					this.scrollBar.Maximum = Math.Max(0, rows.Count - 1);
+					this.scrollBar.Value = Math.Min(this.firstDisplayIndex, this.scrollBar.Maximum);
+				}
+			}
+			finally
+			{
+				this.updatingScrollBar = false;
+			}
+		}
+
+		private void OnScrollBarScroll(object sender, ScrollEventArgs e)
+		{
+			if (!this.updatingScrollBar)
+				this.FirstDisplayIndex = e.NewValue;
+		}
+
+		internal UIElement FindRowElement(UltraGridRow row)
+		{
+			return this.MainElement.GetDescendant(typeof(RowUIElement), row);
+		}
+
+		internal void RaiseInitializeRow(UltraGridRow row, bool reInitialize)
+		{
+			InitializeRowEventHandler handler = this.InitializeRow;
+			if (handler != null)
+				handler(this, new InitializeRowEventArgs(row, reInitialize));
+		}
+
+		internal void RaiseRowExpansionChanged(UltraGridRow row)
+		{
+			RowEventHandler handler = row.Expanded ? this.AfterRowExpanded : this.AfterRowCollapsed;
+			if (handler != null)
+				handler(this, new RowEventArgs(row));
+		}
+
+		#endregion // Layout
+
+		#region Hosted controls
+
+		internal void HostControl(UltraGridRow row, Control control)
+		{
+			if (!this.hostedControls.Contains(control))
+				this.hostedControls.Add(control);
+
+			control.Visible = false;
+			if (control.Parent != this)
+				this.Controls.Add(control);
+
+			control.Enter += new EventHandler(this.OnHostedControlEnter);
+			HookMouseDown(control, true, this.OnHostedControlMouseDown);
+		}
+
+		internal void UnhostControl(Control control)
+		{
+			this.hostedControls.Remove(control);
+			control.Enter -= new EventHandler(this.OnHostedControlEnter);
+			HookMouseDown(control, false, this.OnHostedControlMouseDown);
+			if (control.Parent == this)
+				this.Controls.Remove(control);
+		}
+
+		internal void PositionHostedControls(Dictionary<UltraGridRow, Rectangle> shown)
+		{
+			foreach (Control control in this.hostedControls.ToArray())
+			{
+				UltraGridRow row = this.FindHostingRow(control, shown.Keys);
+				Rectangle rect;
+				if (row != null && shown.TryGetValue(row, out rect))
+				{
+					rect.Inflate(-1, -1);
+					if (control.Bounds != rect)
+						control.Bounds = rect;
+
+					if (!control.Visible)
+						control.Visible = true;
+				}
+				else if (control.Visible)
+					control.Visible = false;
+			}
+		}
+
+		private UltraGridRow FindHostingRow(Control control, IEnumerable<UltraGridRow> rows)
+		{
+			foreach (UltraGridRow row in rows)
+			{
+				if (row.HostedControl == control)
+					return row;
+			}
+
+			return null;
+		}
+
+		private UltraGridRow FindRowOfControl(object sender)
+		{
+			for (Control control = sender as Control; control != null && control != this; control = control.Parent)
+			{
+				foreach (UltraGridRow row in this.DisplayRows)
+				{
+					if (row.HostedControl == control)
+						return row;
+				}
+			}
+
+			return null;
+		}
+
+		private void OnHostedControlEnter(object sender, EventArgs e)
+		{
+			UltraGridRow row = this.FindRowOfControl(sender);
+			if (row != null)
+				row.Activate();
+		}
+
+		private void OnHostedControlMouseDown(object sender, MouseEventArgs e)
+		{
+			this.OnHostedControlEnter(sender, e);
+		}
+
+		private static void HookMouseDown(Control control, bool hook, MouseEventHandler handler)
+		{
+			if (hook)
+				control.MouseDown += handler;
+			else
+				control.MouseDown -= handler;
+
+			foreach (Control child in control.Controls)
+				HookMouseDown(child, hook, handler);
+		}
+
+		#endregion // Hosted controls
+
+		#region Drag and drop
+
+		/// <summary>
+		/// A plain drag loop in place of the system's: while a mouse button is down it raises QueryContinueDrag and
+		/// DragOver (screen coordinates) on the grid; Esc (or a handler's Cancel) cancels, releasing the button drops
+		/// (DragDrop is raised). Returns the effect, None when cancelled.
+		/// </summary>
+		public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+		{
+			DataObject dataObject = data as DataObject ?? new DataObject(data);
+			Point lastPosition = new Point(int.MinValue, int.MinValue);
+			DragDropEffects effect = DragDropEffects.None;
+			bool escapeWasDown = false;
+			this.Capture = true;
+			try
+			{
+				while (true)
+				{
+					Application.DoEvents();
+					if (this.IsDisposed)
+						return DragDropEffects.None;
+
+					bool escapeDown = EscapeKeyFilter.TakeEscape();
+					escapeWasDown |= escapeDown;
+					QueryContinueDragEventArgs query = new QueryContinueDragEventArgs((int)Control.MouseButtons, escapeWasDown,
+						escapeWasDown ? DragAction.Cancel : Control.MouseButtons == MouseButtons.None ? DragAction.Drop : DragAction.Continue);
+					this.OnQueryContinueDrag(query);
+					if (query.Action == DragAction.Cancel)
+						return DragDropEffects.None;
+
+					Point position = Control.MousePosition;
+					if (query.Action == DragAction.Drop)
+					{
+						DragEventArgs drop = new DragEventArgs(dataObject, (int)Control.ModifierKeys, position.X, position.Y, allowedEffects, effect == DragDropEffects.None ? allowedEffects & DragDropEffects.Move : effect);
+						this.OnDragDrop(drop);
+						return drop.Effect;
+					}
+
+					if (position != lastPosition)
+					{
+						lastPosition = position;
+						DragEventArgs over = new DragEventArgs(dataObject, (int)Control.ModifierKeys, position.X, position.Y, allowedEffects, allowedEffects & DragDropEffects.Move);
+						this.OnDragOver(over);
+						effect = over.Effect;
+						this.OnGiveFeedback(new GiveFeedbackEventArgs(effect, true));
+					}
+
+					System.Threading.Thread.Sleep(10);
+				}
+			}
+			finally
+			{
+				this.Capture = false;
+			}
+		}
+
+		/// <summary>Notes Esc key presses for the drag loop.</summary>
+		private sealed class EscapeKeyFilter : IMessageFilter
+		{
+			private static readonly EscapeKeyFilter instance = new EscapeKeyFilter();
+			private static bool added;
+			private static bool escapePressed;
+
+			internal static bool TakeEscape()
+			{
+				if (!added)
+				{
+					Application.AddMessageFilter(instance);
+					added = true;
+				}
+
+				bool pressed = escapePressed;
+				escapePressed = false;
+				return pressed;
+			}
+
+			public bool PreFilterMessage(ref Message m)
+			{
+				if (m.Msg == 0x0100 && m.WParam.ToInt64() == 0x1B)
+					escapePressed = true;
+
+				return false;
+			}
+		}
+
+		#endregion // Drag and drop
+
+		#region Control overrides
+
+		/// <summary>Activates the row under the mouse and focuses the grid.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (this.CanFocus && !this.ContainsFocus)
+				this.Focus();
+
+			base.OnMouseDown(e);
+		}
+
+		/// <summary>Scrolls three rows per wheel notch.</summary>
+		protected override void OnMouseWheel(MouseEventArgs e)
+		{
+			base.OnMouseWheel(e);
+			this.FirstDisplayIndex -= Math.Sign(e.Delta) * 3;
+		}
+
+		/// <summary>Up and Down move the active row; Left and Right collapse and expand it.</summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (e.Handled)
+				return;
+
+			List<UltraGridRow> rows = this.DisplayRows.FindAll(r => !(r is UltraGridSummaryRow));
+			int index = this.activeRow != null ? rows.IndexOf(this.activeRow) : -1;
+			switch (e.KeyCode)
+			{
+				case Keys.Up:
+					if (index > 0)
+						rows[index - 1].Activate();
+					else if (index < 0 && rows.Count > 0)
+						rows[0].Activate();
+					e.Handled = true;
+					break;
+				case Keys.Down:
+					if (index + 1 < rows.Count)
+						rows[index + 1].Activate();
+					e.Handled = true;
+					break;
+				case Keys.Left:
+				case Keys.Right:
+					if (this.activeRow != null)
+						this.activeRow.Expanded = e.KeyCode == Keys.Right;
+					e.Handled = true;
+					break;
+			}
+		}
+
+		/// <summary>The arrow keys are the grid's.</summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			Keys key = keyData & Keys.KeyCode;
+			return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || base.IsInputKey(keyData);
+		}
+
+		/// <summary>Lays the rows out again for the new size.</summary>
+		protected override void OnResize(EventArgs e)
+		{
+			this.displayRows = null;
+			base.OnResize(e);
+		}
+
+		#endregion // Control overrides
+
+		private sealed class ValueSorter : IComparer<object>
+		{
+			public int Compare(object x, object y)
+			{
+				if (x is IComparable && x.GetType() == y.GetType())
+					return ((IComparable)x).CompareTo(y);
+
+				return string.Compare(Convert.ToString(x), Convert.ToString(y), StringComparison.CurrentCultureIgnoreCase);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The grid.
+	/// </summary>
+	[ToolboxItem(true)]
+	public class UltraGrid : UltraGridBase
+	{
+	}
+
+	#endregion // UltraGridBase
+
+	#region RowScrollRegion
+
+	/// <summary>Scroll actions.</summary>
+	public enum RowScrollAction
+	{
+		LineUp,
+		LineDown,
+		PageUp,
+		PageDown,
+		Top,
+		Bottom
+	}
+
+	/// <summary>
+	/// The scroll region of the grid's rows.
+	/// </summary>
+	public class RowScrollRegion
+	{
+		private readonly UltraGridBase grid;
+
+		internal RowScrollRegion(UltraGridBase grid)
+		{
+			this.grid = grid;
+		}
+
+		/// <summary>The rows in view now.</summary>
+		public VisibleRowsCollection VisibleRows
+		{
+			get
+			{
+				UIElement region = this.grid.MainElement.GetDescendant(typeof(RowColRegionIntersectionUIElement));
+				List<VisibleRow> rows = new List<VisibleRow>();
+				if (region != null)
+				{
+					foreach (UIElement child in region.ChildElements)
+					{
+						if (child is RowUIElement)
+							rows.Add(new VisibleRow(((RowUIElement)child).Row));
+						else if (child is SummaryFooterUIElement)
+							rows.Add(new VisibleRow(((SummaryFooterUIElement)child).Rows.SummaryRow));
+					}
+				}
+
+				return new VisibleRowsCollection(rows);
+			}
+		}
+
+		/// <summary>The first row in view.</summary>
+		public UltraGridRow FirstRow
+		{
+			get
+			{
+				List<UltraGridRow> rows = this.grid.DisplayRows;
+				int index = this.grid.FirstDisplayIndex;
+				return index < rows.Count ? rows[index] : null;
+			}
+			set
+			{
+				int index = this.grid.DisplayRows.IndexOf(value);
+				if (index >= 0)
+					this.grid.FirstDisplayIndex = index;
+			}
+		}
+
+		/// <summary>Scrolls the rows.</summary>
+		public void Scroll(RowScrollAction action)
+		{
+			int page = Math.Max(1, this.VisibleRows.Count - 1);
+			switch (action)
+			{
+				case RowScrollAction.LineUp: this.grid.FirstDisplayIndex--; break;
+				case RowScrollAction.LineDown: this.grid.FirstDisplayIndex++; break;
+				case RowScrollAction.PageUp: this.grid.FirstDisplayIndex -= page; break;
+				case RowScrollAction.PageDown: this.grid.FirstDisplayIndex += page; break;
+				case RowScrollAction.Top: this.grid.FirstDisplayIndex = 0; break;
+				default: this.grid.FirstDisplayIndex = int.MaxValue; break;
+			}
+		}
+
+		/// <summary>Scrolls so that the row is in view.</summary>
+		public void ScrollRowIntoView(UltraGridRow row)
+		{
+			List<UltraGridRow> rows = this.grid.DisplayRows;
+			int index = rows.IndexOf(row);
+			if (index < 0)
+				return;
+
+			if (index < this.grid.FirstDisplayIndex)
+			{
+				this.grid.FirstDisplayIndex = index;
+				return;
+			}
+
+			int available = this.grid.MainElement.RowAreaHeight;
+			int height = 0;
+			for (int i = index; i >= this.grid.FirstDisplayIndex; i--)
+				height += UltraGridUIElement.GetRowHeight(rows[i]);
+
+			if (height <= available)
+				return;
+
+			int first = index;
+			height = 0;
+			while (first >= 0 && height + UltraGridUIElement.GetRowHeight(rows[first]) <= available)
+			{
+				height += UltraGridUIElement.GetRowHeight(rows[first]);
+				first--;
+			}
+
+			this.grid.FirstDisplayIndex = Math.Min(index, first + 1);
+		}
+	}
+
+	/// <summary>The rows in view.</summary>
+	public class VisibleRowsCollection : IEnumerable<VisibleRow>
+	{
+		private readonly List<VisibleRow> rows;
+
+		internal VisibleRowsCollection(List<VisibleRow> rows)
+		{
+			this.rows = rows;
+		}
+
+		/// <summary>The number of rows in view.</summary>
+		public int Count
+		{
+			get { return this.rows.Count; }
+		}
+
+		/// <summary>The row in view at an index.</summary>
+		public VisibleRow this[int index]
+		{
+			get { return this.rows[index]; }
+		}
+
+		/// <summary>Enumerates the rows in view.</summary>
+		public IEnumerator<VisibleRow> GetEnumerator()
+		{
+			return this.rows.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+	}
+
+	/// <summary>A row in view.</summary>
+	public class VisibleRow
+	{
+		internal VisibleRow(UltraGridRow row)
+		{
+			this.Row = row;
+		}
+
+		/// <summary>The row.</summary>
+		public UltraGridRow Row { get; private set; }
+	}
+
+	#endregion // RowScrollRegion
+}
