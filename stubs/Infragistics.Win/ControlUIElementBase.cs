@@ -176,8 +176,9 @@ namespace Infragistics.Win
 
 		/// <summary>
 		/// Routes a mouse down to the element under the pointer and then to its ancestors until one handles it.
+		/// Returns whether an element handled it.
 		/// </summary>
-		public void ProcessMouseDown(MouseEventArgs e)
+		public bool ProcessMouseDown(MouseEventArgs e)
 		{
 			this.ProcessMouseMove(e);
 
@@ -204,14 +205,18 @@ namespace Infragistics.Win
 					break;
 				}
 			}
+
+			return this.captureElement != null;
 		}
 
 		/// <summary>
 		/// Routes a mouse up to the element with the capture (clicking it when the pointer is still over it),
-		/// or to the element under the pointer and its ancestors.
+		/// or to the element under the pointer and its ancestors. Returns whether an element had the capture or handled it.
 		/// </summary>
-		public void ProcessMouseUp(MouseEventArgs e)
+		public bool ProcessMouseUp(MouseEventArgs e)
 		{
+			bool handled = false;
+
 			UIElement capture = this.captureElement;
 			UIElement downElement = this.mouseDownElement;
 			this.captureElement = null;
@@ -219,6 +224,7 @@ namespace Infragistics.Win
 
 			if (capture != null && !capture.Disposed)
 			{
+				handled = true;
 				capture.RouteMouseUp(e);
 
 				if (!capture.Disposed && capture.Rect.Contains(e.Location) && capture.Enabled && e.Button == MouseButtons.Left)
@@ -231,7 +237,10 @@ namespace Infragistics.Win
 				for (UIElement target = element; target != null; target = target.Parent)
 				{
 					if (target.RouteMouseUp(e))
+					{
+						handled = true;
 						break;
+					}
 				}
 
 				if (element != null && element == downElement && element.Enabled && e.Button == MouseButtons.Left)
@@ -239,6 +248,7 @@ namespace Infragistics.Win
 			}
 
 			this.ProcessMouseMove(e);
+			return handled;
 		}
 
 		/// <summary>
