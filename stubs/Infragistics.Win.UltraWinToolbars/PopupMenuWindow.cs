@@ -173,6 +173,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			else
 				this.Show();
 
+			// The tools' elements exist as soon as the menu is shown.
+			this.surface.MainUIElement.VerifyChildElements();
 			this.surface.Focus();
 		}
 
@@ -196,6 +198,23 @@ namespace Infragistics.Win.UltraWinToolbars
 			instance.ShowAsSubMenu(this, itemRect);
 		}
 
+		private void FocusSurface()
+		{
+			if (!this.ContainsFocus)
+				this.Activate();
+
+			this.surface.Focus();
+		}
+
+		public void OnItemHover(ToolBase tool)
+		{
+			PopupMenuTool popup = tool as PopupMenuTool;
+			if (popup != null && tool.EnabledResolved)
+				this.OpenSubMenu(popup);
+			else if (this.childWindow != null)
+				this.childWindow.CloseMenu();
+		}
+
 		public void CloseMenu()
 		{
 			if (this.closing)
@@ -207,7 +226,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.childWindow.CloseMenu();
 
 			if (this.parentWindow != null && this.parentWindow.childWindow == this)
+			{
 				this.parentWindow.childWindow = null;
+
+				if (this.ContainsFocus && this.parentWindow.Visible)
+					this.parentWindow.FocusSurface();
+			}
 
 			// Hosted controls are given back before the window goes away.
 			foreach (Control control in new List<Control>(this.surface.HostedControls))
@@ -285,9 +309,9 @@ namespace Infragistics.Win.UltraWinToolbars
 				if (!control.ContainsFocus)
 					control.Focus();
 			}
-			else if (newWindow.Visible && !newWindow.surface.Focused && newWindow.ContainsFocus)
+			else if (newWindow.Visible && !newWindow.surface.Focused)
 			{
-				newWindow.surface.Focus();
+				newWindow.FocusSurface();
 			}
 		}
 
@@ -713,6 +737,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			if (this.tool.EnabledResolved && !(this.tool is LabelTool))
 				this.tool.IsActiveTool = true;
+
+			PopupMenuSurface surface = this.Control as PopupMenuSurface;
+			if (surface != null)
+				surface.Window.OnItemHover(this.tool);
 
 			this.Invalidate();
 		}
