@@ -168,7 +168,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.parentWindow.childWindow = this;
 
 			Form owner = this.parentWindow ?? (this.sourceControl != null ? this.sourceControl.FindForm() : null);
-			if (owner != null && !owner.IsDisposed && owner != this)
+			if (owner != null && !owner.IsDisposed && owner.Visible && owner != this)
 				this.Show(owner);
 			else
 				this.Show();

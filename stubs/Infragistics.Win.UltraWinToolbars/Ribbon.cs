@@ -17,6 +17,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private ApplicationMenu applicationMenu;
 		private ApplicationMenu2010 applicationMenu2010;
 		private RibbonTab selectedTab;
+		private bool visible;
 
 		internal Ribbon(UltraToolbarsManager manager)
 		{
@@ -34,8 +35,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.manager; }
 		}
 
-		/// <summary>True shows the ribbon.</summary>
-		public bool Visible { get; set; }
+		/// <summary>True shows the ribbon (in a top dock area of the manager's container).</summary>
+		public bool Visible
+		{
+			get { return this.visible; }
+			set
+			{
+				this.visible = value;
+
+				if (value && this.manager != null)
+					this.manager.EnsureRibbonDockArea();
+			}
+		}
 
 		/// <summary>The caption of the ribbon.</summary>
 		public string Caption { get; set; }

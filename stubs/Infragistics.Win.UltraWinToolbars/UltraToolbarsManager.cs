@@ -121,24 +121,30 @@ namespace Infragistics.Win.UltraWinToolbars
 			set
 			{
 				this.dockWithinContainer = value;
-
-				if (value == null || !this.ShouldCreateDockingAreas || !this.ribbon.Visible)
-					return;
-
-				foreach (Control child in value.Controls)
-				{
-					UltraToolbarsDockArea existing = child as UltraToolbarsDockArea;
-					if (existing != null && existing.ToolbarsManager == this)
-						return;
-				}
-
-				UltraToolbarsDockArea area = new UltraToolbarsDockArea();
-				area.Height = 130;
-				area.DockedPosition = DockedPosition.Top;
-				area.ToolbarsManager = this;
-				value.Controls.Add(area);
+				this.EnsureRibbonDockArea();
 			}
 		}
+
+		internal void EnsureRibbonDockArea()
+		{
+			Control container = this.dockWithinContainer;
+			if (container == null || !this.ShouldCreateDockingAreas || !this.ribbon.Visible)
+				return;
+
+			foreach (Control child in container.Controls)
+			{
+				UltraToolbarsDockArea existing = child as UltraToolbarsDockArea;
+				if (existing != null && existing.ToolbarsManager == this)
+					return;
+			}
+
+			UltraToolbarsDockArea area = new UltraToolbarsDockArea();
+			area.Height = 130;
+			area.DockedPosition = DockedPosition.Top;
+			area.ToolbarsManager = this;
+			container.Controls.Add(area);
+		}
+
 
 		/// <summary>Clears DockWithinContainer.</summary>
 		public void ResetDockWithinContainer()
