@@ -296,59 +296,15 @@ namespace Infragistics.Win.Misc
 	#region UltraButton
 
 	/// <summary>
-	/// A push button; it can be a form's accept or cancel button.
+	/// A push button.
 	/// </summary>
-	public class UltraButton : UltraButtonBase, IButtonControl
+	public class UltraButton : UltraButtonBase
 	{
-		private DialogResult dialogResult = DialogResult.None;
-		private bool isDefault;
-
 		/// <summary>
 		/// Creates the button.
 		/// </summary>
 		public UltraButton()
 		{
-		}
-
-		/// <summary>The result the button gives its form when clicked.</summary>
-		public DialogResult DialogResult
-		{
-			get { return this.dialogResult; }
-			set { this.dialogResult = value; }
-		}
-
-		/// <summary>Whether the button is the form's default button.</summary>
-		[Browsable(false)]
-		public bool IsDefault
-		{
-			get { return this.isDefault; }
-		}
-
-		/// <summary>Tells the button whether it is the default button.</summary>
-		public void NotifyDefault(bool value)
-		{
-			this.isDefault = value;
-			this.Invalidate();
-		}
-
-		/// <summary>Clicks the button.</summary>
-		public void PerformClick()
-		{
-			if (this.CanSelect || (this.Enabled && this.Visible))
-				this.OnClick(EventArgs.Empty);
-		}
-
-		/// <summary>Raises Click and gives the form the button's DialogResult.</summary>
-		protected override void OnClick(EventArgs e)
-		{
-			base.OnClick(e);
-
-			if (this.dialogResult != DialogResult.None)
-			{
-				Form form = this.FindForm();
-				if (form != null)
-					form.DialogResult = this.dialogResult;
-			}
 		}
 	}
 

@@ -21,7 +21,6 @@ namespace Infragistics.Win.UltraMessageBox
 		private string caption;
 		private MessageBoxButtons buttons = MessageBoxButtons.OK;
 		private MessageBoxIcon icon = MessageBoxIcon.None;
-		private MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1;
 
 		#endregion // Members
 
@@ -81,15 +80,6 @@ namespace Infragistics.Win.UltraMessageBox
 		{
 			get { return this.icon; }
 			set { this.icon = value; }
-		}
-
-		/// <summary>
-		/// The button that has the focus first.
-		/// </summary>
-		public MessageBoxDefaultButton DefaultButton
-		{
-			get { return this.defaultButton; }
-			set { this.defaultButton = value; }
 		}
 
 		/// <summary>
@@ -220,21 +210,6 @@ namespace Infragistics.Win.UltraMessageBox
 			}
 		}
 
-		/// <summary>
-		/// Shows a message box with the text, caption, buttons and icon.
-		/// </summary>
-		public DialogResult ShowMessageBox(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-		{
-			using (UltraMessageBoxInfo info = new UltraMessageBoxInfo())
-			{
-				info.Text = text;
-				info.Caption = caption;
-				info.Buttons = buttons;
-				info.Icon = icon;
-				return this.ShowMessageBox(info);
-			}
-		}
-
 		#endregion // Methods
 	}
 
@@ -323,7 +298,7 @@ namespace Infragistics.Win.UltraMessageBox
 				this.Controls.Add(button);
 				x += buttonWidth + 6;
 
-				if (i == (int)this.info.DefaultButton / 0x100 || (i == 0 && (int)this.info.DefaultButton / 0x100 >= results.Length))
+				if (i == 0)
 					this.AcceptButton = button;
 
 				if (results[i] == DialogResult.Cancel || (results[i] == DialogResult.No && Array.IndexOf(results, DialogResult.Cancel) < 0) || results.Length == 1)

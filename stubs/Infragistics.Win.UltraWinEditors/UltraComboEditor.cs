@@ -9,7 +9,7 @@ namespace Infragistics.Win.UltraWinEditors
 {
 	/// <summary>
 	/// A drop-down list of value list items. Setting SelectedIndex (or the user picking an item) raises
-	/// SelectionChanged and ValueChanged.
+	/// SelectionChanged.
 	/// </summary>
 	public class UltraComboEditor : UltraControlBase, ISupportInitialize
 	{
@@ -52,15 +52,6 @@ namespace Infragistics.Win.UltraWinEditors
 		/// <summary>Raised after the selected item changed.</summary>
 		public event EventHandler SelectionChanged;
 
-		/// <summary>Raised after the value changed.</summary>
-		public event EventHandler ValueChanged;
-
-		/// <summary>Raised after the list opened.</summary>
-		public event EventHandler AfterDropDown;
-
-		/// <summary>Raised after the list closed.</summary>
-		public event EventHandler AfterCloseUp;
-
 		#endregion // Events
 
 		#region Properties
@@ -70,13 +61,6 @@ namespace Infragistics.Win.UltraWinEditors
 		public ValueListItemsCollection Items
 		{
 			get { return this.valueList.ValueListItems; }
-		}
-
-		/// <summary>The value list holding the items.</summary>
-		[Browsable(false)]
-		public ValueList ValueList
-		{
-			get { return this.valueList; }
 		}
 
 		/// <summary>The index of the selected item, or -1.</summary>
@@ -111,29 +95,14 @@ namespace Infragistics.Win.UltraWinEditors
 				this.selectedItem = value;
 				this.DirtyAllElements();
 				this.OnSelectionChanged(EventArgs.Empty);
-				this.OnValueChanged(EventArgs.Empty);
 			}
 		}
 
-		/// <summary>The data value of the selected item; setting it selects the first item with that value.</summary>
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public object Value
-		{
-			get { return this.selectedItem != null ? this.selectedItem.DataValue : null; }
-			set { this.SelectedItem = this.valueList.FindByDataValue(value); }
-		}
-
-		/// <summary>The display text of the selected item; setting it selects the item with that text.</summary>
+		/// <summary>The display text of the selected item.</summary>
 		public override string Text
 		{
 			get { return this.selectedItem != null ? this.selectedItem.DisplayText : string.Empty; }
-			set
-			{
-				ValueListItem item = this.valueList.FindByDisplayText(value);
-				if (item != null)
-					this.SelectedItem = item;
-			}
+			set { }
 		}
 
 		/// <summary>Whether the user can type (the list only, here).</summary>
@@ -224,7 +193,6 @@ namespace Infragistics.Win.UltraWinEditors
 
 				this.popup = new UltraPopupControlContainer();
 				this.popup.PopupControl = this.listBox;
-				this.popup.Closed += this.OnPopupClosed;
 			}
 
 			this.listBox.Font = this.Font;
@@ -238,10 +206,6 @@ namespace Infragistics.Win.UltraWinEditors
 			int height = Math.Min(this.Items.Count, 8) * this.listBox.ItemHeight + 4;
 			this.popup.PreferredDropDownSize = new Size(this.Width, height);
 			this.popup.Open(this, this.RectangleToScreen(this.ClientRectangle));
-
-			EventHandler handler = this.AfterDropDown;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
 		}
 
 		/// <summary>Closes the list.</summary>
@@ -255,14 +219,6 @@ namespace Infragistics.Win.UltraWinEditors
 		protected virtual void OnSelectionChanged(EventArgs e)
 		{
 			EventHandler handler = this.SelectionChanged;
-			if (handler != null)
-				handler(this, e);
-		}
-
-		/// <summary>Raises ValueChanged.</summary>
-		protected virtual void OnValueChanged(EventArgs e)
-		{
-			EventHandler handler = this.ValueChanged;
 			if (handler != null)
 				handler(this, e);
 		}
@@ -344,7 +300,6 @@ namespace Infragistics.Win.UltraWinEditors
 			{
 				this.selectedItem = null;
 				this.OnSelectionChanged(EventArgs.Empty);
-				this.OnValueChanged(EventArgs.Empty);
 			}
 
 			this.DirtyAllElements();
@@ -372,13 +327,6 @@ namespace Infragistics.Win.UltraWinEditors
 
 				e.Handled = true;
 			}
-		}
-
-		private void OnPopupClosed(object sender, EventArgs e)
-		{
-			EventHandler handler = this.AfterCloseUp;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
 		}
 
 		/// <summary>Disposes the list and the main element.</summary>

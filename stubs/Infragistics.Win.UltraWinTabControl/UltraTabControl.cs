@@ -11,26 +11,6 @@ namespace Infragistics.Win.UltraWinTabControl
 	#region Event arguments
 
 	/// <summary>
-	/// Arguments of SelectedTabChanging: the tab about to be selected; can be cancelled.
-	/// </summary>
-	public class SelectedTabChangingEventArgs : CancelEventArgs
-	{
-		private readonly UltraTab tab;
-
-		/// <summary>Creates the arguments.</summary>
-		public SelectedTabChangingEventArgs(UltraTab tab)
-		{
-			this.tab = tab;
-		}
-
-		/// <summary>The tab about to be selected.</summary>
-		public UltraTab Tab
-		{
-			get { return this.tab; }
-		}
-	}
-
-	/// <summary>
 	/// Arguments of SelectedTabChanged.
 	/// </summary>
 	public class SelectedTabChangedEventArgs : EventArgs
@@ -58,9 +38,6 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	/// <summary>Handler of SelectedTabChanging.</summary>
-	public delegate void SelectedTabChangingEventHandler(object sender, SelectedTabChangingEventArgs e);
-
 	/// <summary>Handler of SelectedTabChanged.</summary>
 	public delegate void SelectedTabChangedEventHandler(object sender, SelectedTabChangedEventArgs e);
 
@@ -75,9 +52,6 @@ namespace Infragistics.Win.UltraWinTabControl
 	{
 		private string key;
 		private string text;
-		private bool visible = true;
-		private bool enabled = true;
-		private object tag;
 		private UltraTabPageControl tabPage;
 		internal UltraTabControl tabControl;
 
@@ -107,27 +81,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			set { this.text = value; this.Repaint(); }
 		}
 
-		/// <summary>Whether the tab shows.</summary>
-		public bool Visible
-		{
-			get { return this.visible; }
-			set { this.visible = value; this.Repaint(); }
-		}
-
-		/// <summary>Whether the tab can be selected.</summary>
-		public bool Enabled
-		{
-			get { return this.enabled; }
-			set { this.enabled = value; this.Repaint(); }
-		}
-
-		/// <summary>Any object the application keeps with the tab.</summary>
-		public object Tag
-		{
-			get { return this.tag; }
-			set { this.tag = value; }
-		}
-
 		/// <summary>The page shown while the tab is selected.</summary>
 		public UltraTabPageControl TabPage
 		{
@@ -153,23 +106,6 @@ namespace Infragistics.Win.UltraWinTabControl
 		public UltraTabControl TabControl
 		{
 			get { return this.tabControl; }
-		}
-
-		/// <summary>The position of the tab, or -1.</summary>
-		public int Index
-		{
-			get { return this.tabControl != null ? this.tabControl.Tabs.IndexOf(this) : -1; }
-		}
-
-		/// <summary>Whether the tab is the selected one.</summary>
-		public bool Selected
-		{
-			get { return this.tabControl != null && this.tabControl.SelectedTab == this; }
-			set
-			{
-				if (value && this.tabControl != null)
-					this.tabControl.SelectedTab = this;
-			}
 		}
 
 		/// <summary>Returns the text.</summary>
@@ -294,23 +230,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.tabControl.OnTabAdded(tab);
 		}
 
-		/// <summary>Adds the tabs.</summary>
-		public void AddRange(UltraTab[] tabs)
-		{
-			foreach (UltraTab tab in tabs)
-				this.Add(tab);
-		}
-
-		/// <summary>Removes the tab (its page is taken off the control).</summary>
-		public void Remove(UltraTab tab)
-		{
-			if (!this.tabs.Remove(tab))
-				return;
-
-			this.tabControl.OnTabRemoved(tab);
-			tab.tabControl = null;
-		}
-
 		/// <summary>The index of the tab, or -1.</summary>
 		public int IndexOf(UltraTab tab)
 		{
@@ -360,9 +279,6 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		#region Events
 
-		/// <summary>Raised before another tab is selected; can be cancelled.</summary>
-		public event SelectedTabChangingEventHandler SelectedTabChanging;
-
 		/// <summary>Raised after another tab was selected.</summary>
 		public event SelectedTabChangedEventHandler SelectedTabChanged;
 
@@ -391,16 +307,6 @@ namespace Infragistics.Win.UltraWinTabControl
 				if (value != null && value.TabControl != this)
 					throw new ArgumentException("The tab does not belong to this control.");
 
-				SelectedTabChangingEventHandler changing = this.SelectedTabChanging;
-				if (changing != null)
-				{
-					SelectedTabChangingEventArgs e = new SelectedTabChangingEventArgs(value);
-					changing(this, e);
-
-					if (e.Cancel)
-						return;
-				}
-
 				UltraTab previous = this.selectedTab;
 				this.selectedTab = value;
 				this.ShowSelectedPage();
@@ -409,15 +315,6 @@ namespace Infragistics.Win.UltraWinTabControl
 				if (changed != null)
 					changed(this, new SelectedTabChangedEventArgs(previous, value));
 			}
-		}
-
-		/// <summary>The same as SelectedTab.</summary>
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public UltraTab ActiveTab
-		{
-			get { return this.SelectedTab; }
-			set { this.SelectedTab = value; }
 		}
 
 		/// <summary>The main element.</summary>
@@ -465,31 +362,10 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		internal void OnTabAdded(UltraTab tab)
 		{
-			if (this.selectedTab == null && tab.Visible && tab.Enabled)
+			if (this.selectedTab == null)
 				this.SelectedTab = tab;
 			else
 				this.ShowSelectedPage();
-		}
-
-		internal void OnTabRemoved(UltraTab tab)
-		{
-			if (tab.TabPage != null && tab.TabPage.Parent == this)
-				this.Controls.Remove(tab.TabPage);
-
-			if (this.selectedTab == tab)
-			{
-				this.selectedTab = null;
-				foreach (UltraTab other in this.tabs)
-				{
-					if (other.Visible && other.Enabled)
-					{
-						this.SelectedTab = other;
-						break;
-					}
-				}
-			}
-
-			this.OnTabsChanged();
 		}
 
 		internal void OnTabsChanged()
@@ -528,35 +404,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			{
 				if (tab.TabPage != null && tab.TabPage.Parent == this)
 					tab.TabPage.Bounds = display;
-			}
-		}
-
-		/// <summary>Ctrl+Tab and Ctrl+Shift+Tab select the next and previous tab.</summary>
-		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-		{
-			if ((keyData & Keys.KeyCode) == Keys.Tab && (keyData & Keys.Control) != 0 && this.tabs.Count > 1)
-			{
-				this.SelectNextTab((keyData & Keys.Shift) == 0);
-				return true;
-			}
-
-			return base.ProcessCmdKey(ref msg, keyData);
-		}
-
-		private void SelectNextTab(bool forward)
-		{
-			int count = this.tabs.Count;
-			int index = this.selectedTab != null ? this.tabs.IndexOf(this.selectedTab) : -1;
-
-			for (int i = 1; i <= count; i++)
-			{
-				UltraTab tab = this.tabs[((index + (forward ? i : -i)) % count + count) % count];
-
-				if (tab.Visible && tab.Enabled)
-				{
-					this.SelectedTab = tab;
-					return;
-				}
 			}
 		}
 
@@ -612,9 +459,6 @@ namespace Infragistics.Win.UltraWinTabControl
 
 			foreach (UltraTab tab in this.tabControl.Tabs)
 			{
-				if (!tab.Visible)
-					continue;
-
 				int width = TextRenderer.MeasureText(tab.Text, this.tabControl.Font).Width + 16;
 				TabItemUIElement item = new TabItemUIElement(this, tab);
 				item.Rect = new Rectangle(x, this.Rect.Top + 2, width, height - 2);
@@ -653,17 +497,10 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return this.tab; }
 		}
 
-		/// <summary>Whether the tab (and the control) is enabled.</summary>
-		public override bool Enabled
-		{
-			get { return this.tab.Enabled && base.Enabled; }
-			set { base.Enabled = value; }
-		}
-
 		/// <summary>The selected tab draws a focus rectangle while the control has the focus.</summary>
 		protected override bool DrawsFocusRect
 		{
-			get { return this.tab.Selected; }
+			get { return this.tab.TabControl != null && this.tab == this.tab.TabControl.SelectedTab; }
 		}
 
 		/// <summary>Selects the tab.</summary>
@@ -680,7 +517,7 @@ namespace Infragistics.Win.UltraWinTabControl
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 			AppearanceData appearance = new AppearanceData();
-			appearance.BackColor = this.tab.Selected ? SystemColors.Window : SystemColors.Control;
+			appearance.BackColor = this.tab == this.tab.TabControl.SelectedTab ? SystemColors.Window : SystemColors.Control;
 			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, true);
 		}
 
@@ -697,7 +534,7 @@ namespace Infragistics.Win.UltraWinTabControl
 			appearance.TextHAlign = HAlign.Center;
 			appearance.TextVAlign = VAlign.Middle;
 
-			if (this.tab.Selected)
+			if (this.tab == this.tab.TabControl.SelectedTab)
 				appearance.FontData.Bold = DefaultableBoolean.True;
 
 			drawParams.AppearanceData = appearance;

@@ -451,13 +451,6 @@ namespace Infragistics.Win.UltraWinTree
 				node.CollapseAll();
 		}
 
-		/// <summary>Expands every node.</summary>
-		public void ExpandAll()
-		{
-			foreach (UltraTreeNode node in this.nodes.ToArray())
-				node.ExpandAll();
-		}
-
 		/// <summary>The node whose row is under the point (client coordinates), or null.</summary>
 		public UltraTreeNode GetNodeFromPoint(Point point)
 		{
@@ -479,12 +472,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 
 			return null;
-		}
-
-		/// <summary>The node whose row is under the point (client coordinates), or null.</summary>
-		public UltraTreeNode GetNodeFromPoint(int x, int y)
-		{
-			return this.GetNodeFromPoint(new Point(x, y));
 		}
 
 		void ISupportInitialize.BeginInit()

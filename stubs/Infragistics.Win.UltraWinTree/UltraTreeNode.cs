@@ -177,18 +177,6 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		/// <summary>
-		/// Whether the node is the tree's active node.
-		/// </summary>
-		public bool IsActive
-		{
-			get
-			{
-				UltraTree tree = this.Control;
-				return tree != null && tree.ActiveNode == this;
-			}
-		}
-
-		/// <summary>
 		/// The check state of the node. In a tree, a change raises BeforeCheck (which may alter or
 		/// cancel it) and AfterCheck.
 		/// </summary>
@@ -338,20 +326,6 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		/// <summary>
-		/// The texts of the node and its ancestors joined with the tree's PathSeparator.
-		/// </summary>
-		public string FullPath
-		{
-			get
-			{
-				UltraTree tree = this.Control;
-				string separator = tree != null ? tree.PathSeparator : "\\";
-
-				return this.Parent == null ? this.Text : this.Parent.FullPath + separator + this.Text;
-			}
-		}
-
-		/// <summary>
 		/// The width of the node's text in the tree's font.
 		/// </summary>
 		public int TextWidth
@@ -386,18 +360,6 @@ namespace Infragistics.Win.UltraWinTree
 			{
 				UltraTree tree = this.Control;
 				return tree == null ? null : tree.GetAdjacentVisibleNode(this, false);
-			}
-		}
-
-		/// <summary>
-		/// The nearest node shown below this one (whether or not this one is shown), or null.
-		/// </summary>
-		public UltraTreeNode NextVisibleNode
-		{
-			get
-			{
-				UltraTree tree = this.Control;
-				return tree == null ? null : tree.GetAdjacentVisibleNode(this, true);
 			}
 		}
 
@@ -472,20 +434,6 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		/// <summary>
-		/// Expands this node and all its descendants.
-		/// </summary>
-		public void ExpandAll()
-		{
-			this.Expanded = true;
-
-			if (this.nodes != null)
-			{
-				foreach (UltraTreeNode node in this.nodes.ToArray())
-					node.ExpandAll();
-			}
-		}
-
-		/// <summary>
 		/// Collapses this node and all its descendants.
 		/// </summary>
 		public void CollapseAll()
@@ -527,14 +475,6 @@ namespace Infragistics.Win.UltraWinTree
 		#endregion // Methods
 
 		#region Dispose
-
-		/// <summary>
-		/// Whether the node was disposed.
-		/// </summary>
-		public bool Disposed
-		{
-			get { return this.disposed; }
-		}
 
 		/// <summary>
 		/// Disposes the node and its child nodes.
@@ -687,14 +627,6 @@ namespace Infragistics.Win.UltraWinTree
 		#region Methods
 
 		/// <summary>
-		/// Adds a new node with the key (may be null) and returns it.
-		/// </summary>
-		public UltraTreeNode Add(string key)
-		{
-			return this.Add(key, null);
-		}
-
-		/// <summary>
 		/// Adds a new node with the key (may be null) and text and returns it.
 		/// </summary>
 		public UltraTreeNode Add(string key, string text)
@@ -728,15 +660,6 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		/// <summary>
-		/// Adds the nodes.
-		/// </summary>
-		public void AddRange(UltraTreeNode[] nodes)
-		{
-			foreach (UltraTreeNode node in nodes)
-				this.Add(node);
-		}
-
-		/// <summary>
 		/// Inserts the node at the index (taking it out of the collection it was in).
 		/// </summary>
 		public void Insert(int index, UltraTreeNode node)
@@ -761,14 +684,6 @@ namespace Infragistics.Win.UltraWinTree
 		{
 			if (node != null && node.parentCollection == this)
 				this.RemoveInternal(node, true);
-		}
-
-		/// <summary>
-		/// Removes the node at the index.
-		/// </summary>
-		public void RemoveAt(int index)
-		{
-			this.RemoveInternal(this.list[index], true);
 		}
 
 		/// <summary>
