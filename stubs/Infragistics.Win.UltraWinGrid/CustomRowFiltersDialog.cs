@@ -219,12 +219,10 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 
 			this.andRadioButton.Text = Resources.GetString("CustomRowFiltersDialog_And");
-			this.andRadioButton.Location = new Point(8, y);
-			this.andRadioButton.AutoSize = true;
+			this.andRadioButton.Bounds = new Rectangle(8, y, 64, 24);
 			this.andRadioButton.Checked = true;
 			this.orRadioButton.Text = Resources.GetString("CustomRowFiltersDialog_Or");
-			this.orRadioButton.Location = new Point(80, y);
-			this.orRadioButton.AutoSize = true;
+			this.orRadioButton.Bounds = new Rectangle(80, y, 64, 24);
 			y += 32;
 
 			this.okButton.Text = Resources.GetString("CustomRowFiltersDialog_Ok");
@@ -244,6 +242,7 @@ namespace Infragistics.Win.UltraWinGrid
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = Resources.GetString("CustomRowFiltersDialog_Caption", caption);
+			this.ActiveControl = this.operandComboBoxes[0];
 			this.ResumeLayout(false);
 		}
 
