@@ -320,7 +320,6 @@ namespace Infragistics.Win.Misc
 		private const int ArrowWidth = 14;
 		private IPopupItem popupItem;
 		private SplitButtonDisplayStyle style = SplitButtonDisplayStyle.Default;
-		private bool droppedDown;
 
 		/// <summary>
 		/// Creates the button.
@@ -329,32 +328,12 @@ namespace Infragistics.Win.Misc
 		{
 		}
 
-		/// <summary>Raised before the popup opens; can be cancelled.</summary>
-		public event CancelEventHandler DroppingDown;
-
-		/// <summary>Raised after the popup opened.</summary>
-		public event EventHandler DroppedDown;
-
-		/// <summary>Raised after the popup closed (for popups that say when they close).</summary>
-		public event EventHandler ClosedUp;
-
 		/// <summary>The popup shown by the button.</summary>
 		[DefaultValue(null)]
 		public IPopupItem PopupItem
 		{
 			get { return this.popupItem; }
-			set
-			{
-				UltraPopupControlContainer oldContainer = this.popupItem as UltraPopupControlContainer;
-				if (oldContainer != null)
-					oldContainer.Closed -= this.OnPopupClosed;
-
-				this.popupItem = value;
-
-				UltraPopupControlContainer container = value as UltraPopupControlContainer;
-				if (container != null)
-					container.Closed += this.OnPopupClosed;
-			}
+			set { this.popupItem = value; }
 		}
 
 		/// <summary>Whether the arrow is a separate part.</summary>
@@ -384,16 +363,8 @@ namespace Infragistics.Win.Misc
 			if (this.popupItem == null || this.popupItem.IsDisplayed)
 				return;
 
-			CancelEventArgs e = new CancelEventArgs();
-			this.OnDroppingDown(e);
-
-			if (e.Cancel || this.popupItem == null)
-				return;
-
-			this.droppedDown = true;
-			this.Invalidate();
 			this.popupItem.Open(this, this.RectangleToScreen(this.ClientRectangle));
-			this.OnDroppedDown(EventArgs.Empty);
+			this.Invalidate();
 		}
 
 		/// <summary>
@@ -404,31 +375,7 @@ namespace Infragistics.Win.Misc
 			if (this.popupItem != null && this.popupItem.IsDisplayed)
 				this.popupItem.Close();
 
-			this.EndDropDown();
-		}
-
-		/// <summary>Raises DroppingDown.</summary>
-		protected virtual void OnDroppingDown(CancelEventArgs e)
-		{
-			CancelEventHandler handler = this.DroppingDown;
-			if (handler != null)
-				handler(this, e);
-		}
-
-		/// <summary>Raises DroppedDown.</summary>
-		protected virtual void OnDroppedDown(EventArgs e)
-		{
-			EventHandler handler = this.DroppedDown;
-			if (handler != null)
-				handler(this, e);
-		}
-
-		/// <summary>Raises ClosedUp.</summary>
-		protected virtual void OnClosedUp(EventArgs e)
-		{
-			EventHandler handler = this.ClosedUp;
-			if (handler != null)
-				handler(this, e);
+			this.Invalidate();
 		}
 
 		/// <summary>
@@ -463,21 +410,6 @@ namespace Infragistics.Win.Misc
 				this.CloseUp();
 			else
 				this.DropDown();
-		}
-
-		private void OnPopupClosed(object sender, EventArgs e)
-		{
-			this.EndDropDown();
-		}
-
-		private void EndDropDown()
-		{
-			if (!this.droppedDown)
-				return;
-
-			this.droppedDown = false;
-			this.Invalidate();
-			this.OnClosedUp(EventArgs.Empty);
 		}
 	}
 
