@@ -202,15 +202,6 @@ namespace Infragistics.Win.UltraWinTree
 			preNodeArea.Rect = new Rectangle(rect.Left, rect.Top, Math.Min(preWidth, rect.Width), rect.Height);
 			this.ChildElements.Add(preNodeArea);
 
-			if (preWidth > 0 && tree.ShowsExpansionIndicator(this.node))
-			{
-				Size size = tree.ExpansionIndicatorSize.IsEmpty ? new Size(9, 9) : tree.ExpansionIndicatorSize;
-				int columnLeft = rect.Left + preWidth - indent;
-				ExpansionIndicatorUIElement indicator = new ExpansionIndicatorUIElement(preNodeArea, this.node);
-				indicator.Rect = new Rectangle(columnLeft + (indent - size.Width) / 2, rect.Top + (rect.Height - size.Height) / 2, size.Width, size.Height);
-				preNodeArea.ChildElements.Add(indicator);
-			}
-
 			int x = rect.Left + preWidth;
 
 			if (tree.GetNodeStyle(this.node) != NodeStyle.Standard)
@@ -284,10 +275,29 @@ namespace Infragistics.Win.UltraWinTree
 	public class PreNodeAreaUIElement : UIElement
 	{
 		/// <summary>
-		/// Creates the area under the parent.
+		/// Creates the area under the parent (whose context is the node).
 		/// </summary>
 		public PreNodeAreaUIElement(UIElement parent) : base(parent)
 		{
+		}
+
+		/// <summary>The expansion indicator, centred in the last indentation column.</summary>
+		protected override void PositionChildElements()
+		{
+			this.ChildElements.Clear();
+
+			UltraTreeNode node = this.GetContext(typeof(UltraTreeNode), true) as UltraTreeNode;
+			UltraTree tree = this.Control as UltraTree;
+			Rectangle rect = this.Rect;
+
+			if (node == null || tree == null || rect.Width <= 0 || !tree.ShowsExpansionIndicator(node))
+				return;
+
+			int column = Math.Min(rect.Width, tree.IndentResolved);
+			Size size = tree.ExpansionIndicatorSize.IsEmpty ? new Size(9, 9) : tree.ExpansionIndicatorSize;
+			ExpansionIndicatorUIElement indicator = new ExpansionIndicatorUIElement(this, node);
+			indicator.Rect = new Rectangle(rect.Right - column + (column - size.Width) / 2, rect.Top + (rect.Height - size.Height) / 2, size.Width, size.Height);
+			this.ChildElements.Add(indicator);
 		}
 
 		/// <summary>The row draws the background.</summary>
