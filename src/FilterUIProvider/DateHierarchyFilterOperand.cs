@@ -8,7 +8,6 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 	/// A special filter operand for a node of the date tree of the filter menu: a date 'equals' it when it lies
 	/// in the same year, month, day, hour, minute or second as <see cref="Value"/>, down to <see cref="Level"/>.
 	/// </summary>
-	[Serializable]
 	public class DateHierarchyFilterOperand : SpecialFilterOperand
 	{
 		#region Private Members

@@ -244,7 +244,8 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 	/// </summary>
 	public class FilterUIProviderTreeSettings : FilterUIProviderSettingsBase
 	{
-		private const int DefaultIndent = 16;
+		private const int DefaultIndent = -1;
+		private const int DefaultExpansionIndicatorPadding = -1;
 
 		private AppearanceBase appearance;
 		private DefaultableBoolean drawsFocusRect = DefaultableBoolean.Default;
@@ -253,7 +254,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		private Image expansionIndicatorImageCollapsedHotTracked;
 		private Image expansionIndicatorImageExpanded;
 		private Image expansionIndicatorImageExpandedHotTracked;
-		private int expansionIndicatorPadding;
+		private int expansionIndicatorPadding = DefaultExpansionIndicatorPadding;
 		private Size expansionIndicatorSize = Size.Empty;
 		private DefaultableBoolean hideExpansionIndicators = DefaultableBoolean.Default;
 		private bool hideSelection = true;
@@ -323,8 +324,8 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			set { this.Set(ref this.expansionIndicatorImageExpandedHotTracked, value, PropertyIds.ExpansionIndicatorImageExpandedHotTracked); }
 		}
 
-		/// <summary>Returns or sets the space around the expansion indicators.</summary>
-		[DefaultValue(0)]
+		/// <summary>Returns or sets the space around the expansion indicators (-1: the tree's default).</summary>
+		[DefaultValue(DefaultExpansionIndicatorPadding)]
 		public int ExpansionIndicatorPadding
 		{
 			get { return this.expansionIndicatorPadding; }
@@ -354,7 +355,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			set { this.Set(ref this.hideSelection, value, PropertyIds.HideSelection); }
 		}
 
-		/// <summary>Returns or sets how far child nodes are indented.</summary>
+		/// <summary>Returns or sets how far child nodes are indented (-1: the tree's default).</summary>
 		[DefaultValue(DefaultIndent)]
 		public int Indent
 		{
@@ -417,7 +418,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				this.drawsFocusRect != DefaultableBoolean.Default || this.expansionIndicatorColor != Color.Empty ||
 				this.expansionIndicatorImageCollapsed != null || this.expansionIndicatorImageCollapsedHotTracked != null ||
 				this.expansionIndicatorImageExpanded != null || this.expansionIndicatorImageExpandedHotTracked != null ||
-				this.expansionIndicatorPadding != 0 || this.expansionIndicatorSize != Size.Empty ||
+				this.expansionIndicatorPadding != DefaultExpansionIndicatorPadding || this.expansionIndicatorSize != Size.Empty ||
 				this.hideExpansionIndicators != DefaultableBoolean.Default || !this.hideSelection || this.indent != DefaultIndent ||
 				this.nodeConnectorColor != Color.Empty || !this.showLines || !this.showRootLines;
 		}
@@ -434,7 +435,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			this.ExpansionIndicatorImageCollapsedHotTracked = null;
 			this.ExpansionIndicatorImageExpanded = null;
 			this.ExpansionIndicatorImageExpandedHotTracked = null;
-			this.ExpansionIndicatorPadding = 0;
+			this.ExpansionIndicatorPadding = DefaultExpansionIndicatorPadding;
 			this.ExpansionIndicatorSize = Size.Empty;
 			this.HideExpansionIndicators = DefaultableBoolean.Default;
 			this.HideSelection = true;
