@@ -1576,7 +1576,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                             RibbonTabCollection parentCollection = tab.ParentCollection;
                             RibbonTab prevTab = index < newParentCollection.Count ? (newParentCollection[index] as RibbonTabNode).Tab : null;
 
-                            RelativePosition position = direction == Direction.Up ? RelativePosition.BeforeItem : RelativePosition.AfterItem;
+                            RelativePosition position = direction == Direction.Up || ctxNode != ctxNode2 ? RelativePosition.BeforeItem : RelativePosition.AfterItem;
                             ribbonTabNode.Tab.Reposition(prevTab, position);
                             break;
 
