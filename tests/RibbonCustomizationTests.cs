@@ -155,9 +155,9 @@ namespace SupportDialogs.Tests
 			});
 
 			Assert.Equal(DialogResult.OK, result);
-			Assert.Equal(new string[] { "Paste", "Print", "Cut", "Copy" }, Keys(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
-			Assert.Equal(new string[] { "Picture", "Table", "Italic" }, Keys(manager.Ribbon.Tabs["Insert"].Groups["Illustrations"].Tools));
-			Assert.Equal(new string[] { "Save", "Undo", "Print" }, Keys(manager.Ribbon.QuickAccessToolbar.Tools));
+			Assert.Equal(new string[] { "Paste", "Print", "Cut", "Copy" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Picture", "Table", "Italic" }, KeysOf(manager.Ribbon.Tabs["Insert"].Groups["Illustrations"].Tools));
+			Assert.Equal(new string[] { "Save", "Undo", "Print" }, KeysOf(manager.Ribbon.QuickAccessToolbar.Tools));
 		}
 
 		[Fact]
@@ -203,7 +203,7 @@ namespace SupportDialogs.Tests
 			Assert.False(newTab.IsStockItem);
 			Assert.Equal("Mine", newTab.Groups[0].Caption);
 			Assert.Equal(new string[] { "Illustrations", "New Group" }, Captions(manager.Ribbon.Tabs["Insert"].Groups));
-			Assert.Equal(new string[] { "Paste", "Copy" }, Keys(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Paste", "Copy" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
 		}
 
 		[Fact]
@@ -234,9 +234,9 @@ namespace SupportDialogs.Tests
 				dialog.DialogResult = DialogResult.OK;
 			});
 
-			Assert.Equal(new string[] { "Insert", "Home", "Design" }, Keys(manager.Ribbon.Tabs));
-			Assert.Equal(new string[] { "Font", "Clipboard" }, Keys(manager.Ribbon.Tabs["Home"].Groups));
-			Assert.Equal(new string[] { "Paste", "Copy", "Cut" }, Keys(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Insert", "Home", "Design" }, KeysOf(manager.Ribbon.Tabs));
+			Assert.Equal(new string[] { "Font", "Clipboard" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups));
+			Assert.Equal(new string[] { "Paste", "Copy", "Cut" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
 		}
 
 		[Fact]
@@ -275,8 +275,8 @@ namespace SupportDialogs.Tests
 				dialog.DialogResult = DialogResult.OK;
 			});
 
-			Assert.Equal(new string[] { "Home", "Insert", "Design" }, Keys(manager.Ribbon.Tabs));
-			Assert.Equal(new string[] { "Save", "Undo" }, Keys(manager.Ribbon.QuickAccessToolbar.Tools));
+			Assert.Equal(new string[] { "Home", "Insert", "Design" }, KeysOf(manager.Ribbon.Tabs));
+			Assert.Equal(new string[] { "Save", "Undo" }, KeysOf(manager.Ribbon.QuickAccessToolbar.Tools));
 		}
 
 		[Fact]
@@ -290,10 +290,11 @@ namespace SupportDialogs.Tests
 			{
 				CustomizationControlBase ribbon = dialog.RibbonCustomizationControl;
 
+				ContextMenuClick(ribbon, FindNode(LayoutTree(ribbon), "Insert"), "Hide");
+
 				foreach (SerializationFormat format in new SerializationFormat[] { SerializationFormat.Binary, SerializationFormat.Xml })
 				{
 					string file = Path.Combine(directory, "ribbon." + format);
-					ContextMenuClick(ribbon, FindNode(LayoutTree(ribbon), "Insert"), "Hide");
 					ribbon.Export(file, format);
 
 					ContextMenuClick(ribbon, FindNode(LayoutTree(ribbon), "Insert"), "Show");
@@ -341,8 +342,7 @@ namespace SupportDialogs.Tests
 		public void R10_StockItemModificationOptionsGateStockItems()
 		{
 			UltraToolbarsManager manager = CreateManager();
-			UltraRibbonCustomizationProvider provider = CreateProvider();
-			provider.StockItemModificationOptions = StockItemModificationOption.AllowTabRemove;
+			UltraRibbonCustomizationProvider provider = CreateProvider(StockItemModificationOption.AllowTabRemove);
 
 			Customize(provider, manager, RibbonCustomizationType.Ribbon, dialog =>
 			{
@@ -350,11 +350,11 @@ namespace SupportDialogs.Tests
 				UltraTree layout = LayoutTree(ribbon);
 
 				// Stock tab: only Remove; no move, no new group row.
+				Assert.Null(FindNode(layout, "Create a new group"));
 				PopupMenuTool menu = OpenContextMenu(ribbon, FindNode(layout, "Home"));
 				Assert.Equal(new string[] { "NewTab", "Remove", "ResetTab", "ResetRibbon" }, VisibleKeys(menu));
 				menu.Tools["NewTab"].PerformClick();
 				Assert.False(Get<Control>(ribbon, "btnMoveUp").Enabled);
-				Assert.Null(FindNode(layout, "Create a new group"));
 
 				// Stock tool: nothing; the delete key does nothing.
 				Select(FindNode(layout, "Cut"));
@@ -372,7 +372,7 @@ namespace SupportDialogs.Tests
 			});
 
 			Assert.Equal(new string[] { "Home", "New Tab", "Design" }, Captions(manager.Ribbon.Tabs));
-			Assert.Equal(new string[] { "Paste", "Cut", "Copy" }, Keys(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Paste", "Cut", "Copy" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
 		}
 
 		#endregion // R1-R10
@@ -384,7 +384,6 @@ namespace SupportDialogs.Tests
 		{
 			UltraToolbarsManager manager = CreateManager();
 			UltraRibbonCustomizationProvider provider = CreateProvider();
-			provider.StockItemModificationOptions = StockItemModificationOption.All;
 
 			Customize(provider, manager, RibbonCustomizationType.Ribbon, dialog =>
 			{
@@ -423,7 +422,7 @@ namespace SupportDialogs.Tests
 			});
 
 			Assert.Equal("TableTools", manager.Ribbon.Tabs["Insert"].ContextualTabGroup.Key);
-			Assert.Equal(new string[] { "Home", "Insert", "Design" }, Keys(manager.Ribbon.Tabs));
+			Assert.Equal(new string[] { "Home", "Insert", "Design" }, KeysOf(manager.Ribbon.Tabs));
 
 			Customize(provider, manager, RibbonCustomizationType.QAT, dialog =>
 			{
@@ -441,7 +440,7 @@ namespace SupportDialogs.Tests
 		{
 			UltraToolbarsManager manager = CreateManager();
 
-			Customize(CreateProvider(), manager, RibbonCustomizationType.Ribbon, dialog =>
+			Customize(CreateProvider(StockItemModificationOption.None), manager, RibbonCustomizationType.Ribbon, dialog =>
 			{
 				RibbonCustomizationControl ribbon = dialog.RibbonCustomizationControl;
 				Func<string, RibbonItemAction, bool> allowed = (text, action) =>
@@ -530,7 +529,7 @@ namespace SupportDialogs.Tests
 			manager.Ribbon.ContextualTabGroups.Add(tableTools);
 			RibbonTab design = manager.Ribbon.Tabs.Add("Design", "Design");
 			tableTools.Tabs.Add(design);
-			design.Groups.Add("TableStyles", "Table Styles").Tools.AddTools(new string[] { "Styles", "Table" });
+			design.Groups.Add("TableStyles", "Table Styles").Tools.AddTools(new string[] { "Table", "Styles" });
 
 			manager.Ribbon.QuickAccessToolbar.Tools.AddTools(new string[] { "Save", "Undo" });
 			manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu;
@@ -541,12 +540,15 @@ namespace SupportDialogs.Tests
 			return manager;
 		}
 
-		// The provider, created behind the licence check through its serialization constructor.
-		private static UltraRibbonCustomizationProvider CreateProvider()
+		// The provider, created behind the licence check through its serialization constructor; the stock items
+		// may be changed as the given options allow (all changes unless said otherwise).
+		private static UltraRibbonCustomizationProvider CreateProvider(StockItemModificationOption options = StockItemModificationOption.All)
 		{
 			SerializationInfo info = new SerializationInfo(typeof(UltraRibbonCustomizationProvider), new FormatterConverter());
-			return (UltraRibbonCustomizationProvider)Activator.CreateInstance(typeof(UltraRibbonCustomizationProvider),
+			UltraRibbonCustomizationProvider provider = (UltraRibbonCustomizationProvider)Activator.CreateInstance(typeof(UltraRibbonCustomizationProvider),
 				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info, new StreamingContext() }, null);
+			provider.StockItemModificationOptions = options;
+			return provider;
 		}
 
 		// The manager asks the provider for the dialog; the drive runs once the dialog is shown and closes it.
@@ -762,7 +764,7 @@ namespace SupportDialogs.Tests
 			return texts.ToArray();
 		}
 
-		private static string[] Keys(System.Collections.IEnumerable items)
+		private static string[] KeysOf(System.Collections.IEnumerable items)
 		{
 			List<string> keys = new List<string>();
 

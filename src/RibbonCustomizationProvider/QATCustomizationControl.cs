@@ -220,6 +220,19 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
 		#region Methods
 
+		#region RefreshLayoutView
+
+		/// <summary>
+		/// Fills the layout tree again from the manager, which the other page of the dialog may have changed.
+		/// </summary>
+		internal void RefreshLayoutView()
+		{
+			if (this.ToolbarsManager != null)
+				this.PopulateRibbonLayoutView(this.ToolbarsManager, this.LayoutStyleSelection, false);
+		}
+
+		#endregion // RefreshLayoutView
+
 		#region FindGroup
 
 		// The group of the customized manager with the keys (tab and group) of the given group.

@@ -352,6 +352,19 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
 		#region Methods
 
+		#region RefreshLayoutView
+
+		/// <summary>
+		/// Fills the layout tree again from the manager, which the other page of the dialog may have changed.
+		/// </summary>
+		internal void RefreshLayoutView()
+		{
+			if (this.ToolbarsManager != null)
+				this.PopulateRibbonLayoutView(this.ToolbarsManager, this.LayoutStyleSelection, false);
+		}
+
+		#endregion // RefreshLayoutView
+
 		#region CopyItem
 
 		// Adds a copy of an item of the available items tree at the given place of the layout.

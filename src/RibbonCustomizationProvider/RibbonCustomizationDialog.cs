@@ -60,6 +60,8 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
 			foreach (CustomizationControlBase control in this.CustomizationControls)
 				control.ToolbarsManager = this.workingToolbarsManager;
+
+			this.tabControl.SelectedTabChanged += new SelectedTabChangedEventHandler(this.tabControl_SelectedTabChanged);
 		}
 
 		#endregion // Constructor
@@ -189,6 +191,22 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 		}
 
 		#endregion // ApplyChanges
+
+		#region tabControl_SelectedTabChanged
+
+		// The page that comes up shows what the other page changed.
+		private void tabControl_SelectedTabChanged(object sender, SelectedTabChangedEventArgs e)
+		{
+			if (e.Tab == null)
+				return;
+
+			if (e.Tab.Key == "Ribbon")
+				this.ribbonCustomizationControl.RefreshLayoutView();
+			else if (e.Tab.Key == "QAT")
+				this.qatCustomizationControl.RefreshLayoutView();
+		}
+
+		#endregion // tabControl_SelectedTabChanged
 
 		#endregion // Methods
 
