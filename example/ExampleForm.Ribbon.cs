@@ -16,7 +16,7 @@ namespace Example
 		partial void AddRibbonPart()
 		{
 			this.toolbarsManager = new UltraToolbarsManager(new Container());
-			this.toolbarsManager.DockWithinContainer = this;
+			this.toolbarsManager.BeginInit();
 			this.toolbarsManager.Ribbon.Visible = true;
 
 			this.toolbarsManager.Tools.AddRange(new ToolBase[]
@@ -40,6 +40,8 @@ namespace Example
 			insert.Groups.Add("Illustrations", "Illustrations").Tools.AddTools(new string[] { "Picture", "Table" });
 
 			this.toolbarsManager.Ribbon.QuickAccessToolbar.Tools.AddTools(new string[] { "Save", "Undo" });
+			this.toolbarsManager.DockWithinContainer = this;
+			this.toolbarsManager.EndInit();
 
 			this.AddButton("Customize the ribbon...", this.OnCustomizeRibbon);
 
