@@ -631,7 +631,7 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Returns the condition as text.</summary>
 		public override string ToString()
 		{
-			return this.comparisionOperator + " " + ValueComparison.ToText(this.compareValue);
+			return Resources.GetString("FilterOperator_" + this.comparisionOperator) + " " + ValueComparison.ToText(this.compareValue);
 		}
 	}
 
