@@ -8,9 +8,7 @@ namespace Infragistics.Win.Misc
 {
 	#region SplitButtonDisplayStyle
 
-	/// <summary>
-	/// How a drop-down button shows its drop-down part.
-	/// </summary>
+	/// <summary>How a drop-down button shows its drop-down part.</summary>
 	public enum SplitButtonDisplayStyle
 	{
 		/// <summary>A button part (raising Click) and an arrow part (opening the drop-down).</summary>
@@ -25,9 +23,7 @@ namespace Infragistics.Win.Misc
 
 	#region UltraButtonBase
 
-	/// <summary>
-	/// The base of the buttons: appearance with an image from the image list, button style, auto size.
-	/// </summary>
+	/// <summary>The base of the buttons: appearance with an image from the image list, button style, auto size.</summary>
 	public abstract class UltraButtonBase : UltraControlBase, IImageListProvider
 	{
 		#region Members
@@ -43,9 +39,7 @@ namespace Infragistics.Win.Misc
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates the button.
-		/// </summary>
+		/// <summary>Creates the button.</summary>
 		protected UltraButtonBase()
 		{
 			this.SetStyle(ControlStyles.Selectable | ControlStyles.StandardClick, true);
@@ -166,9 +160,7 @@ namespace Infragistics.Win.Misc
 
 		#region Methods
 
-		/// <summary>
-		/// Resolves the button's appearance: its Appearance, then the control's colours and a centred text.
-		/// </summary>
+		/// <summary>Resolves the button's appearance: its Appearance, then the control's colours and a centred text.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
@@ -295,14 +287,10 @@ namespace Infragistics.Win.Misc
 
 	#region UltraButton
 
-	/// <summary>
-	/// A push button.
-	/// </summary>
+	/// <summary>A push button.</summary>
 	public class UltraButton : UltraButtonBase
 	{
-		/// <summary>
-		/// Creates the button.
-		/// </summary>
+		/// <summary>Creates the button.</summary>
 		public UltraButton()
 		{
 		}
@@ -312,18 +300,14 @@ namespace Infragistics.Win.Misc
 
 	#region UltraDropDownButton
 
-	/// <summary>
-	/// A button that opens a popup (a popup menu tool, a popup control container) below itself.
-	/// </summary>
+	/// <summary>A button that opens a popup (a popup menu tool, a popup control container) below itself.</summary>
 	public class UltraDropDownButton : UltraButtonBase
 	{
 		private const int ArrowWidth = 14;
 		private IPopupItem popupItem;
 		private SplitButtonDisplayStyle style = SplitButtonDisplayStyle.Default;
 
-		/// <summary>
-		/// Creates the button.
-		/// </summary>
+		/// <summary>Creates the button.</summary>
 		public UltraDropDownButton()
 		{
 		}
@@ -355,9 +339,7 @@ namespace Infragistics.Win.Misc
 			get { return ArrowWidth; }
 		}
 
-		/// <summary>
-		/// Opens the popup below the button.
-		/// </summary>
+		/// <summary>Opens the popup below the button.</summary>
 		public void DropDown()
 		{
 			if (this.popupItem == null || this.popupItem.IsDisplayed)
@@ -367,9 +349,7 @@ namespace Infragistics.Win.Misc
 			this.Invalidate();
 		}
 
-		/// <summary>
-		/// Closes the popup.
-		/// </summary>
+		/// <summary>Closes the popup.</summary>
 		public void CloseUp()
 		{
 			if (this.popupItem != null && this.popupItem.IsDisplayed)
@@ -378,9 +358,7 @@ namespace Infragistics.Win.Misc
 			this.Invalidate();
 		}
 
-		/// <summary>
-		/// A click on the button part raises Click; with DropDownButtonOnly (or on the arrow) it opens the popup.
-		/// </summary>
+		/// <summary>A click on the button part raises Click; with DropDownButtonOnly (or on the arrow) it opens the popup.</summary>
 		protected override void OnClick(EventArgs e)
 		{
 			if (this.style == SplitButtonDisplayStyle.DropDownButtonOnly)
@@ -417,16 +395,12 @@ namespace Infragistics.Win.Misc
 
 	#region Elements
 
-	/// <summary>
-	/// The main element of a button control: the button element (and the arrow of a drop-down button).
-	/// </summary>
+	/// <summary>The main element of a button control: the button element (and the arrow of a drop-down button).</summary>
 	public class ButtonControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraButtonBase button;
 
-		/// <summary>
-		/// Creates the main element of the button.
-		/// </summary>
+		/// <summary>Creates the main element of the button.</summary>
 		public ButtonControlUIElement(UltraButtonBase button) : base(button, button)
 		{
 			this.button = button;
@@ -464,16 +438,12 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The button part of a button control: image and text, with the arrow of a drop-down button.
-	/// </summary>
+	/// <summary>The button part of a button control: image and text, with the arrow of a drop-down button.</summary>
 	public class ButtonPartUIElement : ImageAndTextButtonExUIElement
 	{
 		private readonly UltraButtonBase button;
 
-		/// <summary>
-		/// Creates the button part.
-		/// </summary>
+		/// <summary>Creates the button part.</summary>
 		public ButtonPartUIElement(UIElement parent, UltraButtonBase button) : base(parent)
 		{
 			this.button = button;
@@ -552,16 +522,12 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The arrow part of a drop-down button.
-	/// </summary>
+	/// <summary>The arrow part of a drop-down button.</summary>
 	public class DropDownArrowUIElement : UIElement
 	{
 		private readonly UltraDropDownButton button;
 
-		/// <summary>
-		/// Creates the arrow part.
-		/// </summary>
+		/// <summary>Creates the arrow part.</summary>
 		public DropDownArrowUIElement(UIElement parent, UltraDropDownButton button) : base(parent)
 		{
 			this.button = button;

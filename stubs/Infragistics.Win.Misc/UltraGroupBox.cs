@@ -8,9 +8,7 @@ namespace Infragistics.Win.Misc
 {
 	#region GroupBoxBorderStyle
 
-	/// <summary>
-	/// How a group box draws its header and border.
-	/// </summary>
+	/// <summary>How a group box draws its header and border.</summary>
 	public enum GroupBoxBorderStyle
 	{
 		/// <summary>A rectangle with the caption in its top line.</summary>
@@ -29,9 +27,7 @@ namespace Infragistics.Win.Misc
 
 	#region UltraGroupBox
 
-	/// <summary>
-	/// A container with a caption header.
-	/// </summary>
+	/// <summary>A container with a caption header.</summary>
 	public class UltraGroupBox : UltraControlBase, ISupportInitialize
 	{
 		private Appearance appearance;
@@ -39,9 +35,7 @@ namespace Infragistics.Win.Misc
 		private GroupBoxBorderStyle borderStyle = GroupBoxBorderStyle.Default;
 		private UltraGroupBoxUIElement uiElement;
 
-		/// <summary>
-		/// Creates the group box.
-		/// </summary>
+		/// <summary>Creates the group box.</summary>
 		public UltraGroupBox()
 		{
 			this.SetStyle(ControlStyles.ContainerControl, true);
@@ -159,16 +153,12 @@ namespace Infragistics.Win.Misc
 
 	#region Elements
 
-	/// <summary>
-	/// The main element of a group box: the header and the content area.
-	/// </summary>
+	/// <summary>The main element of a group box: the header and the content area.</summary>
 	public class UltraGroupBoxUIElement : ControlUIElementBase
 	{
 		private readonly UltraGroupBox groupBox;
 
-		/// <summary>
-		/// Creates the main element.
-		/// </summary>
+		/// <summary>Creates the main element.</summary>
 		public UltraGroupBoxUIElement(UltraGroupBox groupBox) : base(groupBox, groupBox)
 		{
 			this.groupBox = groupBox;
@@ -180,32 +170,32 @@ namespace Infragistics.Win.Misc
 			get { return this.groupBox; }
 		}
 
-		/// <summary>Header band at the top, content area below.</summary>
+		/// <summary>The header band at the top.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
 
-			Rectangle rect = this.Rect;
-
 			if (this.groupBox.BorderStyle == GroupBoxBorderStyle.None)
-			{
-				GroupBoxContentAreaUIElement plain = new GroupBoxContentAreaUIElement(this, this.groupBox);
-				plain.Rect = rect;
-				this.ChildElements.Add(plain);
 				return;
-			}
 
-			int headerHeight = Math.Min(rect.Height, this.groupBox.HeaderHeight);
-
-			GroupBoxContentAreaUIElement content = new GroupBoxContentAreaUIElement(this, this.groupBox);
-			content.Rect = this.groupBox.BorderStyle == GroupBoxBorderStyle.HeaderSolid
-				? new Rectangle(rect.Left, rect.Top + headerHeight, rect.Width, Math.Max(0, rect.Height - headerHeight))
-				: new Rectangle(rect.Left, rect.Top + headerHeight / 2, rect.Width, Math.Max(0, rect.Height - headerHeight / 2));
-			this.ChildElements.Add(content);
-
+			Rectangle rect = this.Rect;
 			GroupBoxHeaderUIElement header = new GroupBoxHeaderUIElement(this, this.groupBox);
-			header.Rect = new Rectangle(rect.Left, rect.Top, rect.Width, headerHeight);
+			header.Rect = new Rectangle(rect.Left, rect.Top, rect.Width, Math.Min(rect.Height, this.groupBox.HeaderHeight));
 			this.ChildElements.Add(header);
+		}
+
+		/// <summary>A border below the header (etched, or solid for the solid styles).</summary>
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+			GroupBoxBorderStyle style = this.groupBox.BorderStyle;
+			if (style == GroupBoxBorderStyle.None)
+				return;
+
+			Rectangle rect = this.Rect;
+			int top = style == GroupBoxBorderStyle.HeaderSolid ? this.groupBox.HeaderHeight : this.groupBox.HeaderHeight / 2;
+			rect = new Rectangle(rect.Left, rect.Top + top, rect.Width, Math.Max(0, rect.Height - top));
+			drawParams.DrawBorders(style == GroupBoxBorderStyle.Default || style == GroupBoxBorderStyle.Rectangular ? UIElementBorderStyle.Etched : UIElementBorderStyle.Solid,
+				Border3DSide.All, SystemColors.ControlDark, rect, drawParams.InvalidRect);
 		}
 
 		/// <summary>The box's appearance, then the parent's colour.</summary>
@@ -216,16 +206,12 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The header of a group box: its caption.
-	/// </summary>
+	/// <summary>The header of a group box: its caption.</summary>
 	public class GroupBoxHeaderUIElement : UIElement
 	{
 		private readonly UltraGroupBox groupBox;
 
-		/// <summary>
-		/// Creates the header.
-		/// </summary>
+		/// <summary>Creates the header.</summary>
 		public GroupBoxHeaderUIElement(UIElement parent, UltraGroupBox groupBox) : base(parent)
 		{
 			this.groupBox = groupBox;
@@ -296,52 +282,6 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The area of a group box below its header.
-	/// </summary>
-	public class GroupBoxContentAreaUIElement : UIElement
-	{
-		private readonly UltraGroupBox groupBox;
-
-		/// <summary>
-		/// Creates the content area.
-		/// </summary>
-		public GroupBoxContentAreaUIElement(UIElement parent, UltraGroupBox groupBox) : base(parent)
-		{
-			this.groupBox = groupBox;
-		}
-
-		/// <summary>A border unless the style is None.</summary>
-		public override UIElementBorderStyle BorderStyle
-		{
-			get
-			{
-				switch (this.groupBox.BorderStyle)
-				{
-					case GroupBoxBorderStyle.None:
-						return UIElementBorderStyle.None;
-					case GroupBoxBorderStyle.Default:
-					case GroupBoxBorderStyle.Rectangular:
-						return UIElementBorderStyle.Etched;
-					default:
-						return UIElementBorderStyle.Solid;
-				}
-			}
-			set { base.BorderStyle = value; }
-		}
-
-		/// <summary>Takes the box's appearance.</summary>
-		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
-		{
-			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
-		}
-
-		/// <summary>The main element fills the background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
-	}
-
 	#endregion // Elements
 }
 
@@ -353,18 +293,19 @@ namespace Infragistics.Win.Misc.GroupBox
 	/// </summary>
 	public class InternalDialogGroupboxHeaderUIElementDrawfilter : IUIElementDrawFilter
 	{
-		/// <summary>
-		/// Creates the filter.
-		/// </summary>
+		/// <summary>Creates the filter.</summary>
 		public InternalDialogGroupboxHeaderUIElementDrawfilter()
 		{
 		}
 
-		/// <summary>Takes over the background and borders of group box headers and content areas.</summary>
+		/// <summary>Takes over the background and borders of group box headers and the box border.</summary>
 		public DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams)
 		{
-			if (drawParams.Element is GroupBoxHeaderUIElement || drawParams.Element is GroupBoxContentAreaUIElement)
+			if (drawParams.Element is GroupBoxHeaderUIElement)
 				return DrawPhase.BeforeDrawBackColor | DrawPhase.BeforeDrawBorders;
+
+			if (drawParams.Element is UltraGroupBoxUIElement)
+				return DrawPhase.BeforeDrawBorders;
 
 			return DrawPhase.None;
 		}

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>
-	/// A label showing an image and text with an appearance.
-	/// </summary>
+	/// <summary>A label showing an image and text with an appearance.</summary>
 	public class UltraLabel : UltraControlBase, IImageListProvider
 	{
 		private Appearance appearance;
@@ -17,9 +15,7 @@ namespace Infragistics.Win.Misc
 		private bool wrapText = true;
 		private LabelControlUIElement uiElement;
 
-		/// <summary>
-		/// Creates the label.
-		/// </summary>
+		/// <summary>Creates the label.</summary>
 		public UltraLabel()
 		{
 			this.SetStyle(ControlStyles.Selectable, false);
@@ -113,9 +109,7 @@ namespace Infragistics.Win.Misc
 			get { return this.UIElement; }
 		}
 
-		/// <summary>
-		/// Resolves the label's appearance: its Appearance, then the control's fore colour.
-		/// </summary>
+		/// <summary>Resolves the label's appearance: its Appearance, then the control's fore colour.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
@@ -226,16 +220,12 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The main element of a label: it draws the image and the text.
-	/// </summary>
+	/// <summary>The main element of a label: it draws the image and the text.</summary>
 	public class LabelControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraLabel label;
 
-		/// <summary>
-		/// Creates the main element.
-		/// </summary>
+		/// <summary>Creates the main element.</summary>
 		public LabelControlUIElement(UltraLabel label) : base(label, label)
 		{
 			this.label = label;

@@ -6,17 +6,13 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>
-	/// A panel whose child controls go into its ClientArea, which can scroll.
-	/// </summary>
+	/// <summary>A panel whose child controls go into its ClientArea, which can scroll.</summary>
 	public class UltraPanel : UltraControlBase
 	{
 		private readonly UltraPanelClientArea clientArea;
 		private Appearance appearance;
 
-		/// <summary>
-		/// Creates the panel.
-		/// </summary>
+		/// <summary>Creates the panel.</summary>
 		public UltraPanel()
 		{
 			this.SetStyle(ControlStyles.ContainerControl, true);
@@ -84,9 +80,7 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>
-	/// The scrollable area of an <see cref="UltraPanel"/> that holds its child controls.
-	/// </summary>
+	/// <summary>The scrollable area of an <see cref="UltraPanel"/> that holds its child controls.</summary>
 	[ToolboxItem(false)]
 	public class UltraPanelClientArea : Panel
 	{

@@ -22,16 +22,12 @@ namespace Infragistics.Win.Misc
 
 		#region Constructors
 
-		/// <summary>
-		/// Creates the container.
-		/// </summary>
+		/// <summary>Creates the container.</summary>
 		public UltraPopupControlContainer()
 		{
 		}
 
-		/// <summary>
-		/// Creates the container and adds it to the component container.
-		/// </summary>
+		/// <summary>Creates the container and adds it to the component container.</summary>
 		public UltraPopupControlContainer(IContainer container) : this()
 		{
 			if (container != null)
@@ -90,33 +86,25 @@ namespace Infragistics.Win.Misc
 
 		#region Methods
 
-		/// <summary>
-		/// Shows the popup below the exclusion rectangle (screen coordinates), left-aligned.
-		/// </summary>
+		/// <summary>Shows the popup below the exclusion rectangle (screen coordinates), left-aligned.</summary>
 		public void Open(Control owner, Rectangle exclusionRect)
 		{
 			this.Show(owner, new Point(exclusionRect.Left, exclusionRect.Bottom), exclusionRect);
 		}
 
-		/// <summary>
-		/// Shows the popup at the screen location.
-		/// </summary>
+		/// <summary>Shows the popup at the screen location.</summary>
 		public void Show(Control owner, Point location)
 		{
 			this.Show(owner, location, Rectangle.Empty);
 		}
 
-		/// <summary>
-		/// Shows the popup at the mouse position.
-		/// </summary>
+		/// <summary>Shows the popup at the mouse position.</summary>
 		public void Show()
 		{
 			this.Show(null, Control.MousePosition);
 		}
 
-		/// <summary>
-		/// Closes the popup.
-		/// </summary>
+		/// <summary>Closes the popup.</summary>
 		public void Close()
 		{
 			PopupContainerForm closing = this.form;

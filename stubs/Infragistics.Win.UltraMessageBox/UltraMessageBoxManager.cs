@@ -9,9 +9,7 @@ namespace Infragistics.Win.UltraMessageBox
 {
 	#region UltraMessageBoxInfo
 
-	/// <summary>
-	/// What a message box shows: text (plain or formatted), caption, buttons and icon.
-	/// </summary>
+	/// <summary>What a message box shows: text (plain or formatted), caption, buttons and icon.</summary>
 	public class UltraMessageBoxInfo : IDisposable
 	{
 		#region Members
@@ -26,9 +24,7 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates an empty message box info (one OK button, no icon).
-		/// </summary>
+		/// <summary>Creates an empty message box info (one OK button, no icon).</summary>
 		public UltraMessageBoxInfo()
 		{
 		}
@@ -37,54 +33,42 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Properties
 
-		/// <summary>
-		/// The plain text of the message.
-		/// </summary>
+		/// <summary>The plain text of the message.</summary>
 		public string Text
 		{
 			get { return this.text; }
 			set { this.text = value; }
 		}
 
-		/// <summary>
-		/// The message as formatted text (simple markup such as &lt;br/&gt; and &lt;b&gt;); used when set.
-		/// </summary>
+		/// <summary>The message as formatted text (simple markup such as &lt;br/&gt; and &lt;b&gt;); used when set.</summary>
 		public string TextFormatted
 		{
 			get { return this.textFormatted; }
 			set { this.textFormatted = value; }
 		}
 
-		/// <summary>
-		/// The caption of the box.
-		/// </summary>
+		/// <summary>The caption of the box.</summary>
 		public string Caption
 		{
 			get { return this.caption; }
 			set { this.caption = value; }
 		}
 
-		/// <summary>
-		/// The buttons of the box.
-		/// </summary>
+		/// <summary>The buttons of the box.</summary>
 		public MessageBoxButtons Buttons
 		{
 			get { return this.buttons; }
 			set { this.buttons = value; }
 		}
 
-		/// <summary>
-		/// The icon of the box.
-		/// </summary>
+		/// <summary>The icon of the box.</summary>
 		public MessageBoxIcon Icon
 		{
 			get { return this.icon; }
 			set { this.icon = value; }
 		}
 
-		/// <summary>
-		/// The text shown: the formatted text with its markup turned into plain text, or the text.
-		/// </summary>
+		/// <summary>The text shown: the formatted text with its markup turned into plain text, or the text.</summary>
 		public string DisplayText
 		{
 			get
@@ -102,9 +86,7 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Dispose
 
-		/// <summary>
-		/// Releases the info (nothing to release here).
-		/// </summary>
+		/// <summary>Releases the info (nothing to release here).</summary>
 		public void Dispose()
 		{
 		}
@@ -116,9 +98,7 @@ namespace Infragistics.Win.UltraMessageBox
 
 	#region UltraMessageBoxManager
 
-	/// <summary>
-	/// Shows modal message boxes for a containing control.
-	/// </summary>
+	/// <summary>Shows modal message boxes for a containing control.</summary>
 	public class UltraMessageBoxManager : Component
 	{
 		#region Members
@@ -132,16 +112,12 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Constructors
 
-		/// <summary>
-		/// Creates a manager.
-		/// </summary>
+		/// <summary>Creates a manager.</summary>
 		public UltraMessageBoxManager()
 		{
 		}
 
-		/// <summary>
-		/// Creates a manager and adds it to the container.
-		/// </summary>
+		/// <summary>Creates a manager and adds it to the container.</summary>
 		public UltraMessageBoxManager(IContainer container) : this()
 		{
 			if (container != null)
@@ -152,36 +128,28 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Properties
 
-		/// <summary>
-		/// The control whose form owns the message boxes.
-		/// </summary>
+		/// <summary>The control whose form owns the message boxes.</summary>
 		public Control ContainingControl
 		{
 			get { return this.containingControl; }
 			set { this.containingControl = value; }
 		}
 
-		/// <summary>
-		/// The creation filter (kept; the box is a plain form).
-		/// </summary>
+		/// <summary>The creation filter (kept; the box is a plain form).</summary>
 		public IUIElementCreationFilter CreationFilter
 		{
 			get { return this.creationFilter; }
 			set { this.creationFilter = value; }
 		}
 
-		/// <summary>
-		/// The cursor filter (kept; the box is a plain form).
-		/// </summary>
+		/// <summary>The cursor filter (kept; the box is a plain form).</summary>
 		public IUIElementCursorFilter CursorFilter
 		{
 			get { return this.cursorFilter; }
 			set { this.cursorFilter = value; }
 		}
 
-		/// <summary>
-		/// The draw filter (kept; the box is a plain form).
-		/// </summary>
+		/// <summary>The draw filter (kept; the box is a plain form).</summary>
 		public IUIElementDrawFilter DrawFilter
 		{
 			get { return this.drawFilter; }
@@ -192,9 +160,7 @@ namespace Infragistics.Win.UltraMessageBox
 
 		#region Methods
 
-		/// <summary>
-		/// Shows the message box modally and returns the button the user chose.
-		/// </summary>
+		/// <summary>Shows the message box modally and returns the button the user chose.</summary>
 		public DialogResult ShowMessageBox(UltraMessageBoxInfo info)
 		{
 			if (info == null)
@@ -225,18 +191,14 @@ namespace Infragistics.Win.UltraMessageBox
 	{
 		private readonly UltraMessageBoxInfo info;
 
-		/// <summary>
-		/// Builds the form for the info.
-		/// </summary>
+		/// <summary>Builds the form for the info.</summary>
 		public MessageBoxForm(UltraMessageBoxInfo info)
 		{
 			this.info = info;
 			this.InitializeComponent();
 		}
 
-		/// <summary>
-		/// The info the form shows.
-		/// </summary>
+		/// <summary>The info the form shows.</summary>
 		public UltraMessageBoxInfo Info
 		{
 			get { return this.info; }
@@ -290,7 +252,7 @@ namespace Infragistics.Win.UltraMessageBox
 			{
 				Button button = new Button();
 				button.Name = "button" + results[i];
-				button.Text = GetButtonText(results[i]);
+				button.Text = results[i].ToString();
 				button.DialogResult = results[i];
 				button.Size = new Size(buttonWidth, 25);
 				button.Location = new Point(x, buttonTop);
@@ -310,9 +272,7 @@ namespace Infragistics.Win.UltraMessageBox
 			this.PerformLayout();
 		}
 
-		/// <summary>
-		/// Gives the default button the focus.
-		/// </summary>
+		/// <summary>Gives the default button the focus.</summary>
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
@@ -338,29 +298,6 @@ namespace Infragistics.Win.UltraMessageBox
 					return new DialogResult[] { DialogResult.Retry, DialogResult.Cancel };
 				default:
 					return new DialogResult[] { DialogResult.OK };
-			}
-		}
-
-		private static string GetButtonText(DialogResult result)
-		{
-			switch (result)
-			{
-				case DialogResult.OK:
-					return "OK";
-				case DialogResult.Cancel:
-					return "Cancel";
-				case DialogResult.Abort:
-					return "&Abort";
-				case DialogResult.Retry:
-					return "&Retry";
-				case DialogResult.Ignore:
-					return "&Ignore";
-				case DialogResult.Yes:
-					return "&Yes";
-				case DialogResult.No:
-					return "&No";
-				default:
-					return result.ToString();
 			}
 		}
 

@@ -7,9 +7,7 @@ namespace Infragistics.Win.UltraWinEditors
 	/// </summary>
 	public abstract class DropDownEditorButtonBase : EditorButtonBase
 	{
-		/// <summary>
-		/// Creates the button.
-		/// </summary>
+		/// <summary>Creates the button.</summary>
 		protected DropDownEditorButtonBase()
 		{
 		}

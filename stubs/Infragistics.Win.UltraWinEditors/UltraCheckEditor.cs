@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-	/// <summary>
-	/// A check box with text; a click (or Space) toggles it.
-	/// </summary>
+	/// <summary>A check box with text; a click (or Space) toggles it.</summary>
 	public class UltraCheckEditor : UltraControlBase
 	{
 		#region Members
@@ -22,9 +20,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates the check editor.
-		/// </summary>
+		/// <summary>Creates the check editor.</summary>
 		public UltraCheckEditor()
 		{
 			this.SetStyle(ControlStyles.Selectable | ControlStyles.StandardClick, true);
@@ -117,9 +113,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#region Methods
 
-		/// <summary>
-		/// Resolves the editor's appearance: its Appearance, then the control's fore colour.
-		/// </summary>
+		/// <summary>Resolves the editor's appearance: its Appearance, then the control's fore colour.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
@@ -203,16 +197,12 @@ namespace Infragistics.Win.UltraWinEditors
 		#endregion // Methods
 	}
 
-	/// <summary>
-	/// The main element of a check editor: the embeddable check element with the text.
-	/// </summary>
+	/// <summary>The main element of a check editor: the embeddable check element with the text.</summary>
 	public class CheckEditorUIElement : ControlUIElementBase
 	{
 		private readonly UltraCheckEditor editor;
 
-		/// <summary>
-		/// Creates the main element.
-		/// </summary>
+		/// <summary>Creates the main element.</summary>
 		public CheckEditorUIElement(UltraCheckEditor editor) : base(editor, editor)
 		{
 			this.editor = editor;
@@ -249,16 +239,12 @@ namespace Infragistics.Win.UltraWinEditors
 		}
 	}
 
-	/// <summary>
-	/// The check indicator and the text of a check editor.
-	/// </summary>
+	/// <summary>The check indicator and the text of a check editor.</summary>
 	public class CheckEditorCheckUIElement : EmbeddableCheckUIElement
 	{
 		private readonly UltraCheckEditor editor;
 
-		/// <summary>
-		/// Creates the element.
-		/// </summary>
+		/// <summary>Creates the element.</summary>
 		public CheckEditorCheckUIElement(UIElement parent, UltraCheckEditor editor) : base(parent, null, null, editor)
 		{
 			this.editor = editor;

@@ -34,9 +34,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates the combo editor.
-		/// </summary>
+		/// <summary>Creates the combo editor.</summary>
 		public UltraComboEditor()
 		{
 			this.SetStyle(ControlStyles.Selectable, true);
@@ -156,9 +154,7 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#region Methods
 
-		/// <summary>
-		/// Resolves the editor's appearance: its Appearance, then the control's colours.
-		/// </summary>
+		/// <summary>Resolves the editor's appearance: its Appearance, then the control's colours.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
@@ -361,16 +357,12 @@ namespace Infragistics.Win.UltraWinEditors
 		#endregion // Methods
 	}
 
-	/// <summary>
-	/// The main element of a combo editor: the text of the selected item and the drop-down button.
-	/// </summary>
+	/// <summary>The main element of a combo editor: the text of the selected item and the drop-down button.</summary>
 	public class ComboEditorUIElement : ControlUIElementBase
 	{
 		private readonly UltraComboEditor combo;
 
-		/// <summary>
-		/// Creates the main element.
-		/// </summary>
+		/// <summary>Creates the main element.</summary>
 		public ComboEditorUIElement(UltraComboEditor combo) : base(combo, combo)
 		{
 			this.combo = combo;
@@ -423,14 +415,10 @@ namespace Infragistics.Win.UltraWinEditors
 		}
 	}
 
-	/// <summary>
-	/// The drop-down button of a combo editor.
-	/// </summary>
+	/// <summary>The drop-down button of a combo editor.</summary>
 	public class ComboDropDownButtonUIElement : UIElement
 	{
-		/// <summary>
-		/// Creates the button.
-		/// </summary>
+		/// <summary>Creates the button.</summary>
 		public ComboDropDownButtonUIElement(UIElement parent) : base(parent)
 		{
 		}

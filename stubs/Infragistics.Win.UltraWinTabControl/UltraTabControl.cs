@@ -10,9 +10,7 @@ namespace Infragistics.Win.UltraWinTabControl
 {
 	#region Event arguments
 
-	/// <summary>
-	/// Arguments of SelectedTabChanged.
-	/// </summary>
+	/// <summary>Arguments of SelectedTabChanged.</summary>
 	public class SelectedTabChangedEventArgs : EventArgs
 	{
 		private readonly UltraTab previousSelectedTab;
@@ -45,9 +43,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	#region UltraTab
 
-	/// <summary>
-	/// A tab of an <see cref="UltraTabControl"/>, with its page.
-	/// </summary>
+	/// <summary>A tab of an <see cref="UltraTabControl"/>, with its page.</summary>
 	public class UltraTab
 	{
 		private string key;
@@ -125,9 +121,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	#region UltraTabPageControl
 
-	/// <summary>
-	/// The page of a tab: the controls shown while the tab is selected.
-	/// </summary>
+	/// <summary>The page of a tab: the controls shown while the tab is selected.</summary>
 	[ToolboxItem(false)]
 	public class UltraTabPageControl : Panel
 	{
@@ -151,9 +145,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	#region UltraTabsCollection
 
-	/// <summary>
-	/// The tabs of a tab control, found by index or key.
-	/// </summary>
+	/// <summary>The tabs of a tab control, found by index or key.</summary>
 	public class UltraTabsCollection : IEnumerable<UltraTab>
 	{
 		private readonly List<UltraTab> tabs = new List<UltraTab>();
@@ -252,9 +244,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	#region UltraTabControl
 
-	/// <summary>
-	/// A row of tabs at the top; the selected tab's page fills the rest.
-	/// </summary>
+	/// <summary>A row of tabs at the top; the selected tab's page fills the rest.</summary>
 	public class UltraTabControl : UltraControlBase, ISupportInitialize
 	{
 		#region Members
@@ -436,9 +426,7 @@ namespace Infragistics.Win.UltraWinTabControl
 
 	#region Elements
 
-	/// <summary>
-	/// The main element of a tab control: the tab items and the border of the page area.
-	/// </summary>
+	/// <summary>The main element of a tab control: the tab items and the border of the page area.</summary>
 	public class TabControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraTabControl tabControl;
@@ -477,9 +465,7 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	/// <summary>
-	/// The element of one tab: a click selects the tab.
-	/// </summary>
+	/// <summary>The element of one tab: a click selects the tab.</summary>
 	public class TabItemUIElement : UIElement
 	{
 		private readonly UltraTab tab;

@@ -25,9 +25,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates an override with nothing set.
-		/// </summary>
+		/// <summary>Creates an override with nothing set.</summary>
 		public Override()
 		{
 		}
@@ -36,9 +34,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Changed
 
-		/// <summary>
-		/// Raised when a setting changes; the owner repaints or re-sorts.
-		/// </summary>
+		/// <summary>Raised when a setting changes; the owner repaints or re-sorts.</summary>
 		internal event EventHandler Changed;
 
 		private void OnChanged()
@@ -52,45 +48,35 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Properties
 
-		/// <summary>
-		/// How nodes can be selected.
-		/// </summary>
+		/// <summary>How nodes can be selected.</summary>
 		public SelectType SelectionType
 		{
 			get { return this.selectionType; }
 			set { this.selectionType = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// Whether the nodes show a check box.
-		/// </summary>
+		/// <summary>Whether the nodes show a check box.</summary>
 		public NodeStyle NodeStyle
 		{
 			get { return this.nodeStyle; }
 			set { this.nodeStyle = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// When the expansion indicator shows.
-		/// </summary>
+		/// <summary>When the expansion indicator shows.</summary>
 		public ShowExpansionIndicator ShowExpansionIndicator
 		{
 			get { return this.showExpansionIndicator; }
 			set { this.showExpansionIndicator = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// The height of a node row in pixels; -1 (or 0) means unset.
-		/// </summary>
+		/// <summary>The height of a node row in pixels; -1 (or 0) means unset.</summary>
 		public int ItemHeight
 		{
 			get { return this.itemHeight; }
 			set { this.itemHeight = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// The appearance of the nodes.
-		/// </summary>
+		/// <summary>The appearance of the nodes.</summary>
 		public Appearance NodeAppearance
 		{
 			get
@@ -103,35 +89,27 @@ namespace Infragistics.Win.UltraWinTree
 			set { this.nodeAppearance = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// Whether a node appearance was created.
-		/// </summary>
+		/// <summary>Whether a node appearance was created.</summary>
 		public bool HasNodeAppearance
 		{
 			get { return this.nodeAppearance != null; }
 		}
 
-		/// <summary>
-		/// The border style of the nodes.
-		/// </summary>
+		/// <summary>The border style of the nodes.</summary>
 		public UIElementBorderStyle BorderStyleNode
 		{
 			get { return this.borderStyleNode; }
 			set { this.borderStyleNode = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// The comparer used to sort the nodes (nodes are passed to it); null compares the texts.
-		/// </summary>
+		/// <summary>The comparer used to sort the nodes (nodes are passed to it); null compares the texts.</summary>
 		public IComparer SortComparer
 		{
 			get { return this.sortComparer; }
 			set { this.sortComparer = value; this.OnChanged(); }
 		}
 
-		/// <summary>
-		/// How the nodes are sorted.
-		/// </summary>
+		/// <summary>How the nodes are sorted.</summary>
 		public SortType Sort
 		{
 			get { return this.sort; }

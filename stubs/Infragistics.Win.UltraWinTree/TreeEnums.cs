@@ -7,9 +7,7 @@ namespace Infragistics.Win.UltraWinTree
 {
 	#region Enums
 
-	/// <summary>
-	/// How the nodes show: plain, or with a check box.
-	/// </summary>
+	/// <summary>How the nodes show: plain, or with a check box.</summary>
 	public enum NodeStyle
 	{
 		/// <summary>Resolved from the next level up.</summary>
@@ -22,9 +20,7 @@ namespace Infragistics.Win.UltraWinTree
 		CheckBoxTriState
 	}
 
-	/// <summary>
-	/// How nodes can be selected.
-	/// </summary>
+	/// <summary>How nodes can be selected.</summary>
 	public enum SelectType
 	{
 		/// <summary>Resolved from the next level up (single selection).</summary>
@@ -37,9 +33,7 @@ namespace Infragistics.Win.UltraWinTree
 		SingleAutoDrag
 	}
 
-	/// <summary>
-	/// How far the tree scrolls.
-	/// </summary>
+	/// <summary>How far the tree scrolls.</summary>
 	public enum ScrollBounds
 	{
 		/// <summary>The last node can be scrolled to the top.</summary>
@@ -48,9 +42,7 @@ namespace Infragistics.Win.UltraWinTree
 		ScrollToFill
 	}
 
-	/// <summary>
-	/// The look of the tree.
-	/// </summary>
+	/// <summary>The look of the tree.</summary>
 	public enum UltraTreeDisplayStyle
 	{
 		/// <summary>Plain look.</summary>
@@ -59,9 +51,7 @@ namespace Infragistics.Win.UltraWinTree
 		WindowsVista
 	}
 
-	/// <summary>
-	/// When a node shows its expansion indicator.
-	/// </summary>
+	/// <summary>When a node shows its expansion indicator.</summary>
 	public enum ShowExpansionIndicator
 	{
 		/// <summary>Resolved from the next level up (CheckOnDisplay).</summary>
@@ -76,9 +66,7 @@ namespace Infragistics.Win.UltraWinTree
 		CheckOnDisplay
 	}
 
-	/// <summary>
-	/// How the nodes of a collection are sorted.
-	/// </summary>
+	/// <summary>How the nodes of a collection are sorted.</summary>
 	public enum SortType
 	{
 		/// <summary>Resolved from the next level up (None).</summary>
@@ -91,9 +79,7 @@ namespace Infragistics.Win.UltraWinTree
 		Descending
 	}
 
-	/// <summary>
-	/// A sibling relative to a node.
-	/// </summary>
+	/// <summary>A sibling relative to a node.</summary>
 	public enum NodePosition
 	{
 		/// <summary>The first sibling.</summary>
@@ -106,9 +92,7 @@ namespace Infragistics.Win.UltraWinTree
 		Previous
 	}
 
-	/// <summary>
-	/// The events of the tree, for <see cref="TreeEventManager"/>.
-	/// </summary>
+	/// <summary>The events of the tree, for <see cref="TreeEventManager"/>.</summary>
 	public enum TreeEventIds
 	{
 		/// <summary>BeforeCheck.</summary>
@@ -137,72 +121,54 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region Event arguments and delegates
 
-	/// <summary>
-	/// Arguments of an event about one node.
-	/// </summary>
+	/// <summary>Arguments of an event about one node.</summary>
 	public class NodeEventArgs : EventArgs
 	{
 		private readonly UltraTreeNode treeNode;
 
-		/// <summary>
-		/// Creates the arguments for the given node.
-		/// </summary>
+		/// <summary>Creates the arguments for the given node.</summary>
 		public NodeEventArgs(UltraTreeNode node)
 		{
 			this.treeNode = node;
 		}
 
-		/// <summary>
-		/// The node.
-		/// </summary>
+		/// <summary>The node.</summary>
 		public UltraTreeNode TreeNode
 		{
 			get { return this.treeNode; }
 		}
 	}
 
-	/// <summary>
-	/// Arguments of a cancelable event about one node.
-	/// </summary>
+	/// <summary>Arguments of a cancelable event about one node.</summary>
 	public class CancelableNodeEventArgs : CancelEventArgs
 	{
 		private readonly UltraTreeNode treeNode;
 
-		/// <summary>
-		/// Creates the arguments for the given node.
-		/// </summary>
+		/// <summary>Creates the arguments for the given node.</summary>
 		public CancelableNodeEventArgs(UltraTreeNode node)
 		{
 			this.treeNode = node;
 		}
 
-		/// <summary>
-		/// The node.
-		/// </summary>
+		/// <summary>The node.</summary>
 		public UltraTreeNode TreeNode
 		{
 			get { return this.treeNode; }
 		}
 	}
 
-	/// <summary>
-	/// Arguments of BeforeCheck: the new check state may be changed, or the change cancelled.
-	/// </summary>
+	/// <summary>Arguments of BeforeCheck: the new check state may be changed, or the change cancelled.</summary>
 	public class BeforeCheckEventArgs : CancelableNodeEventArgs
 	{
 		private CheckState newValue;
 
-		/// <summary>
-		/// Creates the arguments for the given node and proposed state.
-		/// </summary>
+		/// <summary>Creates the arguments for the given node and proposed state.</summary>
 		public BeforeCheckEventArgs(UltraTreeNode node, CheckState newValue) : base(node)
 		{
 			this.newValue = newValue;
 		}
 
-		/// <summary>
-		/// The state the node is about to get.
-		/// </summary>
+		/// <summary>The state the node is about to get.</summary>
 		public CheckState NewValue
 		{
 			get { return this.newValue; }
@@ -210,24 +176,18 @@ namespace Infragistics.Win.UltraWinTree
 		}
 	}
 
-	/// <summary>
-	/// Arguments of AfterSelect.
-	/// </summary>
+	/// <summary>Arguments of AfterSelect.</summary>
 	public class SelectEventArgs : EventArgs
 	{
 		private readonly SelectedNodesCollection newSelections;
 
-		/// <summary>
-		/// Creates the arguments with the selection after the change.
-		/// </summary>
+		/// <summary>Creates the arguments with the selection after the change.</summary>
 		public SelectEventArgs(SelectedNodesCollection newSelections)
 		{
 			this.newSelections = newSelections;
 		}
 
-		/// <summary>
-		/// The nodes selected after the change.
-		/// </summary>
+		/// <summary>The nodes selected after the change.</summary>
 		public SelectedNodesCollection NewSelections
 		{
 			get { return this.newSelections; }
@@ -250,16 +210,12 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region TreeEventManager
 
-	/// <summary>
-	/// Turns the tree's events on and off.
-	/// </summary>
+	/// <summary>Turns the tree's events on and off.</summary>
 	public class TreeEventManager
 	{
 		private readonly System.Collections.Generic.HashSet<TreeEventIds> disabled = new System.Collections.Generic.HashSet<TreeEventIds>();
 
-		/// <summary>
-		/// Turns an event on or off.
-		/// </summary>
+		/// <summary>Turns an event on or off.</summary>
 		public void SetEnabled(TreeEventIds eventId, bool enabled)
 		{
 			if (enabled)
@@ -268,9 +224,7 @@ namespace Infragistics.Win.UltraWinTree
 				this.disabled.Add(eventId);
 		}
 
-		/// <summary>
-		/// Whether an event is raised.
-		/// </summary>
+		/// <summary>Whether an event is raised.</summary>
 		public bool IsEnabled(TreeEventIds eventId)
 		{
 			return !this.disabled.Contains(eventId);

@@ -8,16 +8,12 @@ namespace Infragistics.Win.UltraWinTree
 {
 	#region UltraTreeUIElement
 
-	/// <summary>
-	/// The main element of a tree: the node client area (the scroll bar is a child control).
-	/// </summary>
+	/// <summary>The main element of a tree: the node client area (the scroll bar is a child control).</summary>
 	public class UltraTreeUIElement : ControlUIElementBase
 	{
 		private readonly UltraTree tree;
 
-		/// <summary>
-		/// Creates the main element of the tree.
-		/// </summary>
+		/// <summary>Creates the main element of the tree.</summary>
 		public UltraTreeUIElement(UltraTree tree) : base(tree, tree)
 		{
 			this.tree = tree;
@@ -62,14 +58,10 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeClientAreaUIElement
 
-	/// <summary>
-	/// The area the node rows are in; the empty space below the last row is this element.
-	/// </summary>
+	/// <summary>The area the node rows are in; the empty space below the last row is this element.</summary>
 	public class NodeClientAreaUIElement : UIElement
 	{
-		/// <summary>
-		/// Creates the area under the tree's main element.
-		/// </summary>
+		/// <summary>Creates the area under the tree's main element.</summary>
 		public NodeClientAreaUIElement(UIElement parent) : base(parent)
 		{
 		}
@@ -142,9 +134,7 @@ namespace Infragistics.Win.UltraWinTree
 		private const int CheckBoxWidth = 18;
 		private readonly UltraTreeNode node;
 
-		/// <summary>
-		/// Creates the row element of the node.
-		/// </summary>
+		/// <summary>Creates the row element of the node.</summary>
 		public TreeNodeUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
@@ -269,14 +259,10 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region PreNodeAreaUIElement
 
-	/// <summary>
-	/// The space in front of a node: its indentation and expansion indicator.
-	/// </summary>
+	/// <summary>The space in front of a node: its indentation and expansion indicator.</summary>
 	public class PreNodeAreaUIElement : UIElement
 	{
-		/// <summary>
-		/// Creates the area under the parent (whose context is the node).
-		/// </summary>
+		/// <summary>Creates the area under the parent (whose context is the node).</summary>
 		public PreNodeAreaUIElement(UIElement parent) : base(parent)
 		{
 		}
@@ -315,17 +301,13 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region ExpansionIndicatorUIElement
 
-	/// <summary>
-	/// The plus / minus box that expands and collapses a node.
-	/// </summary>
+	/// <summary>The plus / minus box that expands and collapses a node.</summary>
 	public class ExpansionIndicatorUIElement : UIElement
 	{
 		private readonly UltraTreeNode node;
 		private bool hot;
 
-		/// <summary>
-		/// Creates the indicator of the node.
-		/// </summary>
+		/// <summary>Creates the indicator of the node.</summary>
 		public ExpansionIndicatorUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
@@ -413,16 +395,12 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeCheckBoxUIElement
 
-	/// <summary>
-	/// The check box of a node: a click toggles it through BeforeCheck / AfterCheck.
-	/// </summary>
+	/// <summary>The check box of a node: a click toggles it through BeforeCheck / AfterCheck.</summary>
 	public class NodeCheckBoxUIElement : CheckIndicatorUIElement
 	{
 		private readonly UltraTreeNode node;
 
-		/// <summary>
-		/// Creates the check box of the node.
-		/// </summary>
+		/// <summary>Creates the check box of the node.</summary>
 		public NodeCheckBoxUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
@@ -476,16 +454,12 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeTextUIElement
 
-	/// <summary>
-	/// The text of a node, highlighted when the node is selected.
-	/// </summary>
+	/// <summary>The text of a node, highlighted when the node is selected.</summary>
 	public class NodeTextUIElement : TextUIElement
 	{
 		private readonly UltraTreeNode node;
 
-		/// <summary>
-		/// Creates the text element of the node.
-		/// </summary>
+		/// <summary>Creates the text element of the node.</summary>
 		public NodeTextUIElement(UIElement parent, UltraTreeNode node) : base(parent, node.Text)
 		{
 			this.node = node;

@@ -37,32 +37,13 @@ namespace Infragistics.Win.UltraWinTree
 		private Point dragStartPoint;
 		private bool dragArmed;
 
-		private bool fullRowSelect;
-		private bool hideSelection = true;
-		private string pathSeparator = "\\";
-		private ScrollBounds scrollBounds = ScrollBounds.ScrollToLastItem;
-		private bool showLines = true;
-		private bool showRootLines = true;
-		private UltraTreeDisplayStyle displayStyle = UltraTreeDisplayStyle.Standard;
-		private DefaultableBoolean drawsFocusRect = DefaultableBoolean.Default;
-		private Color expansionIndicatorColor = Color.Empty;
-		private Image expansionIndicatorImageCollapsed;
-		private Image expansionIndicatorImageCollapsedHotTracked;
-		private Image expansionIndicatorImageExpanded;
-		private Image expansionIndicatorImageExpandedHotTracked;
-		private int expansionIndicatorPadding = -1;
-		private Size expansionIndicatorSize = Size.Empty;
-		private DefaultableBoolean hideExpansionIndicators = DefaultableBoolean.Default;
 		private int indent = -1;
-		private Color nodeConnectorColor = Color.Empty;
 
 		#endregion // Members
 
 		#region Constructor
 
-		/// <summary>
-		/// Creates an empty tree.
-		/// </summary>
+		/// <summary>Creates an empty tree.</summary>
 		public UltraTree()
 		{
 			this.nodes = new TreeNodesCollection(this, null);
@@ -244,116 +225,52 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 		/// <summary>Whether a node's row is highlighted over its whole width.</summary>
-		public bool FullRowSelect
-		{
-			get { return this.fullRowSelect; }
-			set { this.fullRowSelect = value; this.DirtyAllElements(); }
-		}
+		public bool FullRowSelect { get; set; }
 
 		/// <summary>Whether the selection is hidden while the tree does not have the focus.</summary>
-		public bool HideSelection
-		{
-			get { return this.hideSelection; }
-			set { this.hideSelection = value; this.Invalidate(); }
-		}
+		public bool HideSelection { get; set; } = true;
 
-		/// <summary>The separator of a node's FullPath.</summary>
-		public string PathSeparator
-		{
-			get { return this.pathSeparator; }
-			set { this.pathSeparator = value; }
-		}
+		/// <summary>The separator of node paths.</summary>
+		public string PathSeparator { get; set; } = "\\";
 
-		/// <summary>How far the tree scrolls.</summary>
-		public ScrollBounds ScrollBounds
-		{
-			get { return this.scrollBounds; }
-			set { this.scrollBounds = value; this.OnNodesChanged(true); }
-		}
+		/// <summary>How far the tree scrolls (always to the last item here).</summary>
+		public ScrollBounds ScrollBounds { get; set; }
 
-		/// <summary>Whether lines connect the nodes (drawn as dotted lines).</summary>
-		public bool ShowLines
-		{
-			get { return this.showLines; }
-			set { this.showLines = value; this.DirtyAllElements(); }
-		}
+		/// <summary>Whether lines connect the nodes (not drawn here).</summary>
+		public bool ShowLines { get; set; } = true;
 
-		/// <summary>Whether the root nodes have lines and expansion indicators in front of them.</summary>
-		public bool ShowRootLines
-		{
-			get { return this.showRootLines; }
-			set { this.showRootLines = value; this.DirtyAllElements(); }
-		}
+		/// <summary>Whether the root nodes have expansion indicators in front of them.</summary>
+		public bool ShowRootLines { get; set; } = true;
 
 		/// <summary>The look of the tree (plain here).</summary>
-		public UltraTreeDisplayStyle DisplayStyle
-		{
-			get { return this.displayStyle; }
-			set { this.displayStyle = value; this.Invalidate(); }
-		}
+		public UltraTreeDisplayStyle DisplayStyle { get; set; }
 
 		/// <summary>Whether the active node draws a focus rectangle.</summary>
-		public DefaultableBoolean DrawsFocusRect
-		{
-			get { return this.drawsFocusRect; }
-			set { this.drawsFocusRect = value; this.Invalidate(); }
-		}
+		public DefaultableBoolean DrawsFocusRect { get; set; }
 
 		/// <summary>The colour of the expansion indicators.</summary>
-		public Color ExpansionIndicatorColor
-		{
-			get { return this.expansionIndicatorColor; }
-			set { this.expansionIndicatorColor = value; this.Invalidate(); }
-		}
+		public Color ExpansionIndicatorColor { get; set; }
 
 		/// <summary>The image of a collapsed node's indicator.</summary>
-		public Image ExpansionIndicatorImageCollapsed
-		{
-			get { return this.expansionIndicatorImageCollapsed; }
-			set { this.expansionIndicatorImageCollapsed = value; this.Invalidate(); }
-		}
+		public Image ExpansionIndicatorImageCollapsed { get; set; }
 
 		/// <summary>The image of a collapsed node's indicator under the mouse.</summary>
-		public Image ExpansionIndicatorImageCollapsedHotTracked
-		{
-			get { return this.expansionIndicatorImageCollapsedHotTracked; }
-			set { this.expansionIndicatorImageCollapsedHotTracked = value; this.Invalidate(); }
-		}
+		public Image ExpansionIndicatorImageCollapsedHotTracked { get; set; }
 
 		/// <summary>The image of an expanded node's indicator.</summary>
-		public Image ExpansionIndicatorImageExpanded
-		{
-			get { return this.expansionIndicatorImageExpanded; }
-			set { this.expansionIndicatorImageExpanded = value; this.Invalidate(); }
-		}
+		public Image ExpansionIndicatorImageExpanded { get; set; }
 
 		/// <summary>The image of an expanded node's indicator under the mouse.</summary>
-		public Image ExpansionIndicatorImageExpandedHotTracked
-		{
-			get { return this.expansionIndicatorImageExpandedHotTracked; }
-			set { this.expansionIndicatorImageExpandedHotTracked = value; this.Invalidate(); }
-		}
+		public Image ExpansionIndicatorImageExpandedHotTracked { get; set; }
 
 		/// <summary>The space around an expansion indicator (-1: default).</summary>
-		public int ExpansionIndicatorPadding
-		{
-			get { return this.expansionIndicatorPadding; }
-			set { this.expansionIndicatorPadding = value; this.DirtyAllElements(); }
-		}
+		public int ExpansionIndicatorPadding { get; set; } = -1;
 
 		/// <summary>The size of an expansion indicator (empty: 9 x 9).</summary>
-		public Size ExpansionIndicatorSize
-		{
-			get { return this.expansionIndicatorSize; }
-			set { this.expansionIndicatorSize = value; this.DirtyAllElements(); }
-		}
+		public Size ExpansionIndicatorSize { get; set; }
 
 		/// <summary>Whether the expansion indicators are hidden.</summary>
-		public DefaultableBoolean HideExpansionIndicators
-		{
-			get { return this.hideExpansionIndicators; }
-			set { this.hideExpansionIndicators = value; this.DirtyAllElements(); }
-		}
+		public DefaultableBoolean HideExpansionIndicators { get; set; }
 
 		/// <summary>The indentation of a level in pixels (-1: default).</summary>
 		public int Indent
@@ -362,18 +279,14 @@ namespace Infragistics.Win.UltraWinTree
 			set { this.indent = value; this.DirtyAllElements(); }
 		}
 
+		/// <summary>The colour of the lines between nodes (not drawn here).</summary>
+		public Color NodeConnectorColor { get; set; }
+
 		/// <summary>The indentation of a level in pixels, resolved.</summary>
 		[Browsable(false)]
 		public int IndentResolved
 		{
 			get { return this.indent >= 0 ? this.indent : DefaultIndent; }
-		}
-
-		/// <summary>The colour of the lines between nodes.</summary>
-		public Color NodeConnectorColor
-		{
-			get { return this.nodeConnectorColor; }
-			set { this.nodeConnectorColor = value; this.Invalidate(); }
 		}
 
 		/// <summary>The main element.</summary>
@@ -488,91 +401,53 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Resolution
 
+		/// <summary>
+		/// A setting of the node resolved through the node's override, its collection's override and the tree's override.
+		/// </summary>
+		private T Resolve<T>(UltraTreeNode node, Func<Override, T> get, Func<T, bool> isSet, T fallback)
+		{
+			if (node.HasOverride && isSet(get(node.Override)))
+				return get(node.Override);
+
+			TreeNodesCollection collection = node.ParentNodesCollection;
+			if (collection != null && collection.HasOverride && isSet(get(collection.Override)))
+				return get(collection.Override);
+
+			if (this.treeOverride != null && isSet(get(this.treeOverride)))
+				return get(this.treeOverride);
+
+			return fallback;
+		}
+
 		internal int GetItemHeight(UltraTreeNode node)
 		{
-			int height = -1;
-
-			if (node.HasOverride)
-				height = node.Override.ItemHeight;
-
-			if (height <= 0 && node.ParentNodesCollection != null && node.ParentNodesCollection.HasOverride)
-				height = node.ParentNodesCollection.Override.ItemHeight;
-
-			if (height <= 0 && this.treeOverride != null)
-				height = this.treeOverride.ItemHeight;
-
-			if (height <= 0)
-				height = Math.Max(16, this.Font.Height + 4);
-
-			return height;
+			return this.Resolve(node, o => o.ItemHeight, h => h > 0, Math.Max(16, this.Font.Height + 4));
 		}
 
 		internal SelectType GetSelectionType(UltraTreeNode node)
 		{
-			SelectType type = SelectType.Default;
-
-			if (node.HasOverride)
-				type = node.Override.SelectionType;
-
-			if (type == SelectType.Default && node.ParentNodesCollection != null && node.ParentNodesCollection.HasOverride)
-				type = node.ParentNodesCollection.Override.SelectionType;
-
-			if (type == SelectType.Default && this.treeOverride != null)
-				type = this.treeOverride.SelectionType;
-
-			return type == SelectType.Default ? SelectType.Single : type;
+			return this.Resolve(node, o => o.SelectionType, t => t != SelectType.Default, SelectType.Single);
 		}
 
 		internal NodeStyle GetNodeStyle(UltraTreeNode node)
 		{
-			NodeStyle style = NodeStyle.Default;
-
-			if (node.HasOverride)
-				style = node.Override.NodeStyle;
-
-			if (style == NodeStyle.Default && node.ParentNodesCollection != null && node.ParentNodesCollection.HasOverride)
-				style = node.ParentNodesCollection.Override.NodeStyle;
-
-			if (style == NodeStyle.Default && this.treeOverride != null)
-				style = this.treeOverride.NodeStyle;
-
-			return style == NodeStyle.Default ? NodeStyle.Standard : style;
+			return this.Resolve(node, o => o.NodeStyle, t => t != NodeStyle.Default, NodeStyle.Standard);
 		}
 
 		internal UIElementBorderStyle GetBorderStyle(UltraTreeNode node)
 		{
-			UIElementBorderStyle style = UIElementBorderStyle.Default;
-
-			if (node.HasOverride)
-				style = node.Override.BorderStyleNode;
-
-			if (style == UIElementBorderStyle.Default && node.ParentNodesCollection != null && node.ParentNodesCollection.HasOverride)
-				style = node.ParentNodesCollection.Override.BorderStyleNode;
-
-			if (style == UIElementBorderStyle.Default && this.treeOverride != null)
-				style = this.treeOverride.BorderStyleNode;
-
-			return style == UIElementBorderStyle.Default ? UIElementBorderStyle.None : style;
+			return this.Resolve(node, o => o.BorderStyleNode, t => t != UIElementBorderStyle.Default, UIElementBorderStyle.None);
 		}
 
 		internal bool ShowsExpansionIndicator(UltraTreeNode node)
 		{
-			if (this.hideExpansionIndicators == DefaultableBoolean.True)
+			if (this.HideExpansionIndicators == DefaultableBoolean.True)
 				return false;
 
-			if (node.Parent == null && !this.showRootLines)
+			if (node.Parent == null && !this.ShowRootLines)
 				return false;
 
-			ShowExpansionIndicator show = ShowExpansionIndicator.Default;
-
-			if (node.HasOverride)
-				show = node.Override.ShowExpansionIndicator;
-
-			if (show == ShowExpansionIndicator.Default && node.ParentNodesCollection != null && node.ParentNodesCollection.HasOverride)
-				show = node.ParentNodesCollection.Override.ShowExpansionIndicator;
-
-			if (show == ShowExpansionIndicator.Default && this.treeOverride != null)
-				show = this.treeOverride.ShowExpansionIndicator;
+			ShowExpansionIndicator show = this.Resolve(node, o => o.ShowExpansionIndicator, t => t != ShowExpansionIndicator.Default, ShowExpansionIndicator.CheckOnDisplay);
 
 			switch (show)
 			{
@@ -626,7 +501,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		internal bool IsNodeHighlighted(UltraTreeNode node)
 		{
-			return node.Selected && (this.Focused || !this.hideSelection);
+			return node.Selected && (this.Focused || !this.HideSelection);
 		}
 
 		#endregion // Resolution
@@ -747,9 +622,7 @@ namespace Infragistics.Win.UltraWinTree
 				handler(this, new NodeEventArgs(node));
 		}
 
-		/// <summary>
-		/// Raises SelectionDragStart.
-		/// </summary>
+		/// <summary>Raises SelectionDragStart.</summary>
 		protected virtual void OnSelectionDragStart(EventArgs e)
 		{
 			if (!this.eventManager.IsEnabled(TreeEventIds.SelectionDragStart))
@@ -896,20 +769,7 @@ namespace Infragistics.Win.UltraWinTree
 			if (visibleRows.Count == 0)
 				return 0;
 
-			if (this.scrollBounds == ScrollBounds.ScrollToLastItem)
-				return visibleRows.Count - 1;
-
-			int areaHeight = this.NodeArea.Height;
-			int height = 0;
-			int index = visibleRows.Count;
-
-			while (index > 0 && height + this.GetItemHeight(visibleRows[index - 1]) <= areaHeight)
-			{
-				index--;
-				height += this.GetItemHeight(visibleRows[index]);
-			}
-
-			return Math.Min(index, visibleRows.Count - 1);
+			return visibleRows.Count - 1;
 		}
 
 		private int GetTotalHeight()
@@ -1083,19 +943,13 @@ namespace Infragistics.Win.UltraWinTree
 				case Keys.Down:
 				case Keys.Left:
 				case Keys.Right:
-				case Keys.Home:
-				case Keys.End:
-				case Keys.PageUp:
-				case Keys.PageDown:
 					return true;
 			}
 
 			return base.IsInputKey(keyData);
 		}
 
-		/// <summary>
-		/// Raises KeyDown, then (unless handled) moves the active node, expands / collapses or toggles the check box.
-		/// </summary>
+		/// <summary>Raises KeyDown, then (unless handled) moves the active node, expands / collapses or toggles the check box.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
@@ -1119,36 +973,22 @@ namespace Infragistics.Win.UltraWinTree
 				case Keys.Down:
 					target = index < visibleRows.Count - 1 ? visibleRows[index + 1] : visibleRows[visibleRows.Count - 1];
 					break;
-				case Keys.Home:
-					target = visibleRows[0];
-					break;
-				case Keys.End:
-					target = visibleRows[visibleRows.Count - 1];
-					break;
-				case Keys.PageUp:
-					target = visibleRows[Math.Max(0, index - Math.Max(1, this.scrollBar.LargeChange))];
-					break;
-				case Keys.PageDown:
-					target = visibleRows[Math.Min(visibleRows.Count - 1, index + Math.Max(1, this.scrollBar.LargeChange))];
-					break;
 				case Keys.Left:
-				case Keys.Subtract:
 					if (node == null)
 						return;
 
 					if (node.Expanded && node.HasNodes)
 						node.Expanded = false;
-					else if (e.KeyCode == Keys.Left)
+					else
 						target = node.Parent;
 					break;
 				case Keys.Right:
-				case Keys.Add:
 					if (node == null)
 						return;
 
 					if (!node.Expanded && node.HasNodes)
 						node.Expanded = true;
-					else if (e.KeyCode == Keys.Right && node.HasVisibleNodes)
+					else if (node.HasVisibleNodes)
 						target = this.GetAdjacentVisibleNode(node, true);
 					break;
 				case Keys.Space:

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-	/// <summary>
-	/// A node of an <see cref="UltraTree"/>. It can be built and filled before it is added to a tree.
-	/// </summary>
+	/// <summary>A node of an <see cref="UltraTree"/>. It can be built and filled before it is added to a tree.</summary>
 	[Serializable]
 	public class UltraTreeNode : IDisposable, ISerializable
 	{
@@ -33,24 +31,18 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Constructors
 
-		/// <summary>
-		/// Creates a node without key or text.
-		/// </summary>
+		/// <summary>Creates a node without key or text.</summary>
 		public UltraTreeNode()
 		{
 		}
 
-		/// <summary>
-		/// Creates a node with the given key (may be null).
-		/// </summary>
+		/// <summary>Creates a node with the given key (may be null).</summary>
 		public UltraTreeNode(string key)
 		{
 			this.key = key;
 		}
 
-		/// <summary>
-		/// Creates a node with the given key (may be null) and text.
-		/// </summary>
+		/// <summary>Creates a node with the given key (may be null) and text.</summary>
 		public UltraTreeNode(string key, string text)
 		{
 			this.key = key;
@@ -61,18 +53,14 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Properties
 
-		/// <summary>
-		/// The key that finds the node in its collection; may be null.
-		/// </summary>
+		/// <summary>The key that finds the node in its collection; may be null.</summary>
 		public string Key
 		{
 			get { return this.key; }
 			set { this.key = value; }
 		}
 
-		/// <summary>
-		/// The text shown for the node.
-		/// </summary>
+		/// <summary>The text shown for the node.</summary>
 		public string Text
 		{
 			get { return this.text == null ? string.Empty : this.text; }
@@ -83,18 +71,14 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Any object the application keeps with the node.
-		/// </summary>
+		/// <summary>Any object the application keeps with the node.</summary>
 		public object Tag
 		{
 			get { return this.tag; }
 			set { this.tag = value; }
 		}
 
-		/// <summary>
-		/// Whether the node (and so its child nodes) is shown.
-		/// </summary>
+		/// <summary>Whether the node (and so its child nodes) is shown.</summary>
 		public bool Visible
 		{
 			get { return this.visible; }
@@ -108,9 +92,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the node responds to the user.
-		/// </summary>
+		/// <summary>Whether the node responds to the user.</summary>
 		public bool Enabled
 		{
 			get { return this.enabled; }
@@ -148,9 +130,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the node is selected. Selecting a node in a tree raises AfterSelect.
-		/// </summary>
+		/// <summary>Whether the node is selected. Selecting a node in a tree raises AfterSelect.</summary>
 		public bool Selected
 		{
 			get { return this.selected; }
@@ -168,9 +148,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the node can be selected.
-		/// </summary>
+		/// <summary>Whether the node can be selected.</summary>
 		public virtual bool IsSelectable
 		{
 			get { return this.enabled; }
@@ -211,9 +189,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The child nodes.
-		/// </summary>
+		/// <summary>The child nodes.</summary>
 		public TreeNodesCollection Nodes
 		{
 			get
@@ -225,17 +201,13 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the node has child nodes.
-		/// </summary>
+		/// <summary>Whether the node has child nodes.</summary>
 		public bool HasNodes
 		{
 			get { return this.nodes != null && this.nodes.Count > 0; }
 		}
 
-		/// <summary>
-		/// Whether the node has child nodes that are visible.
-		/// </summary>
+		/// <summary>Whether the node has child nodes that are visible.</summary>
 		public bool HasVisibleNodes
 		{
 			get
@@ -253,41 +225,31 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The parent node, or null for a root node.
-		/// </summary>
+		/// <summary>The parent node, or null for a root node.</summary>
 		public UltraTreeNode Parent
 		{
 			get { return this.parentCollection == null ? null : this.parentCollection.ParentNode; }
 		}
 
-		/// <summary>
-		/// The collection the node is in, or null.
-		/// </summary>
+		/// <summary>The collection the node is in, or null.</summary>
 		public TreeNodesCollection ParentNodesCollection
 		{
 			get { return this.parentCollection; }
 		}
 
-		/// <summary>
-		/// The tree the node is in, or null.
-		/// </summary>
+		/// <summary>The tree the node is in, or null.</summary>
 		public UltraTree Control
 		{
 			get { return this.parentCollection == null ? null : this.parentCollection.Control; }
 		}
 
-		/// <summary>
-		/// The position of the node in its collection, or -1.
-		/// </summary>
+		/// <summary>The position of the node in its collection, or -1.</summary>
 		public int Index
 		{
 			get { return this.parentCollection == null ? -1 : this.parentCollection.IndexOf(this); }
 		}
 
-		/// <summary>
-		/// The depth of the node: 0 for a root node.
-		/// </summary>
+		/// <summary>The depth of the node: 0 for a root node.</summary>
 		public int Level
 		{
 			get
@@ -300,9 +262,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The settings of this node alone.
-		/// </summary>
+		/// <summary>The settings of this node alone.</summary>
 		public Override Override
 		{
 			get
@@ -317,17 +277,13 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the node has its own settings.
-		/// </summary>
+		/// <summary>Whether the node has its own settings.</summary>
 		public bool HasOverride
 		{
 			get { return this.nodeOverride != null; }
 		}
 
-		/// <summary>
-		/// The width of the node's text in the tree's font.
-		/// </summary>
+		/// <summary>The width of the node's text in the tree's font.</summary>
 		public int TextWidth
 		{
 			get
@@ -339,9 +295,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The element that shows the node, or null when the node is not in view.
-		/// </summary>
+		/// <summary>The element that shows the node, or null when the node is not in view.</summary>
 		public UIElement UIElement
 		{
 			get
@@ -351,9 +305,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The nearest node shown above this one (whether or not this one is shown), or null.
-		/// </summary>
+		/// <summary>The nearest node shown above this one (whether or not this one is shown), or null.</summary>
 		public UltraTreeNode PrevVisibleNode
 		{
 			get
@@ -367,9 +319,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Methods
 
-		/// <summary>
-		/// A sibling of this node, or null.
-		/// </summary>
+		/// <summary>A sibling of this node, or null.</summary>
 		public UltraTreeNode GetSibling(NodePosition position)
 		{
 			TreeNodesCollection collection = this.parentCollection;
@@ -393,18 +343,14 @@ namespace Infragistics.Win.UltraWinTree
 			return null;
 		}
 
-		/// <summary>
-		/// Takes the node out of its collection.
-		/// </summary>
+		/// <summary>Takes the node out of its collection.</summary>
 		public void Remove()
 		{
 			if (this.parentCollection != null)
 				this.parentCollection.Remove(this);
 		}
 
-		/// <summary>
-		/// Moves the node into the given collection at the given index (its index afterwards).
-		/// </summary>
+		/// <summary>Moves the node into the given collection at the given index (its index afterwards).</summary>
 		public void Reposition(TreeNodesCollection nodes, int index)
 		{
 			if (nodes == null)
@@ -420,9 +366,7 @@ namespace Infragistics.Win.UltraWinTree
 			nodes.InsertInternal(index, this);
 		}
 
-		/// <summary>
-		/// Expands the ancestors of the node and scrolls the tree so that the node shows.
-		/// </summary>
+		/// <summary>Expands the ancestors of the node and scrolls the tree so that the node shows.</summary>
 		public void BringIntoView()
 		{
 			for (UltraTreeNode parent = this.Parent; parent != null; parent = parent.Parent)
@@ -433,9 +377,7 @@ namespace Infragistics.Win.UltraWinTree
 				tree.ScrollIntoView(this);
 		}
 
-		/// <summary>
-		/// Collapses this node and all its descendants.
-		/// </summary>
+		/// <summary>Collapses this node and all its descendants.</summary>
 		public void CollapseAll()
 		{
 			if (this.nodes != null)
@@ -447,9 +389,7 @@ namespace Infragistics.Win.UltraWinTree
 			this.Expanded = false;
 		}
 
-		/// <summary>
-		/// Returns the text.
-		/// </summary>
+		/// <summary>Returns the text.</summary>
 		public override string ToString()
 		{
 			return this.Text;
@@ -476,9 +416,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Dispose
 
-		/// <summary>
-		/// Disposes the node and its child nodes.
-		/// </summary>
+		/// <summary>Disposes the node and its child nodes.</summary>
 		public void Dispose()
 		{
 			if (this.disposed)
@@ -488,9 +426,7 @@ namespace Infragistics.Win.UltraWinTree
 			this.OnDispose();
 		}
 
-		/// <summary>
-		/// Called once when the node is disposed.
-		/// </summary>
+		/// <summary>Called once when the node is disposed.</summary>
 		protected virtual void OnDispose()
 		{
 			if (this.nodes != null)
@@ -504,9 +440,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region ISerializable
 
-		/// <summary>
-		/// Writes the key and text (the node is serializable so that it can be dragged).
-		/// </summary>
+		/// <summary>Writes the key and text (the node is serializable so that it can be dragged).</summary>
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("Key", this.key);
@@ -516,9 +450,7 @@ namespace Infragistics.Win.UltraWinTree
 		#endregion // ISerializable
 	}
 
-	/// <summary>
-	/// The root nodes of a tree, or the child nodes of a node.
-	/// </summary>
+	/// <summary>The root nodes of a tree, or the child nodes of a node.</summary>
 	public class TreeNodesCollection : IEnumerable<UltraTreeNode>
 	{
 		#region Members
@@ -542,9 +474,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Properties
 
-		/// <summary>
-		/// The tree the collection belongs to, or null.
-		/// </summary>
+		/// <summary>The tree the collection belongs to, or null.</summary>
 		public UltraTree Control
 		{
 			get
@@ -556,33 +486,25 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// The node that owns the collection, or null for the root nodes.
-		/// </summary>
+		/// <summary>The node that owns the collection, or null for the root nodes.</summary>
 		public UltraTreeNode ParentNode
 		{
 			get { return this.parentNode; }
 		}
 
-		/// <summary>
-		/// The number of nodes.
-		/// </summary>
+		/// <summary>The number of nodes.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>
-		/// The node at the index.
-		/// </summary>
+		/// <summary>The node at the index.</summary>
 		public UltraTreeNode this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>
-		/// The first node with the key, or null.
-		/// </summary>
+		/// <summary>The first node with the key, or null.</summary>
 		public UltraTreeNode this[string key]
 		{
 			get
@@ -597,9 +519,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Settings for the nodes of this collection.
-		/// </summary>
+		/// <summary>Settings for the nodes of this collection.</summary>
 		public Override Override
 		{
 			get
@@ -614,9 +534,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the collection has its own settings.
-		/// </summary>
+		/// <summary>Whether the collection has its own settings.</summary>
 		public bool HasOverride
 		{
 			get { return this.collectionOverride != null; }
@@ -626,9 +544,7 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Methods
 
-		/// <summary>
-		/// Adds a new node with the key (may be null) and text and returns it.
-		/// </summary>
+		/// <summary>Adds a new node with the key (may be null) and text and returns it.</summary>
 		public UltraTreeNode Add(string key, string text)
 		{
 			UltraTreeNode node = new UltraTreeNode(key, text);
@@ -636,9 +552,7 @@ namespace Infragistics.Win.UltraWinTree
 			return node;
 		}
 
-		/// <summary>
-		/// Adds the node (taking it out of the collection it was in). A null node is ignored.
-		/// </summary>
+		/// <summary>Adds the node (taking it out of the collection it was in). A null node is ignored.</summary>
 		public void Add(UltraTreeNode node)
 		{
 			if (node == null)
@@ -659,9 +573,7 @@ namespace Infragistics.Win.UltraWinTree
 			this.InsertInternal(index, node);
 		}
 
-		/// <summary>
-		/// Inserts the node at the index (taking it out of the collection it was in).
-		/// </summary>
+		/// <summary>Inserts the node at the index (taking it out of the collection it was in).</summary>
 		public void Insert(int index, UltraTreeNode node)
 		{
 			if (node == null)
@@ -677,18 +589,14 @@ namespace Infragistics.Win.UltraWinTree
 			this.Sort();
 		}
 
-		/// <summary>
-		/// Removes the node.
-		/// </summary>
+		/// <summary>Removes the node.</summary>
 		public void Remove(UltraTreeNode node)
 		{
 			if (node != null && node.parentCollection == this)
 				this.RemoveInternal(node, true);
 		}
 
-		/// <summary>
-		/// Removes every node.
-		/// </summary>
+		/// <summary>Removes every node.</summary>
 		public void Clear()
 		{
 			UltraTree tree = this.Control;
@@ -708,33 +616,25 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>
-		/// Whether the node is in this collection.
-		/// </summary>
+		/// <summary>Whether the node is in this collection.</summary>
 		public bool Contains(UltraTreeNode node)
 		{
 			return node != null && this.list.Contains(node);
 		}
 
-		/// <summary>
-		/// Whether a node with the key is in this collection.
-		/// </summary>
+		/// <summary>Whether a node with the key is in this collection.</summary>
 		public bool Exists(string key)
 		{
 			return this[key] != null;
 		}
 
-		/// <summary>
-		/// The index of the node, or -1.
-		/// </summary>
+		/// <summary>The index of the node, or -1.</summary>
 		public int IndexOf(UltraTreeNode node)
 		{
 			return this.list.IndexOf(node);
 		}
 
-		/// <summary>
-		/// Removes the collection's own settings.
-		/// </summary>
+		/// <summary>Removes the collection's own settings.</summary>
 		public void ResetOverride()
 		{
 			if (this.collectionOverride != null)
@@ -748,9 +648,7 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>
-		/// Sorts the nodes when the resolved Sort asks for it.
-		/// </summary>
+		/// <summary>Sorts the nodes when the resolved Sort asks for it.</summary>
 		public void Sort()
 		{
 			IComparer comparer;
@@ -776,17 +674,13 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>
-		/// The nodes as an array.
-		/// </summary>
+		/// <summary>The nodes as an array.</summary>
 		public UltraTreeNode[] ToArray()
 		{
 			return this.list.ToArray();
 		}
 
-		/// <summary>
-		/// Enumerates the nodes.
-		/// </summary>
+		/// <summary>Enumerates the nodes.</summary>
 		public IEnumerator<UltraTreeNode> GetEnumerator()
 		{
 			return this.list.GetEnumerator();
@@ -913,9 +807,7 @@ namespace Infragistics.Win.UltraWinTree
 		#endregion // Comparers
 	}
 
-	/// <summary>
-	/// The selected nodes of a tree.
-	/// </summary>
+	/// <summary>The selected nodes of a tree.</summary>
 	public class SelectedNodesCollection : IEnumerable<UltraTreeNode>
 	{
 		private readonly List<UltraTreeNode> list = new List<UltraTreeNode>();
@@ -929,33 +821,25 @@ namespace Infragistics.Win.UltraWinTree
 			this.list.AddRange(nodes);
 		}
 
-		/// <summary>
-		/// The number of selected nodes.
-		/// </summary>
+		/// <summary>The number of selected nodes.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>
-		/// The selected node at the index.
-		/// </summary>
+		/// <summary>The selected node at the index.</summary>
 		public UltraTreeNode this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>
-		/// Whether the node is selected.
-		/// </summary>
+		/// <summary>Whether the node is selected.</summary>
 		public bool Contains(UltraTreeNode node)
 		{
 			return this.list.Contains(node);
 		}
 
-		/// <summary>
-		/// Enumerates the selected nodes.
-		/// </summary>
+		/// <summary>Enumerates the selected nodes.</summary>
 		public IEnumerator<UltraTreeNode> GetEnumerator()
 		{
 			return this.list.GetEnumerator();
