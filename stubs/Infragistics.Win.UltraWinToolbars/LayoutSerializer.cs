@@ -14,7 +14,6 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region LayoutNode
 
-	/// <summary>One element of a saved layout: a name, attributes and child elements.</summary>
 	internal sealed class LayoutNode
 	{
 		public LayoutNode(string name)
@@ -76,7 +75,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#endregion // LayoutNode
 
-	/// <summary>Captures a manager's layout into LayoutNodes, applies it back, and reads / writes it as binary or XML.</summary>
 	internal static class LayoutSerializer
 	{
 		private const string BinaryMagic = "UltraToolbarsManagerLayout";

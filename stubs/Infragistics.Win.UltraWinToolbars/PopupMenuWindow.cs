@@ -10,10 +10,6 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region PopupMenuWindow
 
-	/// <summary>
-	/// A plain drop-down window listing the tools of a menu: standard items, the UI elements of custom tools and
-	/// the controls of control container tools. It raises the tool events through the manager.
-	/// </summary>
 	internal sealed class PopupMenuWindow : Form
 	{
 		#region Members
@@ -478,7 +474,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupMenuSurface
 
-	/// <summary>The control inside a drop-down window that draws the menu's elements and hosts the tools' controls.</summary>
 	internal sealed class PopupMenuSurface : UltraControlBase
 	{
 		private readonly PopupMenuWindow window;
@@ -556,7 +551,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupMenuUIElement
 
-	/// <summary>The main element of a drop-down: one child element per visible tool.</summary>
 	internal sealed class PopupMenuUIElement : ControlUIElementBase
 	{
 		private readonly PopupMenuSurface surface;
@@ -642,7 +636,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region MenuItemUIElement
 
-	/// <summary>The standard menu item: check area, caption and submenu arrow.</summary>
 	internal sealed class MenuItemUIElement : UIElement
 	{
 		private readonly ToolBase tool;

@@ -8,11 +8,6 @@ using Infragistics.Win.AppStyling;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	/// <summary>
-	/// Base class of all tools. A tool in the manager's Tools collection is a root tool; a tool in any other
-	/// collection (a menu, a ribbon group, the quick access toolbar) is an instance of the root tool with the same key.
-	/// Instances share the root's SharedProps and have their own InstanceProps.
-	/// </summary>
 	public abstract class ToolBase : IDisposable
 	{
 		#region Members
@@ -35,7 +30,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Constructor
 
-		/// <summary>Creates a tool with the given key.</summary>
 		protected ToolBase(string key)
 		{
 			this.key = key ?? string.Empty;
@@ -47,13 +41,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Identity and ownership
 
-		/// <summary>The key that links instances to their root tool.</summary>
 		public string Key
 		{
 			get { return this.key; }
 		}
 
-		/// <summary>The collection that holds this tool.</summary>
 		public ToolsCollectionBase ParentCollection
 		{
 			get { return this.parentCollection; }
@@ -71,25 +63,21 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The position of the tool in its collection, or -1.</summary>
 		public int Index
 		{
 			get { return this.parentCollection != null ? this.parentCollection.IndexOf(this) : -1; }
 		}
 
-		/// <summary>True for the tool in the manager's Tools collection.</summary>
 		public bool IsRootTool
 		{
 			get { return this.parentCollection is RootToolsCollection; }
 		}
 
-		/// <summary>The manager that holds the tool, through its collection.</summary>
 		public UltraToolbarsManager ToolbarsManager
 		{
 			get { return this.parentCollection != null ? this.parentCollection.Manager : null; }
 		}
 
-		/// <summary>The root tool of this instance (the tool itself for a root tool); null when it cannot be found.</summary>
 		public ToolBase UnderlyingTool
 		{
 			get
@@ -110,25 +98,21 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.UnderlyingTool ?? this; }
 		}
 
-		/// <summary>The menu whose Tools collection holds this instance.</summary>
 		public PopupMenuTool OwningMenu
 		{
 			get { return this.parentCollection != null ? this.parentCollection.Owner as PopupMenuTool : null; }
 		}
 
-		/// <summary>The toolbar (for example the quick access toolbar) that holds this instance.</summary>
 		public UltraToolbarBase OwningToolbarBase
 		{
 			get { return this.parentCollection != null ? this.parentCollection.Owner as UltraToolbarBase : null; }
 		}
 
-		/// <summary>The ribbon group that holds this instance.</summary>
 		public RibbonGroup OwningRibbonGroup
 		{
 			get { return this.parentCollection != null ? this.parentCollection.Owner as RibbonGroup : null; }
 		}
 
-		/// <summary>True when the tool sits in an application menu area.</summary>
 		public bool OwnerIsApplicationMenuAreaBase
 		{
 			get { return this.parentCollection != null && this.parentCollection.Owner is ApplicationMenuAreaBase; }
@@ -138,7 +122,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Properties
 
-		/// <summary>The properties shared by the root tool and all its instances.</summary>
 		public SharedProps SharedProps
 		{
 			get
@@ -151,26 +134,22 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The shared properties as the designer code sets them.</summary>
 		public SharedProps SharedPropsInternal
 		{
 			get { return this.SharedProps; }
 		}
 
-		/// <summary>The properties of this instance.</summary>
 		public InstanceProps InstanceProps
 		{
 			get { return this.instanceProps; }
 		}
 
-		/// <summary>The caption the end user gave the tool while customizing the ribbon, or null.</summary>
 		public string CustomizedCaption
 		{
 			get { return this.customizedCaption; }
 			set { this.customizedCaption = value; }
 		}
 
-		/// <summary>The caption shown for the tool in the customizer.</summary>
 		public string CustomizerCaptionResolved
 		{
 			get
@@ -198,42 +177,36 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The visibility the end user gave the tool while customizing the ribbon.</summary>
 		public DefaultableBoolean RibbonCustomizedVisibility
 		{
 			get { return this.ribbonCustomizedVisibility; }
 			set { this.ribbonCustomizedVisibility = value; }
 		}
 
-		/// <summary>The small image (image list key or Image) chosen while customizing the ribbon.</summary>
 		public object RibbonCustomizedSmallImage
 		{
 			get { return this.ribbonCustomizedSmallImage; }
 			set { this.ribbonCustomizedSmallImage = value; }
 		}
 
-		/// <summary>The large image (image list key or Image) chosen while customizing the ribbon.</summary>
 		public object RibbonCustomizedLargeImage
 		{
 			get { return this.ribbonCustomizedLargeImage; }
 			set { this.ribbonCustomizedLargeImage = value; }
 		}
 
-		/// <summary>The preferred size on the ribbon chosen while customizing the ribbon.</summary>
 		public RibbonToolSize RibbonCustomizedPreferredSize
 		{
 			get { return this.ribbonCustomizedPreferredSize; }
 			set { this.ribbonCustomizedPreferredSize = value; }
 		}
 
-		/// <summary>The minimum size on the ribbon chosen while customizing the ribbon.</summary>
 		public RibbonToolSize RibbonCustomizedMinimumSize
 		{
 			get { return this.ribbonCustomizedMinimumSize; }
 			set { this.ribbonCustomizedMinimumSize = value; }
 		}
 
-		/// <summary>True for tools that existed before the end user customized the ribbon.</summary>
 		public bool IsStockItem
 		{
 			get { return this.isStockItem ?? true; }
@@ -245,20 +218,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.isStockItem = value; }
 		}
 
-		/// <summary>True when the customizer lists the tool.</summary>
 		public bool IsVisibleInCustomizer
 		{
 			get { return this.SharedProps.ShowInCustomizer; }
 		}
 
-		/// <summary>True when the tool belongs to the "Popular Commands" of the customizer.</summary>
 		public bool IsPopularCommand
 		{
 			get { return this.SharedProps.IsPopularCommand; }
 			set { this.SharedProps.IsPopularCommand = value; }
 		}
 
-		/// <summary>True when the tool may have more than one instance.</summary>
 		public bool AllowMultipleInstancesResolved
 		{
 			get
@@ -276,7 +246,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return true; }
 		}
 
-		/// <summary>True when the tool is enabled.</summary>
 		public bool EnabledResolved
 		{
 			get { return this.SharedProps.Enabled; }
@@ -296,7 +265,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The control hosted by the tool (only control container tools host one).</summary>
 		public Control Control
 		{
 			get { return this.HostedControl; }
@@ -307,13 +275,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return null; }
 		}
 
-		/// <summary>The UI element of the tool while its menu is shown.</summary>
 		public UIElement UIElement
 		{
 			get { return this.uiElement; }
 		}
 
-		/// <summary>True when this tool is the manager's active (hot-tracked) tool.</summary>
 		public bool IsActiveTool
 		{
 			get
@@ -334,7 +300,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>True when the tool is hidden because an MDI child manager merged over it (never in this stand-in).</summary>
 		public bool GetIsHiddenByMdiMerge()
 		{
 			return false;
@@ -344,7 +309,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Events
 
-		/// <summary>Raised when this tool (or any instance of it) is clicked.</summary>
 		public event ToolClickEventHandler ToolClick
 		{
 			add { this.SharedProps.toolClick += value; }
@@ -367,12 +331,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Methods
 
-		/// <summary>Scrolls the tool into view on its menu (menus here never scroll).</summary>
 		public void BringIntoView()
 		{
 		}
 
-		/// <summary>Clicks the tool as the user would on an open menu: the menus close, then ToolClick is raised.</summary>
 		public void PerformClick()
 		{
 			UltraToolbarsManager manager = this.ToolbarsManager;
@@ -387,7 +349,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.RaiseToolClick();
 		}
 
-		/// <summary>Merges the tool's appearance (images included) into the given data.</summary>
 		public void ResolveAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			UltraToolbarsManager manager = this.ToolbarsManager;
@@ -411,7 +372,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				shared.AppearancesSmall.MergeNormal(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>Copies the settings of another tool into this one (used by Clone).</summary>
 		protected void InitializeFrom(ToolBase source, bool cloneNewInstance)
 		{
 			if (source == null)
@@ -456,7 +416,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.sharedProps; }
 		}
 
-		/// <summary>Releases the tool.</summary>
 		public void Dispose()
 		{
 			if (this.disposed)
@@ -467,12 +426,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			GC.SuppressFinalize(this);
 		}
 
-		/// <summary>Called once when the tool is disposed.</summary>
 		protected virtual void OnDispose()
 		{
 		}
 
-		/// <summary>Returns the key and caption.</summary>
 		public override string ToString()
 		{
 			return this.key;
@@ -482,10 +439,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Overridables
 
-		/// <summary>Creates a copy of the tool; with cloneNewInstance the copy is a new instance sharing the SharedProps.</summary>
 		protected abstract ToolBase Clone(bool cloneNewInstance);
 
-		/// <summary>Lets the tool change the size of its menu item.</summary>
 		protected virtual void AdjustMenuItemSize(ref Size size)
 		{
 		}
@@ -495,19 +450,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.AdjustMenuItemSize(ref size);
 		}
 
-		/// <summary>The accessible role of the tool.</summary>
 		protected virtual AccessibleRole DefaultAccessibleRole
 		{
 			get { return AccessibleRole.MenuItem; }
 		}
 
-		/// <summary>The accessible default action of the tool.</summary>
 		protected virtual string DefaultAction
 		{
 			get { return null; }
 		}
 
-		/// <summary>True when the tool draws itself hot-tracked while it is the active tool.</summary>
 		protected virtual bool DrawAsActive
 		{
 			get { return true; }
@@ -518,7 +470,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.DrawAsActive; }
 		}
 
-		/// <summary>True when the tool is drawn pressed (checked).</summary>
 		protected virtual bool IsPressed
 		{
 			get { return false; }
@@ -529,7 +480,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.IsPressed; }
 		}
 
-		/// <summary>True when the tool can appear on menus.</summary>
 		protected virtual bool IsVisibleOnMenus
 		{
 			get { return true; }
@@ -540,7 +490,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.IsVisibleOnMenus; }
 		}
 
-		/// <summary>Returns the element that represents the tool on a menu, or null for the standard menu item.</summary>
 		protected virtual UIElement GetMenuUIElement(ToolBase tool, UIElement parentElement, object menuItemContext)
 		{
 			return null;
@@ -551,19 +500,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.GetMenuUIElement(this, parentElement, menuItemContext);
 		}
 
-		/// <summary>The type of the element returned by GetMenuUIElement.</summary>
 		protected virtual Type GetMenuUIElementType()
 		{
 			return null;
 		}
 
-		/// <summary>The type of the element that represents the tool on a toolbar.</summary>
 		protected virtual Type GetToolbarUIElementType()
 		{
 			return null;
 		}
 
-		/// <summary>Called when the tool stops being the active tool.</summary>
 		protected virtual void OnDeactivate()
 		{
 		}
@@ -573,7 +519,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.OnDeactivate();
 		}
 
-		/// <summary>Called before the menu processes a navigation key; return true when the tool handled it.</summary>
 		protected virtual bool PreProcessNavigationKey(Keys keyCode)
 		{
 			return false;
@@ -584,7 +529,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.PreProcessNavigationKey(keyCode);
 		}
 
-		/// <summary>Called after the menu processed a navigation key.</summary>
 		protected virtual void PostProcessNavigationKey(Keys keyCode)
 		{
 		}
@@ -594,19 +538,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.PostProcessNavigationKey(keyCode);
 		}
 
-		/// <summary>The app-styling role of the tool on menus.</summary>
 		public virtual UIRole UIRoleOnMenus
 		{
 			get { return null; }
 		}
 
-		/// <summary>The app-styling role of the tool in ribbon groups.</summary>
 		public virtual UIRole UIRoleOnRibbonGroups
 		{
 			get { return null; }
 		}
 
-		/// <summary>The app-styling role of the tool on toolbars.</summary>
 		public virtual UIRole UIRoleOnToolbars
 		{
 			get { return null; }
@@ -617,7 +558,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region SharedProps
 
-	/// <summary>The properties a root tool shares with all its instances.</summary>
 	public class SharedProps
 	{
 		private ToolBase owner;
@@ -635,46 +575,36 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ShowInCustomizer = true;
 		}
 
-		/// <summary>The caption of the tool.</summary>
 		public string Caption
 		{
 			get { return this.caption; }
 			set { this.caption = value; }
 		}
 
-		/// <summary>The caption the customizer shows, when it differs from Caption.</summary>
 		public string CustomizerCaption { get; set; }
 
-		/// <summary>The category of the tool.</summary>
 		public string Category { get; set; }
 
-		/// <summary>The tooltip text of the tool.</summary>
 		public string ToolTipText { get; set; }
 
-		/// <summary>False hides the tool and all its instances.</summary>
 		public bool Visible
 		{
 			get { return this.visible; }
 			set { this.visible = value; }
 		}
 
-		/// <summary>False disables the tool and all its instances.</summary>
 		public bool Enabled
 		{
 			get { return this.enabled; }
 			set { this.enabled = value; }
 		}
 
-		/// <summary>False keeps the tool out of the customizer's lists.</summary>
 		public bool ShowInCustomizer { get; set; }
 
-		/// <summary>True lists the tool among the customizer's popular commands.</summary>
 		public bool IsPopularCommand { get; set; }
 
-		/// <summary>Whether the tool may have more than one instance.</summary>
 		public DefaultableBoolean AllowMultipleInstances { get; set; }
 
-		/// <summary>The appearances used with small images.</summary>
 		public AppearancesHolder AppearancesSmall
 		{
 			get
@@ -691,7 +621,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.appearancesSmall != null; }
 		}
 
-		/// <summary>The appearances used with large images.</summary>
 		public AppearancesHolder AppearancesLarge
 		{
 			get
@@ -708,7 +637,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.appearancesLarge != null; }
 		}
 
-		/// <summary>The instances of the tool in the menus, ribbon groups and toolbars of its manager.</summary>
 		public ToolInstancesCollection ToolInstances
 		{
 			get
@@ -758,19 +686,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region InstanceProps
 
-	/// <summary>The properties of one instance of a tool.</summary>
 	public class InstanceProps
 	{
-		/// <summary>The caption of this instance; null uses the shared caption.</summary>
 		public string Caption { get; set; }
 
-		/// <summary>The visibility of this instance.</summary>
 		public DefaultableBoolean Visible { get; set; }
 
-		/// <summary>True draws a separator before this instance.</summary>
 		public bool IsFirstInGroup { get; set; }
 
-		/// <summary>The preferred size of this instance on a ribbon group.</summary>
 		public RibbonToolSize PreferredSizeOnRibbon { get; set; }
 
 		internal void CopyFrom(InstanceProps source)
@@ -786,16 +709,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region AppearancesHolder
 
-	/// <summary>The appearances of a tool for one image size.</summary>
 	public class AppearancesHolder
 	{
-		/// <summary>The normal appearance.</summary>
 		public AppearanceBase Appearance { get; set; }
 
-		/// <summary>The appearance while the tool is hot-tracked.</summary>
 		public AppearanceBase HotTrackAppearance { get; set; }
 
-		/// <summary>The appearance while the tool is pressed or checked.</summary>
 		public AppearanceBase PressedAppearance { get; set; }
 
 		internal void MergeNormal(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
@@ -816,7 +735,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ToolInstancesCollection
 
-	/// <summary>A read-only list of the instances of a root tool.</summary>
 	public class ToolInstancesCollection : IEnumerable
 	{
 		private List<ToolBase> tools;
@@ -826,19 +744,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.tools = tools;
 		}
 
-		/// <summary>The number of instances.</summary>
 		public int Count
 		{
 			get { return this.tools.Count; }
 		}
 
-		/// <summary>The instance at the given position.</summary>
 		public ToolBase this[int index]
 		{
 			get { return this.tools[index]; }
 		}
 
-		/// <summary>Enumerates the instances.</summary>
 		public IEnumerator GetEnumerator()
 		{
 			return this.tools.GetEnumerator();

@@ -7,15 +7,12 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region ButtonTool
 
-	/// <summary>A plain button.</summary>
 	public class ButtonTool : ToolBase
 	{
-		/// <summary>Creates a button with the given key.</summary>
 		public ButtonTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			ButtonTool tool = new ButtonTool(this.Key);
@@ -28,22 +25,18 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region StateButtonTool
 
-	/// <summary>A button with a checked state, shared by all instances; clicking toggles it.</summary>
 	public class StateButtonTool : ToolBase
 	{
-		/// <summary>Creates a state button with the given key.</summary>
 		public StateButtonTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>The checked state.</summary>
 		public bool Checked
 		{
 			get { return this.SharedProps.stateChecked; }
 			set { this.SharedProps.stateChecked = value; }
 		}
 
-		/// <summary>Checked tools draw pressed.</summary>
 		protected override bool IsPressed
 		{
 			get { return this.Checked; }
@@ -55,7 +48,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			base.OnClicked();
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			StateButtonTool tool = new StateButtonTool(this.Key);
@@ -68,15 +60,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region LabelTool
 
-	/// <summary>A caption that cannot be clicked.</summary>
 	public class LabelTool : ToolBase
 	{
-		/// <summary>Creates a label with the given key.</summary>
 		public LabelTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			LabelTool tool = new LabelTool(this.Key);
@@ -89,15 +78,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ListTool
 
-	/// <summary>A tool that lists items (shown as a plain item here).</summary>
 	public class ListTool : ToolBase
 	{
-		/// <summary>Creates a list tool with the given key.</summary>
 		public ListTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			ListTool tool = new ListTool(this.Key);
@@ -110,15 +96,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region MdiMergePlaceholderTool
 
-	/// <summary>Marks where the tools of an MDI child manager are merged in.</summary>
 	public class MdiMergePlaceholderTool : ToolBase
 	{
-		/// <summary>Creates a placeholder with the given key.</summary>
 		public MdiMergePlaceholderTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			MdiMergePlaceholderTool tool = new MdiMergePlaceholderTool(this.Key);
@@ -131,17 +114,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ControlContainerTool
 
-	/// <summary>A tool that hosts a control on a menu or toolbar.</summary>
 	public class ControlContainerTool : ToolBase
 	{
 		private Control control;
 
-		/// <summary>Creates a control container with the given key.</summary>
 		public ControlContainerTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>The hosted control (shared by the root tool and its instances).</summary>
 		public new Control Control
 		{
 			get { return this.HostedControl; }
@@ -172,7 +152,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.control = other.HostedControl;
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			ControlContainerTool tool = new ControlContainerTool(this.Key);
@@ -185,24 +164,20 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupToolBase
 
-	/// <summary>Base class of the tools that drop down.</summary>
 	public abstract class PopupToolBase : ToolBase
 	{
 		private DropDownArrowStyle dropDownArrowStyle;
 
-		/// <summary>Creates a popup tool with the given key.</summary>
 		protected PopupToolBase(string key) : base(key)
 		{
 		}
 
-		/// <summary>How the drop-down arrow is drawn.</summary>
 		public DropDownArrowStyle DropDownArrowStyle
 		{
 			get { return this.dropDownArrowStyle; }
 			set { this.dropDownArrowStyle = value; }
 		}
 
-		/// <summary>The resolved drop-down arrow style (of the root tool when not set here).</summary>
 		public DropDownArrowStyle DropDownArrowStyleResolved
 		{
 			get
@@ -230,20 +205,17 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupMenuTool
 
-	/// <summary>A menu: a tool that drops down a list of tool instances.</summary>
 	public class PopupMenuTool : PopupToolBase, IToolsCollectionOwner, IPopupItem
 	{
 		private ToolsCollection tools;
 		private PopupMenuSettings settings;
 		internal PopupMenuWindow window;
 
-		/// <summary>Creates a menu with the given key.</summary>
 		public PopupMenuTool(string key) : base(key)
 		{
 			this.tools = new ToolsCollection(this);
 		}
 
-		/// <summary>The tools of the menu; an instance shows the tools of its root menu.</summary>
 		public ToolsCollection Tools
 		{
 			get
@@ -261,7 +233,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.tools; }
 		}
 
-		/// <summary>The settings of the menu.</summary>
 		public PopupMenuSettings Settings
 		{
 			get
@@ -273,20 +244,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The checked state of the menu item (shared by all instances).</summary>
 		public bool Checked
 		{
 			get { return this.SharedProps.stateChecked; }
 			set { this.SharedProps.stateChecked = value; }
 		}
 
-		/// <summary>Checked menus draw pressed.</summary>
 		protected override bool IsPressed
 		{
 			get { return this.Checked || (this.DisplayAsPressedWhenAnyChildMenuItemIsPressed && this.AnyChildPressed()); }
 		}
 
-		/// <summary>True draws the menu item pressed while any of its items is pressed.</summary>
 		protected virtual bool DisplayAsPressedWhenAnyChildMenuItemIsPressed
 		{
 			get { return false; }
@@ -303,7 +271,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return false;
 		}
 
-		/// <summary>True while the menu is dropped down.</summary>
 		public bool IsOpen
 		{
 			get
@@ -333,22 +300,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ClosePopup();
 		}
 
-		/// <summary>Shows the menu at the given screen location.</summary>
 		public void ShowPopup(Point location)
 		{
 			this.ShowPopup(location, Rectangle.Empty, DropDownPosition.BelowExcludedRectangleLeftAligned, null, false, null);
 		}
 
-		/// <summary>Shows the menu at the given screen location for the given control.</summary>
 		public void ShowPopup(Point location, Control sourceControl)
 		{
 			this.ShowPopup(location, Rectangle.Empty, DropDownPosition.BelowExcludedRectangleLeftAligned, sourceControl, false, sourceControl);
 		}
 
-		/// <summary>
-		/// Shows the menu: below the exclusion rectangle (left aligned) when one is given, else at the location.
-		/// Raises BeforeToolDropdown (cancelable) and AfterToolDropdown on the manager.
-		/// </summary>
 		public void ShowPopup(Point location, Rectangle exclusionRect, DropDownPosition position, Control owner, bool reserved, Control sourceControl)
 		{
 			if (this.IsOpen)
@@ -382,7 +343,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				manager.RaiseAfterToolDropdown(this);
 		}
 
-		/// <summary>Closes the menu and its open submenus; raises AfterToolCloseup for each.</summary>
 		public void ClosePopup()
 		{
 			PopupMenuWindow w = this.window;
@@ -415,7 +375,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.Settings.LabelDisplayStyle = other.settings.LabelDisplayStyle;
 		}
 
-		/// <summary>Closes the menu when the tool is disposed.</summary>
 		protected override void OnDispose()
 		{
 			if (this.window != null)
@@ -424,7 +383,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			base.OnDispose();
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			PopupMenuTool tool = new PopupMenuTool(this.Key);
@@ -433,10 +391,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 	}
 
-	/// <summary>The settings of a popup menu.</summary>
 	public class PopupMenuSettings
 	{
-		/// <summary>How label tools appear on the menu.</summary>
 		public LabelMenuDisplayStyle LabelDisplayStyle { get; set; }
 	}
 
@@ -444,17 +400,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupRibbonGroupTool
 
-	/// <summary>A tool that drops down a ribbon group (for example a group put on the quick access toolbar).</summary>
 	public class PopupRibbonGroupTool : PopupToolBase
 	{
 		private string groupKey;
 
-		/// <summary>Creates a popup ribbon group tool with the given key.</summary>
 		public PopupRibbonGroupTool(string key) : base(key)
 		{
 		}
 
-		/// <summary>The key of the ribbon group the tool drops down.</summary>
 		public string GroupKey
 		{
 			get
@@ -471,7 +424,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.groupKey = value; }
 		}
 
-		/// <summary>The ribbon group the tool drops down, or null.</summary>
 		public RibbonGroup Group
 		{
 			get
@@ -500,7 +452,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.groupKey = other.GroupKey;
 		}
 
-		/// <summary>Creates a copy of the tool.</summary>
 		protected override ToolBase Clone(bool cloneNewInstance)
 		{
 			PopupRibbonGroupTool tool = new PopupRibbonGroupTool(this.Key);

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	/// <summary>An object that owns a collection of tool instances.</summary>
 	internal interface IToolsCollectionOwner
 	{
 		UltraToolbarsManager Manager { get; }
@@ -13,7 +12,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ToolsCollectionBase
 
-	/// <summary>Base class of the tool collections: an ordered list of tools with key lookup.</summary>
 	public abstract class ToolsCollectionBase : IEnumerable
 	{
 		internal readonly List<ToolBase> list = new List<ToolBase>();
@@ -22,19 +20,16 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal abstract object Owner { get; }
 
-		/// <summary>The number of tools.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The tool at the given position.</summary>
 		public ToolBase this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>The tool with the given key; throws when there is none.</summary>
 		public ToolBase this[string key]
 		{
 			get
@@ -53,19 +48,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			return index >= 0 ? this.list[index] : null;
 		}
 
-		/// <summary>True when a tool with the given key is in the collection.</summary>
 		public bool Exists(string key)
 		{
 			return this.IndexOf(key) >= 0;
 		}
 
-		/// <summary>The position of the tool, or -1.</summary>
 		public int IndexOf(ToolBase tool)
 		{
 			return this.list.IndexOf(tool);
 		}
 
-		/// <summary>The position of the first tool with the given key, or -1.</summary>
 		public int IndexOf(string key)
 		{
 			for (int i = 0; i < this.list.Count; i++)
@@ -77,26 +69,22 @@ namespace Infragistics.Win.UltraWinToolbars
 			return -1;
 		}
 
-		/// <summary>True when the tool is in the collection.</summary>
 		public bool Contains(ToolBase tool)
 		{
 			return this.list.Contains(tool);
 		}
 
-		/// <summary>Removes the tool.</summary>
 		public void Remove(ToolBase tool)
 		{
 			if (tool != null && this.list.Remove(tool) && tool.ParentCollection == this)
 				tool.SetParentCollection(null);
 		}
 
-		/// <summary>Removes the tool at the given position.</summary>
 		public void RemoveAt(int index)
 		{
 			this.Remove(this.list[index]);
 		}
 
-		/// <summary>Removes all tools (without disposing them).</summary>
 		public void Clear()
 		{
 			foreach (ToolBase tool in this.list.ToArray())
@@ -114,7 +102,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			tool.SetParentCollection(this);
 		}
 
-		/// <summary>Enumerates the tools.</summary>
 		public IEnumerator GetEnumerator()
 		{
 			return this.list.ToArray().GetEnumerator();
@@ -125,7 +112,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region RootToolsCollection
 
-	/// <summary>The manager's root tools.</summary>
 	public class RootToolsCollection : ToolsCollectionBase
 	{
 		private UltraToolbarsManager manager;
@@ -145,7 +131,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.manager; }
 		}
 
-		/// <summary>Adds a root tool; its key must be unique.</summary>
 		public ToolBase Add(ToolBase tool)
 		{
 			if (tool == null)
@@ -158,7 +143,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return tool;
 		}
 
-		/// <summary>Adds several root tools.</summary>
 		public void AddRange(ToolBase[] tools)
 		{
 			foreach (ToolBase tool in tools)
@@ -170,7 +154,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ToolsCollection
 
-	/// <summary>The tool instances of a menu, ribbon group, toolbar or application menu area.</summary>
 	public class ToolsCollection : ToolsCollectionBase
 	{
 		private IToolsCollectionOwner owner;
@@ -190,20 +173,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.owner; }
 		}
 
-		/// <summary>Adds a new instance of the root tool with the given key.</summary>
 		public ToolBase AddTool(string key)
 		{
 			return this.InsertTool(this.Count, key);
 		}
 
-		/// <summary>Adds new instances of the root tools with the given keys.</summary>
 		public void AddTools(string[] keys)
 		{
 			foreach (string key in keys)
 				this.AddTool(key);
 		}
 
-		/// <summary>Inserts a new instance of the root tool with the given key.</summary>
 		public ToolBase InsertTool(int index, string key)
 		{
 			UltraToolbarsManager manager = this.Manager;
@@ -216,18 +196,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			return instance;
 		}
 
-		/// <summary>Adds tool objects as instances (the designer's way: the root tools may be added later).</summary>
 		public void AddRange(ToolBase[] tools)
 		{
 			foreach (ToolBase tool in tools)
 				this.InsertInternal(this.Count, tool);
 		}
 
-		/// <summary>
-		/// Inserts a tool while the end user customizes the ribbon and returns the instance now in the collection:
-		/// the tool itself when it belongs to no collection and its root tool is in this manager, otherwise a new
-		/// instance that keeps the tool's instance settings (the root tool is copied over from another manager when missing).
-		/// </summary>
 		public ToolBase InsertToolForRibbonCustomization(int index, ToolBase tool, bool ensureUniqueInstance, object reserved)
 		{
 			if (tool == null)

@@ -10,10 +10,6 @@ using Infragistics.Win.AppStyling;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	/// <summary>
-	/// The toolbars manager: root tools, a ribbon with its quick access toolbar, popup and context menus,
-	/// saving and loading of the whole layout (binary and XML) and a restore point.
-	/// </summary>
 	public class UltraToolbarsManager : UltraComponentControlManagerBase, ISupportInitialize
 	{
 		#region Members
@@ -34,7 +30,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Constructors
 
-		/// <summary>Creates a manager.</summary>
 		public UltraToolbarsManager()
 		{
 			this.tools = new RootToolsCollection(this);
@@ -43,7 +38,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ImageSizeLarge = new Size(32, 32);
 		}
 
-		/// <summary>Creates a manager and adds it to the container.</summary>
 		public UltraToolbarsManager(IContainer container) : this()
 		{
 			if (container != null)
@@ -54,67 +48,50 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Properties
 
-		/// <summary>The root tools.</summary>
 		public RootToolsCollection Tools
 		{
 			get { return this.tools; }
 		}
 
-		/// <summary>The ribbon.</summary>
 		public Ribbon Ribbon
 		{
 			get { return this.ribbon; }
 		}
 
-		/// <summary>The settings of the menus.</summary>
 		public MenuSettings MenuSettings
 		{
 			get { return this.menuSettings; }
 		}
 
-		/// <summary>The settings of the toolbars.</summary>
 		public ToolbarSettings ToolbarSettings
 		{
 			get { return this.toolbarSettings; }
 		}
 
-		/// <summary>The tool that is hot-tracked or was activated with the keyboard.</summary>
 		public ToolBase ActiveTool
 		{
 			get { return this.activeTool; }
 		}
 
-		/// <summary>The image list of the small images.</summary>
 		public ImageList ImageListSmall { get; set; }
 
-		/// <summary>The image list of the large images.</summary>
 		public ImageList ImageListLarge { get; set; }
 
-		/// <summary>The size of the small images.</summary>
 		public Size ImageSizeSmall { get; set; }
 
-		/// <summary>The size of the large images.</summary>
 		public Size ImageSizeLarge { get; set; }
 
-		/// <summary>True keeps the Office 2007 behaviour of the file menu.</summary>
 		public bool Office2007UICompatibility { get; set; }
 
-		/// <summary>The look of the toolbars and menus.</summary>
 		public ToolbarStyle Style { get; set; }
 
-		/// <summary>The resolved look (Office 2007 when Style is Default).</summary>
 		public ToolbarStyle StyleResolved
 		{
 			get { return this.Style == ToolbarStyle.Default ? ToolbarStyle.Office2007 : this.Style; }
 		}
 
-		/// <summary>Whether menu items are aligned to the right.</summary>
 		public DefaultableBoolean RightAlignedMenus { get; set; }
 
-		/// <summary>
-		/// The container of the manager's dock areas. When the ribbon is visible and the container has no dock area of
-		/// this manager yet, a top dock area showing the ribbon is added to it.
-		/// </summary>
 		public Control DockWithinContainer
 		{
 			get { return this.dockWithinContainer; }
@@ -146,37 +123,29 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 
-		/// <summary>Clears DockWithinContainer.</summary>
 		public void ResetDockWithinContainer()
 		{
 			this.DockWithinContainer = null;
 		}
 
-		/// <summary>Designer bookkeeping (kept, unused).</summary>
 		public int DesignerFlags { get; set; }
 
-		/// <summary>The delay before menus show all their items (kept, unused).</summary>
 		public int ShowFullMenusDelay { get; set; }
 
-		/// <summary>True while the end user customizes the ribbon: tabs, groups and tools added now are not stock items.</summary>
 		public bool RibbonCustomizationInProgress { get; set; }
 
-		/// <summary>True when an MDI child manager may merge into this one.</summary>
 		public bool MdiMergeable { get; set; }
 
-		/// <summary>The manager of the active MDI child, or null.</summary>
 		public UltraToolbarsManager ActiveMdiChildManager
 		{
 			get { return this.activeMdiChildManager; }
 		}
 
-		/// <summary>Sets the manager of the active MDI child.</summary>
 		public void InternalSetActiveMdiChildManager(UltraToolbarsManager manager, bool merge)
 		{
 			this.activeMdiChildManager = manager;
 		}
 
-		/// <summary>The root tools merged in from the active MDI child manager.</summary>
 		public IEnumerable MergedTools
 		{
 			get
@@ -188,13 +157,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>Creates the app-styling role of the manager.</summary>
 		protected override ComponentRole CreateComponentRole()
 		{
 			return new UltraToolbarsManagerRole(this);
 		}
 
-		/// <summary>True when the form of the manager is active (menus only track the keyboard then).</summary>
 		protected virtual bool IsFormActive
 		{
 			get
@@ -204,7 +171,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>True when the manager creates dock areas on its container.</summary>
 		protected virtual bool ShouldCreateDockingAreas
 		{
 			get { return true; }
@@ -214,95 +180,76 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Events
 
-		/// <summary>Raised after Restore() put the restore point back.</summary>
 		public event EventHandler Restored;
 
-		/// <summary>Raised after LoadFromBinary / LoadFromXml loaded a layout.</summary>
 		public event EventHandler LoadHelperComplete;
 
-		/// <summary>Raised before a popup drops down; cancelable.</summary>
 		public event BeforeToolDropdownEventHandler BeforeToolDropdown;
 
-		/// <summary>Raised after a popup dropped down.</summary>
 		public event ToolDropdownEventHandler AfterToolDropdown;
 
-		/// <summary>Raised after a popup closed up.</summary>
 		public event ToolDropdownEventHandler AfterToolCloseup;
 
-		/// <summary>Raised when a tool is clicked.</summary>
 		public event ToolClickEventHandler ToolClick;
 
-		/// <summary>Raised before a tool becomes the active tool; cancelable.</summary>
 		public event CancelableToolEventHandler BeforeToolActivate;
 
-		/// <summary>Raised after a tool became the active tool.</summary>
 		public event ToolEventHandler AfterToolActivate;
 
-		/// <summary>Raised after a tool stopped being the active tool.</summary>
 		public event ToolEventHandler AfterToolDeactivate;
 
-		/// <summary>Raises BeforeToolDropdown.</summary>
 		protected virtual void OnBeforeToolDropdown(BeforeToolDropdownEventArgs e)
 		{
 			if (this.BeforeToolDropdown != null)
 				this.BeforeToolDropdown(this, e);
 		}
 
-		/// <summary>Raises AfterToolDropdown.</summary>
 		protected virtual void OnAfterToolDropdown(ToolDropdownEventArgs e)
 		{
 			if (this.AfterToolDropdown != null)
 				this.AfterToolDropdown(this, e);
 		}
 
-		/// <summary>Raises AfterToolCloseup.</summary>
 		protected virtual void OnAfterToolCloseup(ToolDropdownEventArgs e)
 		{
 			if (this.AfterToolCloseup != null)
 				this.AfterToolCloseup(this, e);
 		}
 
-		/// <summary>Raises ToolClick.</summary>
 		protected virtual void OnToolClick(ToolClickEventArgs e)
 		{
 			if (this.ToolClick != null)
 				this.ToolClick(this, e);
 		}
 
-		/// <summary>Raises BeforeToolActivate.</summary>
 		protected virtual void OnBeforeToolActivate(CancelableToolEventArgs e)
 		{
 			if (this.BeforeToolActivate != null)
 				this.BeforeToolActivate(this, e);
 		}
 
-		/// <summary>Raises AfterToolActivate.</summary>
 		protected virtual void OnAfterToolActivate(ToolEventArgs e)
 		{
 			if (this.AfterToolActivate != null)
 				this.AfterToolActivate(this, e);
 		}
 
-		/// <summary>Raises AfterToolDeactivate.</summary>
 		protected virtual void OnAfterToolDeactivate(ToolEventArgs e)
 		{
 			if (this.AfterToolDeactivate != null)
 				this.AfterToolDeactivate(this, e);
 		}
 
-		/// <summary>Called when Escape is pressed on a menu, before the menu closes.</summary>
 		protected virtual void OnProcessEscapeKey()
 		{
 		}
 
-		/// <summary>Raises Restored.</summary>
 		protected virtual void OnRestored(EventArgs e)
 		{
 			if (this.Restored != null)
 				this.Restored(this, e);
 		}
 
-		/// <summary>Raises LoadHelperComplete.</summary>
 		protected virtual void OnLoadHelperComplete(EventArgs e)
 		{
 			if (this.LoadHelperComplete != null)
@@ -400,7 +347,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Popup and context menus
 
-		/// <summary>Shows the root popup menu with the given key at a screen location, for a control.</summary>
 		public void ShowPopup(string popupKey, Point screenPoint, Control sourceControl)
 		{
 			PopupMenuTool popup = this.tools.GetTool(popupKey) as PopupMenuTool;
@@ -410,13 +356,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			popup.ShowPopup(screenPoint, Rectangle.Empty, DropDownPosition.BelowExcludedRectangleLeftAligned, sourceControl, false, sourceControl);
 		}
 
-		/// <summary>Shows the root popup menu with the given key at the mouse position.</summary>
 		public void ShowPopup(string popupKey, Control sourceControl)
 		{
 			this.ShowPopup(popupKey, Control.MousePosition, sourceControl);
 		}
 
-		/// <summary>Makes the popup menu with the given key the control's context menu (null removes it).</summary>
 		public void SetContextMenuUltra(Control control, string popupKey)
 		{
 			if (control == null)
@@ -445,7 +389,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The key of the control's context menu, or null.</summary>
 		public string GetContextMenuUltra(Control control)
 		{
 			string key;
@@ -472,59 +415,50 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Save, load and restore
 
-		/// <summary>Saves the whole layout (tools, ribbon, quick access toolbar, restore point) in binary form.</summary>
 		public void SaveAsBinary(Stream stream, bool saveUserCustomizations)
 		{
 			LayoutSerializer.WriteBinary(this.CreateLayoutToSave(), stream);
 		}
 
-		/// <summary>Saves the whole layout in binary form to a file.</summary>
 		public void SaveAsBinary(string fileName, bool saveUserCustomizations)
 		{
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 				this.SaveAsBinary(stream, saveUserCustomizations);
 		}
 
-		/// <summary>Saves the whole layout as XML.</summary>
 		public void SaveAsXml(Stream stream, bool saveUserCustomizations)
 		{
 			LayoutSerializer.WriteXml(this.CreateLayoutToSave(), stream);
 		}
 
-		/// <summary>Saves the whole layout as XML to a file.</summary>
 		public void SaveAsXml(string fileName, bool saveUserCustomizations)
 		{
 			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 				this.SaveAsXml(stream, saveUserCustomizations);
 		}
 
-		/// <summary>Replaces the layout by one saved with SaveAsBinary; raises LoadHelperComplete.</summary>
 		public void LoadFromBinary(Stream stream)
 		{
 			this.LoadLayout(LayoutSerializer.ReadBinary(stream));
 		}
 
-		/// <summary>Replaces the layout by one saved with SaveAsBinary to a file.</summary>
 		public void LoadFromBinary(string fileName)
 		{
 			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 				this.LoadFromBinary(stream);
 		}
 
-		/// <summary>Replaces the layout by one saved with SaveAsXml; raises LoadHelperComplete.</summary>
 		public void LoadFromXml(Stream stream)
 		{
 			this.LoadLayout(LayoutSerializer.ReadXml(stream));
 		}
 
-		/// <summary>Replaces the layout by one saved with SaveAsXml to a file.</summary>
 		public void LoadFromXml(string fileName)
 		{
 			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 				this.LoadFromXml(stream);
 		}
 
-		/// <summary>Puts the layout of the restore point back; raises Restored.</summary>
 		public void Restore()
 		{
 			this.EnsureRestorePoint();
@@ -533,7 +467,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.OnRestored(EventArgs.Empty);
 		}
 
-		/// <summary>Loads this manager's restore point into another manager (which takes the restore point over).</summary>
 		public void Restore(UltraToolbarsManager target)
 		{
 			if (target == null)
@@ -577,13 +510,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region ISupportInitialize
 
-		/// <summary>Starts the designer's initialization.</summary>
 		public void BeginInit()
 		{
 			this.initializing = true;
 		}
 
-		/// <summary>Ends the designer's initialization; the layout at this point becomes the restore point.</summary>
 		public void EndInit()
 		{
 			this.initializing = false;
@@ -596,7 +527,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Controls
 
-		/// <summary>Repaints the dock areas.</summary>
 		protected override void InvalidateControls()
 		{
 			foreach (UltraToolbarsDockArea area in this.dockAreas.ToArray())
@@ -627,7 +557,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Dispose
 
-		/// <summary>Closes open menus and releases the context menus.</summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
@@ -646,32 +575,23 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region Settings
 
-	/// <summary>The settings of the manager's menus.</summary>
 	public class MenuSettings
 	{
-		/// <summary>The appearance of the menus.</summary>
 		public AppearanceBase Appearance { get; set; }
 
-		/// <summary>The appearance of pressed (checked) items.</summary>
 		public AppearanceBase PressedAppearance { get; set; }
 
-		/// <summary>The appearance of hot-tracked items.</summary>
 		public AppearanceBase HotTrackAppearance { get; set; }
 
-		/// <summary>The appearance of the icon area.</summary>
 		public AppearanceBase IconAreaAppearance { get; set; }
 
-		/// <summary>The appearance of the tools.</summary>
 		public AppearanceBase ToolAppearance { get; set; }
 
-		/// <summary>Whether menu items show large images.</summary>
 		public DefaultableBoolean UseLargeImages { get; set; }
 	}
 
-	/// <summary>The settings of the manager's toolbars.</summary>
 	public class ToolbarSettings
 	{
-		/// <summary>Whether toolbar tools show large images.</summary>
 		public DefaultableBoolean UseLargeImages { get; set; }
 	}
 
@@ -679,10 +599,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region UltraToolbarsManagerRole
 
-	/// <summary>The app-styling role of a toolbars manager.</summary>
 	public class UltraToolbarsManagerRole : ComponentRole
 	{
-		/// <summary>Creates the role of the given manager.</summary>
 		public UltraToolbarsManagerRole(UltraToolbarsManager manager) : base(manager, "UltraToolbarsManager")
 		{
 		}
