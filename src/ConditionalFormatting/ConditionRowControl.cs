@@ -194,12 +194,6 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.Name = "ConditionRowControl";
 			this.Size = new Size( 640, ConditionRowControl.DefaultHeight );
 
-			foreach ( Control control in this.Controls )
-			{
-				control.Enter += new EventHandler( this.OnChildEnter );
-				control.MouseDown += new MouseEventHandler( this.OnChildMouseDown );
-			}
-
 			this.ResumeLayout( false );
 		}
 
@@ -432,16 +426,6 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 		#region Event handlers
 
-		private void OnChildEnter( object sender, EventArgs e )
-		{
-			this.form.ActivateRowControl( this );
-		}
-
-		private void OnChildMouseDown( object sender, MouseEventArgs e )
-		{
-			this.form.ActivateRowControl( this );
-		}
-
 		private void OnDragHandleMouseDown( object sender, MouseEventArgs e )
 		{
 			this.mouseDownLocation = e.Button == MouseButtons.Left ? e.Location : Point.Empty;
@@ -547,15 +531,6 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		{
 			this.UpdateColors();
 			base.OnPaint( e );
-		}
-
-		/// <summary>
-		/// Activates the row when its background is clicked.
-		/// </summary>
-		protected override void OnMouseDown( MouseEventArgs e )
-		{
-			this.form.ActivateRowControl( this );
-			base.OnMouseDown( e );
 		}
 
 		#endregion // Overrides

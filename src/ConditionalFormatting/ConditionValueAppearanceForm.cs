@@ -28,7 +28,6 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private UltraValidator validator;
 		private GridUIFilter gridUIFilter;
 		private Dictionary<SuperCondition, ConditionRowControl> rowControls = new Dictionary<SuperCondition, ConditionRowControl>();
-		private bool positioningRowControls;
 
 		private Label captionLabel;
 		private ConditionGroupControl mainConditionGroupControl;
@@ -118,12 +117,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.grid.AllowDrop = true;
 			this.grid.Dock = DockStyle.Fill;
 			this.grid.Name = "grid";
-			this.grid.Paint += new PaintEventHandler( this.OnGridPaint );
-			this.grid.Resize += new EventHandler( this.OnGridResize );
+			this.grid.AfterRowActivate += new EventHandler( this.OnGridAfterRowActivate );
 			this.grid.DragOver += new DragEventHandler( this.OnGridDragOver );
 			this.grid.DragDrop += new DragEventHandler( this.OnGridDragDrop );
 			this.grid.QueryContinueDrag += new QueryContinueDragEventHandler( this.OnGridQueryContinueDrag );
-			this.grid.MouseDown += new MouseEventHandler( this.OnGridMouseDown );
 			//
 			// mainConditionGroupControl
 			//
@@ -205,6 +202,24 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.previewGroupBox.ResumeLayout( false );
 			this.bottomPanel.ResumeLayout( false );
 			this.ResumeLayout( false );
+		}
+
+		// No headers, no expansion indicators (the group rows have their hide / show toggle), an indentation of one
+		// row filler per level, and a summary footer that closes the frame of each group's conditions.
+		private void InitializeGridLayout()
+		{
+			UltraGridLayout layout = this.grid.DisplayLayout;
+			layout.Override.ShowExpansionIndicators = DefaultableBoolean.False;
+			layout.Override.SummaryFooterVisible = DefaultableBoolean.True;
+			layout.Override.DefaultRowHeight = ConditionRowControl.DefaultHeight + 2;
+
+			foreach ( UltraGridBand band in layout.Bands )
+			{
+				band.ColHeadersVisible = false;
+				band.Indentation = RowFillerUIElement.DefaultWidth;
+			}
+
+			layout.Bands[0].Override.SummaryFooterVisible = DefaultableBoolean.False;
 		}
 
 		#endregion // Constructors
@@ -446,12 +461,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.SyncRowControls( this.grid.Rows, oldControls );
 
 			foreach ( ConditionRowControl rowControl in oldControls.Values )
-			{
-				this.grid.Controls.Remove( rowControl );
 				rowControl.Dispose();
-			}
-
-			this.PositionRowControls();
 		}
 
 		private void SyncRowControls( RowsCollection rows, Dictionary<SuperCondition, ConditionRowControl> oldControls )
@@ -476,72 +486,19 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				if ( oldControls.TryGetValue( superCondition, out rowControl ) )
 					oldControls.Remove( superCondition );
 				else
-				{
 					rowControl = new ConditionRowControl( this, superCondition );
-					rowControl.Visible = false;
-					this.grid.Controls.Add( rowControl );
-				}
 
 				this.rowControls[superCondition] = rowControl;
 				rowControl.Row = row;
+
+				// The grid shows the control over the row's cell area (a row moved between lists is a new row).
+				if ( row.HostedControl != rowControl )
+					row.HostedControl = rowControl;
 				rowControl.UpdateFromCondition();
 
 				if ( row.ChildBands != null && row.ChildBands.Count > 0 )
 					this.SyncRowControls( row.ChildBands[0].Rows, oldControls );
 			}
-		}
-
-		// Puts each row control over the cell area of its row; hides those of rows out of view.
-		private void PositionRowControls()
-		{
-			if ( this.positioningRowControls )
-				return;
-
-			this.positioningRowControls = true;
-			try
-			{
-				foreach ( ConditionRowControl rowControl in this.rowControls.Values )
-				{
-					UltraGridRow row = rowControl.Row;
-					UIElement rowElement = row != null ? row.GetUIElement() : null;
-					UIElement cellArea = rowElement != null ? ConditionValueAppearanceForm.FindElement( rowElement, typeof( RowCellAreaUIElement ) ) : null;
-
-					if ( cellArea == null || cellArea.Rect.Height <= 0 )
-					{
-						if ( rowControl.Visible )
-							rowControl.Visible = false;
-
-						continue;
-					}
-
-					Rectangle rect = cellArea.Rect;
-					rect.Inflate( -1, -1 );
-					if ( rowControl.Bounds != rect )
-						rowControl.Bounds = rect;
-
-					if ( !rowControl.Visible )
-						rowControl.Visible = true;
-				}
-			}
-			finally
-			{
-				this.positioningRowControls = false;
-			}
-		}
-
-		private static UIElement FindElement( UIElement element, Type type )
-		{
-			if ( type.IsInstanceOfType( element ) )
-				return element;
-
-			foreach ( UIElement child in element.ChildElements )
-			{
-				UIElement found = ConditionValueAppearanceForm.FindElement( child, type );
-				if ( found != null )
-					return found;
-			}
-
-			return null;
 		}
 
 		// Reloads the grid after the lists of conditions changed, and activates the given condition's row.
@@ -572,11 +529,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		/// </summary>
 		internal void ActivateRowControl( ConditionRowControl rowControl )
 		{
-			if ( rowControl.Row == null || rowControl.Row.IsActiveRow )
-				return;
-
-			rowControl.Row.Activate();
-			this.OnActiveRowChanged();
+			if ( rowControl.Row != null && !rowControl.Row.IsActiveRow )
+				rowControl.Row.Activate();
 		}
 
 		/// <summary>
@@ -764,19 +718,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				this.Close();
 		}
 
-		private void OnGridMouseDown( object sender, MouseEventArgs e )
+		private void OnGridAfterRowActivate( object sender, EventArgs e )
 		{
 			this.OnActiveRowChanged();
-		}
-
-		private void OnGridPaint( object sender, PaintEventArgs e )
-		{
-			this.PositionRowControls();
-		}
-
-		private void OnGridResize( object sender, EventArgs e )
-		{
-			this.grid.Invalidate();
 		}
 
 		private void OnMoveDownClick( object sender, EventArgs e )
