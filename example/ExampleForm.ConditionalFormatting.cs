@@ -13,6 +13,7 @@ namespace Example
 	internal partial class ExampleForm
 	{
 		private UltraGrid grid;
+		private ComboBox conditionalFormattingColumnComboBox;
 
 		partial void AddConditionalFormattingPart()
 		{
@@ -31,12 +32,19 @@ namespace Example
 			this.Controls.Add(this.grid);
 			this.grid.BringToFront();
 
+			this.conditionalFormattingColumnComboBox = new ComboBox();
+			this.conditionalFormattingColumnComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.conditionalFormattingColumnComboBox.Name = "conditionalFormattingColumnComboBox";
+			foreach (UltraGridColumn column in this.grid.DisplayLayout.Bands[0].Columns)
+				this.conditionalFormattingColumnComboBox.Items.Add(column.Key);
+			this.conditionalFormattingColumnComboBox.SelectedItem = "Quantity";
+			this.buttonPanel.Controls.Add(this.conditionalFormattingColumnComboBox);
 			this.AddButton("Conditional formatting...", new EventHandler(this.OnConditionalFormattingClick));
 		}
 
 		private void OnConditionalFormattingClick(object sender, EventArgs e)
 		{
-			UltraGridColumn column = this.grid.ActiveCell != null ? this.grid.ActiveCell.Column : this.grid.DisplayLayout.Bands[0].Columns["Quantity"];
+			UltraGridColumn column = this.grid.DisplayLayout.Bands[0].Columns[(string)this.conditionalFormattingColumnComboBox.SelectedItem];
 
 			using (ConditionValueAppearanceForm form = new ConditionValueAppearanceForm(column))
 			{

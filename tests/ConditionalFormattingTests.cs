@@ -12,6 +12,7 @@ using Infragistics.Win.SupportDialogs.ConditionalFormatting;
 using Infragistics.Win.UltraWinCalcManager.FormulaBuilder;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
+using Appearance = Infragistics.Win.Appearance;
 
 namespace SupportDialogs.Tests
 {
@@ -233,7 +234,7 @@ namespace SupportDialogs.Tests
 			Select(row.TypeComboBox, "Formula");
 			Assert.True(row.FormulaWarningPictureBox.Visible);
 			Assert.True(form.ConditionManager.ToolTipManager.IsToolTipVisible);
-			Assert.Contains("calc manager", form.ConditionManager.ToolTipManager.ShownText, StringComparison.OrdinalIgnoreCase);
+			Assert.Contains("UltraCalcManager", form.ConditionManager.ToolTipManager.ShownText);
 
 			EventHandler answer = null;
 			answer = delegate
@@ -256,8 +257,9 @@ namespace SupportDialogs.Tests
 
 			FormulaCondition condition = (FormulaCondition)Conditions((ConditionValueAppearance)column.ValueBasedAppearance)[0];
 			Assert.Equal("[Amount] > 100", condition.Formula);
-			Assert.NotEqual(Color.Empty, Resolve(this.userGrid.Rows[1].Cells["Amount"]));
-			Assert.Equal(Color.Empty, Resolve(this.userGrid.Rows[0].Cells["Amount"]));
+			Color style = BackColor(row.SuperCondition.Appearance);
+			Assert.Equal(style, Resolve(this.userGrid.Rows[1].Cells["Amount"]));
+			Assert.NotEqual(style, Resolve(this.userGrid.Rows[0].Cells["Amount"]));
 		}
 
 		[Fact]
@@ -269,9 +271,10 @@ namespace SupportDialogs.Tests
 			Click(form.MainConditionGroupControl.AddConditionGroupButton);
 			ConditionRowControl group = Active(form);
 			Select(group.CombineOperatorComboBox, "Any is true (OR)");
+			form.GetRow(group.SuperCondition.ChildConditions[0]).Activate();
 			ConditionRowControl nested = AddCondition(form);
 			Select(nested.TypeComboBox, "Condition group");
-			ConditionRowControl inner = AddCondition(form);
+			ConditionRowControl inner = form.GetRowControl(nested.SuperCondition.ChildConditions[0]);
 			Select(inner.OperatorComboBox, "Starts with");
 			inner.ValueTextBox.Text = "Ap";
 
@@ -296,7 +299,7 @@ namespace SupportDialogs.Tests
 			Assert.IsType<OperatorCondition>(result[0]);
 			OperatorCondition startsWith = (OperatorCondition)((ConditionGroup)result[1])[0];
 			Assert.Equal(ConditionOperator.StartsWith, startsWith.ConditionOperator);
-			Assert.NotEqual(Color.Empty, Resolve(this.userGrid.Rows[0].Cells["Name"]));
+			Assert.Equal(BackColor(group.SuperCondition.Appearance), Resolve(this.userGrid.Rows[0].Cells["Name"]));
 		}
 
 		[Fact]

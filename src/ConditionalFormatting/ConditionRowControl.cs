@@ -490,6 +490,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			bool wasGroup = this.superCondition.ConditionType == ConditionType.ConditionGroup;
 			this.superCondition.ConditionType = (ConditionType)value;
+
+			// A new group comes with one condition, so that there is a row to add its next conditions after.
+			if ( this.superCondition.ConditionType == ConditionType.ConditionGroup && this.superCondition.ChildCount == 0 )
+				this.superCondition.ChildConditions.Add( new SuperCondition( ConditionType.Operator, false, null ) );
 			this.UpdateFromCondition();
 			this.form.OnConditionTypeChanged( this, wasGroup || this.superCondition.ConditionType == ConditionType.ConditionGroup );
 			this.ShowFormulaWarning();

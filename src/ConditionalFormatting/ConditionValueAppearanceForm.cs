@@ -352,7 +352,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 					string value = ConditionHelperMethods.FormatCompareValue( superCondition.CompareValue );
 					ConditionValueAppearanceForm.AppendText( sb, SR.GetString( superCondition.IsCaseSensitive ? "ConditionalFormatting_Preview_OperatorCaseSensitive" : "ConditionalFormatting_Preview_Operator",
-						ConditionHelperMethods.GetOperatorDisplayText( superCondition.ConditionOperator ),
+						ConditionHelperMethods.GetOperatorDisplayText( superCondition.ConditionOperator ).ToLower( System.Globalization.CultureInfo.CurrentCulture ),
 						value.Length > 0 ? value : SR.GetString( "ConditionalFormatting_Preview_Empty" ) ) + invalid );
 					break;
 				case ConditionType.Formula:
@@ -569,7 +569,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		#region Add / remove / move
 
 		/// <summary>
-		/// Adds a condition of the given kind after the active row, or at the end of the active group when it is expanded.
+		/// Adds a condition of the given kind after the active row, in the same list (a group's conditions or the root);
+		/// a new group comes with one condition.
 		/// </summary>
 		internal SuperCondition AddCondition( ConditionType conditionType )
 		{
@@ -579,17 +580,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			if ( activeRow != null )
 			{
-				SuperCondition active = (SuperCondition)activeRow.ListObject;
-				if ( active.ConditionType == ConditionType.ConditionGroup && active.Expanded )
-				{
-					list = active.ChildConditions;
-					index = list.Count;
-				}
-				else
-				{
-					list = this.GetOwningList( activeRow );
-					index = list.IndexOf( active ) + 1;
-				}
+				list = this.GetOwningList( activeRow );
+				index = list.IndexOf( (SuperCondition)activeRow.ListObject ) + 1;
 			}
 
 			bool isRoot = list == this.conditionManager.RootConditionList;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
+using Infragistics.Win.Misc;
 
 namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 {
