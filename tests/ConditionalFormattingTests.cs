@@ -284,13 +284,13 @@ namespace SupportDialogs.Tests
 			group.HideShowCheckEditor.Checked = true;
 			Application.DoEvents();
 			Assert.False(group.Row.Expanded);
-			Assert.Equal("Show 2 conditions", group.HideShowCheckEditor.Text);
+			Assert.Equal("Show 2 condition(s)", group.HideShowCheckEditor.Text);
 			Assert.False(inner.Visible);
 
 			group.HideShowCheckEditor.Checked = false;
 			Application.DoEvents();
 			Assert.True(group.Row.Expanded);
-			Assert.Equal("Hide 2 conditions", group.HideShowCheckEditor.Text);
+			Assert.Equal("Hide 2 condition(s)", group.HideShowCheckEditor.Text);
 
 			Click(form.OkButton);
 
