@@ -100,7 +100,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			Ribbon ribbon = manager.Ribbon;
 			LayoutNode ribbonNode = layout.AddChild("Ribbon")
 				.Set("Visible", ribbon.Visible)
-				.Set("Caption", ribbon.Caption)
 				.Set("FileMenuStyle", ribbon.FileMenuStyle)
 				.Set("FileMenuButtonCaption", ribbon.FileMenuButtonCaption)
 				.Set("IsMinimized", ribbon.IsMinimized)
@@ -158,9 +157,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			node.Set("Type", tool.GetType().AssemblyQualifiedName)
 				.Set("Key", tool.Key)
 				.Set("Caption", shared.Caption)
-				.Set("CustomizerCaption", shared.CustomizerCaption)
-				.Set("Category", shared.Category)
-				.Set("ToolTipText", shared.ToolTipText)
 				.Set("SharedVisible", shared.Visible)
 				.Set("Enabled", shared.Enabled)
 				.Set("ShowInCustomizer", shared.ShowInCustomizer)
@@ -200,7 +196,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			node.Set("InstanceCaption", props.Caption)
 				.Set("Visible", props.Visible)
 				.Set("IsFirstInGroup", props.IsFirstInGroup)
-				.Set("PreferredSizeOnRibbon", props.PreferredSizeOnRibbon)
 				.Set("Stock", tool.IsStockItem)
 				.Set("CustomizedCaption", tool.CustomizedCaption)
 				.Set("CustomizedVisibility", tool.RibbonCustomizedVisibility)
@@ -258,7 +253,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			Ribbon ribbon = manager.Ribbon;
 			ribbon.Visible = ribbonNode.GetBool("Visible", false);
-			ribbon.Caption = ribbonNode.Get("Caption");
 			ribbon.FileMenuStyle = ribbonNode.GetEnum<FileMenuStyle>("FileMenuStyle");
 			ribbon.FileMenuButtonCaption = ribbonNode.Get("FileMenuButtonCaption");
 			ribbon.IsMinimized = ribbonNode.GetBool("IsMinimized", false);
@@ -364,9 +358,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			SharedProps shared = tool.OwnSharedProps;
 
 			shared.Caption = node.Get("Caption");
-			shared.CustomizerCaption = node.Get("CustomizerCaption");
-			shared.Category = node.Get("Category");
-			shared.ToolTipText = node.Get("ToolTipText");
 			shared.Visible = node.GetBool("SharedVisible", true);
 			shared.Enabled = node.GetBool("Enabled", true);
 			shared.ShowInCustomizer = node.GetBool("ShowInCustomizer", true);
@@ -413,7 +404,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			props.Caption = node.Get("InstanceCaption");
 			props.Visible = node.GetEnum<DefaultableBoolean>("Visible");
 			props.IsFirstInGroup = node.GetBool("IsFirstInGroup", false);
-			props.PreferredSizeOnRibbon = node.GetEnum<RibbonToolSize>("PreferredSizeOnRibbon");
 			tool.StockItemState = node.GetBool("Stock", true);
 			tool.CustomizedCaption = node.Get("CustomizedCaption");
 			tool.RibbonCustomizedVisibility = node.GetEnum<DefaultableBoolean>("CustomizedVisibility");

@@ -45,8 +45,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		public string Caption { get; set; }
-
 		public RibbonTabCollection Tabs
 		{
 			get { return this.tabs; }
@@ -254,11 +252,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				appearance.Image = this.RibbonCustomizedImage;
 				requestedProps &= ~AppearancePropFlags.Image;
 			}
-		}
-
-		public override string ToString()
-		{
-			return this.key;
 		}
 	}
 
@@ -515,11 +508,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolsCollection qatTools = manager.Ribbon.QuickAccessToolbar.Tools;
 			qatTools.InsertTool(Math.Max(0, Math.Min(index, qatTools.Count)), toolKey);
 		}
-
-		public override string ToString()
-		{
-			return this.key;
-		}
 	}
 
 	public class RibbonGroupSettings
@@ -661,11 +649,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public ContextualTabGroupTabsCollection Tabs
 		{
 			get { return this.tabs; }
-		}
-
-		public override string ToString()
-		{
-			return this.Key;
 		}
 	}
 

@@ -154,10 +154,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				SharedProps shared = this.SharedProps;
-				if (!string.IsNullOrEmpty(shared.CustomizerCaption))
-					return shared.CustomizerCaption;
-
 				string caption = this.CaptionResolved;
 				return string.IsNullOrEmpty(caption) ? this.key : caption;
 			}
@@ -430,11 +426,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 		}
 
-		public override string ToString()
-		{
-			return this.key;
-		}
-
 		#endregion // Methods
 
 		#region Overridables
@@ -581,12 +572,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.caption = value; }
 		}
 
-		public string CustomizerCaption { get; set; }
-
-		public string Category { get; set; }
-
-		public string ToolTipText { get; set; }
-
 		public bool Visible
 		{
 			get { return this.visible; }
@@ -666,9 +651,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.caption = source.caption;
 			this.visible = source.visible;
 			this.enabled = source.enabled;
-			this.CustomizerCaption = source.CustomizerCaption;
-			this.Category = source.Category;
-			this.ToolTipText = source.ToolTipText;
 			this.ShowInCustomizer = source.ShowInCustomizer;
 			this.IsPopularCommand = source.IsPopularCommand;
 			this.AllowMultipleInstances = source.AllowMultipleInstances;
@@ -694,14 +676,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public bool IsFirstInGroup { get; set; }
 
-		public RibbonToolSize PreferredSizeOnRibbon { get; set; }
-
 		internal void CopyFrom(InstanceProps source)
 		{
 			this.Caption = source.Caption;
 			this.Visible = source.Visible;
 			this.IsFirstInGroup = source.IsFirstInGroup;
-			this.PreferredSizeOnRibbon = source.PreferredSizeOnRibbon;
 		}
 	}
 

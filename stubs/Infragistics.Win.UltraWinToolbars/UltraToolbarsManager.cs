@@ -389,7 +389,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		public string GetContextMenuUltra(Control control)
+		private string GetContextMenuUltra(Control control)
 		{
 			string key;
 			return control != null && this.contextMenus.TryGetValue(control, out key) ? key : null;
