@@ -461,12 +461,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return operand;
 		}
 
-		/// <summary>Removes a registered operand.</summary>
-		public static void Unregister(SpecialFilterOperand operand)
-		{
-			registered.Remove(operand);
-		}
-
 		/// <summary>Returns the registered operands that apply to a data type, in registration order.</summary>
 		public static SpecialFilterOperand[] GetRegisteredOperands(Type dataType)
 		{
@@ -886,13 +880,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get { return this.logicalOperator; }
 			set { this.logicalOperator = value; }
-		}
-
-		/// <summary>Removes the conditions of every column.</summary>
-		public void ClearAllFilters()
-		{
-			foreach (ColumnFilter filter in this.filters.Values)
-				filter.ClearFilterConditions();
 		}
 
 		/// <summary>Returns whether the row passes every column filter.</summary>

@@ -67,12 +67,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.parentCollection != null ? this.parentCollection.IndexOf(this) : -1; }
 		}
 
-		/// <summary>The row's index in the bound list.</summary>
-		public int ListIndex
-		{
-			get { return this.parentCollection != null && this.parentCollection.List != null && this.listObject != null ? this.parentCollection.List.IndexOf(this.listObject) : -1; }
-		}
-
 		/// <summary>The bound list item.</summary>
 		public object ListObject
 		{
@@ -121,10 +115,7 @@ namespace Infragistics.Win.UltraWinGrid
 				this.expanded = value;
 				UltraGridBase grid = this.band.Layout.Grid;
 				if (grid != null)
-				{
 					grid.DirtyLayout();
-					grid.RaiseRowExpansionChanged(this);
-				}
 			}
 		}
 
@@ -479,8 +470,6 @@ namespace Infragistics.Win.UltraWinGrid
 					grid.ActiveRow = null;
 
 				grid.DirtyLayout();
-				if (fireEvents)
-					grid.RaiseAfterRowFilterChanged(target);
 			}
 		}
 	}
@@ -623,11 +612,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			if (action == RefreshRow.ReloadData)
 				this.Reload(recursive);
-			else if (action == RefreshRow.FireInitializeRow && this.band.Layout.Grid != null)
-			{
-				foreach (UltraGridRow row in this)
-					this.band.Layout.Grid.RaiseInitializeRow(row, true);
-			}
 
 			if (this.band.Layout.Grid != null)
 				this.band.Layout.Grid.DirtyLayout();
@@ -708,7 +692,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 
 			List<UltraGridRow> newRows = new List<UltraGridRow>();
-			List<UltraGridRow> added = new List<UltraGridRow>();
 			if (this.list != null)
 			{
 				foreach (object item in this.list)
@@ -717,10 +700,7 @@ namespace Infragistics.Win.UltraWinGrid
 					if (item != null && existing.TryGetValue(item, out row))
 						existing.Remove(item);
 					else
-					{
 						row = new UltraGridRow(this.band, this, item);
-						added.Add(row);
-					}
 
 					newRows.Add(row);
 				}
@@ -743,12 +723,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 
 			if (grid != null)
-			{
-				foreach (UltraGridRow row in added)
-					grid.RaiseInitializeRow(row, false);
-
 				grid.DirtyLayout();
-			}
 		}
 
 		private void DiscardRow(UltraGridRow row, UltraGridBase grid)

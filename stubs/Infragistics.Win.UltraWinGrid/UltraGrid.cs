@@ -11,94 +11,6 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region Events
 
-	/// <summary>Arguments of InitializeLayout.</summary>
-	public class InitializeLayoutEventArgs : EventArgs
-	{
-		/// <summary>Creates the arguments.</summary>
-		public InitializeLayoutEventArgs(UltraGridLayout layout)
-		{
-			this.Layout = layout;
-		}
-
-		/// <summary>The layout.</summary>
-		public UltraGridLayout Layout { get; private set; }
-	}
-
-	/// <summary>Handles InitializeLayout.</summary>
-	public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
-
-	/// <summary>Arguments of InitializeRow.</summary>
-	public class InitializeRowEventArgs : EventArgs
-	{
-		/// <summary>Creates the arguments.</summary>
-		public InitializeRowEventArgs(UltraGridRow row, bool reInitialize)
-		{
-			this.Row = row;
-			this.ReInitialize = reInitialize;
-		}
-
-		/// <summary>The row.</summary>
-		public UltraGridRow Row { get; private set; }
-
-		/// <summary>Whether the row was initialized before.</summary>
-		public bool ReInitialize { get; private set; }
-	}
-
-	/// <summary>Handles InitializeRow.</summary>
-	public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
-
-	/// <summary>Arguments of row events.</summary>
-	public class RowEventArgs : EventArgs
-	{
-		/// <summary>Creates the arguments.</summary>
-		public RowEventArgs(UltraGridRow row)
-		{
-			this.Row = row;
-		}
-
-		/// <summary>The row.</summary>
-		public UltraGridRow Row { get; private set; }
-	}
-
-	/// <summary>Handles row events.</summary>
-	public delegate void RowEventHandler(object sender, RowEventArgs e);
-
-	/// <summary>Arguments of cancelable row events.</summary>
-	public class CancelableRowEventArgs : CancelEventArgs
-	{
-		/// <summary>Creates the arguments.</summary>
-		public CancelableRowEventArgs(UltraGridRow row)
-		{
-			this.Row = row;
-		}
-
-		/// <summary>The row.</summary>
-		public UltraGridRow Row { get; private set; }
-	}
-
-	/// <summary>Handles cancelable row events.</summary>
-	public delegate void CancelableRowEventHandler(object sender, CancelableRowEventArgs e);
-
-	/// <summary>Arguments of AfterRowFilterChanged.</summary>
-	public class AfterRowFilterChangedEventArgs : EventArgs
-	{
-		/// <summary>Creates the arguments.</summary>
-		public AfterRowFilterChangedEventArgs(UltraGridColumn column, ColumnFilter newColumnFilter)
-		{
-			this.Column = column;
-			this.NewColumnFilter = newColumnFilter;
-		}
-
-		/// <summary>The column.</summary>
-		public UltraGridColumn Column { get; private set; }
-
-		/// <summary>The column's filter now.</summary>
-		public ColumnFilter NewColumnFilter { get; private set; }
-	}
-
-	/// <summary>Handles AfterRowFilterChanged.</summary>
-	public delegate void AfterRowFilterChangedEventHandler(object sender, AfterRowFilterChangedEventArgs e);
-
 	/// <summary>Arguments of BeforeCustomRowFilterDialog: the dialog about to be shown.</summary>
 	public class BeforeCustomRowFilterDialogEventArgs : CancelEventArgs
 	{
@@ -163,26 +75,8 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Events
 
-		/// <summary>Raised after binding, when the bands and columns are made.</summary>
-		public event InitializeLayoutEventHandler InitializeLayout;
-
-		/// <summary>Raised for every new row.</summary>
-		public event InitializeRowEventHandler InitializeRow;
-
-		/// <summary>Raised before the active row changes.</summary>
-		public event CancelableRowEventHandler BeforeRowActivate;
-
 		/// <summary>Raised after the active row changed.</summary>
 		public event EventHandler AfterRowActivate;
-
-		/// <summary>Raised after a row was expanded.</summary>
-		public event RowEventHandler AfterRowExpanded;
-
-		/// <summary>Raised after a row was collapsed.</summary>
-		public event RowEventHandler AfterRowCollapsed;
-
-		/// <summary>Raised after a column filter changed.</summary>
-		public event AfterRowFilterChangedEventHandler AfterRowFilterChanged;
 
 		/// <summary>Raised before the custom filter dialog is shown.</summary>
 		public event BeforeCustomRowFilterDialogEventHandler BeforeCustomRowFilterDialog;
@@ -231,18 +125,6 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				if (this.activeRow == value)
 					return;
-
-				if (value != null)
-				{
-					CancelableRowEventHandler before = this.BeforeRowActivate;
-					if (before != null)
-					{
-						CancelableRowEventArgs args = new CancelableRowEventArgs(value);
-						before(this, args);
-						if (args.Cancel)
-							return;
-					}
-				}
 
 				this.activeRow = value;
 				if (value != null)
@@ -332,10 +214,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.layout.Bind(list, this.dataMember);
 			if (list != null)
 			{
-				InitializeLayoutEventHandler handler = this.InitializeLayout;
-				if (handler != null)
-					handler(this, new InitializeLayoutEventArgs(this.layout));
-
 				this.layout.Rows.Refresh(RefreshRow.ReloadData, false);
 			}
 
@@ -496,12 +374,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
-		internal void RaiseAfterRowFilterChanged(ColumnFilter filter)
-		{
-			AfterRowFilterChangedEventHandler handler = this.AfterRowFilterChanged;
-			if (handler != null)
-				handler(this, new AfterRowFilterChangedEventArgs(filter.Column, filter));
-		}
 
 		#endregion // Filtering
 
@@ -599,19 +471,7 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.MainElement.GetDescendant(typeof(RowUIElement), row);
 		}
 
-		internal void RaiseInitializeRow(UltraGridRow row, bool reInitialize)
-		{
-			InitializeRowEventHandler handler = this.InitializeRow;
-			if (handler != null)
-				handler(this, new InitializeRowEventArgs(row, reInitialize));
-		}
 
-		internal void RaiseRowExpansionChanged(UltraGridRow row)
-		{
-			RowEventHandler handler = row.Expanded ? this.AfterRowExpanded : this.AfterRowCollapsed;
-			if (handler != null)
-				handler(this, new RowEventArgs(row));
-		}
 
 		#endregion // Layout
 
