@@ -6,38 +6,26 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	#region SplitButtonDisplayStyle
-
 	/// <summary>How a drop-down button shows its drop-down part.</summary>
 	public enum SplitButtonDisplayStyle
 	{
 		/// <summary>A button part (raising Click) and an arrow part (opening the drop-down).</summary>
 		Default = 0,
-		/// <summary>The same as Default.</summary>
-		SplitButton,
 		/// <summary>The whole button opens the drop-down.</summary>
 		DropDownButtonOnly
 	}
 
-	#endregion // SplitButtonDisplayStyle
-
-	#region UltraButtonBase
-
 	/// <summary>The base of the buttons: appearance with an image from the image list, button style, auto size.</summary>
-	public abstract class UltraButtonBase : UltraControlBase, IImageListProvider
+	public abstract class UltraButtonBase : UltraControlBase
 	{
 		#region Members
 
 		private Appearance appearance;
 		private UIElementButtonStyle buttonStyle = UIElementButtonStyle.Default;
 		private ImageList imageList;
-		private bool showOutline = true;
-		private bool showFocusRect = true;
 		private ButtonControlUIElement uiElement;
 
 		#endregion // Members
-
-		#region Constructor
 
 		/// <summary>Creates the button.</summary>
 		protected UltraButtonBase()
@@ -46,8 +34,6 @@ namespace Infragistics.Win.Misc
 			this.SetStyle(ControlStyles.StandardDoubleClick, false);
 			this.Size = new Size(75, 23);
 		}
-
-		#endregion // Constructor
 
 		#region Properties
 
@@ -66,14 +52,7 @@ namespace Infragistics.Win.Misc
 			}
 			set
 			{
-				if (this.appearance != null)
-					this.appearance.SubObjectPropChanged -= this.OnAppearanceChanged;
-
 				this.appearance = value;
-
-				if (this.appearance != null)
-					this.appearance.SubObjectPropChanged += this.OnAppearanceChanged;
-
 				this.OnLookChanged();
 			}
 		}
@@ -93,18 +72,7 @@ namespace Infragistics.Win.Misc
 		}
 
 		/// <summary>Whether the button's border shows when the mouse is not over it.</summary>
-		public bool ShowOutline
-		{
-			get { return this.showOutline; }
-			set { this.showOutline = value; this.Invalidate(); }
-		}
-
-		/// <summary>Whether the button draws a focus rectangle.</summary>
-		public bool ShowFocusRect
-		{
-			get { return this.showFocusRect; }
-			set { this.showFocusRect = value; this.Invalidate(); }
-		}
+		public bool ShowOutline { get; set; } = true;
 
 		/// <summary>Whether the button sizes itself to its text and image.</summary>
 		[Browsable(true)]
@@ -112,22 +80,14 @@ namespace Infragistics.Win.Misc
 		public override bool AutoSize
 		{
 			get { return base.AutoSize; }
-			set
-			{
-				base.AutoSize = value;
-				this.AdjustAutoSize();
-			}
+			set { base.AutoSize = value; this.OnLookChanged(); }
 		}
 
 		/// <summary>The text of the button.</summary>
 		public override string Text
 		{
 			get { return base.Text; }
-			set
-			{
-				base.Text = value;
-				this.OnLookChanged();
-			}
+			set { base.Text = value; this.OnLookChanged(); }
 		}
 
 		/// <summary>The main element of the button.</summary>
@@ -135,13 +95,7 @@ namespace Infragistics.Win.Misc
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ButtonControlUIElement UIElement
 		{
-			get
-			{
-				if (this.uiElement == null)
-					this.uiElement = new ButtonControlUIElement(this);
-
-				return this.uiElement;
-			}
+			get { return this.uiElement ?? (this.uiElement = new ButtonControlUIElement(this)); }
 		}
 
 		/// <summary>The main element.</summary>
@@ -160,40 +114,32 @@ namespace Infragistics.Win.Misc
 
 		#region Methods
 
-		/// <summary>Resolves the button's appearance: its Appearance, then the control's colours and a centred text.</summary>
+		/// <summary>Resolves the button's appearance: its Appearance, then the control's fore colour and a centred text.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
 				this.appearance.MergeData(ref appData, ref flags);
 
 			if ((flags & AppearancePropFlags.ForeColor) != 0)
-			{
 				appData.ForeColor = this.ForeColor;
-				flags &= ~AppearancePropFlags.ForeColor;
-			}
 
 			if ((flags & AppearancePropFlags.TextHAlign) != 0)
-			{
 				appData.TextHAlign = HAlign.Center;
-				flags &= ~AppearancePropFlags.TextHAlign;
-			}
 
 			if ((flags & AppearancePropFlags.TextVAlign) != 0)
-			{
 				appData.TextVAlign = VAlign.Middle;
-				flags &= ~AppearancePropFlags.TextVAlign;
-			}
+
+			flags &= ~(AppearancePropFlags.ForeColor | AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign);
 		}
 
 		/// <summary>The image of the appearance (from the image list when given by key or index), or null.</summary>
 		internal Image ResolveImage()
 		{
-			if (this.appearance == null)
-				return null;
-
 			AppearanceData data = new AppearanceData();
 			AppearancePropFlags flags = AppearancePropFlags.Image;
-			this.appearance.MergeData(ref data, ref flags);
+
+			if (this.appearance != null)
+				this.appearance.MergeData(ref data, ref flags);
 
 			return data.GetImage(this.imageList);
 		}
@@ -203,14 +149,8 @@ namespace Infragistics.Win.Misc
 		{
 			Size text = TextRenderer.MeasureText(string.IsNullOrEmpty(this.Text) ? " " : this.Text, this.Font);
 			Image image = this.ResolveImage();
-			int width = text.Width + 16 + this.DropDownArrowWidth;
-			int height = text.Height + 8;
-
-			if (image != null)
-			{
-				width += image.Width + 4;
-				height = Math.Max(height, image.Height + 6);
-			}
+			int width = text.Width + 16 + this.DropDownArrowWidth + (image != null ? image.Width + 4 : 0);
+			int height = Math.Max(text.Height + 8, image != null ? image.Height + 6 : 0);
 
 			return new Size(Math.Max(width, this.MinimumSize.Width), Math.Max(height, this.MinimumSize.Height));
 		}
@@ -219,24 +159,13 @@ namespace Infragistics.Win.Misc
 		protected void OnLookChanged()
 		{
 			this.DirtyAllElements();
-			this.AdjustAutoSize();
-		}
 
-		private void AdjustAutoSize()
-		{
 			if (this.AutoSize)
 				this.Size = this.GetPreferredSize(Size.Empty);
 		}
 
 		private void OnAppearanceChanged(Infragistics.Shared.PropChangeInfo propChange)
 		{
-			this.OnLookChanged();
-		}
-
-		/// <summary>Resizes for the new font.</summary>
-		protected override void OnFontChanged(EventArgs e)
-		{
-			base.OnFontChanged(e);
 			this.OnLookChanged();
 		}
 
@@ -249,89 +178,31 @@ namespace Infragistics.Win.Misc
 				this.OnClick(EventArgs.Empty);
 		}
 
-		/// <summary>The mnemonic of the text clicks the button.</summary>
-		protected override bool ProcessMnemonic(char charCode)
-		{
-			if (this.CanSelect && Control.IsMnemonic(charCode, this.Text))
-			{
-				this.Select();
-				this.OnClick(EventArgs.Empty);
-				return true;
-			}
-
-			return base.ProcessMnemonic(charCode);
-		}
-
-		/// <summary>Unhooks the appearance.</summary>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing)
-			{
-				if (this.appearance != null)
-					this.appearance.SubObjectPropChanged -= this.OnAppearanceChanged;
-
-				if (this.uiElement != null)
-				{
-					this.uiElement.Dispose();
-					this.uiElement = null;
-				}
-			}
-
-			base.Dispose(disposing);
-		}
-
 		#endregion // Methods
 	}
-
-	#endregion // UltraButtonBase
-
-	#region UltraButton
 
 	/// <summary>A push button.</summary>
 	public class UltraButton : UltraButtonBase
 	{
-		/// <summary>Creates the button.</summary>
-		public UltraButton()
-		{
-		}
 	}
-
-	#endregion // UltraButton
-
-	#region UltraDropDownButton
 
 	/// <summary>A button that opens a popup (a popup menu tool, a popup control container) below itself.</summary>
 	public class UltraDropDownButton : UltraButtonBase
 	{
 		private const int ArrowWidth = 14;
-		private IPopupItem popupItem;
-		private SplitButtonDisplayStyle style = SplitButtonDisplayStyle.Default;
-
-		/// <summary>Creates the button.</summary>
-		public UltraDropDownButton()
-		{
-		}
 
 		/// <summary>The popup shown by the button.</summary>
 		[DefaultValue(null)]
-		public IPopupItem PopupItem
-		{
-			get { return this.popupItem; }
-			set { this.popupItem = value; }
-		}
+		public IPopupItem PopupItem { get; set; }
 
 		/// <summary>Whether the arrow is a separate part.</summary>
-		public SplitButtonDisplayStyle Style
-		{
-			get { return this.style; }
-			set { this.style = value; this.OnLookChanged(); }
-		}
+		public SplitButtonDisplayStyle Style { get; set; }
 
 		/// <summary>Whether the popup is showing.</summary>
 		[Browsable(false)]
 		public bool IsDroppedDown
 		{
-			get { return this.popupItem != null && this.popupItem.IsDisplayed; }
+			get { return this.PopupItem != null && this.PopupItem.IsDisplayed; }
 		}
 
 		internal override int DropDownArrowWidth
@@ -342,60 +213,46 @@ namespace Infragistics.Win.Misc
 		/// <summary>Opens the popup below the button.</summary>
 		public void DropDown()
 		{
-			if (this.popupItem == null || this.popupItem.IsDisplayed)
-				return;
+			if (this.PopupItem != null && !this.PopupItem.IsDisplayed)
+				this.PopupItem.Open(this, this.RectangleToScreen(this.ClientRectangle));
 
-			this.popupItem.Open(this, this.RectangleToScreen(this.ClientRectangle));
 			this.Invalidate();
 		}
 
 		/// <summary>Closes the popup.</summary>
 		public void CloseUp()
 		{
-			if (this.popupItem != null && this.popupItem.IsDisplayed)
-				this.popupItem.Close();
+			if (this.IsDroppedDown)
+				this.PopupItem.Close();
 
 			this.Invalidate();
 		}
 
-		/// <summary>A click on the button part raises Click; with DropDownButtonOnly (or on the arrow) it opens the popup.</summary>
+		/// <summary>A press on the arrow part (or anywhere with DropDownButtonOnly) opens the popup.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+
+			if (e.Button == MouseButtons.Left && (this.Style == SplitButtonDisplayStyle.DropDownButtonOnly || e.X >= this.Width - ArrowWidth))
+			{
+				if (this.IsDroppedDown)
+					this.CloseUp();
+				else
+					this.DropDown();
+			}
+		}
+
+		/// <summary>A click on the button part raises Click.</summary>
 		protected override void OnClick(EventArgs e)
 		{
-			if (this.style == SplitButtonDisplayStyle.DropDownButtonOnly)
-			{
-				this.DropDown();
-				return;
-			}
+			Point point = this.PointToClient(Control.MousePosition);
 
-			base.OnClick(e);
-		}
-
-		/// <summary>Down arrow or F4 opens the popup.</summary>
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
-			base.OnKeyDown(e);
-
-			if (!e.Handled && (e.KeyCode == Keys.F4 || (e.KeyCode == Keys.Down && e.Alt)))
-			{
-				this.DropDown();
-				e.Handled = true;
-			}
-		}
-
-		internal void OnArrowMouseDown()
-		{
-			if (this.IsDroppedDown)
-				this.CloseUp();
-			else
-				this.DropDown();
+			if (this.Style != SplitButtonDisplayStyle.DropDownButtonOnly && (point.X < this.Width - ArrowWidth || !this.ClientRectangle.Contains(point)))
+				base.OnClick(e);
 		}
 	}
 
-	#endregion // UltraDropDownButton
-
-	#region Elements
-
-	/// <summary>The main element of a button control: the button element (and the arrow of a drop-down button).</summary>
+	/// <summary>The main element of a button control: the button part over the client area.</summary>
 	public class ButtonControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraButtonBase button;
@@ -406,35 +263,21 @@ namespace Infragistics.Win.Misc
 			this.button = button;
 		}
 
-		/// <summary>The button control.</summary>
-		public UltraButtonBase Button
-		{
-			get { return this.button; }
-		}
-
 		/// <summary>The button element over the client area.</summary>
 		protected override void PositionChildElements()
 		{
-			ButtonPartUIElement part = UIElement.ExtractExistingElement(this.ChildElements, typeof(ButtonPartUIElement), true) as ButtonPartUIElement;
 			this.ChildElements.Clear();
 
-			if (part == null)
-				part = new ButtonPartUIElement(this, this.button);
-
+			ButtonPartUIElement part = new ButtonPartUIElement(this, this.button);
 			part.Rect = this.Rect;
-			part.DirtyChildElements(false);
 			this.ChildElements.Add(part);
 		}
 
-		/// <summary>No background of its own: the parent's colour shows around the button.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		/// <summary>The parent's colour shows around the button.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (this.button.Parent != null)
-			{
-				AppearanceData appearance = new AppearanceData();
 				appearance.BackColor = this.button.Parent.BackColor;
-				drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, true);
-			}
 		}
 	}
 
@@ -456,25 +299,10 @@ namespace Infragistics.Win.Misc
 			get { return this.button.ButtonStyle == UIElementButtonStyle.Default ? UIElementButtonStyle.Button3D : this.button.ButtonStyle; }
 		}
 
-		/// <summary>The drop-down button shows pressed while its popup is open.</summary>
-		public override UIElementButtonState ButtonState
-		{
-			get
-			{
-				UIElementButtonState state = base.ButtonState;
-				UltraDropDownButton dropDown = this.button as UltraDropDownButton;
-
-				if (dropDown != null && dropDown.IsDroppedDown)
-					state |= UIElementButtonState.MouseDown | UIElementButtonState.MouseOver;
-
-				return state;
-			}
-		}
-
 		/// <summary>A focus rectangle while the control has the focus.</summary>
 		protected override bool DrawsFocusRect
 		{
-			get { return this.button.ShowFocusRect; }
+			get { return true; }
 		}
 
 		/// <summary>The control's appearance.</summary>
@@ -487,93 +315,40 @@ namespace Infragistics.Win.Misc
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			if (this.button.ShowOutline && this.BorderStyle == UIElementBorderStyle.Solid)
-			{
 				drawParams.DrawBorders(UIElementBorderStyle.Solid, this.BorderSides);
-				return;
-			}
-
-			base.DrawBorders(ref drawParams);
+			else
+				base.DrawBorders(ref drawParams);
 		}
 
-		/// <summary>Image and text, and the arrow part of a drop-down button.</summary>
+		/// <summary>The arrow of a drop-down button.</summary>
+		protected override void DrawImage(ref UIElementDrawParams drawParams)
+		{
+			int arrowWidth = this.button.DropDownArrowWidth;
+			if (arrowWidth == 0 || drawParams.Graphics == null)
+				return;
+
+			Rectangle r = this.Rect;
+			int x = r.Right - arrowWidth / 2 - 2;
+			int y = r.Top + r.Height / 2 - 1;
+			Point[] arrow = new Point[] { new Point(x - 3, y - 1), new Point(x + 4, y - 1), new Point(x, y + 3) };
+			drawParams.Graphics.FillPolygon(drawParams.DrawCache.GetSolidBrush(this.Enabled ? SystemColors.ControlText : SystemColors.GrayText), arrow);
+		}
+
+		/// <summary>Image and text, left of the arrow of a drop-down button.</summary>
 		protected override void PositionChildElements()
 		{
 			base.PositionChildElements();
 
-			this.ImageAndTextElement.Text = this.button.Text;
-			this.ImageAndTextElement.Image = this.button.ResolveImage();
-
 			AppearanceData appearance = this.ResolveAppearance(AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign);
-			this.ImageAndTextElement.TextHAlign = appearance.TextHAlign;
-			this.ImageAndTextElement.TextVAlign = appearance.TextVAlign;
+			ImageAndTextUIElementEx content = this.ImageAndTextElement;
+			content.Text = this.button.Text;
+			content.Image = this.button.ResolveImage();
+			content.TextHAlign = appearance.TextHAlign;
+			content.TextVAlign = appearance.TextVAlign;
 
-			int arrowWidth = this.button.DropDownArrowWidth;
-			if (arrowWidth > 0)
-			{
-				Rectangle inside = this.RectInsideBorders;
-				Rectangle textRect = this.ImageAndTextElement.Rect;
-				textRect.Width = Math.Max(0, textRect.Width - arrowWidth);
-				this.ImageAndTextElement.Rect = textRect;
-
-				DropDownArrowUIElement arrow = new DropDownArrowUIElement(this, (UltraDropDownButton)this.button);
-				arrow.Rect = new Rectangle(inside.Right - arrowWidth, inside.Top, arrowWidth, inside.Height);
-				this.ChildElements.Add(arrow);
-			}
+			Rectangle rect = content.Rect;
+			rect.Width = Math.Max(0, rect.Width - this.button.DropDownArrowWidth);
+			content.Rect = rect;
 		}
 	}
-
-	/// <summary>The arrow part of a drop-down button.</summary>
-	public class DropDownArrowUIElement : UIElement
-	{
-		private readonly UltraDropDownButton button;
-
-		/// <summary>Creates the arrow part.</summary>
-		public DropDownArrowUIElement(UIElement parent, UltraDropDownButton button) : base(parent)
-		{
-			this.button = button;
-		}
-
-		/// <summary>Opens (or closes) the popup, unless the whole button is the drop-down part.</summary>
-		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
-		{
-			if (e.Button != MouseButtons.Left || this.button.Style == SplitButtonDisplayStyle.DropDownButtonOnly)
-				return false;
-
-			this.button.OnArrowMouseDown();
-			return true;
-		}
-
-		/// <summary>The button draws the background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
-
-		/// <summary>A separator line for a split button.</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-			if (this.button.Style != SplitButtonDisplayStyle.DropDownButtonOnly && drawParams.Graphics != null)
-			{
-				Rectangle r = this.Rect;
-				drawParams.Graphics.DrawLine(drawParams.GetPen(DrawCache.PenType.Solid, SystemColors.ControlDark), r.Left, r.Top + 3, r.Left, r.Bottom - 4);
-			}
-		}
-
-		/// <summary>Draws the arrow.</summary>
-		protected override void DrawImage(ref UIElementDrawParams drawParams)
-		{
-			Graphics graphics = drawParams.Graphics;
-			if (graphics == null)
-				return;
-
-			Rectangle r = this.Rect;
-			int x = r.Left + r.Width / 2;
-			int y = r.Top + r.Height / 2 - 1;
-			Color color = this.Enabled ? SystemColors.ControlText : SystemColors.GrayText;
-			Point[] arrow = new Point[] { new Point(x - 3, y - 1), new Point(x + 4, y - 1), new Point(x, y + 3) };
-
-			graphics.FillPolygon(drawParams.DrawCache.GetSolidBrush(color), arrow);
-		}
-	}
-
-	#endregion // Elements
 }

@@ -6,26 +6,16 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	#region GroupBoxBorderStyle
-
 	/// <summary>How a group box draws its header and border.</summary>
 	public enum GroupBoxBorderStyle
 	{
-		/// <summary>A rectangle with the caption in its top line.</summary>
+		/// <summary>A rectangle below the caption.</summary>
 		Default = 0,
 		/// <summary>No border.</summary>
 		None,
-		/// <summary>A rectangle with the caption in its top line.</summary>
-		Rectangular,
-		/// <summary>A solid rectangle with the caption in its top line.</summary>
-		RectangularSolid,
 		/// <summary>A filled header band with the caption, and a solid border.</summary>
 		HeaderSolid
 	}
-
-	#endregion // GroupBoxBorderStyle
-
-	#region UltraGroupBox
 
 	/// <summary>A container with a caption header.</summary>
 	public class UltraGroupBox : UltraControlBase, ISupportInitialize
@@ -91,9 +81,7 @@ namespace Infragistics.Win.Misc
 			{
 				Rectangle client = this.ClientRectangle;
 				int top = this.borderStyle == GroupBoxBorderStyle.None ? 0 : this.HeaderHeight;
-				int border = this.borderStyle == GroupBoxBorderStyle.None ? 0 : 2;
-
-				return new Rectangle(client.Left + border, client.Top + top, Math.Max(0, client.Width - 2 * border), Math.Max(0, client.Height - top - border));
+				return new Rectangle(client.Left + 2, client.Top + top, Math.Max(0, client.Width - 4), Math.Max(0, client.Height - top - 2));
 			}
 		}
 
@@ -118,14 +106,6 @@ namespace Infragistics.Win.Misc
 			return data.CreateFont(this.Font);
 		}
 
-		/// <summary>Lays out again for the new font.</summary>
-		protected override void OnFontChanged(EventArgs e)
-		{
-			base.OnFontChanged(e);
-			this.DirtyAllElements();
-			this.PerformLayout();
-		}
-
 		void ISupportInitialize.BeginInit()
 		{
 			this.SuspendLayout();
@@ -135,25 +115,9 @@ namespace Infragistics.Win.Misc
 		{
 			this.ResumeLayout(false);
 		}
-
-		/// <summary>Disposes the main element.</summary>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && this.uiElement != null)
-			{
-				this.uiElement.Dispose();
-				this.uiElement = null;
-			}
-
-			base.Dispose(disposing);
-		}
 	}
 
-	#endregion // UltraGroupBox
-
-	#region Elements
-
-	/// <summary>The main element of a group box: the header and the content area.</summary>
+	/// <summary>The main element of a group box: the header and the border below it.</summary>
 	public class UltraGroupBoxUIElement : ControlUIElementBase
 	{
 		private readonly UltraGroupBox groupBox;
@@ -162,12 +126,6 @@ namespace Infragistics.Win.Misc
 		public UltraGroupBoxUIElement(UltraGroupBox groupBox) : base(groupBox, groupBox)
 		{
 			this.groupBox = groupBox;
-		}
-
-		/// <summary>The group box.</summary>
-		public UltraGroupBox GroupBox
-		{
-			get { return this.groupBox; }
 		}
 
 		/// <summary>The header band at the top.</summary>
@@ -184,29 +142,27 @@ namespace Infragistics.Win.Misc
 			this.ChildElements.Add(header);
 		}
 
-		/// <summary>A border below the header (etched, or solid for the solid styles).</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-			GroupBoxBorderStyle style = this.groupBox.BorderStyle;
-			if (style == GroupBoxBorderStyle.None)
-				return;
-
-			Rectangle rect = this.Rect;
-			int top = style == GroupBoxBorderStyle.HeaderSolid ? this.groupBox.HeaderHeight : this.groupBox.HeaderHeight / 2;
-			rect = new Rectangle(rect.Left, rect.Top + top, rect.Width, Math.Max(0, rect.Height - top));
-			drawParams.DrawBorders(style == GroupBoxBorderStyle.Default || style == GroupBoxBorderStyle.Rectangular ? UIElementBorderStyle.Etched : UIElementBorderStyle.Solid,
-				Border3DSide.All, SystemColors.ControlDark, rect, drawParams.InvalidRect);
-		}
-
 		/// <summary>The box's appearance, then the parent's colour.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.groupBox.Appearance.MergeData(ref appearance, ref requestedProps);
 			base.InitAppearance(ref appearance, ref requestedProps);
 		}
+
+		/// <summary>A solid border below the header.</summary>
+		protected override void DrawBorders(ref UIElementDrawParams drawParams)
+		{
+			if (this.groupBox.BorderStyle == GroupBoxBorderStyle.None)
+				return;
+
+			Rectangle rect = this.Rect;
+			int top = this.groupBox.HeaderHeight;
+			drawParams.DrawBorders(UIElementBorderStyle.Solid, Border3DSide.All, SystemColors.ControlDark,
+				new Rectangle(rect.Left, rect.Top + top, rect.Width, Math.Max(0, rect.Height - top)), drawParams.InvalidRect);
+		}
 	}
 
-	/// <summary>The header of a group box: its caption.</summary>
+	/// <summary>The header of a group box: its caption on a light band.</summary>
 	public class GroupBoxHeaderUIElement : UIElement
 	{
 		private readonly UltraGroupBox groupBox;
@@ -215,12 +171,7 @@ namespace Infragistics.Win.Misc
 		public GroupBoxHeaderUIElement(UIElement parent, UltraGroupBox groupBox) : base(parent)
 		{
 			this.groupBox = groupBox;
-		}
-
-		/// <summary>The group box.</summary>
-		public UltraGroupBox GroupBox
-		{
-			get { return this.groupBox; }
+			this.BorderStyle = UIElementBorderStyle.Solid;
 		}
 
 		/// <summary>The width the caption takes.</summary>
@@ -233,19 +184,12 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>A solid border under a HeaderSolid header.</summary>
-		public override UIElementBorderStyle BorderStyle
-		{
-			get { return this.groupBox.BorderStyle == GroupBoxBorderStyle.HeaderSolid ? UIElementBorderStyle.Solid : UIElementBorderStyle.None; }
-			set { base.BorderStyle = value; }
-		}
-
-		/// <summary>The header appearance (a light band for HeaderSolid), then the box's.</summary>
+		/// <summary>The header appearance on a light band, then the box's.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.groupBox.HeaderAppearance.MergeData(ref appearance, ref requestedProps);
 
-			if (this.groupBox.BorderStyle == GroupBoxBorderStyle.HeaderSolid && (requestedProps & AppearancePropFlags.BackColor) != 0)
+			if ((requestedProps & AppearancePropFlags.BackColor) != 0)
 			{
 				appearance.BackColor = SystemColors.ControlLight;
 				requestedProps &= ~AppearancePropFlags.BackColor;
@@ -254,35 +198,13 @@ namespace Infragistics.Win.Misc
 			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>Only a HeaderSolid header fills its band.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-			if (this.groupBox.BorderStyle == GroupBoxBorderStyle.HeaderSolid)
-				base.DrawBackColor(ref drawParams);
-			else
-			{
-				AppearanceData appearance = drawParams.AppearanceData;
-				Rectangle textRect = new Rectangle(this.Rect.Left + 6, this.Rect.Top, this.TextWidth + 4, this.Rect.Height);
-				drawParams.DrawBackColor(ref appearance, textRect, drawParams.InvalidRect, true);
-			}
-		}
-
 		/// <summary>Draws the caption.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.RectInsideBorders;
-			rect = new Rectangle(rect.Left + (this.groupBox.BorderStyle == GroupBoxBorderStyle.HeaderSolid ? 3 : 8), rect.Top, Math.Max(0, rect.Width - 6), rect.Height);
-
-			AppearanceData appearance = drawParams.AppearanceData;
-			if (!appearance.HasPropertyBeenSet(AppearancePropFlags.TextVAlign))
-				appearance.TextVAlign = VAlign.Middle;
-
-			drawParams.AppearanceData = appearance;
-			drawParams.DrawString(rect, this.groupBox.Text, this.Enabled, System.Drawing.Text.HotkeyPrefix.Show, false);
+			drawParams.DrawString(new Rectangle(rect.Left + 3, rect.Top, Math.Max(0, rect.Width - 6), rect.Height), this.groupBox.Text, this.Enabled, System.Drawing.Text.HotkeyPrefix.Show, false);
 		}
 	}
-
-	#endregion // Elements
 }
 
 namespace Infragistics.Win.Misc.GroupBox
@@ -293,35 +215,21 @@ namespace Infragistics.Win.Misc.GroupBox
 	/// </summary>
 	public class InternalDialogGroupboxHeaderUIElementDrawfilter : IUIElementDrawFilter
 	{
-		/// <summary>Creates the filter.</summary>
-		public InternalDialogGroupboxHeaderUIElementDrawfilter()
-		{
-		}
-
 		/// <summary>Takes over the background and borders of group box headers and the box border.</summary>
 		public DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams)
 		{
 			if (drawParams.Element is GroupBoxHeaderUIElement)
 				return DrawPhase.BeforeDrawBackColor | DrawPhase.BeforeDrawBorders;
 
-			if (drawParams.Element is UltraGroupBoxUIElement)
-				return DrawPhase.BeforeDrawBorders;
-
-			return DrawPhase.None;
+			return drawParams.Element is UltraGroupBoxUIElement ? DrawPhase.BeforeDrawBorders : DrawPhase.None;
 		}
 
-		/// <summary>Skips the band; draws a line after the caption instead of the borders.</summary>
+		/// <summary>Skips the band and borders; draws a line after the caption.</summary>
 		public bool DrawElement(DrawPhase drawPhase, ref UIElementDrawParams drawParams)
 		{
-			if (drawPhase == DrawPhase.BeforeDrawBackColor)
-				return true;
-
-			if (drawPhase != DrawPhase.BeforeDrawBorders)
-				return false;
-
 			GroupBoxHeaderUIElement header = drawParams.Element as GroupBoxHeaderUIElement;
 
-			if (header != null && drawParams.Graphics != null)
+			if (drawPhase == DrawPhase.BeforeDrawBorders && header != null && drawParams.Graphics != null)
 			{
 				Rectangle rect = header.Rect;
 				int left = rect.Left + header.TextWidth + 8;

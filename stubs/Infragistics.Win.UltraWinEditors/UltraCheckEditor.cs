@@ -9,16 +9,9 @@ namespace Infragistics.Win.UltraWinEditors
 	/// <summary>A check box with text; a click (or Space) toggles it.</summary>
 	public class UltraCheckEditor : UltraControlBase
 	{
-		#region Members
-
 		private CheckState checkState = CheckState.Unchecked;
-		private bool threeState;
 		private Appearance appearance;
 		private CheckEditorUIElement uiElement;
-
-		#endregion // Members
-
-		#region Constructor
 
 		/// <summary>Creates the check editor.</summary>
 		public UltraCheckEditor()
@@ -28,19 +21,8 @@ namespace Infragistics.Win.UltraWinEditors
 			this.Size = new Size(120, 20);
 		}
 
-		#endregion // Constructor
-
-		#region Events
-
 		/// <summary>Raised when Checked changed.</summary>
 		public event EventHandler CheckedChanged;
-
-		/// <summary>Raised when CheckState changed.</summary>
-		public event EventHandler CheckStateChanged;
-
-		#endregion // Events
-
-		#region Properties
 
 		/// <summary>Whether the box is checked (indeterminate counts as checked).</summary>
 		[DefaultValue(false)]
@@ -64,21 +46,9 @@ namespace Infragistics.Win.UltraWinEditors
 				this.checkState = value;
 				this.DirtyAllElements();
 
-				if (wasChecked != this.Checked)
-					this.OnCheckedChanged(EventArgs.Empty);
-
-				EventHandler handler = this.CheckStateChanged;
-				if (handler != null)
-					handler(this, EventArgs.Empty);
+				if (wasChecked != this.Checked && this.CheckedChanged != null)
+					this.CheckedChanged(this, EventArgs.Empty);
 			}
-		}
-
-		/// <summary>Whether a click cycles through the indeterminate state.</summary>
-		[DefaultValue(false)]
-		public bool ThreeState
-		{
-			get { return this.threeState; }
-			set { this.threeState = value; }
 		}
 
 		/// <summary>The appearance (colours, font).</summary>
@@ -109,10 +79,6 @@ namespace Infragistics.Win.UltraWinEditors
 			get { return this.UIElement; }
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
 		/// <summary>Resolves the editor's appearance: its Appearance, then the control's fore colour.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
@@ -126,18 +92,10 @@ namespace Infragistics.Win.UltraWinEditors
 			}
 		}
 
-		/// <summary>Raises CheckedChanged.</summary>
-		protected virtual void OnCheckedChanged(EventArgs e)
-		{
-			EventHandler handler = this.CheckedChanged;
-			if (handler != null)
-				handler(this, e);
-		}
-
 		/// <summary>A click toggles the state, then raises Click.</summary>
 		protected override void OnClick(EventArgs e)
 		{
-			this.Toggle();
+			this.Checked = !this.Checked;
 			base.OnClick(e);
 		}
 
@@ -147,54 +105,8 @@ namespace Infragistics.Win.UltraWinEditors
 			base.OnKeyUp(e);
 
 			if (e.KeyCode == Keys.Space && !e.Handled)
-				this.Toggle();
+				this.Checked = !this.Checked;
 		}
-
-		/// <summary>The mnemonic of the text toggles the state.</summary>
-		protected override bool ProcessMnemonic(char charCode)
-		{
-			if (this.CanSelect && Control.IsMnemonic(charCode, this.Text))
-			{
-				this.Select();
-				this.Toggle();
-				return true;
-			}
-
-			return base.ProcessMnemonic(charCode);
-		}
-
-		private void Toggle()
-		{
-			if (!this.Enabled)
-				return;
-
-			switch (this.checkState)
-			{
-				case CheckState.Unchecked:
-					this.CheckState = CheckState.Checked;
-					break;
-				case CheckState.Checked:
-					this.CheckState = this.threeState ? CheckState.Indeterminate : CheckState.Unchecked;
-					break;
-				default:
-					this.CheckState = CheckState.Unchecked;
-					break;
-			}
-		}
-
-		/// <summary>Disposes the main element.</summary>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && this.uiElement != null)
-			{
-				this.uiElement.Dispose();
-				this.uiElement = null;
-			}
-
-			base.Dispose(disposing);
-		}
-
-		#endregion // Methods
 	}
 
 	/// <summary>The main element of a check editor: the embeddable check element with the text.</summary>
@@ -208,12 +120,6 @@ namespace Infragistics.Win.UltraWinEditors
 			this.editor = editor;
 		}
 
-		/// <summary>The check editor.</summary>
-		public UltraCheckEditor Editor
-		{
-			get { return this.editor; }
-		}
-
 		/// <summary>The check element over the client area.</summary>
 		protected override void PositionChildElements()
 		{
@@ -224,18 +130,13 @@ namespace Infragistics.Win.UltraWinEditors
 			this.ChildElements.Add(check);
 		}
 
-		/// <summary>The editor's appearance; the parent's back colour shows through.</summary>
+		/// <summary>The editor's appearance over the parent's back colour.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.editor.ResolveAppearance(ref appearance, ref requestedProps);
 
 			if ((requestedProps & AppearancePropFlags.BackColor) != 0 && this.editor.Parent != null)
-			{
 				appearance.BackColor = this.editor.Parent.BackColor;
-				requestedProps &= ~AppearancePropFlags.BackColor;
-			}
-
-			base.InitAppearance(ref appearance, ref requestedProps);
 		}
 	}
 
@@ -278,14 +179,6 @@ namespace Infragistics.Win.UltraWinEditors
 			text.TextVAlign = VAlign.Middle;
 			text.Rect = new Rectangle(inside.Left + 18, inside.Top, Math.Max(0, inside.Width - 18), inside.Height);
 			this.ChildElements.Add(text);
-		}
-
-		/// <summary>The focus rectangle goes around the text.</summary>
-		protected override void DrawFocus(ref UIElementDrawParams drawParams)
-		{
-			Rectangle inside = this.RectInsideBorders;
-			int width = TextRenderer.MeasureText(this.editor.Text ?? string.Empty, this.editor.Font).Width;
-			drawParams.DrawFocusRectangle(new Rectangle(inside.Left + 17, inside.Top + 1, Math.Min(width + 2, Math.Max(0, inside.Width - 17)), Math.Max(0, inside.Height - 2)));
 		}
 	}
 }

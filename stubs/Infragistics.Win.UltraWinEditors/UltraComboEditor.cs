@@ -7,32 +7,18 @@ using Infragistics.Win.Misc;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-	/// <summary>
-	/// A drop-down list of value list items. Setting SelectedIndex (or the user picking an item) raises
-	/// SelectionChanged.
-	/// </summary>
+	/// <summary>A drop-down list of value list items. Setting SelectedIndex (or the user picking an item) raises SelectionChanged.</summary>
 	public class UltraComboEditor : UltraControlBase, ISupportInitialize
 	{
-		#region Constants
-
-		private const int ButtonWidth = 17;
-
-		#endregion // Constants
-
 		#region Members
 
 		private readonly ValueList valueList = new ValueList();
 		private ValueListItem selectedItem;
-		private DropDownStyle dropDownStyle = DropDownStyle.Default;
-		private EmbeddableElementDisplayStyle displayStyle = EmbeddableElementDisplayStyle.Default;
-		private Appearance appearance;
 		private ComboEditorUIElement uiElement;
 		private UltraPopupControlContainer popup;
 		private ListBox listBox;
 
 		#endregion // Members
-
-		#region Constructor
 
 		/// <summary>Creates the combo editor.</summary>
 		public UltraComboEditor()
@@ -43,19 +29,12 @@ namespace Infragistics.Win.UltraWinEditors
 			this.valueList.ValueListItems.Changed += this.OnItemsChanged;
 		}
 
-		#endregion // Constructor
-
-		#region Events
-
 		/// <summary>Raised after the selected item changed.</summary>
 		public event EventHandler SelectionChanged;
-
-		#endregion // Events
 
 		#region Properties
 
 		/// <summary>The items of the list.</summary>
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ValueListItemsCollection Items
 		{
 			get { return this.valueList.ValueListItems; }
@@ -92,7 +71,9 @@ namespace Infragistics.Win.UltraWinEditors
 
 				this.selectedItem = value;
 				this.DirtyAllElements();
-				this.OnSelectionChanged(EventArgs.Empty);
+
+				if (this.SelectionChanged != null)
+					this.SelectionChanged(this, EventArgs.Empty);
 			}
 		}
 
@@ -104,25 +85,10 @@ namespace Infragistics.Win.UltraWinEditors
 		}
 
 		/// <summary>Whether the user can type (the list only, here).</summary>
-		public DropDownStyle DropDownStyle
-		{
-			get { return this.dropDownStyle; }
-			set { this.dropDownStyle = value; }
-		}
+		public DropDownStyle DropDownStyle { get; set; }
 
 		/// <summary>The look of the editor (plain here).</summary>
-		public EmbeddableElementDisplayStyle DisplayStyle
-		{
-			get { return this.displayStyle; }
-			set { this.displayStyle = value; this.Invalidate(); }
-		}
-
-		/// <summary>The appearance (colours, font).</summary>
-		public Appearance Appearance
-		{
-			get { return this.appearance ?? (this.appearance = new Appearance()); }
-			set { this.appearance = value; this.DirtyAllElements(); }
-		}
+		public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
 		/// <summary>Whether the list is open.</summary>
 		[Browsable(false)]
@@ -145,33 +111,9 @@ namespace Infragistics.Win.UltraWinEditors
 			get { return this.UIElement; }
 		}
 
-		internal int DropDownButtonWidth
-		{
-			get { return ButtonWidth; }
-		}
-
 		#endregion // Properties
 
 		#region Methods
-
-		/// <summary>Resolves the editor's appearance: its Appearance, then the control's colours.</summary>
-		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
-		{
-			if (this.appearance != null)
-				this.appearance.MergeData(ref appData, ref flags);
-
-			if ((flags & AppearancePropFlags.ForeColor) != 0)
-			{
-				appData.ForeColor = this.ForeColor;
-				flags &= ~AppearancePropFlags.ForeColor;
-			}
-
-			if ((flags & AppearancePropFlags.BackColor) != 0)
-			{
-				appData.BackColor = this.BackColor;
-				flags &= ~AppearancePropFlags.BackColor;
-			}
-		}
 
 		/// <summary>Opens the list below the editor.</summary>
 		public void DropDown()
@@ -185,38 +127,26 @@ namespace Infragistics.Win.UltraWinEditors
 				this.listBox.IntegralHeight = false;
 				this.listBox.BorderStyle = BorderStyle.None;
 				this.listBox.MouseClick += this.OnListMouseClick;
-				this.listBox.KeyDown += this.OnListKeyDown;
 
 				this.popup = new UltraPopupControlContainer();
 				this.popup.PopupControl = this.listBox;
 			}
 
 			this.listBox.Font = this.Font;
-			this.listBox.BeginUpdate();
 			this.listBox.Items.Clear();
 			foreach (ValueListItem item in this.Items)
 				this.listBox.Items.Add(item.DisplayText ?? string.Empty);
-			this.listBox.EndUpdate();
-			this.listBox.SelectedIndex = this.SelectedIndex;
 
-			int height = Math.Min(this.Items.Count, 8) * this.listBox.ItemHeight + 4;
-			this.popup.PreferredDropDownSize = new Size(this.Width, height);
+			this.listBox.SelectedIndex = this.SelectedIndex;
+			this.popup.PreferredDropDownSize = new Size(this.Width, Math.Min(this.Items.Count, 8) * this.listBox.ItemHeight + 4);
 			this.popup.Open(this, this.RectangleToScreen(this.ClientRectangle));
 		}
 
 		/// <summary>Closes the list.</summary>
 		public void CloseUp()
 		{
-			if (this.popup != null && this.popup.IsDisplayed)
+			if (this.IsDroppedDown)
 				this.popup.Close();
-		}
-
-		/// <summary>Raises SelectionChanged.</summary>
-		protected virtual void OnSelectionChanged(EventArgs e)
-		{
-			EventHandler handler = this.SelectionChanged;
-			if (handler != null)
-				handler(this, e);
 		}
 
 		/// <summary>A click opens or closes the list.</summary>
@@ -227,8 +157,7 @@ namespace Infragistics.Win.UltraWinEditors
 			if (e.Button != MouseButtons.Left)
 				return;
 
-			if (this.CanFocus)
-				this.Focus();
+			this.Focus();
 
 			if (this.IsDroppedDown)
 				this.CloseUp();
@@ -243,43 +172,17 @@ namespace Infragistics.Win.UltraWinEditors
 			return key == Keys.Up || key == Keys.Down || base.IsInputKey(keyData);
 		}
 
-		/// <summary>Up / Down move the selection; F4 or Alt+Down opens the list.</summary>
+		/// <summary>Up / Down move the selection.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
 
-			if (e.Handled)
-				return;
-
-			if (e.KeyCode == Keys.F4 || (e.Alt && e.KeyCode == Keys.Down))
+			int index = this.SelectedIndex + (e.KeyCode == Keys.Down ? 1 : e.KeyCode == Keys.Up ? -1 : 0);
+			if (!e.Handled && index != this.SelectedIndex && index >= 0 && index < this.Items.Count)
 			{
-				this.DropDown();
+				this.SelectedIndex = index;
 				e.Handled = true;
 			}
-			else if (e.KeyCode == Keys.Down && this.SelectedIndex < this.Items.Count - 1)
-			{
-				this.SelectedIndex++;
-				e.Handled = true;
-			}
-			else if (e.KeyCode == Keys.Up && this.SelectedIndex > 0)
-			{
-				this.SelectedIndex--;
-				e.Handled = true;
-			}
-		}
-
-		/// <summary>Repaints the focus.</summary>
-		protected override void OnGotFocus(EventArgs e)
-		{
-			base.OnGotFocus(e);
-			this.DirtyAllElements();
-		}
-
-		/// <summary>Repaints the focus.</summary>
-		protected override void OnLostFocus(EventArgs e)
-		{
-			base.OnLostFocus(e);
-			this.DirtyAllElements();
 		}
 
 		void ISupportInitialize.BeginInit()
@@ -295,7 +198,9 @@ namespace Infragistics.Win.UltraWinEditors
 			if (this.selectedItem != null && !this.Items.Contains(this.selectedItem))
 			{
 				this.selectedItem = null;
-				this.OnSelectionChanged(EventArgs.Empty);
+
+				if (this.SelectionChanged != null)
+					this.SelectionChanged(this, EventArgs.Empty);
 			}
 
 			this.DirtyAllElements();
@@ -304,51 +209,20 @@ namespace Infragistics.Win.UltraWinEditors
 		private void OnListMouseClick(object sender, MouseEventArgs e)
 		{
 			int index = this.listBox.IndexFromPoint(e.Location);
+			this.CloseUp();
+
 			if (index >= 0 && index < this.Items.Count)
-			{
-				this.CloseUp();
 				this.SelectedIndex = index;
-			}
 		}
 
-		private void OnListKeyDown(object sender, KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Enter)
-			{
-				int index = this.listBox.SelectedIndex;
-				this.CloseUp();
-
-				if (index >= 0 && index < this.Items.Count)
-					this.SelectedIndex = index;
-
-				e.Handled = true;
-			}
-		}
-
-		/// <summary>Disposes the list and the main element.</summary>
+		/// <summary>Disposes the list.</summary>
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing)
+			if (disposing && this.popup != null)
 			{
-				this.valueList.ValueListItems.Changed -= this.OnItemsChanged;
-
-				if (this.popup != null)
-				{
-					this.popup.Dispose();
-					this.popup = null;
-				}
-
-				if (this.listBox != null)
-				{
-					this.listBox.Dispose();
-					this.listBox = null;
-				}
-
-				if (this.uiElement != null)
-				{
-					this.uiElement.Dispose();
-					this.uiElement = null;
-				}
+				this.popup.Dispose();
+				this.listBox.Dispose();
+				this.popup = null;
 			}
 
 			base.Dispose(disposing);
@@ -366,68 +240,41 @@ namespace Infragistics.Win.UltraWinEditors
 		public ComboEditorUIElement(UltraComboEditor combo) : base(combo, combo)
 		{
 			this.combo = combo;
+			this.BorderStyle = UIElementBorderStyle.Solid;
 		}
 
-		/// <summary>A solid border.</summary>
-		public override UIElementBorderStyle BorderStyle
-		{
-			get { return UIElementBorderStyle.Solid; }
-			set { base.BorderStyle = value; }
-		}
-
-		/// <summary>A focus rectangle around the text while focused.</summary>
+		/// <summary>A focus rectangle while focused.</summary>
 		protected override bool DrawsFocusRect
 		{
 			get { return true; }
 		}
 
-		/// <summary>The text and the drop-down button.</summary>
+		/// <summary>The text left of the button.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
 
 			Rectangle inside = this.RectInsideBorders;
-			int buttonWidth = Math.Min(this.combo.DropDownButtonWidth, inside.Width);
-
 			TextUIElement text = new TextUIElement(this, this.combo.Text);
 			text.TextVAlign = VAlign.Middle;
 			text.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
-			text.Rect = new Rectangle(inside.Left + 2, inside.Top, Math.Max(0, inside.Width - buttonWidth - 2), inside.Height);
+			text.Rect = new Rectangle(inside.Left + 2, inside.Top, Math.Max(0, inside.Width - 19), inside.Height);
 			this.ChildElements.Add(text);
-
-			ComboDropDownButtonUIElement button = new ComboDropDownButtonUIElement(this);
-			button.Rect = new Rectangle(inside.Right - buttonWidth, inside.Top, buttonWidth, inside.Height);
-			this.ChildElements.Add(button);
 		}
 
-		/// <summary>The combo's appearance.</summary>
-		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		/// <summary>Draws the drop-down button.</summary>
+		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
-			this.combo.ResolveAppearance(ref appearance, ref requestedProps);
-			base.InitAppearance(ref appearance, ref requestedProps);
+			Rectangle inside = this.RectInsideBorders;
+			if (drawParams.Graphics != null && inside.Width > 17 && inside.Height > 0)
+				ControlPaint.DrawComboButton(drawParams.Graphics, new Rectangle(inside.Right - 17, inside.Top, 17, inside.Height), this.Enabled ? ButtonState.Normal : ButtonState.Inactive);
 		}
 
 		/// <summary>Focus rectangle around the text.</summary>
 		protected override void DrawFocus(ref UIElementDrawParams drawParams)
 		{
 			Rectangle inside = this.RectInsideBorders;
-			drawParams.DrawFocusRectangle(new Rectangle(inside.Left + 1, inside.Top + 1, Math.Max(0, inside.Width - this.combo.DropDownButtonWidth - 2), Math.Max(0, inside.Height - 2)));
-		}
-	}
-
-	/// <summary>The drop-down button of a combo editor.</summary>
-	public class ComboDropDownButtonUIElement : UIElement
-	{
-		/// <summary>Creates the button.</summary>
-		public ComboDropDownButtonUIElement(UIElement parent) : base(parent)
-		{
-		}
-
-		/// <summary>Draws a combo button.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-			if (drawParams.Graphics != null && this.Rect.Width > 0 && this.Rect.Height > 0)
-				ControlPaint.DrawComboButton(drawParams.Graphics, this.Rect, this.Enabled ? ButtonState.Normal : ButtonState.Inactive);
+			drawParams.DrawFocusRectangle(new Rectangle(inside.Left + 1, inside.Top + 1, Math.Max(0, inside.Width - 19), Math.Max(0, inside.Height - 2)));
 		}
 	}
 }

@@ -8,142 +8,61 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTabControl
 {
-	#region Event arguments
-
 	/// <summary>Arguments of SelectedTabChanged.</summary>
 	public class SelectedTabChangedEventArgs : EventArgs
 	{
-		private readonly UltraTab previousSelectedTab;
-		private readonly UltraTab tab;
-
 		/// <summary>Creates the arguments.</summary>
 		public SelectedTabChangedEventArgs(UltraTab previousSelectedTab, UltraTab tab)
 		{
-			this.previousSelectedTab = previousSelectedTab;
-			this.tab = tab;
+			this.PreviousSelectedTab = previousSelectedTab;
+			this.Tab = tab;
 		}
 
 		/// <summary>The tab selected before.</summary>
-		public UltraTab PreviousSelectedTab
-		{
-			get { return this.previousSelectedTab; }
-		}
+		public UltraTab PreviousSelectedTab { get; private set; }
 
 		/// <summary>The tab selected now.</summary>
-		public UltraTab Tab
-		{
-			get { return this.tab; }
-		}
+		public UltraTab Tab { get; private set; }
 	}
 
 	/// <summary>Handler of SelectedTabChanged.</summary>
 	public delegate void SelectedTabChangedEventHandler(object sender, SelectedTabChangedEventArgs e);
 
-	#endregion // Event arguments
-
-	#region UltraTab
-
 	/// <summary>A tab of an <see cref="UltraTabControl"/>, with its page.</summary>
 	public class UltraTab
 	{
-		private string key;
-		private string text;
-		private UltraTabPageControl tabPage;
-		internal UltraTabControl tabControl;
-
-		/// <summary>Creates a tab.</summary>
-		public UltraTab()
-		{
-		}
-
 		/// <summary>Creates a tab with a key and text.</summary>
 		public UltraTab(string key, string text)
 		{
-			this.key = key;
-			this.text = text;
+			this.Key = key;
+			this.Text = text;
+			this.TabPage = new UltraTabPageControl();
 		}
 
 		/// <summary>The key of the tab.</summary>
-		public string Key
-		{
-			get { return this.key; }
-			set { this.key = value; }
-		}
+		public string Key { get; set; }
 
 		/// <summary>The text on the tab.</summary>
-		public string Text
-		{
-			get { return this.text ?? string.Empty; }
-			set { this.text = value; this.Repaint(); }
-		}
+		public string Text { get; set; }
 
 		/// <summary>The page shown while the tab is selected.</summary>
-		public UltraTabPageControl TabPage
-		{
-			get { return this.tabPage; }
-			set
-			{
-				if (this.tabPage != null)
-					this.tabPage.Tab = null;
-
-				this.tabPage = value;
-
-				if (value != null)
-				{
-					value.Tab = this;
-
-					if (this.tabControl != null)
-						this.tabControl.AttachPage(value);
-				}
-			}
-		}
+		public UltraTabPageControl TabPage { get; private set; }
 
 		/// <summary>The tab control, or null.</summary>
-		public UltraTabControl TabControl
-		{
-			get { return this.tabControl; }
-		}
+		public UltraTabControl TabControl { get; internal set; }
 
-		/// <summary>Returns the text.</summary>
-		public override string ToString()
+		/// <summary>Whether the tab is the selected one.</summary>
+		public bool Selected
 		{
-			return this.Text;
-		}
-
-		private void Repaint()
-		{
-			if (this.tabControl != null)
-				this.tabControl.OnTabsChanged();
+			get { return this.TabControl != null && this.TabControl.SelectedTab == this; }
 		}
 	}
-
-	#endregion // UltraTab
-
-	#region UltraTabPageControl
 
 	/// <summary>The page of a tab: the controls shown while the tab is selected.</summary>
 	[ToolboxItem(false)]
 	public class UltraTabPageControl : Panel
 	{
-		private UltraTab tab;
-
-		/// <summary>Creates a page.</summary>
-		public UltraTabPageControl()
-		{
-		}
-
-		/// <summary>The tab of the page.</summary>
-		[Browsable(false)]
-		public UltraTab Tab
-		{
-			get { return this.tab; }
-			internal set { this.tab = value; }
-		}
 	}
-
-	#endregion // UltraTabPageControl
-
-	#region UltraTabsCollection
 
 	/// <summary>The tabs of a tab control, found by index or key.</summary>
 	public class UltraTabsCollection : IEnumerable<UltraTab>
@@ -168,64 +87,37 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return this.tabs[index]; }
 		}
 
-		/// <summary>The tab with the key.</summary>
+		/// <summary>The tab with the key (ignoring case).</summary>
 		public UltraTab this[string key]
 		{
 			get
 			{
-				foreach (UltraTab tab in this.tabs)
-				{
-					if (string.Equals(tab.Key, key, StringComparison.OrdinalIgnoreCase))
-						return tab;
-				}
+				UltraTab tab = this.tabs.Find(t => string.Equals(t.Key, key, StringComparison.OrdinalIgnoreCase));
 
-				throw new KeyNotFoundException("No tab has the key '" + key + "'.");
+				if (tab == null)
+					throw new KeyNotFoundException(key);
+
+				return tab;
 			}
 		}
 
 		/// <summary>Whether a tab has the key.</summary>
 		public bool Exists(string key)
 		{
-			foreach (UltraTab tab in this.tabs)
-			{
-				if (string.Equals(tab.Key, key, StringComparison.OrdinalIgnoreCase))
-					return true;
-			}
-
-			return false;
+			return this.tabs.Exists(t => string.Equals(t.Key, key, StringComparison.OrdinalIgnoreCase));
 		}
 
-		/// <summary>Adds a tab with a new page and returns it.</summary>
+		/// <summary>Adds a tab with a new page and returns it; the first tab gets selected.</summary>
 		public UltraTab Add(string key, string text)
 		{
+			if (key != null && this.Exists(key))
+				throw new ArgumentException(key);
+
 			UltraTab tab = new UltraTab(key, text);
-			tab.TabPage = new UltraTabPageControl();
-			this.Add(tab);
-			return tab;
-		}
-
-		/// <summary>Adds the tab (a page is created when it has none).</summary>
-		public void Add(UltraTab tab)
-		{
-			if (tab == null)
-				throw new ArgumentNullException("tab");
-
-			if (tab.Key != null && this.Exists(tab.Key))
-				throw new ArgumentException("A tab with the key '" + tab.Key + "' exists already.");
-
-			if (tab.TabPage == null)
-				tab.TabPage = new UltraTabPageControl();
-
-			tab.tabControl = this.tabControl;
+			tab.TabControl = this.tabControl;
 			this.tabs.Add(tab);
-			this.tabControl.AttachPage(tab.TabPage);
 			this.tabControl.OnTabAdded(tab);
-		}
-
-		/// <summary>The index of the tab, or -1.</summary>
-		public int IndexOf(UltraTab tab)
-		{
-			return this.tabs.IndexOf(tab);
+			return tab;
 		}
 
 		/// <summary>Enumerates the tabs.</summary>
@@ -240,22 +132,12 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	#endregion // UltraTabsCollection
-
-	#region UltraTabControl
-
 	/// <summary>A row of tabs at the top; the selected tab's page fills the rest.</summary>
 	public class UltraTabControl : UltraControlBase, ISupportInitialize
 	{
-		#region Members
-
 		private readonly UltraTabsCollection tabs;
 		private UltraTab selectedTab;
 		private TabControlUIElement uiElement;
-
-		#endregion // Members
-
-		#region Constructor
 
 		/// <summary>Creates the tab control.</summary>
 		public UltraTabControl()
@@ -265,19 +147,10 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.Size = new Size(300, 200);
 		}
 
-		#endregion // Constructor
-
-		#region Events
-
 		/// <summary>Raised after another tab was selected.</summary>
 		public event SelectedTabChangedEventHandler SelectedTabChanged;
 
-		#endregion // Events
-
-		#region Properties
-
 		/// <summary>The tabs.</summary>
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public UltraTabsCollection Tabs
 		{
 			get { return this.tabs; }
@@ -294,16 +167,14 @@ namespace Infragistics.Win.UltraWinTabControl
 				if (this.selectedTab == value)
 					return;
 
-				if (value != null && value.TabControl != this)
-					throw new ArgumentException("The tab does not belong to this control.");
-
 				UltraTab previous = this.selectedTab;
 				this.selectedTab = value;
-				this.ShowSelectedPage();
+				this.PerformLayout();
+				this.DirtyAllElements();
 
-				SelectedTabChangedEventHandler changed = this.SelectedTabChanged;
-				if (changed != null)
-					changed(this, new SelectedTabChangedEventArgs(previous, value));
+				SelectedTabChangedEventHandler handler = this.SelectedTabChanged;
+				if (handler != null)
+					handler(this, new SelectedTabChangedEventArgs(previous, value));
 			}
 		}
 
@@ -337,63 +208,27 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return this.Font.Height + 8; }
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		internal void AttachPage(UltraTabPageControl page)
-		{
-			if (page.Parent != this)
-				this.Controls.Add(page);
-
-			page.Bounds = this.DisplayRectangle;
-			page.Visible = this.selectedTab != null && this.selectedTab.TabPage == page;
-		}
-
 		internal void OnTabAdded(UltraTab tab)
 		{
+			this.Controls.Add(tab.TabPage);
+
 			if (this.selectedTab == null)
 				this.SelectedTab = tab;
 			else
-				this.ShowSelectedPage();
-		}
-
-		internal void OnTabsChanged()
-		{
-			this.DirtyAllElements();
-		}
-
-		private void ShowSelectedPage()
-		{
-			foreach (UltraTab tab in this.tabs)
-			{
-				UltraTabPageControl page = tab.TabPage;
-				if (page == null)
-					continue;
-
-				bool show = tab == this.selectedTab;
-				if (show)
-				{
-					page.Bounds = this.DisplayRectangle;
-					page.BringToFront();
-				}
-
-				page.Visible = show;
-			}
+				this.PerformLayout();
 
 			this.DirtyAllElements();
 		}
 
-		/// <summary>Keeps the pages over the display area.</summary>
+		/// <summary>Shows the selected tab's page over the display area and hides the others.</summary>
 		protected override void OnLayout(LayoutEventArgs e)
 		{
 			base.OnLayout(e);
 
-			Rectangle display = this.DisplayRectangle;
 			foreach (UltraTab tab in this.tabs)
 			{
-				if (tab.TabPage != null && tab.TabPage.Parent == this)
-					tab.TabPage.Bounds = display;
+				tab.TabPage.Bounds = this.DisplayRectangle;
+				tab.TabPage.Visible = tab == this.selectedTab;
 			}
 		}
 
@@ -406,25 +241,7 @@ namespace Infragistics.Win.UltraWinTabControl
 		{
 			this.ResumeLayout(true);
 		}
-
-		/// <summary>Disposes the main element.</summary>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && this.uiElement != null)
-			{
-				this.uiElement.Dispose();
-				this.uiElement = null;
-			}
-
-			base.Dispose(disposing);
-		}
-
-		#endregion // Methods
 	}
-
-	#endregion // UltraTabControl
-
-	#region Elements
 
 	/// <summary>The main element of a tab control: the tab items and the border of the page area.</summary>
 	public class TabControlUIElement : ControlUIElementBase
@@ -437,19 +254,17 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.tabControl = tabControl;
 		}
 
-		/// <summary>One element per visible tab, left to right.</summary>
+		/// <summary>One element per tab, left to right.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
 
 			int x = this.Rect.Left + 2;
-			int height = this.tabControl.TabStripHeight;
-
 			foreach (UltraTab tab in this.tabControl.Tabs)
 			{
-				int width = TextRenderer.MeasureText(tab.Text, this.tabControl.Font).Width + 16;
+				int width = TextRenderer.MeasureText(tab.Text ?? string.Empty, this.tabControl.Font).Width + 16;
 				TabItemUIElement item = new TabItemUIElement(this, tab);
-				item.Rect = new Rectangle(x, this.Rect.Top + 2, width, height - 2);
+				item.Rect = new Rectangle(x, this.Rect.Top + 2, width, this.tabControl.TabStripHeight - 2);
 				this.ChildElements.Add(item);
 				x += width;
 			}
@@ -475,18 +290,14 @@ namespace Infragistics.Win.UltraWinTabControl
 		{
 			this.tab = tab;
 			this.PrimaryContext = tab;
-		}
-
-		/// <summary>The tab.</summary>
-		public UltraTab Tab
-		{
-			get { return this.tab; }
+			this.BorderStyle = UIElementBorderStyle.Solid;
+			this.BorderSides = Border3DSide.Left | Border3DSide.Top | Border3DSide.Right;
 		}
 
 		/// <summary>The selected tab draws a focus rectangle while the control has the focus.</summary>
 		protected override bool DrawsFocusRect
 		{
-			get { return this.tab.TabControl != null && this.tab == this.tab.TabControl.SelectedTab; }
+			get { return this.tab.Selected; }
 		}
 
 		/// <summary>Selects the tab.</summary>
@@ -499,34 +310,18 @@ namespace Infragistics.Win.UltraWinTabControl
 			return true;
 		}
 
-		/// <summary>The selected tab is filled with the page colour.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
+		/// <summary>The selected tab is white, the others grey; bold text on the selected one.</summary>
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			AppearanceData appearance = new AppearanceData();
-			appearance.BackColor = this.tab == this.tab.TabControl.SelectedTab ? SystemColors.Window : SystemColors.Control;
-			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, true);
-		}
-
-		/// <summary>Left, top and right lines.</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-			drawParams.DrawBorders(UIElementBorderStyle.Solid, Border3DSide.Left | Border3DSide.Top | Border3DSide.Right, SystemColors.ControlDark, this.Rect, drawParams.InvalidRect);
+			appearance.BackColor = this.tab.Selected ? SystemColors.Window : SystemColors.Control;
+			appearance.TextHAlign = HAlign.Center;
+			appearance.FontData.Bold = this.tab.Selected ? DefaultableBoolean.True : DefaultableBoolean.Default;
 		}
 
 		/// <summary>Draws the text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
-			AppearanceData appearance = drawParams.AppearanceData;
-			appearance.TextHAlign = HAlign.Center;
-			appearance.TextVAlign = VAlign.Middle;
-
-			if (this.tab == this.tab.TabControl.SelectedTab)
-				appearance.FontData.Bold = DefaultableBoolean.True;
-
-			drawParams.AppearanceData = appearance;
 			drawParams.DrawString(this.Rect, this.tab.Text, this.Enabled, System.Drawing.Text.HotkeyPrefix.Show, false);
 		}
 	}
-
-	#endregion // Elements
 }

@@ -45,13 +45,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.tree.Appearance.MergeData(ref appearance, ref requestedProps);
 			base.InitAppearance(ref appearance, ref requestedProps);
 		}
-
-		/// <summary>A thin border around the tree.</summary>
-		public override UIElementBorderStyle BorderStyle
-		{
-			get { return UIElementBorderStyle.None; }
-			set { base.BorderStyle = value; }
-		}
 	}
 
 	#endregion // UltraTreeUIElement
@@ -109,16 +102,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Takes the tree's appearance.</summary>
-		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
-		{
-			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
-		}
 
-		/// <summary>The main element draws the background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
 	}
 
 	#endregion // NodeClientAreaUIElement
@@ -286,15 +270,7 @@ namespace Infragistics.Win.UltraWinTree
 			this.ChildElements.Add(indicator);
 		}
 
-		/// <summary>The row draws the background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
 
-		/// <summary>No borders.</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-		}
 	}
 
 	#endregion // PreNodeAreaUIElement
@@ -344,10 +320,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.Invalidate();
 		}
 
-		/// <summary>No background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
 
 		/// <summary>Draws the box, or the tree's indicator image.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
@@ -385,10 +357,6 @@ namespace Infragistics.Win.UltraWinTree
 				graphics.DrawLine(pen, midX, box.Top + 2, midX, box.Bottom - 2);
 		}
 
-		/// <summary>No borders.</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-		}
 	}
 
 	#endregion // ExpansionIndicatorUIElement
@@ -430,15 +398,7 @@ namespace Infragistics.Win.UltraWinTree
 			return true;
 		}
 
-		/// <summary>No background.</summary>
-		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
-		{
-		}
 
-		/// <summary>No borders.</summary>
-		protected override void DrawBorders(ref UIElementDrawParams drawParams)
-		{
-		}
 
 		/// <summary>Draws the node's current state.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)

@@ -751,35 +751,14 @@ namespace Infragistics.Win.UltraWinTree
 
 		internal void SetTopIndex(int index)
 		{
-			int max = this.GetMaxTopIndex();
-			index = Math.Max(0, Math.Min(index, max));
+			index = Math.Max(0, Math.Min(index, this.VisibleRows.Count - 1));
 
 			if (index == this.topIndex)
 				return;
 
 			this.topIndex = index;
-			this.SyncScrollBarValue();
+			this.UpdateScrollBar();
 			this.InvalidateElements();
-		}
-
-		private int GetMaxTopIndex()
-		{
-			List<UltraTreeNode> visibleRows = this.VisibleRows;
-
-			if (visibleRows.Count == 0)
-				return 0;
-
-			return visibleRows.Count - 1;
-		}
-
-		private int GetTotalHeight()
-		{
-			int height = 0;
-
-			foreach (UltraTreeNode node in this.VisibleRows)
-				height += this.GetItemHeight(node);
-
-			return height;
 		}
 
 		private void UpdateScrollBar()
@@ -792,43 +771,21 @@ namespace Infragistics.Win.UltraWinTree
 			try
 			{
 				List<UltraTreeNode> visibleRows = this.VisibleRows;
-				bool needed = this.GetTotalHeight() > this.ClientRectangle.Height && visibleRows.Count > 1;
+				int height = 0;
 
-				if (this.scrollBar.Visible != needed)
-					this.scrollBar.Visible = needed;
+				foreach (UltraTreeNode node in visibleRows)
+					height += this.GetItemHeight(node);
 
-				if (!needed)
+				this.scrollBar.Visible = height > this.ClientRectangle.Height && visibleRows.Count > 1;
+				this.topIndex = this.scrollBar.Visible ? Math.Min(this.topIndex, visibleRows.Count - 1) : 0;
+
+				if (this.scrollBar.Visible)
 				{
-					this.topIndex = 0;
-					return;
+					int fitting = Math.Max(1, this.NodeArea.Height / Math.Max(1, this.GetItemHeight(visibleRows[0])));
+					this.scrollBar.LargeChange = fitting;
+					this.scrollBar.Maximum = visibleRows.Count + fitting - 2;
+					this.scrollBar.Value = this.topIndex;
 				}
-
-				int max = this.GetMaxTopIndex();
-				this.topIndex = Math.Min(this.topIndex, max);
-
-				int fitting = Math.Max(1, this.NodeArea.Height / Math.Max(1, this.GetItemHeight(visibleRows[0])));
-				this.scrollBar.Minimum = 0;
-				this.scrollBar.LargeChange = fitting;
-				this.scrollBar.SmallChange = 1;
-				this.scrollBar.Maximum = max + fitting - 1;
-				this.scrollBar.Value = this.topIndex;
-			}
-			finally
-			{
-				this.adjustingScrollBar = false;
-			}
-		}
-
-		private void SyncScrollBarValue()
-		{
-			if (!this.scrollBar.Visible || this.adjustingScrollBar)
-				return;
-
-			this.adjustingScrollBar = true;
-
-			try
-			{
-				this.scrollBar.Value = Math.Max(this.scrollBar.Minimum, Math.Min(this.topIndex, this.scrollBar.Maximum));
 			}
 			finally
 			{
@@ -838,10 +795,8 @@ namespace Infragistics.Win.UltraWinTree
 
 		private void OnScrollBarValueChanged(object sender, EventArgs e)
 		{
-			if (this.adjustingScrollBar)
-				return;
-
-			this.SetTopIndex(this.scrollBar.Value);
+			if (!this.adjustingScrollBar)
+				this.SetTopIndex(this.scrollBar.Value);
 		}
 
 		#endregion // Scrolling
