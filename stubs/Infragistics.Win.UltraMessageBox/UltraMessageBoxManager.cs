@@ -87,9 +87,12 @@ namespace Infragistics.Win.UltraMessageBox
 	/// </summary>
 	public class MessageBoxForm : Form
 	{
+		public UltraMessageBoxInfo Info { get; private set; }
+
 		/// <summary>Builds the form for the info.</summary>
 		public MessageBoxForm(UltraMessageBoxInfo info)
 		{
+			this.Info = info;
 			this.Name = "UltraMessageBoxForm";
 			this.Text = info.Caption ?? string.Empty;
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
