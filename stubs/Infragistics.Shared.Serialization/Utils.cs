@@ -5,14 +5,8 @@ using System.Runtime.Serialization;
 
 namespace Infragistics.Shared.Serialization
 {
-	/// <summary>
-	/// Writes and reads single properties of ISerializable objects.
-	/// </summary>
 	public static class Utils
 	{
-		/// <summary>
-		/// Adds the property value under the given name.
-		/// </summary>
 		public static void SerializeProperty(SerializationInfo info, string name, object value)
 		{
 			if (info == null)
@@ -21,9 +15,6 @@ namespace Infragistics.Shared.Serialization
 			info.AddValue(name, value);
 		}
 
-		/// <summary>
-		/// Returns the entry's value converted to the given type, or the default value when it cannot be converted.
-		/// </summary>
 		public static object DeserializeProperty(SerializationEntry entry, Type type, object defaultValue)
 		{
 			object value = entry.Value;

@@ -3,36 +3,17 @@ using System;
 
 namespace Infragistics.Shared
 {
-	/// <summary>
-	/// An object that can be disposed once; derived classes release their resources in <see cref="OnDispose"/>.
-	/// </summary>
 	[Serializable]
 	public abstract class DisposableObject : IDisposable
 	{
-		#region Private Members
-
 		[NonSerialized]
 		private bool disposed;
 
-		#endregion // Private Members
-
-		#region Properties
-
-		/// <summary>
-		/// Whether the object has been disposed.
-		/// </summary>
 		public bool Disposed
 		{
 			get { return this.disposed; }
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		/// <summary>
-		/// Disposes the object: calls <see cref="OnDispose"/> the first time only.
-		/// </summary>
 		public void Dispose()
 		{
 			if (this.disposed)
@@ -43,13 +24,8 @@ namespace Infragistics.Shared
 			GC.SuppressFinalize(this);
 		}
 
-		/// <summary>
-		/// Called once when the object is disposed.
-		/// </summary>
 		protected virtual void OnDispose()
 		{
 		}
-
-		#endregion // Methods
 	}
 }

@@ -6,22 +6,13 @@ using System.Windows.Forms;
 
 namespace Infragistics.Shared
 {
-	/// <summary>
-	/// Edits a [Flags] enum property in a drop-down list of check boxes.
-	/// </summary>
 	public class FlagsEnumUITypeEditor : UITypeEditor
 	{
-		/// <summary>
-		/// The editor shows a drop-down.
-		/// </summary>
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
 			return UITypeEditorEditStyle.DropDown;
 		}
 
-		/// <summary>
-		/// Shows a checked list of the enum's flags and returns the combined value.
-		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			if (value == null || !value.GetType().IsEnum || provider == null)
@@ -61,22 +52,13 @@ namespace Infragistics.Shared
 		}
 	}
 
-	/// <summary>
-	/// Shows the about box of a component from its About property.
-	/// </summary>
 	public class AboutDialogEditor : UITypeEditor
 	{
-		/// <summary>
-		/// The editor shows a modal dialog.
-		/// </summary>
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
 			return UITypeEditorEditStyle.Modal;
 		}
 
-		/// <summary>
-		/// Shows the name and version of the component's assembly.
-		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			object instance = context != null ? context.Instance : null;

@@ -7,10 +7,6 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// The properties of an appearance, as flags. Used to request properties and to tell which have been set.
-	/// Image and AppearanceImage are the same flag.
-	/// </summary>
 	[Flags]
 	public enum AppearancePropFlags : long
 	{
@@ -55,34 +51,22 @@ namespace Infragistics.Win
 		AllRenderAndCursor = AllRender | Cursor
 	}
 
-	/// <summary>
-	/// Font settings of an appearance; each can be left at its default.
-	/// </summary>
 	[Serializable]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class FontData : SubObjectBase
 	{
-		#region Private Members
-
 		private DefaultableBoolean bold;
 		private DefaultableBoolean italic;
 		private DefaultableBoolean underline;
-		private DefaultableBoolean strikeout;
 		private string name;
 		private float sizeInPoints;
 
-		#endregion // Private Members
-
-		#region Properties
-
-		/// <summary>Bold.</summary>
 		public DefaultableBoolean Bold
 		{
 			get { return this.bold; }
 			set { this.bold = value; this.NotifyPropChange(AppearancePropFlags.FontBold); }
 		}
 
-		/// <summary>Bold as a string ("True", "False" or "Default").</summary>
 		[Browsable(false)]
 		public string BoldAsString
 		{
@@ -90,44 +74,29 @@ namespace Infragistics.Win
 			set { this.Bold = FontData.Parse(value); }
 		}
 
-		/// <summary>Italic.</summary>
 		public DefaultableBoolean Italic
 		{
 			get { return this.italic; }
 			set { this.italic = value; this.NotifyPropChange(AppearancePropFlags.FontItalic); }
 		}
 
-		/// <summary>Underline.</summary>
 		public DefaultableBoolean Underline
 		{
 			get { return this.underline; }
 			set { this.underline = value; this.NotifyPropChange(AppearancePropFlags.FontUnderline); }
 		}
 
-		/// <summary>Strikeout.</summary>
-		public DefaultableBoolean Strikeout
-		{
-			get { return this.strikeout; }
-			set { this.strikeout = value; this.NotifyPropChange(AppearancePropFlags.FontStrikeout); }
-		}
-
-		/// <summary>The font family name, or null for the default.</summary>
 		public string Name
 		{
 			get { return this.name; }
 			set { this.name = value; this.NotifyPropChange(AppearancePropFlags.FontName); }
 		}
 
-		/// <summary>The size in points, or 0 for the default.</summary>
 		public float SizeInPoints
 		{
 			get { return this.sizeInPoints; }
 			set { this.sizeInPoints = value; this.NotifyPropChange(AppearancePropFlags.FontSize); }
 		}
-
-		#endregion // Properties
-
-		#region Methods
 
 		private static DefaultableBoolean Parse(string value)
 		{
@@ -137,55 +106,39 @@ namespace Infragistics.Win
 			return (DefaultableBoolean)Enum.Parse(typeof(DefaultableBoolean), value, true);
 		}
 
-		/// <summary>
-		/// Whether any font setting is not at its default.
-		/// </summary>
 		public override bool ShouldSerialize()
 		{
 			return this.bold != DefaultableBoolean.Default || this.italic != DefaultableBoolean.Default
-				|| this.underline != DefaultableBoolean.Default || this.strikeout != DefaultableBoolean.Default
+				|| this.underline != DefaultableBoolean.Default
 				|| !string.IsNullOrEmpty(this.name) || this.sizeInPoints > 0;
 		}
 
-		/// <summary>
-		/// Sets every font setting back to its default.
-		/// </summary>
 		public override void Reset()
 		{
-			this.bold = this.italic = this.underline = this.strikeout = DefaultableBoolean.Default;
+			this.bold = this.italic = this.underline = DefaultableBoolean.Default;
 			this.name = null;
 			this.sizeInPoints = 0;
 			this.NotifyPropChange(AppearancePropFlags.FontData);
 		}
 
-		/// <summary>
-		/// Copies the settings of this font data that the target has left at their default.
-		/// </summary>
 		public void MergeInto(FontData target)
 		{
 			if (target.bold == DefaultableBoolean.Default) target.bold = this.bold;
 			if (target.italic == DefaultableBoolean.Default) target.italic = this.italic;
 			if (target.underline == DefaultableBoolean.Default) target.underline = this.underline;
-			if (target.strikeout == DefaultableBoolean.Default) target.strikeout = this.strikeout;
 			if (string.IsNullOrEmpty(target.name)) target.name = this.name;
 			if (target.sizeInPoints <= 0) target.sizeInPoints = this.sizeInPoints;
 		}
 
-		/// <summary>
-		/// Whether both have the same settings.
-		/// </summary>
 		public bool IsEqual(FontData other)
 		{
 			if (other == null)
 				return !this.ShouldSerialize();
 
 			return this.bold == other.bold && this.italic == other.italic && this.underline == other.underline
-				&& this.strikeout == other.strikeout && this.name == other.name && this.sizeInPoints == other.sizeInPoints;
+				&& this.name == other.name && this.sizeInPoints == other.sizeInPoints;
 		}
 
-		/// <summary>
-		/// Creates a font from the base font with these settings applied (a new font the caller disposes).
-		/// </summary>
 		public Font CreateFont(Font baseFont)
 		{
 			if (baseFont == null)
@@ -195,7 +148,6 @@ namespace Infragistics.Win
 			style = FontData.Apply(style, FontStyle.Bold, this.bold);
 			style = FontData.Apply(style, FontStyle.Italic, this.italic);
 			style = FontData.Apply(style, FontStyle.Underline, this.underline);
-			style = FontData.Apply(style, FontStyle.Strikeout, this.strikeout);
 
 			string family = string.IsNullOrEmpty(this.name) ? baseFont.FontFamily.Name : this.name;
 			float size = this.sizeInPoints > 0 ? this.sizeInPoints : baseFont.SizeInPoints;
@@ -221,31 +173,20 @@ namespace Infragistics.Win
 			return style;
 		}
 
-		/// <summary>
-		/// A copy of the settings.
-		/// </summary>
 		public FontData Clone()
 		{
 			FontData copy = new FontData();
 			this.MergeInto(copy);
 			return copy;
 		}
-
-		#endregion // Methods
 	}
 
-	/// <summary>
-	/// The resolved appearance of an element: every property with a flag telling whether it has been set.
-	/// </summary>
 	[Serializable]
 	public struct AppearanceData
 	{
-		#region Private Members
-
 		private AppearancePropFlags propsSet;
 		private Color backColor;
 		private Color backColor2;
-		private Color backColorDisabled;
 		private GradientStyle backGradientStyle;
 		private Color borderColor;
 		private Color borderColor2;
@@ -259,15 +200,8 @@ namespace Infragistics.Win
 		private VAlign textVAlign;
 		private TextTrimming textTrimming;
 		private Alpha themedElementAlpha;
-		private Alpha imageAlpha;
-		private int alphaLevel;
 		private FontData fontData;
 
-		#endregion // Private Members
-
-		#region Properties
-
-		/// <summary>The properties that have been set.</summary>
 		public AppearancePropFlags PropertiesSet
 		{
 			get
@@ -281,133 +215,96 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Back colour.</summary>
 		public Color BackColor
 		{
 			get { return this.backColor; }
 			set { this.backColor = value; this.Mark(AppearancePropFlags.BackColor); }
 		}
 
-		/// <summary>Second back colour of a gradient.</summary>
 		public Color BackColor2
 		{
 			get { return this.backColor2; }
 			set { this.backColor2 = value; this.Mark(AppearancePropFlags.BackColor2); }
 		}
 
-		/// <summary>Back colour when disabled.</summary>
-		public Color BackColorDisabled
-		{
-			get { return this.backColorDisabled; }
-			set { this.backColorDisabled = value; this.Mark(AppearancePropFlags.BackColorDisabled); }
-		}
-
-		/// <summary>Gradient style.</summary>
 		public GradientStyle BackGradientStyle
 		{
 			get { return this.backGradientStyle; }
 			set { this.backGradientStyle = value; this.Mark(AppearancePropFlags.BackGradientStyle); }
 		}
 
-		/// <summary>Border colour.</summary>
 		public Color BorderColor
 		{
 			get { return this.borderColor; }
 			set { this.borderColor = value; this.Mark(AppearancePropFlags.BorderColor); }
 		}
 
-		/// <summary>Second border colour.</summary>
 		public Color BorderColor2
 		{
 			get { return this.borderColor2; }
 			set { this.borderColor2 = value; this.Mark(AppearancePropFlags.BorderColor2); }
 		}
 
-		/// <summary>Border transparency.</summary>
 		public Alpha BorderAlpha
 		{
 			get { return this.borderAlpha; }
 			set { this.borderAlpha = value; this.Mark(AppearancePropFlags.BorderAlpha); }
 		}
 
-		/// <summary>Fore colour.</summary>
 		public Color ForeColor
 		{
 			get { return this.foreColor; }
 			set { this.foreColor = value; this.Mark(AppearancePropFlags.ForeColor); }
 		}
 
-		/// <summary>Fore colour when disabled.</summary>
 		public Color ForeColorDisabled
 		{
 			get { return this.foreColorDisabled; }
 			set { this.foreColorDisabled = value; this.Mark(AppearancePropFlags.ForeColorDisabled); }
 		}
 
-		/// <summary>The image: an Image, or an index or key into an image list.</summary>
 		public object Image
 		{
 			get { return this.image; }
 			set { this.image = value; this.Mark(AppearancePropFlags.Image); }
 		}
 
-		/// <summary>Horizontal alignment of the image.</summary>
 		public HAlign ImageHAlign
 		{
 			get { return this.imageHAlign; }
 			set { this.imageHAlign = value; this.Mark(AppearancePropFlags.ImageHAlign); }
 		}
 
-		/// <summary>Vertical alignment of the image.</summary>
 		public VAlign ImageVAlign
 		{
 			get { return this.imageVAlign; }
 			set { this.imageVAlign = value; this.Mark(AppearancePropFlags.ImageVAlign); }
 		}
 
-		/// <summary>Image transparency.</summary>
-		public Alpha ImageAlpha
-		{
-			get { return this.imageAlpha; }
-			set { this.imageAlpha = value; this.Mark(AppearancePropFlags.ImageAlpha); }
-		}
-
-		/// <summary>Horizontal alignment of the text.</summary>
 		public HAlign TextHAlign
 		{
 			get { return this.textHAlign; }
 			set { this.textHAlign = value; this.Mark(AppearancePropFlags.TextHAlign); }
 		}
 
-		/// <summary>Vertical alignment of the text.</summary>
 		public VAlign TextVAlign
 		{
 			get { return this.textVAlign; }
 			set { this.textVAlign = value; this.Mark(AppearancePropFlags.TextVAlign); }
 		}
 
-		/// <summary>How text is trimmed.</summary>
 		public TextTrimming TextTrimming
 		{
 			get { return this.textTrimming; }
 			set { this.textTrimming = value; this.Mark(AppearancePropFlags.TextTrimming); }
 		}
 
-		/// <summary>Transparency of a themed element.</summary>
 		public Alpha ThemedElementAlpha
 		{
 			get { return this.themedElementAlpha; }
 			set { this.themedElementAlpha = value; this.Mark(AppearancePropFlags.ThemedElementAlpha); }
 		}
 
-		/// <summary>Alpha level (0-255) used where an alpha is UseAlphaLevel.</summary>
-		public int AlphaLevel
-		{
-			get { return this.alphaLevel; }
-			set { this.alphaLevel = value; this.Mark(AppearancePropFlags.AlphaLevel); }
-		}
-
-		/// <summary>The font settings (created on first use).</summary>
 		public FontData FontData
 		{
 			get
@@ -419,26 +316,16 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
 		private void Mark(AppearancePropFlags flag)
 		{
 			this.propsSet |= flag;
 		}
 
-		/// <summary>
-		/// Whether all the given properties have been set.
-		/// </summary>
 		public bool HasPropertyBeenSet(AppearancePropFlags flags)
 		{
 			return flags != AppearancePropFlags.None && (this.PropertiesSet & flags) == flags;
 		}
 
-		/// <summary>
-		/// Creates the font to draw with: the base font with the font settings applied. The caller disposes it.
-		/// </summary>
 		public Font CreateFont(Font baseFont)
 		{
 			if (this.fontData == null)
@@ -447,9 +334,6 @@ namespace Infragistics.Win
 			return this.fontData.CreateFont(baseFont);
 		}
 
-		/// <summary>
-		/// The image to draw: the image itself, or the image list's image for an index or key.
-		/// </summary>
 		public Image GetImage(ImageList imageList)
 		{
 			return AppearanceData.ResolveImage(this.image, imageList);
@@ -476,9 +360,6 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		/// <summary>
-		/// Copies the given properties that are set in the source and requested into this data, and removes them from the request.
-		/// </summary>
 		internal void MergeFrom(ref AppearanceData source, ref AppearancePropFlags requested)
 		{
 			AppearancePropFlags available = source.PropertiesSet & requested;
@@ -488,7 +369,6 @@ namespace Infragistics.Win
 
 			if ((available & AppearancePropFlags.BackColor) != 0) this.BackColor = source.backColor;
 			if ((available & AppearancePropFlags.BackColor2) != 0) this.BackColor2 = source.backColor2;
-			if ((available & AppearancePropFlags.BackColorDisabled) != 0) this.BackColorDisabled = source.backColorDisabled;
 			if ((available & AppearancePropFlags.BackGradientStyle) != 0) this.BackGradientStyle = source.backGradientStyle;
 			if ((available & AppearancePropFlags.BorderColor) != 0) this.BorderColor = source.borderColor;
 			if ((available & AppearancePropFlags.BorderColor2) != 0) this.BorderColor2 = source.borderColor2;
@@ -498,12 +378,10 @@ namespace Infragistics.Win
 			if ((available & AppearancePropFlags.Image) != 0) this.Image = source.image;
 			if ((available & AppearancePropFlags.ImageHAlign) != 0) this.ImageHAlign = source.imageHAlign;
 			if ((available & AppearancePropFlags.ImageVAlign) != 0) this.ImageVAlign = source.imageVAlign;
-			if ((available & AppearancePropFlags.ImageAlpha) != 0) this.ImageAlpha = source.imageAlpha;
 			if ((available & AppearancePropFlags.TextHAlign) != 0) this.TextHAlign = source.textHAlign;
 			if ((available & AppearancePropFlags.TextVAlign) != 0) this.TextVAlign = source.textVAlign;
 			if ((available & AppearancePropFlags.TextTrimming) != 0) this.TextTrimming = source.textTrimming;
 			if ((available & AppearancePropFlags.ThemedElementAlpha) != 0) this.ThemedElementAlpha = source.themedElementAlpha;
-			if ((available & AppearancePropFlags.AlphaLevel) != 0) this.AlphaLevel = source.alphaLevel;
 
 			AppearancePropFlags copied = available & ~AppearancePropFlags.AllFont;
 
@@ -518,9 +396,6 @@ namespace Infragistics.Win
 			requested &= ~copied;
 		}
 
-		/// <summary>
-		/// Whether both hold the same settings.
-		/// </summary>
 		internal static bool AreEqual(ref AppearanceData data1, ref AppearanceData data2, ImageList imageList1, ImageList imageList2)
 		{
 			if (data1.PropertiesSet != data2.PropertiesSet)
@@ -530,7 +405,6 @@ namespace Infragistics.Win
 
 			if ((set & AppearancePropFlags.BackColor) != 0 && data1.backColor.ToArgb() != data2.backColor.ToArgb()) return false;
 			if ((set & AppearancePropFlags.BackColor2) != 0 && data1.backColor2.ToArgb() != data2.backColor2.ToArgb()) return false;
-			if ((set & AppearancePropFlags.BackColorDisabled) != 0 && data1.backColorDisabled.ToArgb() != data2.backColorDisabled.ToArgb()) return false;
 			if ((set & AppearancePropFlags.BackGradientStyle) != 0 && data1.backGradientStyle != data2.backGradientStyle) return false;
 			if ((set & AppearancePropFlags.BorderColor) != 0 && data1.borderColor.ToArgb() != data2.borderColor.ToArgb()) return false;
 			if ((set & AppearancePropFlags.BorderColor2) != 0 && data1.borderColor2.ToArgb() != data2.borderColor2.ToArgb()) return false;
@@ -556,9 +430,6 @@ namespace Infragistics.Win
 			return true;
 		}
 
-		/// <summary>
-		/// Clears the given properties.
-		/// </summary>
 		internal void Clear(AppearancePropFlags flags)
 		{
 			this.propsSet &= ~flags;
@@ -567,15 +438,10 @@ namespace Infragistics.Win
 				this.fontData = null;
 		}
 
-		/// <summary>
-		/// Makes the font data this data's own copy, so that a copied struct does not share it.
-		/// </summary>
 		internal void DetachFontData()
 		{
 			if (this.fontData != null)
 				this.fontData = this.fontData.Clone();
 		}
-
-		#endregion // Methods
 	}
 }

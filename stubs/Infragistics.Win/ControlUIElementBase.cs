@@ -6,63 +6,39 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// The main element of a control: it covers the client area, paints the element tree and routes the mouse
-	/// to the element under the pointer.
-	/// </summary>
 	public class ControlUIElementBase : UIElement
 	{
-		#region Private Members
-
 		private readonly Control control;
 		private readonly object ultraControl;
 		private readonly List<UIElement> elementsWithMouse = new List<UIElement>();
 		private UIElement captureElement;
 		private UIElement mouseDownElement;
 
-		#endregion // Private Members
-
-		#region Constructors
-
-		/// <summary>
-		/// Creates the main element of the control.
-		/// </summary>
 		public ControlUIElementBase(Control control) : this(control, control)
 		{
 		}
 
-		/// <summary>
-		/// Creates the main element of the control for the given control or component (which supplies the filters).
-		/// </summary>
 		public ControlUIElementBase(Control control, object ultraControl) : base(null)
 		{
 			this.control = control;
 			this.ultraControl = ultraControl;
 		}
 
-		#endregion // Constructors
-
-		#region Properties
-
-		/// <summary>The control.</summary>
 		public override Control Control
 		{
 			get { return this.control; }
 		}
 
-		/// <summary>The control or component the element belongs to.</summary>
 		public object UltraControl
 		{
 			get { return this.ultraControl; }
 		}
 
-		/// <summary>This element.</summary>
 		public override ControlUIElementBase ControlElement
 		{
 			get { return this; }
 		}
 
-		/// <summary>The control's client area.</summary>
 		public override Rectangle Rect
 		{
 			get
@@ -78,7 +54,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The draw filter of the control or component, or null.</summary>
 		public virtual IUIElementDrawFilter DrawFilter
 		{
 			get
@@ -92,7 +67,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The creation filter of the control or component, or null.</summary>
 		public virtual IUIElementCreationFilter CreationFilter
 		{
 			get
@@ -106,7 +80,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The cursor filter of the control or component, or null.</summary>
 		public virtual IUIElementCursorFilter CursorFilter
 		{
 			get
@@ -120,25 +93,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The deepest element the mouse is over, or null.</summary>
-		public UIElement ElementWithMouse
-		{
-			get { return this.elementsWithMouse.Count > 0 ? this.elementsWithMouse[this.elementsWithMouse.Count - 1] : null; }
-		}
-
-		/// <summary>The element that has captured the mouse, or null.</summary>
-		public UIElement ElementWithCapture
-		{
-			get { return this.captureElement; }
-		}
-
-		#endregion // Properties
-
-		#region Appearance
-
-		/// <summary>
-		/// Gives the control's back and fore colour and font.
-		/// </summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (this.control == null)
@@ -157,27 +111,12 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Appearance
-
-		#region Drawing
-
-		/// <summary>
-		/// Paints the element tree in the area (client coordinates).
-		/// </summary>
 		public void Draw(Graphics graphics, Rectangle invalidRect)
 		{
 			using (DrawCache cache = new DrawCache())
 				this.Draw(graphics, invalidRect, cache, this.DrawFilter);
 		}
 
-		#endregion // Drawing
-
-		#region Mouse routing
-
-		/// <summary>
-		/// Routes a mouse down to the element under the pointer and then to its ancestors until one handles it.
-		/// Returns whether an element handled it.
-		/// </summary>
 		public bool ProcessMouseDown(MouseEventArgs e)
 		{
 			this.ProcessMouseMove(e);
@@ -209,10 +148,6 @@ namespace Infragistics.Win
 			return this.captureElement != null;
 		}
 
-		/// <summary>
-		/// Routes a mouse up to the element with the capture (clicking it when the pointer is still over it),
-		/// or to the element under the pointer and its ancestors. Returns whether an element had the capture or handled it.
-		/// </summary>
 		public bool ProcessMouseUp(MouseEventArgs e)
 		{
 			bool handled = false;
@@ -251,10 +186,6 @@ namespace Infragistics.Win
 			return handled;
 		}
 
-		/// <summary>
-		/// Routes a mouse move: enter / leave for the elements under the pointer, the move to the element with the capture
-		/// or under the pointer, and the control's cursor.
-		/// </summary>
 		public void ProcessMouseMove(MouseEventArgs e)
 		{
 			UIElement element = this.ElementFromPoint(e.Location);
@@ -293,9 +224,6 @@ namespace Infragistics.Win
 			this.UpdateCursor(element);
 		}
 
-		/// <summary>
-		/// The mouse left the control: every element it was over gets a leave.
-		/// </summary>
 		public void ProcessMouseLeave()
 		{
 			for (int i = this.elementsWithMouse.Count - 1; i >= 0; i--)
@@ -309,9 +237,6 @@ namespace Infragistics.Win
 			this.elementsWithMouse.Clear();
 		}
 
-		/// <summary>
-		/// Routes a double click to the element under the pointer and then to its ancestors until one handles it.
-		/// </summary>
 		public void ProcessDoubleClick(Point location)
 		{
 			for (UIElement target = this.ElementFromPoint(location); target != null; target = target.Parent)
@@ -343,7 +268,5 @@ namespace Infragistics.Win
 			if (this.control.Cursor != wanted)
 				this.control.Cursor = wanted;
 		}
-
-		#endregion // Mouse routing
 	}
 }

@@ -6,13 +6,8 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// Shows a translucent image that follows the mouse while dragging, and a bar where the dragged item would drop.
-	/// </summary>
 	public class DragDropIndicatorManager : DisposableObject
 	{
-		#region IndicatorForm
-
 		private class IndicatorForm : Form
 		{
 			internal Image Image;
@@ -51,10 +46,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // IndicatorForm
-
-		#region Private Members
-
 		private readonly Point offset;
 		private readonly UIElement[] elements;
 		private readonly Orientation indicatorOrientation;
@@ -67,18 +58,6 @@ namespace Infragistics.Win
 
 		private const int IndicatorThickness = 3;
 
-		#endregion // Private Members
-
-		#region Constructors
-
-		/// <summary>
-		/// Creates the manager.
-		/// </summary>
-		/// <param name="offset">Offset of the drag image from the mouse.</param>
-		/// <param name="elements">Elements whose picture is the drag image when no image is given.</param>
-		/// <param name="indicatorOrientation">Orientation of the drop bar.</param>
-		/// <param name="dropSource">The control the drag starts from.</param>
-		/// <param name="dragIndicatorOpacity">Opacity of the drag image, 0 to 1.</param>
 		public DragDropIndicatorManager(Point offset, UIElement[] elements, Orientation indicatorOrientation, Control dropSource, double dragIndicatorOpacity)
 		{
 			this.offset = offset;
@@ -88,49 +67,26 @@ namespace Infragistics.Win
 			this.dragIndicatorOpacity = Math.Max(0.0, Math.Min(1.0, dragIndicatorOpacity));
 		}
 
-		/// <summary>
-		/// Creates the manager with a drop bar of the given orientation for the drop source.
-		/// </summary>
 		public DragDropIndicatorManager(Orientation indicatorOrientation, Control dropSource)
 			: this(Point.Empty, null, indicatorOrientation, dropSource, 0.7)
 		{
 		}
 
-		#endregion // Constructors
-
-		#region Properties
-
-		/// <summary>Whether the drag image is showing.</summary>
 		public bool IsDragIndicatorVisible
 		{
 			get { return this.dragForm != null && this.dragForm.Visible; }
 		}
 
-		/// <summary>Whether the drop bar is showing.</summary>
 		public bool IsDropIndicatorVisible
 		{
 			get { return this.dropForm != null && this.dropForm.Visible; }
 		}
 
-		/// <summary>The drop rectangle last shown (screen coordinates).</summary>
 		public Rectangle DropIndicatorRectangle
 		{
 			get { return this.dropIndicatorRectangle; }
 		}
 
-		/// <summary>The control the drag started from.</summary>
-		public Control DropSource
-		{
-			get { return this.dropSource; }
-		}
-
-		#endregion // Properties
-
-		#region Drag indicator
-
-		/// <summary>
-		/// Sets the image that follows the mouse.
-		/// </summary>
 		public void InitializeDragIndicator(Image image)
 		{
 			this.dragImage = image;
@@ -142,9 +98,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>
-		/// Shows the drag image at the mouse location (screen coordinates) plus the offset.
-		/// </summary>
 		public void ShowDragIndicator(Point location)
 		{
 			if (this.Disposed)
@@ -166,9 +119,6 @@ namespace Infragistics.Win
 			this.dragForm.ShowAt(new Rectangle(location.X + this.offset.X, location.Y + this.offset.Y, this.dragImage.Width, this.dragImage.Height));
 		}
 
-		/// <summary>
-		/// Hides the drag image.
-		/// </summary>
 		public void HideDragIndicator()
 		{
 			if (this.dragForm != null)
@@ -213,22 +163,11 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Drag indicator
-
-		#region Drop indicator
-
-		/// <summary>
-		/// Shows the drop bar at the side of the rectangle (screen coordinates) given by the alignment, in the manager's orientation.
-		/// </summary>
 		public void ShowDropIndicator(Rectangle dropRect, IndicatorAlignment alignment)
 		{
 			this.ShowDropIndicator(dropRect, alignment, this.indicatorOrientation);
 		}
 
-		/// <summary>
-		/// Shows the drop bar at the side of the rectangle (screen coordinates) given by the alignment.
-		/// A horizontal bar goes above (BeforeElement) or below the rectangle, a vertical bar to its left or right.
-		/// </summary>
 		public void ShowDropIndicator(Rectangle dropRect, IndicatorAlignment alignment, Orientation orientation)
 		{
 			if (this.Disposed)
@@ -250,22 +189,12 @@ namespace Infragistics.Win
 			this.dropForm.ShowAt(bar);
 		}
 
-		/// <summary>
-		/// Hides the drop bar.
-		/// </summary>
 		public void HideDropIndicator()
 		{
 			if (this.dropForm != null)
 				this.dropForm.Hide();
 		}
 
-		#endregion // Drop indicator
-
-		#region Dispose
-
-		/// <summary>
-		/// Closes the indicator windows.
-		/// </summary>
 		protected override void OnDispose()
 		{
 			if (this.dragForm != null)
@@ -282,7 +211,5 @@ namespace Infragistics.Win
 
 			base.OnDispose();
 		}
-
-		#endregion // Dispose
 	}
 }

@@ -6,40 +6,14 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// An element that acts as a button: it tracks the mouse, draws pressed and hot states and raises ElementClick.
-	/// </summary>
 	public abstract class ButtonUIElementBase : UIElement
 	{
-		#region Private Members
-
 		private UIElementButtonState buttonState;
 
-		#endregion // Private Members
-
-		#region Constructor
-
-		/// <summary>
-		/// Creates the button under the parent.
-		/// </summary>
 		protected ButtonUIElementBase(UIElement parent) : base(parent)
 		{
 		}
 
-		#endregion // Constructor
-
-		#region Events
-
-		/// <summary>
-		/// Raised when the button is clicked.
-		/// </summary>
-		public event UIElementEventHandler ElementClick;
-
-		#endregion // Events
-
-		#region Properties
-
-		/// <summary>The mouse state of the button (MouseOver, MouseDown).</summary>
 		public virtual UIElementButtonState ButtonState
 		{
 			get
@@ -53,19 +27,16 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>How the button is drawn.</summary>
 		public virtual UIElementButtonStyle ButtonStyle
 		{
 			get { return UIElementButtonStyle.Button3D; }
 		}
 
-		/// <summary>Whether the button is pressed.</summary>
 		public bool IsPressed
 		{
 			get { return (this.buttonState & UIElementButtonState.MouseDown) != 0 && (this.buttonState & UIElementButtonState.MouseOver) != 0; }
 		}
 
-		/// <summary>The border style follows the button style.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get
@@ -87,11 +58,6 @@ namespace Infragistics.Win
 			set { base.BorderStyle = value; }
 		}
 
-		#endregion // Properties
-
-		#region Mouse
-
-		/// <summary>Presses the button and captures the mouse.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			if (e.Button != MouseButtons.Left || !this.Enabled)
@@ -103,7 +69,6 @@ namespace Infragistics.Win
 			return true;
 		}
 
-		/// <summary>Releases the button.</summary>
 		protected override bool OnMouseUp(MouseEventArgs e)
 		{
 			bool wasDown = (this.buttonState & UIElementButtonState.MouseDown) != 0;
@@ -112,7 +77,6 @@ namespace Infragistics.Win
 			return wasDown;
 		}
 
-		/// <summary>Tracks whether the pointer is over the pressed button.</summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			UIElementButtonState old = this.buttonState;
@@ -126,34 +90,18 @@ namespace Infragistics.Win
 				this.Invalidate();
 		}
 
-		/// <summary>Hot-tracks the button.</summary>
 		protected override void OnMouseEnter()
 		{
 			this.buttonState |= UIElementButtonState.MouseOver;
 			this.Invalidate();
 		}
 
-		/// <summary>Ends hot-tracking.</summary>
 		protected override void OnMouseLeave()
 		{
 			this.buttonState &= ~UIElementButtonState.MouseOver;
 			this.Invalidate();
 		}
 
-		/// <summary>Raises ElementClick.</summary>
-		protected override void OnClick()
-		{
-			UIElementEventHandler handler = this.ElementClick;
-
-			if (handler != null)
-				handler(this, new UIElementEventArgs(this));
-		}
-
-		#endregion // Mouse
-
-		#region Drawing
-
-		/// <summary>Fills the button; without a back colour, with the system button colour.</summary>
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 			AppearanceData appearance = drawParams.AppearanceData;
@@ -178,7 +126,6 @@ namespace Infragistics.Win
 			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, this.Enabled);
 		}
 
-		/// <summary>Draws a raised or sunken border (flat styles: a line while hot).</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			UIElementBorderStyle style = this.BorderStyle;
@@ -196,39 +143,28 @@ namespace Infragistics.Win
 
 			base.DrawBorders(ref drawParams);
 		}
-
-		#endregion // Drawing
 	}
 
-	/// <summary>
-	/// A button showing an image and text through its ImageAndTextElement.
-	/// </summary>
 	public class ImageAndTextButtonExUIElement : ButtonUIElementBase
 	{
 		private readonly ImageAndTextUIElementEx imageAndTextElement;
 
-		/// <summary>
-		/// Creates the button under the parent.
-		/// </summary>
 		public ImageAndTextButtonExUIElement(UIElement parent) : base(parent)
 		{
 			this.imageAndTextElement = new ImageAndTextUIElementEx(this);
 		}
 
-		/// <summary>The element that draws the image and the text.</summary>
 		public ImageAndTextUIElementEx ImageAndTextElement
 		{
 			get { return this.imageAndTextElement; }
 		}
 
-		/// <summary>The text.</summary>
 		public string Text
 		{
 			get { return this.imageAndTextElement.Text; }
 			set { this.imageAndTextElement.Text = value; }
 		}
 
-		/// <summary>Puts the image and text element inside the borders.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -237,13 +173,8 @@ namespace Infragistics.Win
 		}
 	}
 
-	/// <summary>
-	/// An element that draws an image and text side by side with its parent's appearance.
-	/// </summary>
 	public class ImageAndTextUIElementEx : UIElement
 	{
-		#region Private Members
-
 		private string text;
 		private Image image;
 		private Size imagePadding;
@@ -251,60 +182,46 @@ namespace Infragistics.Win
 		private VAlign textVAlign;
 		private HotkeyPrefix hotkeyPrefix = HotkeyPrefix.Show;
 
-		#endregion // Private Members
-
-		/// <summary>
-		/// Creates the element under the parent.
-		/// </summary>
 		public ImageAndTextUIElementEx(UIElement parent) : base(parent)
 		{
 		}
 
-		#region Properties
-
-		/// <summary>The text.</summary>
 		public string Text
 		{
 			get { return this.text; }
 			set { this.text = value; this.Invalidate(); }
 		}
 
-		/// <summary>The image, or null.</summary>
 		public Image Image
 		{
 			get { return this.image; }
 			set { this.image = value; this.Invalidate(); }
 		}
 
-		/// <summary>Space around the image.</summary>
 		public Size ImagePadding
 		{
 			get { return this.imagePadding; }
 			set { this.imagePadding = value; }
 		}
 
-		/// <summary>Horizontal alignment of the text (Default: from the appearance).</summary>
 		public HAlign TextHAlign
 		{
 			get { return this.textHAlign; }
 			set { this.textHAlign = value; }
 		}
 
-		/// <summary>Vertical alignment of the text (Default: from the appearance).</summary>
 		public VAlign TextVAlign
 		{
 			get { return this.textVAlign; }
 			set { this.textVAlign = value; }
 		}
 
-		/// <summary>How mnemonics are shown.</summary>
 		public HotkeyPrefix HotkeyPrefix
 		{
 			get { return this.hotkeyPrefix; }
 			set { this.hotkeyPrefix = value; }
 		}
 
-		/// <summary>The size the image is drawn at (scaled down to the element's height).</summary>
 		public Size ScaledImageSize
 		{
 			get
@@ -322,27 +239,19 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Properties
-
-		#region Drawing
-
-		/// <summary>Takes the parent's appearance.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>The parent draws the background.</summary>
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>No borders.</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>Draws the image at the left and the text in the rest.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -376,128 +285,92 @@ namespace Infragistics.Win
 				drawParams.DrawString(rect, this.text, this.Enabled, this.hotkeyPrefix, false);
 			}
 		}
-
-		#endregion // Drawing
 	}
 
-	/// <summary>
-	/// An element that draws an image.
-	/// </summary>
 	public class ImageUIElement : UIElement
 	{
 		private Image image;
 		private bool scaled;
 
-		/// <summary>
-		/// Creates the element under the parent with the image.
-		/// </summary>
 		public ImageUIElement(UIElement parent, Image image) : base(parent)
 		{
 			this.image = image;
 		}
 
-		/// <summary>The image.</summary>
 		public Image Image
 		{
 			get { return this.image; }
 			set { this.image = value; this.Invalidate(); }
 		}
 
-		/// <summary>Whether the image is scaled down to fit.</summary>
 		public bool Scaled
 		{
 			get { return this.scaled; }
 			set { this.scaled = value; }
 		}
 
-		/// <summary>Draws the image centred.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			drawParams.DrawImage(this.image, this.RectInsideBorders, this.scaled);
 		}
 	}
 
-	/// <summary>
-	/// An element that draws text with its parent's appearance.
-	/// </summary>
 	public class TextUIElement : UIElement
 	{
-		#region Private Members
-
 		private string text;
 		private HAlign textHAlign;
 		private VAlign textVAlign;
 		private HotkeyPrefix hotkeyPrefix = HotkeyPrefix.Show;
 		private bool wrapText;
 
-		#endregion // Private Members
-
-		/// <summary>
-		/// Creates the element under the parent with the text.
-		/// </summary>
 		public TextUIElement(UIElement parent, string text) : base(parent)
 		{
 			this.text = text;
 		}
 
-		#region Properties
-
-		/// <summary>The text.</summary>
 		public string Text
 		{
 			get { return this.text; }
 			set { this.text = value; this.Invalidate(); }
 		}
 
-		/// <summary>Horizontal alignment (Default: from the appearance).</summary>
 		public HAlign TextHAlign
 		{
 			get { return this.textHAlign; }
 			set { this.textHAlign = value; }
 		}
 
-		/// <summary>Vertical alignment (Default: from the appearance).</summary>
 		public VAlign TextVAlign
 		{
 			get { return this.textVAlign; }
 			set { this.textVAlign = value; }
 		}
 
-		/// <summary>How mnemonics are shown.</summary>
 		public HotkeyPrefix HotkeyPrefix
 		{
 			get { return this.hotkeyPrefix; }
 			set { this.hotkeyPrefix = value; }
 		}
 
-		/// <summary>Whether the text wraps.</summary>
 		public bool WrapText
 		{
 			get { return this.wrapText; }
 			set { this.wrapText = value; }
 		}
 
-		#endregion // Properties
-
-		#region Drawing
-
-		/// <summary>Takes the parent's appearance.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>The parent draws the background.</summary>
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>No borders.</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>Draws the text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			AppearanceData appearance = drawParams.AppearanceData;
@@ -511,32 +384,22 @@ namespace Infragistics.Win
 			drawParams.AppearanceData = appearance;
 			drawParams.DrawString(this.Rect, this.text, this.Enabled, this.hotkeyPrefix, this.wrapText);
 		}
-
-		#endregion // Drawing
 	}
 
-	/// <summary>
-	/// A check box glyph element.
-	/// </summary>
 	public class CheckIndicatorUIElement : UIElement
 	{
 		private CheckState checkState;
 
-		/// <summary>
-		/// Creates the element under the parent.
-		/// </summary>
 		public CheckIndicatorUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>The check state shown.</summary>
 		public CheckState CheckState
 		{
 			get { return this.checkState; }
 			set { this.checkState = value; this.Invalidate(); }
 		}
 
-		/// <summary>Draws the check box.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			Rectangle r = this.Rect;

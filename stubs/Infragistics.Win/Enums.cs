@@ -3,22 +3,13 @@ using System;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// A boolean that can also mean "use the default".
-	/// </summary>
 	public enum DefaultableBoolean
 	{
-		/// <summary>Use the default.</summary>
 		Default = 0,
-		/// <summary>True.</summary>
 		True = 1,
-		/// <summary>False.</summary>
 		False = 2
 	}
 
-	/// <summary>
-	/// Horizontal alignment.
-	/// </summary>
 	public enum HAlign
 	{
 		Default = 0,
@@ -27,9 +18,6 @@ namespace Infragistics.Win
 		Right
 	}
 
-	/// <summary>
-	/// Vertical alignment.
-	/// </summary>
 	public enum VAlign
 	{
 		Default = 0,
@@ -38,9 +26,6 @@ namespace Infragistics.Win
 		Bottom
 	}
 
-	/// <summary>
-	/// How a back colour blends into the second back colour.
-	/// </summary>
 	public enum GradientStyle
 	{
 		Default = 0,
@@ -59,9 +44,6 @@ namespace Infragistics.Win
 		GlassTop50
 	}
 
-	/// <summary>
-	/// Transparency of a part of an element.
-	/// </summary>
 	public enum Alpha
 	{
 		Default = 0,
@@ -70,9 +52,6 @@ namespace Infragistics.Win
 		Transparent
 	}
 
-	/// <summary>
-	/// How text that does not fit is trimmed.
-	/// </summary>
 	public enum TextTrimming
 	{
 		Default = 0,
@@ -84,9 +63,6 @@ namespace Infragistics.Win
 		EllipsisPath
 	}
 
-	/// <summary>
-	/// How text is rendered.
-	/// </summary>
 	public enum TextRenderingMode
 	{
 		Default = 0,
@@ -94,9 +70,6 @@ namespace Infragistics.Win
 		GDIPlus
 	}
 
-	/// <summary>
-	/// The border style of an element.
-	/// </summary>
 	public enum UIElementBorderStyle
 	{
 		Default = 0,
@@ -116,38 +89,21 @@ namespace Infragistics.Win
 		WindowsVista
 	}
 
-	/// <summary>
-	/// The state of a button element. Names the callers use for one state share one value
-	/// (MouseOver / HotTracking; MouseDown / StateButtonDown / Pressed).
-	/// </summary>
 	[Flags]
 	public enum UIElementButtonState
 	{
-		/// <summary>No state.</summary>
 		Normal = 0,
-		/// <summary>The mouse is over the element.</summary>
 		MouseOver = 0x1,
-		/// <summary>The mouse is over the element (same as MouseOver).</summary>
 		HotTracking = MouseOver,
-		/// <summary>The element is pressed.</summary>
 		MouseDown = 0x2,
-		/// <summary>The element is in its down state (same as MouseDown).</summary>
 		StateButtonDown = MouseDown,
-		/// <summary>The element is pressed (same as MouseDown).</summary>
 		Pressed = MouseDown,
-		/// <summary>Selected (pressed) or hot-tracked.</summary>
 		SelectedOrHot = MouseOver | MouseDown,
-		/// <summary>The element is checked.</summary>
 		Checked = 0x4,
-		/// <summary>The element is disabled.</summary>
 		Disabled = 0x8,
-		/// <summary>The element has the focus.</summary>
 		Focused = 0x10
 	}
 
-	/// <summary>
-	/// How a button element looks.
-	/// </summary>
 	public enum UIElementButtonStyle
 	{
 		Default = 0,
@@ -163,9 +119,6 @@ namespace Infragistics.Win
 		WindowsVistaButton
 	}
 
-	/// <summary>
-	/// The phases in which an element draws; a draw filter can take over any of them.
-	/// </summary>
 	[Flags]
 	public enum DrawPhase
 	{
@@ -190,9 +143,6 @@ namespace Infragistics.Win
 		AfterDrawTheme = 0x20000
 	}
 
-	/// <summary>
-	/// Where a drop indicator sits relative to the drop rectangle.
-	/// </summary>
 	public enum IndicatorAlignment
 	{
 		Default = 0,
@@ -204,18 +154,12 @@ namespace Infragistics.Win
 		Right = AfterElement
 	}
 
-	/// <summary>
-	/// Where an item goes relative to another.
-	/// </summary>
 	public enum RelativePosition
 	{
 		BeforeItem = 0,
 		AfterItem = 1
 	}
 
-	/// <summary>
-	/// Where a drop-down opens relative to the rectangle it is shown for.
-	/// </summary>
 	public enum DropDownPosition
 	{
 		Default = 0,
@@ -225,9 +169,6 @@ namespace Infragistics.Win
 		AboveExcludedRectangleRightAligned
 	}
 
-	/// <summary>
-	/// The look of embeddable elements.
-	/// </summary>
 	public enum EmbeddableElementDisplayStyle
 	{
 		Default = 0,
@@ -240,9 +181,6 @@ namespace Infragistics.Win
 		WindowsVista
 	}
 
-	/// <summary>
-	/// Whether a combo lets the user type.
-	/// </summary>
 	public enum DropDownStyle
 	{
 		Default = 0,
@@ -250,9 +188,6 @@ namespace Infragistics.Win
 		DropDownList
 	}
 
-	/// <summary>
-	/// What the items of a value list show.
-	/// </summary>
 	public enum ValueListDisplayStyle
 	{
 		Default = 0,
@@ -263,9 +198,6 @@ namespace Infragistics.Win
 		DataValueAndPicture
 	}
 
-	/// <summary>
-	/// The image shown in a tool tip.
-	/// </summary>
 	public enum ToolTipImage
 	{
 		Default = 0,
@@ -277,9 +209,6 @@ namespace Infragistics.Win
 		Custom
 	}
 
-	/// <summary>
-	/// How a tool tip is drawn.
-	/// </summary>
 	public enum ToolTipDisplayStyle
 	{
 		Default = 0,
@@ -289,9 +218,6 @@ namespace Infragistics.Win
 		WindowsForms
 	}
 
-	/// <summary>
-	/// Whether tool tip text is plain or formatted markup.
-	/// </summary>
 	public enum ToolTipTextStyle
 	{
 		Default = 0,
@@ -299,9 +225,6 @@ namespace Infragistics.Win
 		Formatted
 	}
 
-	/// <summary>
-	/// The property ids the controls and components raise in PropertyChanged.
-	/// </summary>
 	public enum UltraControlPropIds
 	{
 		Appearance,

@@ -12,216 +12,125 @@ using Infragistics.Win.AppStyling;
 
 namespace Infragistics.Win
 {
-	#region UIElementsCollection
-
-	/// <summary>
-	/// The child elements of an element. Enumerating works on a snapshot, so the collection may change meanwhile.
-	/// </summary>
 	public class UIElementsCollection : IEnumerable
 	{
 		private readonly List<UIElement> list = new List<UIElement>();
 
-		/// <summary>The number of elements.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The element at the index.</summary>
 		public UIElement this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>Adds an element.</summary>
 		public void Add(UIElement element)
 		{
 			if (element != null)
 				this.list.Add(element);
 		}
 
-		/// <summary>Inserts an element.</summary>
 		public void Insert(int index, UIElement element)
 		{
 			if (element != null)
 				this.list.Insert(index, element);
 		}
 
-		/// <summary>Removes an element.</summary>
 		public bool Remove(UIElement element)
 		{
 			return this.list.Remove(element);
 		}
 
-		/// <summary>Removes the element at the index.</summary>
 		public void RemoveAt(int index)
 		{
 			this.list.RemoveAt(index);
 		}
 
-		/// <summary>Removes every element.</summary>
 		public void Clear()
 		{
 			this.list.Clear();
 		}
 
-		/// <summary>Whether the element is in the collection.</summary>
 		public bool Contains(UIElement element)
 		{
 			return this.list.Contains(element);
 		}
 
-		/// <summary>The index of the element, or -1.</summary>
 		public int IndexOf(UIElement element)
 		{
 			return this.list.IndexOf(element);
 		}
 
-		/// <summary>A copy of the elements.</summary>
 		public UIElement[] ToArray()
 		{
 			return this.list.ToArray();
 		}
 
-		/// <summary>Enumerates a snapshot of the elements.</summary>
 		public IEnumerator GetEnumerator()
 		{
 			return this.list.ToArray().GetEnumerator();
 		}
 	}
 
-	#endregion // UIElementsCollection
-
-	#region Filters, tool tips and events
-
-	/// <summary>
-	/// Takes over draw phases of elements.
-	/// </summary>
 	public interface IUIElementDrawFilter
 	{
-		/// <summary>The phases of the element the filter wants to see.</summary>
 		DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams);
 
-		/// <summary>Called for each phase asked for; returning true skips the element's own drawing of a Before phase.</summary>
 		bool DrawElement(DrawPhase drawPhase, ref UIElementDrawParams drawParams);
 	}
 
-	/// <summary>
-	/// Takes part in the creation of child elements.
-	/// </summary>
 	public interface IUIElementCreationFilter
 	{
-		/// <summary>Called before the element positions its children; returning true skips the element's own positioning.</summary>
 		bool BeforeCreateChildElements(UIElement parent);
 
-		/// <summary>Called after the children have been created (also when BeforeCreateChildElements returned true).</summary>
 		void AfterCreateChildElements(UIElement parent);
 	}
 
-	/// <summary>
-	/// Chooses the cursor shown over an element.
-	/// </summary>
 	public interface IUIElementCursorFilter
 	{
-		/// <summary>The cursor to show over the element, or null to keep the element's own.</summary>
 		Cursor BeforeSetCursor(UIElement element);
 	}
 
-	/// <summary>
-	/// A control or component that has an image list for appearance images given by index or key.
-	/// </summary>
 	public interface IImageListProvider
 	{
-		/// <summary>The image list.</summary>
 		ImageList ImageList { get; }
 	}
 
-	/// <summary>
-	/// Something that can be shown as a popup (a menu, a control container).
-	/// </summary>
 	public interface IPopupItem
 	{
-		/// <summary>Whether the popup is showing.</summary>
 		bool IsDisplayed { get; }
 
-		/// <summary>Shows the popup for the owner control, next to the exclusion rectangle (screen coordinates).</summary>
 		void Open(Control owner, Rectangle exclusionRect);
 
-		/// <summary>Closes the popup.</summary>
 		void Close();
 	}
 
-	/// <summary>
-	/// What a tool tip shows.
-	/// </summary>
 	public class ToolTipInfo
 	{
-		/// <summary>The title.</summary>
 		public string Title { get; set; }
 
-		/// <summary>The text.</summary>
 		public string ToolTipText { get; set; }
 
-		/// <summary>Plain or formatted text.</summary>
 		public ToolTipTextStyle ToolTipTextStyle { get; set; }
 
-		/// <summary>How the tip is drawn.</summary>
 		public ToolTipDisplayStyle DisplayStyle { get; set; }
 
-		/// <summary>The image.</summary>
 		public ToolTipImage ToolTipImage { get; set; }
 
-		/// <summary>The maximum width, 0 for none.</summary>
 		public int MaxWidth { get; set; }
 
-		/// <summary>Whether the tip is shown.</summary>
 		public DefaultableBoolean Enabled { get; set; }
 	}
 
-	/// <summary>
-	/// An object that supplies the tool tip of an element.
-	/// </summary>
 	public interface IToolTipItem
 	{
-		/// <summary>Fills in and returns the tool tip for the element under the mouse.</summary>
 		ToolTipInfo GetToolTipInfo(Point mousePosition, UIElement element, UIElement previousToolTipElement, ToolTipInfo toolTipInfoDefault);
 	}
 
-	/// <summary>
-	/// Arguments naming an element.
-	/// </summary>
-	public class UIElementEventArgs : EventArgs
-	{
-		private readonly UIElement element;
-
-		/// <summary>Creates the arguments.</summary>
-		public UIElementEventArgs(UIElement element)
-		{
-			this.element = element;
-		}
-
-		/// <summary>The element.</summary>
-		public UIElement Element
-		{
-			get { return this.element; }
-		}
-	}
-
-	/// <summary>
-	/// Handles an element event.
-	/// </summary>
-	public delegate void UIElementEventHandler(object sender, UIElementEventArgs e);
-
-	#endregion // Filters, tool tips and events
-
-	#region DrawCache
-
-	/// <summary>
-	/// Pens and brushes used while one control paints; disposed after the paint.
-	/// </summary>
 	public class DrawCache : IDisposable
 	{
-		/// <summary>The kinds of pen.</summary>
 		public enum PenType
 		{
 			Solid,
@@ -232,7 +141,6 @@ namespace Infragistics.Win
 		private readonly Dictionary<string, Pen> pens = new Dictionary<string, Pen>();
 		private readonly Dictionary<int, SolidBrush> brushes = new Dictionary<int, SolidBrush>();
 
-		/// <summary>A pen of the kind and colour (owned by the cache).</summary>
 		public Pen GetPen(PenType penType, Color color)
 		{
 			string key = penType.ToString() + color.ToArgb();
@@ -253,7 +161,6 @@ namespace Infragistics.Win
 			return pen;
 		}
 
-		/// <summary>A brush of the colour (owned by the cache).</summary>
 		public SolidBrush GetSolidBrush(Color color)
 		{
 			SolidBrush brush;
@@ -267,7 +174,6 @@ namespace Infragistics.Win
 			return brush;
 		}
 
-		/// <summary>Disposes the pens and brushes.</summary>
 		public void Dispose()
 		{
 			foreach (Pen pen in this.pens.Values)
@@ -281,17 +187,8 @@ namespace Infragistics.Win
 		}
 	}
 
-	#endregion // DrawCache
-
-	#region UIElementDrawParams
-
-	/// <summary>
-	/// What an element draws with: the graphics, the resolved appearance and the area to paint.
-	/// </summary>
 	public struct UIElementDrawParams
 	{
-		#region Private Members
-
 		private readonly UIElement element;
 		private readonly Graphics graphics;
 		private readonly Rectangle invalidRect;
@@ -299,13 +196,6 @@ namespace Infragistics.Win
 		private AppearanceData appearanceData;
 		private DrawPhase drawPhase;
 
-		#endregion // Private Members
-
-		#region Constructor
-
-		/// <summary>
-		/// Creates the parameters for one element.
-		/// </summary>
 		public UIElementDrawParams(UIElement element, Graphics graphics, Rectangle invalidRect, AppearanceData appearanceData, DrawCache drawCache)
 		{
 			this.element = element;
@@ -316,68 +206,49 @@ namespace Infragistics.Win
 			this.drawPhase = DrawPhase.None;
 		}
 
-		#endregion // Constructor
-
-		#region Properties
-
-		/// <summary>The element being drawn.</summary>
 		public UIElement Element
 		{
 			get { return this.element; }
 		}
 
-		/// <summary>The graphics to draw on.</summary>
 		public Graphics Graphics
 		{
 			get { return this.graphics; }
 		}
 
-		/// <summary>The area being painted (control coordinates).</summary>
 		public Rectangle InvalidRect
 		{
 			get { return this.invalidRect; }
 		}
 
-		/// <summary>The element's resolved appearance.</summary>
 		public AppearanceData AppearanceData
 		{
 			get { return this.appearanceData; }
 			set { this.appearanceData = value; }
 		}
 
-		/// <summary>The phase being drawn.</summary>
 		public DrawPhase DrawPhase
 		{
 			get { return this.drawPhase; }
 			set { this.drawPhase = value; }
 		}
 
-		/// <summary>The pens and brushes of this paint.</summary>
 		public DrawCache DrawCache
 		{
 			get { return this.drawCache; }
 		}
 
-		/// <summary>The font of the element's appearance (owned by the caller; dispose it).</summary>
 		public Font CreateFont()
 		{
 			Control control = this.element != null ? this.element.Control : null;
 			return this.appearanceData.CreateFont(control != null ? control.Font : Control.DefaultFont);
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		/// <summary>A pen of the kind and colour, disposed after the paint.</summary>
 		public Pen GetPen(DrawCache.PenType penType, Color color)
 		{
 			return this.drawCache.GetPen(penType, color);
 		}
 
-		/// <summary>
-		/// Fills the rectangle with the appearance's back colour (a gradient towards BackColor2 when a gradient style is set).
-		/// </summary>
 		public void DrawBackColor(ref AppearanceData appearance, Rectangle rect, Rectangle invalidRect, bool enabled)
 		{
 			Rectangle area = Rectangle.Intersect(rect, invalidRect);
@@ -386,9 +257,6 @@ namespace Infragistics.Win
 				return;
 
 			Color color = appearance.BackColor;
-
-			if (!enabled && appearance.HasPropertyBeenSet(AppearancePropFlags.BackColorDisabled))
-				color = appearance.BackColorDisabled;
 
 			if (!appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor) || color.IsEmpty || color.A == 0)
 				return;
@@ -410,9 +278,6 @@ namespace Infragistics.Win
 			this.graphics.FillRectangle(this.drawCache.GetSolidBrush(color), area);
 		}
 
-		/// <summary>
-		/// Draws the element's borders in the style on the given sides, with the appearance's border colour.
-		/// </summary>
 		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides)
 		{
 			Color color = this.appearanceData.HasPropertyBeenSet(AppearancePropFlags.BorderColor) ? this.appearanceData.BorderColor : SystemColors.ControlDark;
@@ -420,9 +285,6 @@ namespace Infragistics.Win
 			this.DrawBorders(borderStyle, sides, color, rect, this.invalidRect);
 		}
 
-		/// <summary>
-		/// Draws borders in the style on the given sides of the rectangle.
-		/// </summary>
 		public void DrawBorders(UIElementBorderStyle borderStyle, Border3DSide sides, Color borderColor, Rectangle rect, Rectangle clipRect)
 		{
 			if (this.graphics == null || rect.Width <= 0 || rect.Height <= 0)
@@ -484,18 +346,12 @@ namespace Infragistics.Win
 				graphics.DrawLine(pen, rect.Left, bottom, right, bottom);
 		}
 
-		/// <summary>
-		/// Draws a focus rectangle.
-		/// </summary>
 		public void DrawFocusRectangle(Rectangle rect)
 		{
 			if (this.graphics != null && rect.Width > 0 && rect.Height > 0)
 				ControlPaint.DrawFocusRectangle(this.graphics, rect);
 		}
 
-		/// <summary>
-		/// Draws an image in the rectangle, scaled down to fit (keeping its proportions) when asked, centred.
-		/// </summary>
 		public void DrawImage(Image image, Rectangle rect, bool scaled)
 		{
 			if (this.graphics == null || image == null || rect.Width <= 0 || rect.Height <= 0)
@@ -513,9 +369,6 @@ namespace Infragistics.Win
 			this.graphics.DrawImage(image, target);
 		}
 
-		/// <summary>
-		/// Draws text in the rectangle with the appearance's fore colour, font and alignment.
-		/// </summary>
 		public void DrawString(Rectangle rect, string text, bool enabled, System.Drawing.Text.HotkeyPrefix hotkeyPrefix, bool wrap)
 		{
 			if (this.graphics == null || string.IsNullOrEmpty(text) || rect.Width <= 0 || rect.Height <= 0)
@@ -550,21 +403,10 @@ namespace Infragistics.Win
 		{
 			return align == VAlign.Top ? StringAlignment.Near : align == VAlign.Bottom ? StringAlignment.Far : StringAlignment.Center;
 		}
-
-		#endregion // Methods
 	}
 
-	#endregion // UIElementDrawParams
-
-	#region UIElement
-
-	/// <summary>
-	/// A rectangle of a control that draws itself and its child elements and reacts to the mouse.
-	/// </summary>
 	public abstract class UIElement : DisposableObject
 	{
-		#region Private Members
-
 		private readonly UIElement parent;
 		private Rectangle rect;
 		private bool childElementsDirty = true;
@@ -574,34 +416,18 @@ namespace Infragistics.Win
 		private IToolTipItem toolTipItem;
 		private bool enabled = true;
 
-		/// <summary>
-		/// The child elements; derived classes may set it to null to start a new collection.
-		/// </summary>
 		protected UIElementsCollection childElementsCollection;
 
-		#endregion // Private Members
-
-		#region Constructor
-
-		/// <summary>
-		/// Creates an element under the given parent (null for a control's main element).
-		/// </summary>
 		protected UIElement(UIElement parent)
 		{
 			this.parent = parent;
 		}
 
-		#endregion // Constructor
-
-		#region Properties
-
-		/// <summary>The parent element.</summary>
 		public UIElement Parent
 		{
 			get { return this.parent; }
 		}
 
-		/// <summary>The rectangle in control coordinates. Changing it makes the children be positioned again.</summary>
 		public virtual Rectangle Rect
 		{
 			get { return this.rect; }
@@ -615,7 +441,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The rectangle less the borders.</summary>
 		public virtual Rectangle RectInsideBorders
 		{
 			get
@@ -636,7 +461,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The part of the rectangle not clipped by the ancestors.</summary>
 		public virtual Rectangle ClipRect
 		{
 			get
@@ -648,7 +472,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether the whole element can be seen.</summary>
 		public bool IsFullyVisible
 		{
 			get
@@ -663,7 +486,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The child elements (a new collection when there is none).</summary>
 		public UIElementsCollection ChildElements
 		{
 			get
@@ -675,20 +497,17 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The object the element stands for.</summary>
 		public object PrimaryContext
 		{
 			get { return this.primaryContext; }
 			set { this.primaryContext = value; }
 		}
 
-		/// <summary>The control's main element this element belongs to.</summary>
 		public virtual ControlUIElementBase ControlElement
 		{
 			get { return this.parent != null ? this.parent.ControlElement : null; }
 		}
 
-		/// <summary>The control the element is drawn on.</summary>
 		public virtual Control Control
 		{
 			get
@@ -698,27 +517,23 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The border style.</summary>
 		public virtual UIElementBorderStyle BorderStyle
 		{
 			get { return this.borderStyle; }
 			set { this.borderStyle = value; }
 		}
 
-		/// <summary>The sides that have a border.</summary>
 		public virtual Border3DSide BorderSides
 		{
 			get { return this.borderSides; }
 			set { this.borderSides = value; }
 		}
 
-		/// <summary>The cursor over the element, or null for the parent's.</summary>
 		public virtual Cursor Cursor
 		{
 			get { return null; }
 		}
 
-		/// <summary>Whether the element is enabled (and its parent is).</summary>
 		public virtual bool Enabled
 		{
 			get
@@ -735,52 +550,32 @@ namespace Infragistics.Win
 			set { this.enabled = value; }
 		}
 
-		/// <summary>The app-styling role of the element, or null.</summary>
 		public virtual UIRole UIRole
 		{
 			get { return null; }
 		}
 
-		/// <summary>The role used to resolve the element's appearance.</summary>
 		public UIRole UIRoleResolved
 		{
 			get { return this.UIRole; }
 		}
 
-		/// <summary>The object that supplies the element's tool tip, or null.</summary>
 		public virtual IToolTipItem ToolTipItem
 		{
 			get { return this.toolTipItem; }
 			set { this.toolTipItem = value; }
 		}
 
-		/// <summary>Whether the element draws a focus rectangle when its control has the focus.</summary>
 		protected virtual bool DrawsFocusRect
 		{
 			get { return false; }
 		}
 
-		/// <summary>Whether the children need to be positioned again.</summary>
-		protected bool ChildElementsDirty
-		{
-			get { return this.childElementsDirty; }
-		}
-
-		#endregion // Properties
-
-		#region Child elements
-
-		/// <summary>
-		/// Marks the children to be positioned again and repaints the element.
-		/// </summary>
 		public void DirtyChildElements()
 		{
 			this.DirtyChildElements(true);
 		}
 
-		/// <summary>
-		/// Marks the children to be positioned again, repainting the element when asked.
-		/// </summary>
 		public virtual void DirtyChildElements(bool invalidate)
 		{
 			this.childElementsDirty = true;
@@ -789,9 +584,6 @@ namespace Infragistics.Win
 				this.Invalidate();
 		}
 
-		/// <summary>
-		/// Positions the children if they are dirty: asks the creation filter, then <see cref="PositionChildElements"/>.
-		/// </summary>
 		public void VerifyChildElements()
 		{
 			if (!this.childElementsDirty || this.Disposed)
@@ -811,9 +603,6 @@ namespace Infragistics.Win
 				filter.AfterCreateChildElements(this);
 		}
 
-		/// <summary>
-		/// Verifies the children of this element and of all its descendants.
-		/// </summary>
 		public void VerifyChildElements(bool recursive)
 		{
 			this.VerifyChildElements();
@@ -825,16 +614,10 @@ namespace Infragistics.Win
 				child.VerifyChildElements(true);
 		}
 
-		/// <summary>
-		/// Creates and positions the child elements. The default keeps the children there are.
-		/// </summary>
 		protected virtual void PositionChildElements()
 		{
 		}
 
-		/// <summary>
-		/// Finds the first element of exactly the given type in the collection, removing it when asked.
-		/// </summary>
 		public static UIElement ExtractExistingElement(UIElementsCollection elements, Type type, bool remove)
 		{
 			if (elements == null || type == null)
@@ -856,9 +639,6 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		/// <summary>
-		/// Finds the first element of exactly the given type with the given primary context, removing it when asked.
-		/// </summary>
 		public static UIElement ExtractExistingElement(UIElementsCollection elements, Type type, object primaryContext, bool remove)
 		{
 			if (elements == null || type == null)
@@ -880,13 +660,6 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		#endregion // Child elements
-
-		#region Search
-
-		/// <summary>
-		/// The deepest element under the point (control coordinates), or null when the point is outside this element.
-		/// </summary>
 		public UIElement ElementFromPoint(Point point)
 		{
 			if (!this.Rect.Contains(point))
@@ -908,9 +681,6 @@ namespace Infragistics.Win
 			return this;
 		}
 
-		/// <summary>
-		/// This element or the nearest ancestor of the given type, or null.
-		/// </summary>
 		public UIElement GetAncestor(Type type)
 		{
 			for (UIElement element = this; element != null; element = element.parent)
@@ -922,17 +692,11 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		/// <summary>
-		/// This element or the first descendant of the given type, or null.
-		/// </summary>
 		public UIElement GetDescendant(Type type)
 		{
 			return this.GetDescendant(type, null);
 		}
 
-		/// <summary>
-		/// This element or the first descendant of the given type that stands for the given context (any when null), or null.
-		/// </summary>
 		public UIElement GetDescendant(Type type, object context)
 		{
 			if (type.IsInstanceOfType(this) && (context == null || this.HasContext(context)))
@@ -954,9 +718,6 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		/// <summary>
-		/// Whether the element stands for the object (as its primary context or a context of that type).
-		/// </summary>
 		public bool HasContext(object context)
 		{
 			if (context == null)
@@ -968,25 +729,16 @@ namespace Infragistics.Win
 			return object.Equals(this.GetContext(context.GetType(), false), context);
 		}
 
-		/// <summary>
-		/// The primary context.
-		/// </summary>
 		public object GetContext()
 		{
 			return this.primaryContext;
 		}
 
-		/// <summary>
-		/// The context of the given type of this element or, failing that, of its ancestors.
-		/// </summary>
 		public object GetContext(Type type)
 		{
 			return this.GetContext(type, true);
 		}
 
-		/// <summary>
-		/// The context of the given type of this element or, when asked, of its ancestors.
-		/// </summary>
 		public virtual object GetContext(Type type, bool checkParentElementContexts)
 		{
 			if (type == null)
@@ -1001,13 +753,6 @@ namespace Infragistics.Win
 			return null;
 		}
 
-		#endregion // Search
-
-		#region Drawing
-
-		/// <summary>
-		/// Repaints the element.
-		/// </summary>
 		public virtual void Invalidate()
 		{
 			Control control = this.Control;
@@ -1016,25 +761,16 @@ namespace Infragistics.Win
 				control.Invalidate(this.Rect);
 		}
 
-		/// <summary>
-		/// Resolves the element's appearance. The default adds nothing.
-		/// </summary>
 		protected virtual void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 		}
 
-		/// <summary>
-		/// Resolves the appearance through the parent (for elements that take their look from their parent).
-		/// </summary>
 		protected void InitAppearanceFromParent(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (this.parent != null)
 				this.parent.InitAppearance(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>
-		/// Resolves the element's appearance for the requested properties.
-		/// </summary>
 		public AppearanceData ResolveAppearance(AppearancePropFlags requestedProps)
 		{
 			AppearanceData appearance = new AppearanceData();
@@ -1042,43 +778,30 @@ namespace Infragistics.Win
 			return appearance;
 		}
 
-		/// <summary>Fills the background.</summary>
 		protected virtual void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 			AppearanceData appearance = drawParams.AppearanceData;
 			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, this.Enabled);
 		}
 
-		/// <summary>Draws a background image. The default draws nothing.</summary>
-		protected virtual void DrawImageBackground(ref UIElementDrawParams drawParams)
-		{
-		}
-
-		/// <summary>Draws the borders.</summary>
 		protected virtual void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			drawParams.DrawBorders(this.BorderStyle, this.BorderSides);
 		}
 
-		/// <summary>Draws the image. The default draws nothing.</summary>
 		protected virtual void DrawImage(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>Draws the foreground (text). The default draws nothing.</summary>
 		protected virtual void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 		}
 
-		/// <summary>Draws the focus rectangle.</summary>
 		protected virtual void DrawFocus(ref UIElementDrawParams drawParams)
 		{
 			drawParams.DrawFocusRectangle(Rectangle.Inflate(this.RectInsideBorders, -1, -1));
 		}
 
-		/// <summary>
-		/// Draws the element and its children, phase by phase, letting the draw filter take over the phases it asks for.
-		/// </summary>
 		public void Draw(Graphics graphics, Rectangle invalidRect, DrawCache drawCache, IUIElementDrawFilter drawFilter)
 		{
 			Rectangle r = this.Rect;
@@ -1106,10 +829,6 @@ namespace Infragistics.Win
 					if (!UIElement.Filter(drawFilter, phases, DrawPhase.BeforeDrawBackColor, ref drawParams))
 						this.DrawBackColor(ref drawParams);
 					UIElement.Filter(drawFilter, phases, DrawPhase.AfterDrawBackColor, ref drawParams);
-
-					if (!UIElement.Filter(drawFilter, phases, DrawPhase.BeforeDrawImageBackground, ref drawParams))
-						this.DrawImageBackground(ref drawParams);
-					UIElement.Filter(drawFilter, phases, DrawPhase.AfterDrawImageBackground, ref drawParams);
 
 					if (!UIElement.Filter(drawFilter, phases, DrawPhase.BeforeDrawBorders, ref drawParams))
 						this.DrawBorders(ref drawParams);
@@ -1175,47 +894,32 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Drawing
-
-		#region Mouse
-
-		/// <summary>
-		/// The mouse went down over the element. Return true when handled; set captureMouseForElement to get the rest of the mouse gesture.
-		/// </summary>
 		protected virtual bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			return false;
 		}
 
-		/// <summary>
-		/// The mouse went up (over the element, or anywhere when it has the capture). Return true when handled.
-		/// </summary>
 		protected virtual bool OnMouseUp(MouseEventArgs e)
 		{
 			return false;
 		}
 
-		/// <summary>The mouse moved over the element (or anywhere when it has the capture).</summary>
 		protected virtual void OnMouseMove(MouseEventArgs e)
 		{
 		}
 
-		/// <summary>The mouse entered the element.</summary>
 		protected virtual void OnMouseEnter()
 		{
 		}
 
-		/// <summary>The mouse left the element.</summary>
 		protected virtual void OnMouseLeave()
 		{
 		}
 
-		/// <summary>The element was clicked (mouse down and up over it).</summary>
 		protected virtual void OnClick()
 		{
 		}
 
-		/// <summary>The element was double-clicked. Return true when handled.</summary>
 		protected virtual bool OnDoubleClick(bool adjustableArea)
 		{
 			return false;
@@ -1256,22 +960,12 @@ namespace Infragistics.Win
 			return this.OnDoubleClick(false);
 		}
 
-		/// <summary>
-		/// Clicks the element as if the user had clicked it.
-		/// </summary>
 		public void PerformClick()
 		{
 			if (this.Enabled)
 				this.OnClick();
 		}
 
-		#endregion // Mouse
-
-		#region Dispose
-
-		/// <summary>
-		/// Disposes the children.
-		/// </summary>
 		protected override void OnDispose()
 		{
 			if (this.childElementsCollection != null)
@@ -1284,9 +978,5 @@ namespace Infragistics.Win
 
 			base.OnDispose();
 		}
-
-		#endregion // Dispose
 	}
-
-	#endregion // UIElement
 }

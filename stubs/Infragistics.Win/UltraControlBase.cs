@@ -8,46 +8,25 @@ using Infragistics.Win.AppStyling;
 
 namespace Infragistics.Win
 {
-	#region PropertyChangedEventArgs
-
-	/// <summary>
-	/// Arguments of PropertyChanged: the description of the change.
-	/// </summary>
 	public class PropertyChangedEventArgs : EventArgs
 	{
 		private readonly PropChangeInfo changeInfo;
 
-		/// <summary>
-		/// Creates the arguments.
-		/// </summary>
 		public PropertyChangedEventArgs(PropChangeInfo changeInfo)
 		{
 			this.changeInfo = changeInfo;
 		}
 
-		/// <summary>The change.</summary>
 		public PropChangeInfo ChangeInfo
 		{
 			get { return this.changeInfo; }
 		}
 	}
 
-	/// <summary>
-	/// Handles PropertyChanged.
-	/// </summary>
 	public delegate void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs e);
 
-	#endregion // PropertyChangedEventArgs
-
-	#region UltraControlBase
-
-	/// <summary>
-	/// A control that paints its UI element tree, lays it out on resize and routes the mouse to its elements.
-	/// </summary>
 	public abstract class UltraControlBase : Control, ISupportAppStyling
 	{
-		#region Private Members
-
 		private ControlUIElementBase defaultControlElement;
 		private ComponentRole componentRole;
 		private IUIElementDrawFilter drawFilter;
@@ -60,35 +39,14 @@ namespace Infragistics.Win
 		private DefaultableBoolean useFlatMode;
 		private ToolTip toolTip;
 
-		#endregion // Private Members
-
-		#region Constructor
-
-		/// <summary>
-		/// Creates the control, painted by its elements.
-		/// </summary>
 		protected UltraControlBase()
 		{
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
 		}
 
-		#endregion // Constructor
-
-		#region Events
-
-		/// <summary>
-		/// Raised when a property of the control (or of one of its sub-objects) changed.
-		/// </summary>
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		#endregion // Events
-
-		#region Properties
-
-		/// <summary>
-		/// The main element of the control. The default is a plain element covering the client area.
-		/// </summary>
 		protected virtual ControlUIElementBase ControlUIElement
 		{
 			get
@@ -100,7 +58,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The main element (for code outside the control).</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ControlUIElementBase MainUIElement
@@ -108,7 +65,6 @@ namespace Infragistics.Win
 			get { return this.ControlUIElement; }
 		}
 
-		/// <summary>The app-styling role of the control.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ComponentRole ComponentRole
@@ -122,7 +78,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The filter that takes over draw phases of the elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementDrawFilter DrawFilter
@@ -139,7 +94,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The filter that takes part in creating the elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementCreationFilter CreationFilter
@@ -156,7 +110,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The filter that chooses cursors over the elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementCursorFilter CursorFilter
@@ -172,7 +125,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The style library used (null: the application's).</summary>
 		[DefaultValue(null)]
 		public string StyleLibraryName
 		{
@@ -191,7 +143,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The style set used (null: the default).</summary>
 		[DefaultValue(null)]
 		public string StyleSetName
 		{
@@ -210,7 +161,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether application styling is used.</summary>
 		[DefaultValue(true)]
 		public bool UseAppStyling
 		{
@@ -229,7 +179,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether OS themes are used.</summary>
 		[DefaultValue(DefaultableBoolean.Default)]
 		public DefaultableBoolean UseOsThemes
 		{
@@ -245,7 +194,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether the control is drawn flat.</summary>
 		[DefaultValue(DefaultableBoolean.Default)]
 		public DefaultableBoolean UseFlatMode
 		{
@@ -261,37 +209,21 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		/// <summary>
-		/// Creates the app-styling role of the control.
-		/// </summary>
 		protected virtual ComponentRole CreateComponentRole()
 		{
 			return new ComponentRole(this, this.GetType().Name);
 		}
 
-		/// <summary>
-		/// Raises PropertyChanged for the property id.
-		/// </summary>
 		protected void NotifyPropChange(Enum propId)
 		{
 			this.NotifyPropChange(propId, null);
 		}
 
-		/// <summary>
-		/// Raises PropertyChanged for the property id, caused by the given change of a sub-object.
-		/// </summary>
 		protected virtual void NotifyPropChange(Enum propId, PropChangeInfo trigger)
 		{
 			this.OnPropertyChanged(new PropertyChangedEventArgs(new PropChangeInfo(this, propId, trigger)));
 		}
 
-		/// <summary>
-		/// Called when a property changed; raises PropertyChanged.
-		/// </summary>
 		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
 			PropertyChangedEventHandler handler = this.PropertyChanged;
@@ -300,9 +232,6 @@ namespace Infragistics.Win
 				handler(this, e);
 		}
 
-		/// <summary>
-		/// Makes the whole element tree be positioned again and repaints.
-		/// </summary>
 		protected void DirtyAllElements()
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -313,11 +242,6 @@ namespace Infragistics.Win
 			this.Invalidate();
 		}
 
-		#endregion // Methods
-
-		#region Control overrides
-
-		/// <summary>Paints the elements.</summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -328,7 +252,6 @@ namespace Infragistics.Win
 			base.OnPaint(e);
 		}
 
-		/// <summary>Lays the elements out again.</summary>
 		protected override void OnResize(EventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -340,7 +263,6 @@ namespace Infragistics.Win
 			this.Invalidate();
 		}
 
-		/// <summary>Routes the mouse down to the elements.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -351,7 +273,6 @@ namespace Infragistics.Win
 			base.OnMouseDown(e);
 		}
 
-		/// <summary>Routes the mouse up to the elements.</summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -362,7 +283,6 @@ namespace Infragistics.Win
 			base.OnMouseUp(e);
 		}
 
-		/// <summary>Routes the mouse move to the elements.</summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -373,7 +293,6 @@ namespace Infragistics.Win
 			base.OnMouseMove(e);
 		}
 
-		/// <summary>Tells the elements the mouse left.</summary>
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -387,7 +306,6 @@ namespace Infragistics.Win
 			base.OnMouseLeave(e);
 		}
 
-		/// <summary>Routes the double click to the elements.</summary>
 		protected override void OnDoubleClick(EventArgs e)
 		{
 			ControlUIElementBase element = this.ControlUIElement;
@@ -398,7 +316,6 @@ namespace Infragistics.Win
 			base.OnDoubleClick(e);
 		}
 
-		/// <summary>Shows the tool tip of the element under the pointer (the first with a tool tip item, going up).</summary>
 		protected override void OnMouseHover(EventArgs e)
 		{
 			base.OnMouseHover(e);
@@ -425,28 +342,24 @@ namespace Infragistics.Win
 			this.toolTip.Show(info.ToolTipText, this, location.X, location.Y + 20, 5000);
 		}
 
-		/// <summary>Repaints for the focus rectangle.</summary>
 		protected override void OnGotFocus(EventArgs e)
 		{
 			base.OnGotFocus(e);
 			this.Invalidate();
 		}
 
-		/// <summary>Repaints for the focus rectangle.</summary>
 		protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus(e);
 			this.Invalidate();
 		}
 
-		/// <summary>Repaints the disabled look.</summary>
 		protected override void OnEnabledChanged(EventArgs e)
 		{
 			base.OnEnabledChanged(e);
 			this.Invalidate();
 		}
 
-		/// <summary>Disposes the default main element.</summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.defaultControlElement != null)
@@ -463,40 +376,17 @@ namespace Infragistics.Win
 
 			base.Dispose(disposing);
 		}
-
-		#endregion // Control overrides
 	}
 
-	#endregion // UltraControlBase
-
-	#region UltraStylableComponent
-
-	/// <summary>
-	/// A component with app-styling settings and property change notification.
-	/// </summary>
 	public abstract class UltraStylableComponent : Component, ISupportAppStyling
 	{
-		#region Private Members
-
 		private ComponentRole componentRole;
 		private string styleLibraryName;
 		private string styleSetName;
 		private bool useAppStyling = true;
 
-		#endregion // Private Members
-
-		#region Events
-
-		/// <summary>
-		/// Raised when a property of the component (or of one of its sub-objects) changed.
-		/// </summary>
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		#endregion // Events
-
-		#region Properties
-
-		/// <summary>The app-styling role of the component.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ComponentRole ComponentRole
@@ -510,7 +400,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The style library used (null: the application's).</summary>
 		[DefaultValue(null)]
 		public string StyleLibraryName
 		{
@@ -529,7 +418,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The style set used (null: the default).</summary>
 		[DefaultValue(null)]
 		public string StyleSetName
 		{
@@ -548,7 +436,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether application styling is used.</summary>
 		[DefaultValue(true)]
 		public bool UseAppStyling
 		{
@@ -567,37 +454,21 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		/// <summary>
-		/// Creates the app-styling role of the component.
-		/// </summary>
 		protected virtual ComponentRole CreateComponentRole()
 		{
 			return new ComponentRole(this, this.GetType().Name);
 		}
 
-		/// <summary>
-		/// Raises PropertyChanged for the property id.
-		/// </summary>
 		protected void NotifyPropChange(Enum propId)
 		{
 			this.NotifyPropChange(propId, null);
 		}
 
-		/// <summary>
-		/// Raises PropertyChanged for the property id, caused by the given change of a sub-object.
-		/// </summary>
 		protected virtual void NotifyPropChange(Enum propId, PropChangeInfo trigger)
 		{
 			this.OnPropertyChanged(new PropertyChangedEventArgs(new PropChangeInfo(this, propId, trigger)));
 		}
 
-		/// <summary>
-		/// Called when a property changed; raises PropertyChanged.
-		/// </summary>
 		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
 			PropertyChangedEventHandler handler = this.PropertyChanged;
@@ -606,44 +477,10 @@ namespace Infragistics.Win
 				handler(this, e);
 		}
 
-		/// <summary>Whether the style library name is set.</summary>
-		protected bool ShouldSerializeStyleLibraryName()
-		{
-			return !string.IsNullOrEmpty(this.styleLibraryName);
-		}
-
-		/// <summary>Clears the style library name.</summary>
-		public void ResetStyleLibraryName()
-		{
-			this.StyleLibraryName = null;
-		}
-
-		/// <summary>Whether the style set name is set.</summary>
-		protected bool ShouldSerializeStyleSetName()
-		{
-			return !string.IsNullOrEmpty(this.styleSetName);
-		}
-
-		/// <summary>Clears the style set name.</summary>
-		public void ResetStyleSetName()
-		{
-			this.StyleSetName = null;
-		}
-
-		#endregion // Methods
 	}
 
-	#endregion // UltraStylableComponent
-
-	#region UltraComponentControlManagerBase
-
-	/// <summary>
-	/// A component that manages controls of its own (menus, dialogs): enabled and visible state, filters and look settings.
-	/// </summary>
 	public abstract class UltraComponentControlManagerBase : UltraStylableComponent
 	{
-		#region Private Members
-
 		private bool enabled = true;
 		private bool visible = true;
 		private Cursor cursor;
@@ -654,11 +491,6 @@ namespace Infragistics.Win
 		private IUIElementCreationFilter creationFilter;
 		private IUIElementCursorFilter cursorFilter;
 
-		#endregion // Private Members
-
-		#region Properties
-
-		/// <summary>Whether the managed controls are enabled.</summary>
 		[DefaultValue(true)]
 		public bool Enabled
 		{
@@ -674,7 +506,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether the managed controls are visible.</summary>
 		[DefaultValue(true)]
 		public bool Visible
 		{
@@ -690,7 +521,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The cursor over the managed controls (null: their own).</summary>
 		[DefaultValue(null)]
 		public Cursor Cursor
 		{
@@ -698,7 +528,6 @@ namespace Infragistics.Win
 			set { this.cursor = value; }
 		}
 
-		/// <summary>How text is rendered.</summary>
 		[DefaultValue(TextRenderingMode.Default)]
 		public TextRenderingMode TextRenderingMode
 		{
@@ -711,7 +540,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether the managed controls are drawn flat.</summary>
 		[DefaultValue(DefaultableBoolean.Default)]
 		public DefaultableBoolean UseFlatMode
 		{
@@ -724,7 +552,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Whether OS themes are used.</summary>
 		[DefaultValue(DefaultableBoolean.Default)]
 		public DefaultableBoolean UseOsThemes
 		{
@@ -737,7 +564,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The draw filter for the managed controls' elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementDrawFilter DrawFilter
@@ -754,7 +580,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The creation filter for the managed controls' elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementCreationFilter CreationFilter
@@ -771,7 +596,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>The cursor filter for the managed controls' elements.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IUIElementCursorFilter CursorFilter
@@ -787,32 +611,20 @@ namespace Infragistics.Win
 			}
 		}
 
-		#endregion // Properties
-
-		#region Methods
-
-		/// <summary>Called when Enabled changed.</summary>
 		protected virtual void ChangeControlsEnabledState()
 		{
 		}
 
-		/// <summary>Called when Visible changed.</summary>
 		protected virtual void ChangeControlsVisibleState()
 		{
 		}
 
-		/// <summary>Makes the managed controls position their elements again.</summary>
 		protected virtual void DirtyChildElements()
 		{
 		}
 
-		/// <summary>Repaints the managed controls.</summary>
 		protected virtual void InvalidateControls()
 		{
 		}
-
-		#endregion // Methods
 	}
-
-	#endregion // UltraComponentControlManagerBase
 }

@@ -10,14 +10,8 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// General helpers.
-	/// </summary>
 	public static class Utilities
 	{
-		/// <summary>
-		/// The type itself, or the underlying type of a nullable type.
-		/// </summary>
 		public static Type GetUnderlyingType(Type type)
 		{
 			if (type == null)
@@ -26,9 +20,6 @@ namespace Infragistics.Win
 			return Nullable.GetUnderlyingType(type) ?? type;
 		}
 
-		/// <summary>
-		/// Whether the type (or its nullable underlying type) is a number type.
-		/// </summary>
 		public static bool IsNumericType(Type type)
 		{
 			type = Utilities.GetUnderlyingType(type);
@@ -55,9 +46,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>
-		/// The text without its mnemonic markers ("&amp;&amp;" stays as one "&amp;").
-		/// </summary>
 		public static string StripMnemonics(string text)
 		{
 			if (string.IsNullOrEmpty(text) || text.IndexOf('&') < 0)
@@ -84,9 +72,6 @@ namespace Infragistics.Win
 			return builder.ToString();
 		}
 
-		/// <summary>
-		/// Draws the control into the bitmap at the target bounds.
-		/// </summary>
 		public static void DrawControlToBitmap(Control control, Bitmap bitmap, Rectangle targetBounds)
 		{
 			if (control == null || bitmap == null)
@@ -104,25 +89,16 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>
-		/// A new Windows Forms timer.
-		/// </summary>
 		public static Timer CreateTimer()
 		{
 			return new Timer();
 		}
 	}
 
-	/// <summary>
-	/// Drawing helpers.
-	/// </summary>
 	public static class DrawUtility
 	{
 		private static Control synchronizingObject;
 
-		/// <summary>
-		/// An object that marshals calls to the thread that first asked for it (the UI thread).
-		/// </summary>
 		public static ISynchronizeInvoke SynchronizingObject
 		{
 			get
@@ -134,9 +110,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>
-		/// The size of the text drawn in the font.
-		/// </summary>
 		public static SizeF MeasureString(Graphics graphics, string text, Font font)
 		{
 			if (string.IsNullOrEmpty(text))
@@ -156,14 +129,8 @@ namespace Infragistics.Win
 
 namespace Infragistics.Win.Design
 {
-	/// <summary>
-	/// Design-time drawing helpers.
-	/// </summary>
 	public static class DesignerUtilities
 	{
-		/// <summary>
-		/// A copy of the bitmap in the colour: every pixel gets the colour, keeping its transparency.
-		/// </summary>
 		public static Image ColorizeBitmap(Bitmap bitmap, Color color)
 		{
 			if (bitmap == null)
@@ -187,14 +154,8 @@ namespace Infragistics.Win.Design
 
 namespace Infragistics.Win.Serialization
 {
-	/// <summary>
-	/// Finds serialized types among the loaded assemblies, whatever version the stream names.
-	/// </summary>
 	public class Binder : SerializationBinder
 	{
-		/// <summary>
-		/// The type named in the stream.
-		/// </summary>
 		public override Type BindToType(string assemblyName, string typeName)
 		{
 			Type type = Type.GetType(typeName + ", " + assemblyName, false);
