@@ -327,10 +327,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (tool == null || !tool.EnabledResolved)
 				return;
 
-			PopupMenuTool popup = tool as PopupMenuTool;
-			if (popup != null && popup.OwningMenu != null && popup.OwningMenu.window != null)
+			PopupMenuWindow window = tool is PopupMenuTool ? PopupMenuWindow.FindWindow(tool) : null;
+			if (window != null)
 			{
-				popup.OwningMenu.window.OpenSubMenu(popup);
+				window.OpenSubMenu((PopupMenuTool)tool);
 				return;
 			}
 
