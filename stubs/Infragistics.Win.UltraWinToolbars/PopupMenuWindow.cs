@@ -483,6 +483,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.window = window;
 			this.BackColor = SystemColors.Menu;
+
+			Appearance menuAppearance = window.Manager != null ? window.Manager.MenuSettings.Appearance as Appearance : null;
+			if (menuAppearance != null && !menuAppearance.BackColor.IsEmpty)
+				this.BackColor = menuAppearance.BackColor;
 			this.SetStyle(ControlStyles.Selectable, true);
 			this.TabStop = true;
 		}
@@ -665,6 +669,45 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		private bool IsHot
+		{
+			get
+			{
+				UltraToolbarsManager manager = this.tool.ToolbarsManager;
+				return manager != null && manager.ActiveTool == this.tool && this.tool.DrawAsActiveInternal && this.tool.EnabledResolved;
+			}
+		}
+
+		// The tool's appearances, then the menu settings: hot-tracked, pressed, then normal.
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			UltraToolbarsManager manager = this.tool.ToolbarsManager;
+			SharedProps shared = this.tool.SharedProps;
+			AppearancesHolder own = shared.HasAppearancesSmall ? shared.AppearancesSmall : null;
+			MenuSettings settings = manager != null ? manager.MenuSettings : null;
+
+			if (this.IsHot)
+			{
+				Merge(own != null ? own.HotTrackAppearance : null, ref appearance, ref requestedProps);
+				Merge(settings != null ? settings.HotTrackAppearance : null, ref appearance, ref requestedProps);
+			}
+
+			if (this.tool.IsPressedInternal)
+			{
+				Merge(own != null ? own.PressedAppearance : null, ref appearance, ref requestedProps);
+				Merge(settings != null ? settings.PressedAppearance : null, ref appearance, ref requestedProps);
+			}
+
+			Merge(own != null ? own.Appearance : null, ref appearance, ref requestedProps);
+			Merge(settings != null ? settings.ToolAppearance : null, ref appearance, ref requestedProps);
+		}
+
+		private static void Merge(AppearanceBase source, ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if (source != null)
+				source.MergeData(ref appearance, ref requestedProps);
+		}
+
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 			if (this.tool is ControlContainerTool)
@@ -672,11 +715,16 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			Graphics g = drawParams.Graphics;
 			Rectangle rect = this.Rect;
-			UltraToolbarsManager manager = this.tool.ToolbarsManager;
+			AppearanceData appearance = drawParams.AppearanceData;
 
-			if (this.IsHeader)
+			if (appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor))
+			{
+				using (SolidBrush brush = new SolidBrush(appearance.BackColor))
+					g.FillRectangle(brush, Rectangle.Inflate(rect, -1, -1));
+			}
+			else if (this.IsHeader)
 				g.FillRectangle(SystemBrushes.ControlLight, rect);
-			else if (manager != null && manager.ActiveTool == this.tool && this.tool.DrawAsActiveInternal && this.tool.EnabledResolved)
+			else if (this.IsHot)
 				g.FillRectangle(SystemBrushes.GradientInactiveCaption, Rectangle.Inflate(rect, -1, -1));
 		}
 
@@ -688,7 +736,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			Graphics g = drawParams.Graphics;
 			Rectangle rect = this.Rect;
 			bool enabled = this.tool.EnabledResolved;
-			Color color = enabled ? SystemColors.MenuText : SystemColors.GrayText;
+			AppearanceData appearance = drawParams.AppearanceData;
+			Color color = !enabled ? SystemColors.GrayText : appearance.HasPropertyBeenSet(AppearancePropFlags.ForeColor) ? appearance.ForeColor : SystemColors.MenuText;
 
 			if (this.tool.IsPressedInternal)
 			{
