@@ -195,13 +195,25 @@ namespace SupportDialogs.Tests
 				PressKey(layout, Keys.Delete);
 				Assert.Null(FindNode(layout, "Cut"));
 
+				// The buttons of the selected node: hide, then show; the new tab's "create a new group" row.
+				ToolNode copy = (ToolNode)FindNode(layout, "Copy");
+				Select(copy);
+				ClickElement(layout, FindButton(layout, copy, RibbonItemAction.Hide));
+				Assert.Equal(DefaultableBoolean.False, copy.Tool.RibbonCustomizedVisibility);
+				ClickElement(layout, FindButton(layout, copy, RibbonItemAction.Show));
+				Assert.Equal(DefaultableBoolean.True, copy.Tool.RibbonCustomizedVisibility);
+
+				UltraTreeNode createGroup = FindNode(FindNode(layout, "New Tab").Nodes, "Create a new group");
+				ClickElement(layout, FindButton(layout, createGroup, RibbonItemAction.NewGroup));
+				Assert.Equal(new string[] { "Mine", "New Group", "Create a new group" }, Texts(FindNode(layout, "New Tab").Nodes));
+
 				dialog.DialogResult = DialogResult.OK;
 			});
 
 			RibbonTab newTab = manager.Ribbon.Tabs[1];
 			Assert.Equal("New Tab", newTab.Caption);
 			Assert.False(newTab.IsStockItem);
-			Assert.Equal("Mine", newTab.Groups[0].Caption);
+			Assert.Equal(new string[] { "Mine", "New Group" }, Captions(newTab.Groups));
 			Assert.Equal(new string[] { "Illustrations", "New Group" }, Captions(manager.Ribbon.Tabs["Insert"].Groups));
 			Assert.Equal(new string[] { "Paste", "Copy" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
 		}
@@ -231,12 +243,18 @@ namespace SupportDialogs.Tests
 				ContextMenuClick(ribbon, FindNode(layout, "Copy"), "MoveUp");
 				Assert.Equal(new string[] { "Paste", "Copy", "Cut" }, Texts(FindNode(layout, "Clipboard").Nodes));
 
+				// A tool dragged within the layout moves to the group it is dropped in.
+				Drop(ribbon, FindNode(layout, "Bold"), FindNode(layout, "Paste"));
+				Assert.Equal(new string[] { "Paste", "Bold", "Copy", "Cut" }, Texts(FindNode(layout, "Clipboard").Nodes));
+				Assert.Equal(new string[] { "Italic" }, Texts(FindNode(layout, "Font").Nodes));
+
 				dialog.DialogResult = DialogResult.OK;
 			});
 
 			Assert.Equal(new string[] { "Insert", "Home", "Design" }, KeysOf(manager.Ribbon.Tabs));
 			Assert.Equal(new string[] { "Font", "Clipboard" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups));
-			Assert.Equal(new string[] { "Paste", "Copy", "Cut" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Paste", "Bold", "Copy", "Cut" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
+			Assert.Equal(new string[] { "Italic" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Font"].Tools));
 		}
 
 		[Fact]
@@ -702,7 +720,44 @@ namespace SupportDialogs.Tests
 			return keys.ToArray();
 		}
 
-		// Drops a node of the available items tree on a node of the layout tree (lower half).
+		// The action button of the node's element in the tree.
+		private static UIElement FindButton(UltraTree tree, UltraTreeNode node, RibbonItemAction action)
+		{
+			node.BringIntoView();
+			tree.Refresh();
+			tree.UIElement.VerifyChildElements(true);
+			return FindButton(tree.UIElement, node, action);
+		}
+
+		private static UIElement FindButton(UIElement element, UltraTreeNode node, RibbonItemAction action)
+		{
+			RibbonCustomizerTreeNodeButtonUIElement button = element as RibbonCustomizerTreeNodeButtonUIElement;
+
+			if (button != null && button.ButtonAction == action && button.Parent.PrimaryContext == node)
+				return button;
+
+			foreach (UIElement child in element.ChildElements)
+			{
+				UIElement found = FindButton(child, node, action);
+
+				if (found != null)
+					return found;
+			}
+
+			return null;
+		}
+
+		// A left click in the middle of the element.
+		private static void ClickElement(Control control, UIElement element)
+		{
+			Assert.NotNull(element);
+			Point point = new Point(element.Rect.X + element.Rect.Width / 2, element.Rect.Y + element.Rect.Height / 2);
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+		}
+
+		// Drops a node (of either tree) on a node of the layout tree (lower half).
 		private static void Drop(CustomizationControlBase control, UltraTreeNode dragNode, UltraTreeNode dropNode)
 		{
 			UltraTree tree = dropNode.Control;
@@ -710,8 +765,15 @@ namespace SupportDialogs.Tests
 			tree.Update();
 			Rectangle rect = dropNode.UIElement.Rect;
 			Point point = tree.PointToScreen(new Point(rect.X + rect.Width / 2, rect.Bottom - 2));
-			DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.Serializable, dragNode), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+			DataObject data = new DataObject(DataFormats.Serializable, dragNode);
+
+			// the tree accepts the node where it is dragged over, then takes the drop
+			DragEventArgs over = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+			typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { over });
+			Assert.Equal(dragNode.Control == tree ? DragDropEffects.Move : DragDropEffects.Copy, over.Effect);
+
+			DragEventArgs drop = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, over.Effect);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { drop });
 		}
 
 		#endregion // User
