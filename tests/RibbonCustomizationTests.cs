@@ -675,12 +675,18 @@ namespace SupportDialogs.Tests
 		private static void Click(Control control)
 		{
 			Assert.True(control.Enabled, control.Name + " is disabled");
-			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+			Raise(control, "OnClick", EventArgs.Empty);
 		}
 
 		private static void PressKey(Control control, Keys key)
 		{
-			typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
+			Raise(control, "OnKeyDown", new KeyEventArgs(key));
+		}
+
+		// Calls the protected event method of the control, as the window's message would.
+		private static void Raise(Control control, string method, EventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
 		}
 
 		// Opens the layout tree's context menu for the node, as the menu key does.
@@ -753,8 +759,8 @@ namespace SupportDialogs.Tests
 			Assert.NotNull(element);
 			Point point = new Point(element.Rect.X + element.Rect.Width / 2, element.Rect.Y + element.Rect.Height / 2);
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
-			typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+			Raise(control, "OnMouseDown", e);
+			Raise(control, "OnMouseUp", e);
 		}
 
 		// Drops a node (of either tree) on a node of the layout tree (lower half).
@@ -769,11 +775,11 @@ namespace SupportDialogs.Tests
 
 			// the tree accepts the node where it is dragged over, then takes the drop
 			DragEventArgs over = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
-			typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { over });
+			Raise(tree, "OnDragOver", over);
 			Assert.Equal(dragNode.Control == tree ? DragDropEffects.Move : DragDropEffects.Copy, over.Effect);
 
 			DragEventArgs drop = new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, over.Effect);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { drop });
+			Raise(tree, "OnDragDrop", drop);
 		}
 
 		#endregion // User
@@ -828,29 +834,28 @@ namespace SupportDialogs.Tests
 
 		private static string[] KeysOf(System.Collections.IEnumerable items)
 		{
-			List<string> keys = new List<string>();
+			return Names(items, false);
+		}
+
+		private static string[] Captions(System.Collections.IEnumerable items)
+		{
+			return Names(items, true);
+		}
+
+		// The keys or captions of tools, tabs or groups.
+		private static string[] Names(System.Collections.IEnumerable items, bool captions)
+		{
+			List<string> names = new List<string>();
 
 			foreach (object item in items)
 			{
 				ToolBase tool = item as ToolBase;
 				RibbonTab tab = item as RibbonTab;
-				keys.Add(tool != null ? tool.Key : tab != null ? tab.Key : ((RibbonGroup)item).Key);
+				RibbonGroup group = item as RibbonGroup;
+				names.Add(tool != null ? tool.Key : tab != null ? (captions ? tab.Caption : tab.Key) : (captions ? group.Caption : group.Key));
 			}
 
-			return keys.ToArray();
-		}
-
-		private static string[] Captions(System.Collections.IEnumerable items)
-		{
-			List<string> captions = new List<string>();
-
-			foreach (object item in items)
-			{
-				RibbonTab tab = item as RibbonTab;
-				captions.Add(tab != null ? tab.Caption : ((RibbonGroup)item).Caption);
-			}
-
-			return captions.ToArray();
+			return names.ToArray();
 		}
 
 		#endregion // Looks

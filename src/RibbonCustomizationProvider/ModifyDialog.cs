@@ -258,15 +258,15 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 		private void InitializeComponent()
 		{
 			this.tableLayoutPanel = new TableLayoutPanel();
-			this.lblCaption = new Label();
+			this.lblCaption = ModifyDialog.CreateLabel("ModifyDialog_Label_DisplayName");
 			this.txtCaption = new TextBox();
-			this.lblSmallImage = new Label();
+			this.lblSmallImage = ModifyDialog.CreateLabel("ModifyDialog_Label_Symbol");
 			this.lvSmallImages = new ListView();
-			this.lblLargeImage = new Label();
+			this.lblLargeImage = ModifyDialog.CreateLabel("ModifyDialog_Label_LargeImage");
 			this.lvLargeImages = new ListView();
-			this.lblSize = new Label();
+			this.lblSize = ModifyDialog.CreateLabel("ModifyDialog_Label_Size");
 			this.cboSize = new ComboBox();
-			this.lblMinimumSize = new Label();
+			this.lblMinimumSize = ModifyDialog.CreateLabel("ModifyDialog_Label_MinimumSize");
 			this.cboMinimumSize = new ComboBox();
 			this.chkCanCollapse = new CheckBox();
 			this.flpButtons = new FlowLayoutPanel();
@@ -293,33 +293,13 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			this.tableLayoutPanel.Controls.Add(this.cboMinimumSize, 1, 4);
 			this.tableLayoutPanel.Controls.Add(this.chkCanCollapse, 1, 5);
 			this.tableLayoutPanel.Dock = DockStyle.Fill;
-			this.tableLayoutPanel.Name = "tableLayoutPanel";
 			this.tableLayoutPanel.Padding = new Padding(8);
 			this.tableLayoutPanel.RowCount = 6;
 			this.tableLayoutPanel.TabIndex = 0;
 			//
-			// labels
-			//
-			this.lblCaption.AutoSize = true;
-			this.lblCaption.Name = "lblCaption";
-			this.lblCaption.Text = SR.GetString("ModifyDialog_Label_DisplayName");
-			this.lblSmallImage.AutoSize = true;
-			this.lblSmallImage.Name = "lblSmallImage";
-			this.lblSmallImage.Text = SR.GetString("ModifyDialog_Label_Symbol");
-			this.lblLargeImage.AutoSize = true;
-			this.lblLargeImage.Name = "lblLargeImage";
-			this.lblLargeImage.Text = SR.GetString("ModifyDialog_Label_LargeImage");
-			this.lblSize.AutoSize = true;
-			this.lblSize.Name = "lblSize";
-			this.lblSize.Text = SR.GetString("ModifyDialog_Label_Size");
-			this.lblMinimumSize.AutoSize = true;
-			this.lblMinimumSize.Name = "lblMinimumSize";
-			this.lblMinimumSize.Text = SR.GetString("ModifyDialog_Label_MinimumSize");
-			//
 			// txtCaption
 			//
 			this.txtCaption.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-			this.txtCaption.Name = "txtCaption";
 			this.txtCaption.TabIndex = 1;
 			//
 			// lvSmallImages, lvLargeImages
@@ -327,14 +307,12 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			this.lvSmallImages.Dock = DockStyle.Fill;
 			this.lvSmallImages.HideSelection = false;
 			this.lvSmallImages.MultiSelect = false;
-			this.lvSmallImages.Name = "lvSmallImages";
 			this.lvSmallImages.Size = new Size(250, 90);
 			this.lvSmallImages.TabIndex = 2;
 			this.lvSmallImages.View = View.List;
 			this.lvLargeImages.Dock = DockStyle.Fill;
 			this.lvLargeImages.HideSelection = false;
 			this.lvLargeImages.MultiSelect = false;
-			this.lvLargeImages.Name = "lvLargeImages";
 			this.lvLargeImages.Size = new Size(250, 90);
 			this.lvLargeImages.TabIndex = 3;
 			this.lvLargeImages.View = View.List;
@@ -342,16 +320,13 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			// cboSize, cboMinimumSize
 			//
 			this.cboSize.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.cboSize.Name = "cboSize";
 			this.cboSize.TabIndex = 4;
 			this.cboMinimumSize.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.cboMinimumSize.Name = "cboMinimumSize";
 			this.cboMinimumSize.TabIndex = 5;
 			//
 			// chkCanCollapse
 			//
 			this.chkCanCollapse.AutoSize = true;
-			this.chkCanCollapse.Name = "chkCanCollapse";
 			this.chkCanCollapse.TabIndex = 6;
 			this.chkCanCollapse.Text = SR.GetString("ModifyDialog_CheckBox_CanCollapse");
 			this.chkCanCollapse.ThreeState = true;
@@ -363,17 +338,14 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			this.flpButtons.Controls.Add(this.btnOK);
 			this.flpButtons.Dock = DockStyle.Bottom;
 			this.flpButtons.FlowDirection = FlowDirection.RightToLeft;
-			this.flpButtons.Name = "flpButtons";
 			this.flpButtons.Padding = new Padding(8);
 			//
 			// btnOK, btnCancel
 			//
 			this.btnOK.DialogResult = DialogResult.OK;
-			this.btnOK.Name = "btnOK";
 			this.btnOK.TabIndex = 7;
 			this.btnOK.Text = SR.GetString("Dialog_Button_OK");
 			this.btnCancel.DialogResult = DialogResult.Cancel;
-			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.TabIndex = 8;
 			this.btnCancel.Text = SR.GetString("Dialog_Button_Cancel");
 			//
@@ -398,6 +370,14 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			this.flpButtons.PerformLayout();
 			this.ResumeLayout(false);
 			this.PerformLayout();
+		}
+
+		private static Label CreateLabel(string resourceName)
+		{
+			Label label = new Label();
+			label.AutoSize = true;
+			label.Text = SR.GetString(resourceName);
+			return label;
 		}
 
 		#endregion // InitializeComponent

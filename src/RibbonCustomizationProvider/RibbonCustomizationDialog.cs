@@ -271,9 +271,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			// ribbonCustomizationControl, qatCustomizationControl
 			//
 			this.ribbonCustomizationControl.Dock = DockStyle.Fill;
-			this.ribbonCustomizationControl.Name = "ribbonCustomizationControl";
 			this.qatCustomizationControl.Dock = DockStyle.Fill;
-			this.qatCustomizationControl.Name = "qatCustomizationControl";
 			//
 			// tabControl
 			//
@@ -290,18 +288,15 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			this.flpButtons.Controls.Add(this.btnOK);
 			this.flpButtons.Dock = DockStyle.Bottom;
 			this.flpButtons.FlowDirection = FlowDirection.RightToLeft;
-			this.flpButtons.Name = "flpButtons";
 			this.flpButtons.Padding = new Padding(8);
 			this.flpButtons.TabIndex = 1;
 			//
 			// btnOK, btnCancel
 			//
 			this.btnOK.DialogResult = DialogResult.OK;
-			this.btnOK.Name = "btnOK";
 			this.btnOK.TabIndex = 0;
 			this.btnOK.Text = SR.GetString("Dialog_Button_OK");
 			this.btnCancel.DialogResult = DialogResult.Cancel;
-			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.TabIndex = 1;
 			this.btnCancel.Text = SR.GetString("Dialog_Button_Cancel");
 			//
