@@ -17,8 +17,8 @@ namespace Infragistics.Win.FormulaUtility
 	}
 
 	/// <summary>
-	/// A small formula evaluator: numbers, "text", true/false, [references], + - * / &amp;, = &lt;&gt; &lt; &gt; &lt;= &gt;=,
-	/// parentheses and the functions and, or, not, if, len, upper, lower, isblank.
+	/// A small formula evaluator: numbers, "text", true/false, [references], + - * /, = &lt;&gt; &lt; &gt; &lt;= &gt;=,
+	/// parentheses and the functions and, or, not, if.
 	/// A reference [a/b/Name] is resolved by its last part.
 	/// </summary>
 	public class FormulaEvaluator
@@ -78,14 +78,14 @@ namespace Infragistics.Win.FormulaUtility
 
 		private object ParseComparison()
 		{
-			object left = this.ParseConcatenation();
+			object left = this.ParseSum();
 			while (true)
 			{
 				string op = this.Take("<=") ? "<=" : this.Take(">=") ? ">=" : this.Take("<>") ? "<>" : this.Take("!=") ? "<>" : this.Take("=") ? "=" : this.Take("<") ? "<" : this.Take(">") ? ">" : null;
 				if (op == null)
 					return left;
 
-				object right = this.ParseConcatenation();
+				object right = this.ParseSum();
 				int comparison = CompareValues(left, right);
 				switch (op)
 				{
@@ -97,15 +97,6 @@ namespace Infragistics.Win.FormulaUtility
 					default: left = comparison > 0; break;
 				}
 			}
-		}
-
-		private object ParseConcatenation()
-		{
-			object left = this.ParseSum();
-			while (this.Take("&"))
-				left = Convert.ToString(left, CultureInfo.CurrentCulture) + Convert.ToString(this.ParseSum(), CultureInfo.CurrentCulture);
-
-			return left;
 		}
 
 		private object ParseSum()
@@ -240,10 +231,6 @@ namespace Infragistics.Win.FormulaUtility
 				case "or": return arguments.Exists(ToBoolean);
 				case "not": return arguments.Count == 1 ? (object)!ToBoolean(arguments[0]) : Fail(name);
 				case "if": return arguments.Count == 3 ? (ToBoolean(arguments[0]) ? arguments[1] : arguments[2]) : Fail(name);
-				case "len": return arguments.Count == 1 ? (object)(double)Convert.ToString(arguments[0], CultureInfo.CurrentCulture).Length : Fail(name);
-				case "upper": return arguments.Count == 1 ? (object)Convert.ToString(arguments[0], CultureInfo.CurrentCulture).ToUpper() : Fail(name);
-				case "lower": return arguments.Count == 1 ? (object)Convert.ToString(arguments[0], CultureInfo.CurrentCulture).ToLower() : Fail(name);
-				case "isblank": return arguments.Count == 1 ? (object)(arguments[0] == null || arguments[0] is DBNull || "".Equals(arguments[0])) : Fail(name);
 				default: throw new FormulaException("Unknown function " + name + ".");
 			}
 		}

@@ -3,21 +3,19 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.CalcEngine;
-using Infragistics.Win.FormulaUtility;
 using Infragistics.Win.UltraWinGrid;
 
 namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 {
 	/// <summary>
 	/// A plain formula builder: a text box with the formula, the columns it may refer to (double-click inserts one),
-	/// a line telling whether the formula can be read, and OK / Cancel. OK keeps the text as <see cref="Formula"/>.
+	/// and OK / Cancel. OK keeps the text as <see cref="Formula"/>.
 	/// </summary>
 	public class FormulaBuilderDialog : Form
 	{
 		private readonly IFormulaProvider formulaProvider;
 		private readonly TextBox formulaTextBox = new TextBox();
 		private readonly ListBox referencesListBox = new ListBox();
-		private readonly Label statusLabel = new Label();
 		private readonly Button okButton = new Button();
 		private readonly Button cancelButton = new Button();
 
@@ -36,8 +34,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 				foreach (UltraGridColumn other in column.Band.Columns)
 					this.referencesListBox.Items.Add("[" + other.Key + "]");
 			}
-
-			this.UpdateStatus();
 		}
 
 		/// <summary>The formula in the text box.</summary>
@@ -60,14 +56,10 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 			this.formulaTextBox.Location = new Point(8, 8);
 			this.formulaTextBox.Size = new Size(376, 80);
 			this.formulaTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			this.formulaTextBox.TextChanged += delegate { this.UpdateStatus(); };
 			this.referencesListBox.Location = new Point(8, 96);
-			this.referencesListBox.Size = new Size(376, 96);
+			this.referencesListBox.Size = new Size(376, 120);
 			this.referencesListBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.referencesListBox.DoubleClick += new EventHandler(this.OnReferenceDoubleClick);
-			this.statusLabel.Location = new Point(8, 200);
-			this.statusLabel.Size = new Size(376, 20);
-			this.statusLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.okButton.Text = "OK";
 			this.okButton.DialogResult = DialogResult.OK;
 			this.okButton.Location = new Point(228, 228);
@@ -79,7 +71,7 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 			this.AcceptButton = this.okButton;
 			this.CancelButton = this.cancelButton;
 			this.ClientSize = new Size(392, 260);
-			this.Controls.AddRange(new Control[] { this.formulaTextBox, this.referencesListBox, this.statusLabel, this.okButton, this.cancelButton });
+			this.Controls.AddRange(new Control[] { this.formulaTextBox, this.referencesListBox, this.okButton, this.cancelButton });
 			this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.ShowInTaskbar = false;
@@ -96,19 +88,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 			string reference = this.referencesListBox.SelectedItem.ToString();
 			this.formulaTextBox.Text = this.formulaTextBox.Text.Insert(start, reference);
 			this.formulaTextBox.SelectionStart = start + reference.Length;
-		}
-
-		private void UpdateStatus()
-		{
-			try
-			{
-				FormulaEvaluator.Evaluate(this.formulaTextBox.Text, delegate(string name) { return null; });
-				this.statusLabel.Text = "The formula can be read.";
-			}
-			catch (FormulaException exception)
-			{
-				this.statusLabel.Text = exception.Message;
-			}
 		}
 	}
 }

@@ -134,19 +134,6 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Removes a condition.
-		/// </summary>
-		public void Remove(ICondition condition)
-		{
-			int index = this.conditions.IndexOf(condition);
-			if (index < 0)
-				return;
-
-			this.conditions.RemoveAt(index);
-			this.appearances.RemoveAt(index);
-		}
-
-		/// <summary>
 		/// Removes every condition.
 		/// </summary>
 		public void Clear()
@@ -226,9 +213,6 @@ namespace Infragistics.Win
 			this.isCaseSensitive = caseSensitive;
 		}
 
-		/// <summary>
-		/// Creates a case-insensitive condition.
-		/// </summary>
 		public OperatorCondition(ConditionOperator op, object compareValue) : this(op, compareValue, false)
 		{
 		}
@@ -374,12 +358,6 @@ namespace Infragistics.Win
 				throw new ArgumentNullException("condition");
 
 			this.conditions.Add(condition);
-		}
-
-		/// <summary>Removes a condition.</summary>
-		public void Remove(ICondition condition)
-		{
-			this.conditions.Remove(condition);
 		}
 
 		/// <summary>Enumerates the conditions.</summary>

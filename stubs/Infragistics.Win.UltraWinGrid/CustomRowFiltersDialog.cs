@@ -60,12 +60,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.columnFilter; }
 		}
 
-		/// <summary>The number of condition lines.</summary>
-		public int ConditionCount
-		{
-			get { return this.operatorComboBoxes.Count; }
-		}
-
 		/// <summary>And or Or.</summary>
 		public FilterLogicalOperator LogicalOperator
 		{
@@ -106,7 +100,7 @@ namespace Infragistics.Win.UltraWinGrid
 			return Operators[Math.Max(0, this.operatorComboBoxes[index].SelectedIndex)];
 		}
 
-		/// <summary>The operand of a condition line: a special operand, a value of the column's type, the text, or null when empty.</summary>
+		/// <summary>The operand of a condition line: a special operand, a picked value, the typed text (compared as the column's type), or null.</summary>
 		public object GetOperand(int index)
 		{
 			ComboBox operandComboBox = this.operandComboBoxes[index];
@@ -119,27 +113,7 @@ namespace Infragistics.Win.UltraWinGrid
 				return item.DataValue;
 
 			string text = operandComboBox.Text;
-			if (string.IsNullOrEmpty(text))
-				return null;
-
-			FilterComparisionOperator op = this.GetOperator(index);
-			UltraGridColumn column = this.columnFilter.Column;
-			if (column == null || op == FilterComparisionOperator.In || op == FilterComparisionOperator.NotIn)
-				return text;
-
-			Type dataType = Utilities.GetUnderlyingType(column.DataType);
-			if (dataType == typeof(string) || dataType == typeof(object))
-				return text;
-
-			try
-			{
-				TypeConverter converter = TypeDescriptor.GetConverter(dataType);
-				return converter.ConvertFromString(null, CultureInfo.CurrentCulture, text);
-			}
-			catch (Exception)
-			{
-				return text;
-			}
+			return string.IsNullOrEmpty(text) ? null : text;
 		}
 
 		/// <summary>Writes the condition lines with an operand to the column filter.</summary>
@@ -147,7 +121,7 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			this.columnFilter.ClearFilterConditions();
 			this.columnFilter.LogicalOperator = this.LogicalOperator;
-			for (int i = 0; i < this.ConditionCount; i++)
+			for (int i = 0; i < this.operatorComboBoxes.Count; i++)
 			{
 				object operand = this.GetOperand(i);
 				if (operand != null)

@@ -350,24 +350,14 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.Row.IsActiveRow ? UIElementBorderStyle.Solid : UIElementBorderStyle.None; }
 		}
 
-		/// <summary>The row's appearance (the active row appearance for the active row).</summary>
+		/// <summary>The row's appearance (a highlight border for the active row).</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			UltraGridRow row = this.Row;
-			if (row.IsActiveRow)
+			if (row.IsActiveRow && (requestedProps & AppearancePropFlags.BorderColor) != 0)
 			{
-				Appearance[] appearances = new Appearance[] { row.Band.Override.ActiveRowAppearanceIfAny, row.Band.Layout.Override.ActiveRowAppearanceIfAny };
-				foreach (Appearance active in appearances)
-				{
-					if (active != null)
-						active.MergeData(ref appearance, ref requestedProps);
-				}
-
-				if ((requestedProps & AppearancePropFlags.BorderColor) != 0)
-				{
-					appearance.BorderColor = SystemColors.Highlight;
-					requestedProps &= ~AppearancePropFlags.BorderColor;
-				}
+				appearance.BorderColor = SystemColors.Highlight;
+				requestedProps &= ~AppearancePropFlags.BorderColor;
 			}
 
 			row.ResolveAppearance(ref appearance, requestedProps);
@@ -496,17 +486,9 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return Border3DSide.Right | Border3DSide.Bottom; }
 		}
 
-		/// <summary>The header appearance, on the control colour.</summary>
+		/// <summary>The control colours.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			UltraGridBand band = this.Column.Band;
-			Appearance[] appearances = new Appearance[] { band.Override.HeaderAppearanceIfAny, band.Layout.Override.HeaderAppearanceIfAny };
-			foreach (Appearance header in appearances)
-			{
-				if (header != null)
-					header.MergeData(ref appearance, ref requestedProps);
-			}
-
 			if (!appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor))
 				appearance.BackColor = SystemColors.Control;
 

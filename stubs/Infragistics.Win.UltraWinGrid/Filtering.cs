@@ -123,78 +123,46 @@ namespace Infragistics.Win.UltraWinGrid
 	#region Special values
 
 	/// <summary>The (Blanks) value of a filter condition.</summary>
-	public sealed class BlanksClass
+	public static class BlanksClass
 	{
-		private static readonly BlanksClass value = new BlanksClass();
-
-		private BlanksClass()
-		{
-		}
-
 		/// <summary>The one instance.</summary>
-		public static object Value
-		{
-			get { return value; }
-		}
-
-		/// <summary>Returns the display text.</summary>
-		public override string ToString()
-		{
-			return Resources.GetString("RowFilterDropDownBlanksItem");
-		}
+		public static readonly object Value = new SpecialValue("RowFilterDropDownBlanksItem");
 	}
 
 	/// <summary>The (NonBlanks) value of a filter condition.</summary>
-	public sealed class NonBlanksClass
+	public static class NonBlanksClass
 	{
-		private static readonly NonBlanksClass value = new NonBlanksClass();
-
-		private NonBlanksClass()
-		{
-		}
-
 		/// <summary>The one instance.</summary>
-		public static object Value
-		{
-			get { return value; }
-		}
-
-		/// <summary>Returns the display text.</summary>
-		public override string ToString()
-		{
-			return Resources.GetString("RowFilterDropDownNonBlanksItem");
-		}
+		public static readonly object Value = new SpecialValue("RowFilterDropDownNonBlanksItem");
 	}
 
 	/// <summary>The (Errors) item value of the filter list.</summary>
-	public sealed class ErrorsClass
+	public static class ErrorsClass
 	{
-		private static readonly ErrorsClass value = new ErrorsClass();
-
-		private ErrorsClass()
-		{
-		}
-
 		/// <summary>The one instance.</summary>
-		public static object Value
-		{
-			get { return value; }
-		}
+		public static readonly object Value = new SpecialValue("RowFilterDropDownErrorsItem");
 	}
 
 	/// <summary>The (NonErrors) item value of the filter list.</summary>
-	public sealed class NonErrorsClass
+	public static class NonErrorsClass
 	{
-		private static readonly NonErrorsClass value = new NonErrorsClass();
+		/// <summary>The one instance.</summary>
+		public static readonly object Value = new SpecialValue("RowFilterDropDownNonErrorsItem");
+	}
 
-		private NonErrorsClass()
+	[Serializable]
+	internal sealed class SpecialValue
+	{
+		private readonly string key;
+
+		internal SpecialValue(string key)
 		{
+			this.key = key;
 		}
 
-		/// <summary>The one instance.</summary>
-		public static object Value
+		public override string ToString()
 		{
-			get { return value; }
+			return Resources.GetString(this.key);
 		}
 	}
 
@@ -227,16 +195,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public List<object> GetValues(FilterCondition condition)
 		{
 			return new List<object>(this.values);
-		}
-
-		/// <summary>Returns the values as a comma list.</summary>
-		public override string ToString()
-		{
-			List<string> texts = new List<string>();
-			foreach (object value in this.values)
-				texts.Add(ValueComparison.ToText(value));
-
-			return ListParser.CreateDefault(',').ConstructList(texts, true);
 		}
 	}
 
@@ -370,15 +328,17 @@ namespace Infragistics.Win.UltraWinGrid
 	}
 
 	/// <summary>
-	/// A date operand meaning the dates of a period [Start, End).
+	/// A date operand meaning the dates of a period [start, end): relative to today, or within the value's own year.
 	/// </summary>
 	[Serializable]
 	internal sealed class DatePeriodFilterOperand : SpecialFilterOperand
 	{
 		private readonly Func<DateTime, DateTime[]> period;
+		private readonly bool inValueYear;
 
-		internal DatePeriodFilterOperand(string name, Func<DateTime, DateTime[]> period) : base(name, Resources.GetString("SpecialFilterOperand_" + name))
+		internal DatePeriodFilterOperand(string name, bool inValueYear, Func<DateTime, DateTime[]> period) : base(name, Resources.GetString("SpecialFilterOperand_" + name))
 		{
+			this.inValueYear = inValueYear;
 			this.period = period;
 		}
 
@@ -393,12 +353,11 @@ namespace Infragistics.Win.UltraWinGrid
 				return comparisionOperator == FilterComparisionOperator.NotEquals;
 
 			DateTime date = (DateTime)value;
-			DateTime[] range = this.period(DateTime.Today);
-			bool inside = date >= range[0] && date < range[1];
+			DateTime[] range = this.period(this.inValueYear ? new DateTime(date.Year, 1, 1) : DateTime.Today);
 			switch (comparisionOperator)
 			{
-				case FilterComparisionOperator.Equals: return inside;
-				case FilterComparisionOperator.NotEquals: return !inside;
+				case FilterComparisionOperator.Equals: return date >= range[0] && date < range[1];
+				case FilterComparisionOperator.NotEquals: return date < range[0] || date >= range[1];
 				case FilterComparisionOperator.LessThan: return date < range[0];
 				case FilterComparisionOperator.LessThanOrEqualTo: return date < range[1];
 				case FilterComparisionOperator.GreaterThan: return date >= range[1];
@@ -432,7 +391,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public static readonly SpecialFilterOperand NextYear = Months("NextYear", 12, 12);
 		public static readonly SpecialFilterOperand ThisYear = Months("ThisYear", 0, 12);
 		public static readonly SpecialFilterOperand LastYear = Months("LastYear", -12, 12);
-		public static readonly SpecialFilterOperand YearToDate = Register(new DatePeriodFilterOperand("YearToDate", t => new DateTime[] { new DateTime(t.Year, 1, 1), t.AddDays(1) }));
+		public static readonly SpecialFilterOperand YearToDate = Register(new DatePeriodFilterOperand("YearToDate", false, t => new DateTime[] { new DateTime(t.Year, 1, 1), t.AddDays(1) }));
 		public static readonly SpecialFilterOperand Quarter1 = Period("Quarter1", 1, 3);
 		public static readonly SpecialFilterOperand Quarter2 = Period("Quarter2", 4, 3);
 		public static readonly SpecialFilterOperand Quarter3 = Period("Quarter3", 7, 3);
@@ -476,12 +435,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private static SpecialFilterOperand Days(string name, int offset)
 		{
-			return Register(new DatePeriodFilterOperand(name, t => new DateTime[] { t.AddDays(offset), t.AddDays(offset + 1) }));
+			return Register(new DatePeriodFilterOperand(name, false, t => new DateTime[] { t.AddDays(offset), t.AddDays(offset + 1) }));
 		}
 
 		private static SpecialFilterOperand Weeks(string name, int offset)
 		{
-			return Register(new DatePeriodFilterOperand(name, delegate(DateTime t)
+			return Register(new DatePeriodFilterOperand(name, false, delegate(DateTime t)
 			{
 				int diff = ((int)t.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7;
 				DateTime start = t.AddDays(-diff + 7 * offset);
@@ -491,7 +450,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private static SpecialFilterOperand Months(string name, int offset, int length)
 		{
-			return Register(new DatePeriodFilterOperand(name, delegate(DateTime t)
+			return Register(new DatePeriodFilterOperand(name, false, delegate(DateTime t)
 			{
 				int firstMonth = length == 12 ? 1 : length == 3 ? ((t.Month - 1) / 3) * 3 + 1 : t.Month;
 				DateTime start = new DateTime(t.Year, firstMonth, 1).AddMonths(offset);
@@ -501,34 +460,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		private static SpecialFilterOperand Period(string name, int firstMonth, int length)
 		{
-			return Register(new PeriodOfAnyYearOperand(name, firstMonth, length));
-		}
-
-		[Serializable]
-		private sealed class PeriodOfAnyYearOperand : SpecialFilterOperand
-		{
-			private readonly int firstMonth;
-			private readonly int length;
-
-			internal PeriodOfAnyYearOperand(string name, int firstMonth, int length) : base(name, Resources.GetString("SpecialFilterOperand_" + name))
-			{
-				this.firstMonth = firstMonth;
-				this.length = length;
-			}
-
-			public override bool SupportsDataType(Type dataType)
-			{
-				return Utilities.GetUnderlyingType(dataType) == typeof(DateTime);
-			}
-
-			public override bool Match(FilterComparisionOperator comparisionOperator, object value)
-			{
-				bool inside = value is DateTime && ((DateTime)value).Month >= this.firstMonth && ((DateTime)value).Month < this.firstMonth + this.length;
-				if (comparisionOperator == FilterComparisionOperator.Equals)
-					return inside;
-
-				return comparisionOperator == FilterComparisionOperator.NotEquals && !inside;
-			}
+			return Register(new DatePeriodFilterOperand(name, true, y => new DateTime[] { y.AddMonths(firstMonth - 1), y.AddMonths(firstMonth - 1 + length) }));
 		}
 	}
 
@@ -851,7 +783,6 @@ namespace Infragistics.Win.UltraWinGrid
 	{
 		private readonly object owner;
 		private readonly Dictionary<UltraGridColumn, ColumnFilter> filters = new Dictionary<UltraGridColumn, ColumnFilter>();
-		private FilterLogicalOperator logicalOperator = FilterLogicalOperator.And;
 
 		internal ColumnFiltersCollection(object owner)
 		{
@@ -873,13 +804,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 				return filter;
 			}
-		}
-
-		/// <summary>How the filters of different columns combine (the stand-in always requires all).</summary>
-		public FilterLogicalOperator LogicalOperator
-		{
-			get { return this.logicalOperator; }
-			set { this.logicalOperator = value; }
 		}
 
 		/// <summary>Returns whether the row passes every column filter.</summary>
@@ -931,25 +855,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 		internal static FilterComparisionOperator ToFilterOperator(ConditionOperator op)
 		{
-			switch (op)
-			{
-				case ConditionOperator.Equals: return FilterComparisionOperator.Equals;
-				case ConditionOperator.NotEquals: return FilterComparisionOperator.NotEquals;
-				case ConditionOperator.GreaterThan: return FilterComparisionOperator.GreaterThan;
-				case ConditionOperator.GreaterThanOrEqualTo: return FilterComparisionOperator.GreaterThanOrEqualTo;
-				case ConditionOperator.LessThan: return FilterComparisionOperator.LessThan;
-				case ConditionOperator.LessThanOrEqualTo: return FilterComparisionOperator.LessThanOrEqualTo;
-				case ConditionOperator.Like: return FilterComparisionOperator.Like;
-				case ConditionOperator.NotLike: return FilterComparisionOperator.NotLike;
-				case ConditionOperator.Match: return FilterComparisionOperator.Match;
-				case ConditionOperator.DoesNotMatch: return FilterComparisionOperator.DoesNotMatch;
-				case ConditionOperator.StartsWith: return FilterComparisionOperator.StartsWith;
-				case ConditionOperator.DoesNotStartWith: return FilterComparisionOperator.DoesNotStartWith;
-				case ConditionOperator.EndsWith: return FilterComparisionOperator.EndsWith;
-				case ConditionOperator.DoesNotEndWith: return FilterComparisionOperator.DoesNotEndWith;
-				case ConditionOperator.Contains: return FilterComparisionOperator.Contains;
-				default: return FilterComparisionOperator.DoesNotContain;
-			}
+			return (FilterComparisionOperator)Enum.Parse(typeof(FilterComparisionOperator), op.ToString());
 		}
 
 		/// <summary>Converts the compare value to the value's type where it can; null when it cannot.</summary>

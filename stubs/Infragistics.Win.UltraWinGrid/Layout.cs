@@ -19,7 +19,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly UltraGridBase grid;
 		private readonly BandsCollection bands = new BandsCollection();
 		private readonly UltraGridOverride gridOverride = new UltraGridOverride();
-		private readonly ValueListsCollection valueLists = new ValueListsCollection();
 		private RowsCollection rows;
 		private IList boundList;
 		private int maxBandDepth = 5;
@@ -45,12 +44,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridOverride Override
 		{
 			get { return this.gridOverride; }
-		}
-
-		/// <summary>The value lists columns may use.</summary>
-		public ValueListsCollection ValueLists
-		{
-			get { return this.valueLists; }
 		}
 
 		/// <summary>How deep child bands are made for lists of lists (the stand-in's default is 5; set it before binding).</summary>
@@ -164,12 +157,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether a band with the key exists.</summary>
-		public bool Exists(string key)
-		{
-			return this.bands.Exists(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
-		}
-
 		/// <summary>Enumerates the bands.</summary>
 		public IEnumerator<UltraGridBand> GetEnumerator()
 		{
@@ -193,59 +180,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The value lists of a layout, by key.
-	/// </summary>
-	public class ValueListsCollection : IEnumerable<ValueList>
-	{
-		private readonly Dictionary<string, ValueList> lists = new Dictionary<string, ValueList>(StringComparer.OrdinalIgnoreCase);
-		private readonly List<ValueList> order = new List<ValueList>();
-
-		/// <summary>The number of value lists.</summary>
-		public int Count
-		{
-			get { return this.order.Count; }
-		}
-
-		/// <summary>The value list with a key.</summary>
-		public ValueList this[string key]
-		{
-			get { return this.lists[key]; }
-		}
-
-		/// <summary>The value list at an index.</summary>
-		public ValueList this[int index]
-		{
-			get { return this.order[index]; }
-		}
-
-		/// <summary>Adds an empty value list with a key.</summary>
-		public ValueList Add(string key)
-		{
-			ValueList list = new ValueList(key);
-			this.lists[key ?? string.Empty] = list;
-			this.order.Add(list);
-			return list;
-		}
-
-		/// <summary>Whether a value list with the key exists.</summary>
-		public bool Exists(string key)
-		{
-			return this.lists.ContainsKey(key ?? string.Empty);
-		}
-
-		/// <summary>Enumerates the value lists.</summary>
-		public IEnumerator<ValueList> GetEnumerator()
-		{
-			return this.order.GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return this.GetEnumerator();
-		}
-	}
-
 	#endregion // UltraGridLayout
 
 	#region UltraGridOverride
@@ -255,11 +189,6 @@ namespace Infragistics.Win.UltraWinGrid
 	/// </summary>
 	public class UltraGridOverride
 	{
-		private Appearance rowAppearance;
-		private Appearance cellAppearance;
-		private Appearance activeRowAppearance;
-		private Appearance headerAppearance;
-
 		/// <summary>Whether the columns can be filtered.</summary>
 		public DefaultableBoolean AllowRowFiltering { get; set; }
 
@@ -284,53 +213,6 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>Whether a rows collection shows a thin summary footer row below its rows (False by default).</summary>
 		public DefaultableBoolean SummaryFooterVisible { get; set; }
 
-		/// <summary>The appearance of rows.</summary>
-		public Appearance RowAppearance
-		{
-			get { return this.rowAppearance ?? (this.rowAppearance = new Appearance()); }
-			set { this.rowAppearance = value; }
-		}
-
-		/// <summary>The appearance of cells.</summary>
-		public Appearance CellAppearance
-		{
-			get { return this.cellAppearance ?? (this.cellAppearance = new Appearance()); }
-			set { this.cellAppearance = value; }
-		}
-
-		/// <summary>The appearance of the active row.</summary>
-		public Appearance ActiveRowAppearance
-		{
-			get { return this.activeRowAppearance ?? (this.activeRowAppearance = new Appearance()); }
-			set { this.activeRowAppearance = value; }
-		}
-
-		/// <summary>The appearance of column headers.</summary>
-		public Appearance HeaderAppearance
-		{
-			get { return this.headerAppearance ?? (this.headerAppearance = new Appearance()); }
-			set { this.headerAppearance = value; }
-		}
-
-		internal Appearance RowAppearanceIfAny
-		{
-			get { return this.rowAppearance; }
-		}
-
-		internal Appearance CellAppearanceIfAny
-		{
-			get { return this.cellAppearance; }
-		}
-
-		internal Appearance ActiveRowAppearanceIfAny
-		{
-			get { return this.activeRowAppearance; }
-		}
-
-		internal Appearance HeaderAppearanceIfAny
-		{
-			get { return this.headerAppearance; }
-		}
 	}
 
 	#endregion // UltraGridOverride
@@ -507,17 +389,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.parentBand == null ? 0 : this.parentBand.Level + 1; }
 		}
 
-		internal void MergeOverrideAppearances(ref AppearanceData appData, ref AppearancePropFlags flags, bool cells)
-		{
-			UltraGridOverride[] overrides = new UltraGridOverride[] { this.bandOverride, this.layout.Override };
-			foreach (UltraGridOverride item in overrides)
-			{
-				Appearance appearance = cells ? item.CellAppearanceIfAny : item.RowAppearanceIfAny;
-				if (appearance != null)
-					appearance.MergeData(ref appData, ref flags);
-			}
-		}
-
 		private static bool Resolve(DefaultableBoolean bandValue, DefaultableBoolean layoutValue, bool defaultValue)
 		{
 			DefaultableBoolean value = bandValue != DefaultableBoolean.Default ? bandValue : layoutValue;
@@ -577,15 +448,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public bool Exists(string key)
 		{
 			return this.Find(key) != null;
-		}
-
-		/// <summary>Adds an unbound column (its values are kept by the rows).</summary>
-		public UltraGridColumn Add(string key)
-		{
-			UltraGridColumn column = new UltraGridColumn(this.band, key, null);
-			column.Index = this.columns.Count;
-			this.columns.Add(column);
-			return column;
 		}
 
 		/// <summary>Enumerates the columns.</summary>
@@ -656,7 +518,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private Type dataType;
 		private IValueList valueList;
 		private IValueAppearance valueBasedAppearance;
-		private Appearance cellAppearance;
 		private int width = 100;
 		private bool hidden;
 		private string formula;
@@ -735,13 +596,6 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>The format of the values' text (IFormattable format string).</summary>
 		public string Format { get; set; }
 
-		/// <summary>The appearance of the column's cells.</summary>
-		public Appearance CellAppearance
-		{
-			get { return this.cellAppearance ?? (this.cellAppearance = new Appearance()); }
-			set { this.cellAppearance = value; }
-		}
-
 		/// <summary>The width in pixels.</summary>
 		public int Width
 		{
@@ -781,11 +635,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public IUltraCalcReference Reference
 		{
 			get { return this.reference ?? (this.reference = new ColumnReference(this)); }
-		}
-
-		internal bool HasCellAppearance
-		{
-			get { return this.cellAppearance != null; }
 		}
 
 		internal PropertyDescriptor PropertyDescriptor

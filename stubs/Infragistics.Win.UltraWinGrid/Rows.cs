@@ -33,13 +33,10 @@ namespace Infragistics.Win.UltraWinGrid
 		private object listObject;
 		private ChildBandsCollection childBands;
 		private CellsCollection cells;
-		private Dictionary<UltraGridColumn, object> unboundValues;
 		private bool expanded;
 		private bool hidden;
 		private int height = -1;
 		private Control hostedControl;
-		private Appearance appearance;
-
 		internal UltraGridRow(UltraGridBand band, RowsCollection parentCollection, object listObject)
 		{
 			this.band = band;
@@ -186,19 +183,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The row's own appearance.</summary>
-		public Appearance Appearance
-		{
-			get
-			{
-				if (this.appearance == null)
-					this.appearance = new Appearance();
-
-				return this.appearance;
-			}
-			set { this.appearance = value; }
-		}
-
 		/// <summary>
 		/// A control the plain stand-in shows over the row's cell area while the row is in view (its way of hosting
 		/// a per-row editor, such as the conditional formatting dialog's row control). Focusing or clicking it activates the row.
@@ -267,14 +251,10 @@ namespace Infragistics.Win.UltraWinGrid
 			return grid != null ? grid.FindRowElement(this) : null;
 		}
 
-		/// <summary>Resolves the row's appearance: its own, the override's row appearance, then the defaults (a ControlDark border).</summary>
+		/// <summary>Resolves the row's appearance: a ControlDark border on the window colours.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, AppearancePropFlags requestedProps)
 		{
 			AppearancePropFlags flags = requestedProps;
-			if (this.appearance != null)
-				this.appearance.MergeData(ref appData, ref flags);
-
-			this.band.MergeOverrideAppearances(ref appData, ref flags, false);
 			if ((flags & AppearancePropFlags.BorderColor) != 0)
 			{
 				appData.BorderColor = SystemColors.ControlDark;
@@ -288,51 +268,14 @@ namespace Infragistics.Win.UltraWinGrid
 				appData.ForeColor = SystemColors.WindowText;
 		}
 
-		/// <summary>Repaints the row.</summary>
-		public void Refresh()
-		{
-			this.DirtyGrid();
-		}
-
-		/// <summary>Refreshes the row (ReloadData re-reads its child lists).</summary>
-		public void Refresh(RefreshRow action)
-		{
-			if (action == RefreshRow.ReloadData && this.childBands != null)
-			{
-				for (int i = 0; i < this.childBands.Count; i++)
-					this.childBands[i].Rows.Refresh(RefreshRow.ReloadData, true);
-			}
-
-			this.DirtyGrid();
-		}
-
 		internal object GetCellValue(UltraGridColumn column)
 		{
-			if (this.listObject == null)
-				return null;
-
-			if (column.PropertyDescriptor == null)
-			{
-				object value;
-				return this.unboundValues != null && this.unboundValues.TryGetValue(column, out value) ? value : null;
-			}
-
-			return column.PropertyDescriptor.GetValue(this.listObject);
+			return this.listObject != null ? column.PropertyDescriptor.GetValue(this.listObject) : null;
 		}
 
 		internal void SetCellValue(UltraGridColumn column, object value)
 		{
-			if (this.listObject == null)
-				return;
-
-			if (column.PropertyDescriptor == null)
-			{
-				if (this.unboundValues == null)
-					this.unboundValues = new Dictionary<UltraGridColumn, object>();
-
-				this.unboundValues[column] = value;
-			}
-			else
+			if (this.listObject != null)
 				column.PropertyDescriptor.SetValue(this.listObject, value);
 
 			this.DirtyGrid();
@@ -811,12 +754,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.childBands[index]; }
 		}
 
-		/// <summary>The child band with a key.</summary>
-		public UltraGridChildBand this[string key]
-		{
-			get { return this.childBands.Find(c => c.Band.Key == key); }
-		}
-
 		/// <summary>Enumerates the child bands.</summary>
 		public IEnumerator<UltraGridChildBand> GetEnumerator()
 		{
@@ -899,7 +836,7 @@ namespace Infragistics.Win.UltraWinGrid
 	/// <summary>
 	/// The cells of a row, by column index, key or column.
 	/// </summary>
-	public class CellsCollection : IEnumerable<UltraGridCell>
+	public class CellsCollection
 	{
 		private readonly UltraGridRow row;
 		private readonly Dictionary<UltraGridColumn, UltraGridCell> cells = new Dictionary<UltraGridColumn, UltraGridCell>();
@@ -907,12 +844,6 @@ namespace Infragistics.Win.UltraWinGrid
 		internal CellsCollection(UltraGridRow row)
 		{
 			this.row = row;
-		}
-
-		/// <summary>The number of cells (one per column).</summary>
-		public int Count
-		{
-			get { return this.row.Band.Columns.Count; }
 		}
 
 		/// <summary>The cell of a column.</summary>
@@ -936,24 +867,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			get { return this[this.row.Band.Columns[key]]; }
 		}
-
-		/// <summary>The cell of the column at an index.</summary>
-		public UltraGridCell this[int index]
-		{
-			get { return this[this.row.Band.Columns[index]]; }
-		}
-
-		/// <summary>Enumerates the cells.</summary>
-		public IEnumerator<UltraGridCell> GetEnumerator()
-		{
-			foreach (UltraGridColumn column in this.row.Band.Columns)
-				yield return this[column];
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return this.GetEnumerator();
-		}
 	}
 
 	/// <summary>
@@ -963,7 +876,6 @@ namespace Infragistics.Win.UltraWinGrid
 	{
 		private readonly UltraGridRow row;
 		private readonly UltraGridColumn column;
-		private Appearance appearance;
 
 		internal UltraGridCell(UltraGridRow row, UltraGridColumn column)
 		{
@@ -1008,24 +920,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.row.GetCellText(this.column); }
 		}
 
-		/// <summary>The cell's own appearance.</summary>
-		public Appearance Appearance
-		{
-			get
-			{
-				if (this.appearance == null)
-					this.appearance = new Appearance();
-
-				return this.appearance;
-			}
-			set { this.appearance = value; }
-		}
-
-		internal bool HasAppearance
-		{
-			get { return this.appearance != null; }
-		}
-
 		/// <summary>Whether the cell's drop-down is shown (for a filter row cell: the filter UI provider's menu).</summary>
 		public virtual bool DroppedDown
 		{
@@ -1039,7 +933,7 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.row.Activate();
 		}
 
-		/// <summary>Resolves the cell's appearance: the column's value-based appearance when a condition matches, the cell's, the column's, the row's, then the defaults.</summary>
+		/// <summary>Resolves the cell's appearance: the column's value-based appearance when a condition matches, then the row's.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (!this.IsFilterRowCell && this.column.ValueBasedAppearance != null)
@@ -1057,13 +951,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.column.ValueBasedAppearance.ResolveAppearance(ref appData, ref flags, value, this.row);
 			}
 
-			if (this.appearance != null)
-				this.appearance.MergeData(ref appData, ref flags);
-
-			if (this.column.HasCellAppearance)
-				this.column.CellAppearance.MergeData(ref appData, ref flags);
-
-			this.row.Band.MergeOverrideAppearances(ref appData, ref flags, true);
 			this.row.ResolveAppearance(ref appData, flags);
 		}
 	}

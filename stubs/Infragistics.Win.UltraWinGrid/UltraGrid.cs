@@ -674,45 +674,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.FirstDisplayIndex -= Math.Sign(e.Delta) * 3;
 		}
 
-		/// <summary>Up and Down move the active row; Left and Right collapse and expand it.</summary>
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
-			base.OnKeyDown(e);
-			if (e.Handled)
-				return;
-
-			List<UltraGridRow> rows = this.DisplayRows.FindAll(r => !(r is UltraGridSummaryRow));
-			int index = this.activeRow != null ? rows.IndexOf(this.activeRow) : -1;
-			switch (e.KeyCode)
-			{
-				case Keys.Up:
-					if (index > 0)
-						rows[index - 1].Activate();
-					else if (index < 0 && rows.Count > 0)
-						rows[0].Activate();
-					e.Handled = true;
-					break;
-				case Keys.Down:
-					if (index + 1 < rows.Count)
-						rows[index + 1].Activate();
-					e.Handled = true;
-					break;
-				case Keys.Left:
-				case Keys.Right:
-					if (this.activeRow != null)
-						this.activeRow.Expanded = e.KeyCode == Keys.Right;
-					e.Handled = true;
-					break;
-			}
-		}
-
-		/// <summary>The arrow keys are the grid's.</summary>
-		protected override bool IsInputKey(Keys keyData)
-		{
-			Keys key = keyData & Keys.KeyCode;
-			return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || base.IsInputKey(keyData);
-		}
-
 		/// <summary>Lays the rows out again for the new size.</summary>
 		protected override void OnResize(EventArgs e)
 		{

@@ -52,7 +52,7 @@ namespace Infragistics.Win.UltraWinToolTip
 			set { this.toolTipTitle = value; }
 		}
 
-		/// <summary>Whether the tooltip shows when the mouse hovers the control (ShowToolTip shows it anyway).</summary>
+		/// <summary>Whether the tooltip is enabled (ShowToolTip shows it anyway).</summary>
 		public DefaultableBoolean Enabled
 		{
 			get { return this.enabled; }
@@ -69,7 +69,6 @@ namespace Infragistics.Win.UltraWinToolTip
 		private ToolTip toolTip;
 		private Control shownOn;
 		private int autoPopDelay = 5000;
-		private int initialDelay = 500;
 		private ToolTipDisplayStyle displayStyle;
 
 		/// <summary>Creates the manager.</summary>
@@ -77,25 +76,11 @@ namespace Infragistics.Win.UltraWinToolTip
 		{
 		}
 
-		/// <summary>Creates the manager in a container.</summary>
-		public UltraToolTipManager(IContainer container) : this()
-		{
-			if (container != null)
-				container.Add(this);
-		}
-
 		/// <summary>How long a tooltip stays, in milliseconds; 0 keeps it until hidden.</summary>
 		public int AutoPopDelay
 		{
 			get { return this.autoPopDelay; }
 			set { this.autoPopDelay = value; }
-		}
-
-		/// <summary>The hover delay, in milliseconds.</summary>
-		public int InitialDelay
-		{
-			get { return this.initialDelay; }
-			set { this.initialDelay = value; }
 		}
 
 		/// <summary>The look (the stand-in draws every style the same way).</summary>
@@ -117,7 +102,7 @@ namespace Infragistics.Win.UltraWinToolTip
 			get; private set;
 		}
 
-		/// <summary>Gives a control its tooltip (null removes it).</summary>
+		/// <summary>Gives a control its tooltip (null removes it); the stand-in shows it through ShowToolTip only.</summary>
 		public void SetUltraToolTip(Control control, UltraToolTipInfo info)
 		{
 			if (control == null)
@@ -127,21 +112,6 @@ namespace Infragistics.Win.UltraWinToolTip
 				this.infos.Remove(control);
 			else
 				this.infos[control] = info;
-
-			this.UpdateHoverToolTip(control, info);
-		}
-
-		/// <summary>Returns the tooltip of a control, making an empty one when there is none.</summary>
-		public UltraToolTipInfo GetUltraToolTip(Control control)
-		{
-			UltraToolTipInfo info;
-			if (!this.infos.TryGetValue(control, out info))
-			{
-				info = new UltraToolTipInfo();
-				this.infos[control] = info;
-			}
-
-			return info;
 		}
 
 		/// <summary>Shows the control's tooltip at a point in screen coordinates, whether it is enabled or not.</summary>
@@ -198,17 +168,6 @@ namespace Infragistics.Win.UltraWinToolTip
 				this.toolTip = new ToolTip();
 
 			return this.toolTip;
-		}
-
-		private void UpdateHoverToolTip(Control control, UltraToolTipInfo info)
-		{
-			bool hover = info != null && info.Enabled != DefaultableBoolean.False && !string.IsNullOrEmpty(info.ToolTipText);
-			if (hover || this.toolTip != null)
-			{
-				ToolTip tip = this.EnsureToolTip();
-				tip.InitialDelay = this.initialDelay;
-				tip.SetToolTip(control, hover ? info.ToolTipText : null);
-			}
 		}
 	}
 }
