@@ -550,6 +550,46 @@ namespace SupportDialogs.Tests
 			Assert.Equal(CheckState.Indeterminate, this.Node(UltraGridFilterUIProvider.FilterAllText).CheckedState);
 		}
 
+		[Fact]
+		public void Keyboard_OnlyTabLeavesTheTree_UpFromTheButtonsSkipsDisabledTools()
+		{
+			this.Open("Name");
+			UltraTree tree = this.provider.Tree;
+			ToolBase treeTool = this.MenuTool("FilterTree");
+			treeTool.IsActiveTool = true;
+			tree.ActiveNode = this.Node("Ben");
+			MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+			MethodInfo onPreviewKeyDown = typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+
+			foreach (Keys key in new[] { Keys.Escape, Keys.Return, Keys.M })
+			{
+				PreviewKeyDownEventArgs preview = new PreviewKeyDownEventArgs(key);
+				onPreviewKeyDown.Invoke(tree, new object[] { preview });
+				Assert.False(preview.IsInputKey);
+				onKeyDown.Invoke(tree, new object[] { new KeyEventArgs(key) });
+				Assert.True(treeTool.IsActiveTool);
+			}
+
+			onKeyDown.Invoke(tree, new object[] { new KeyEventArgs(Keys.Tab) });
+			Assert.True(this.MenuTool(UltraGridFilterUIProvider.OK_CANCEL_KEY).IsActiveTool);
+			this.provider.Close(false);
+
+			// Up from the buttons when every tool above is disabled stays on the buttons.
+			this.provider.BeforeMenuPopulate += delegate(object sender, BeforeMenuPopulateEventArgs e)
+			{
+				e.MenuItems.Add(new FilterButtonTool("Off", "Off") { Enabled = false });
+				e.MenuItems.Add(new FilterTreeTool { Enabled = false });
+				e.Handled = true;
+			};
+			this.Open("Name");
+			ToolBase buttons = this.MenuTool(UltraGridFilterUIProvider.OK_CANCEL_KEY);
+			Assert.True(buttons.IsActiveTool);
+			Form menuWindow = Application.OpenForms.Cast<Form>().Last(f => f.GetType().Name == "PopupMenuWindow");
+			menuWindow.GetType().GetMethod("ProcessNavigationKey").Invoke(menuWindow, new object[] { Keys.Up });
+			Assert.True(buttons.IsActiveTool);
+			Assert.Equal(ActionButtonType.Cancel, this.provider.ActiveButton);
+		}
+
 		#endregion // Rules
 	}
 }

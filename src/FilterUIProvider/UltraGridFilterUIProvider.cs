@@ -3658,7 +3658,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
                                 int index = this.Index - 1;
                                 newTool = this.ParentCollection[index];
 
-                                while (!newTool.EnabledResolved && index >= 0)
+                                while (!newTool.EnabledResolved && index > 0)
                                     newTool = this.ParentCollection[--index];
                             }
                             else if (Keys.Down == keyCode)
@@ -3919,7 +3919,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				// navigation is pre-processed by the main popup's 
 				// ProcessDialogKey method.
 				//
-				if ((e.KeyCode & Keys.Tab) != 0)
+				if (Keys.Tab == e.KeyCode)
 				{
 					e.IsInputKey = true;
 				}
@@ -3937,7 +3937,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				if (null != this.ActiveNode && this.ActiveNode.Parent == null)
 				{
 					// for a shift-tab we'll move up
-					if (((Keys.Tab & e.KeyCode) == Keys.Tab && e.Shift) || 
+					if ((Keys.Tab == e.KeyCode && e.Shift) || 
 						(Keys.Up == e.KeyCode && 0 == this.ActiveNode.Index))
 					{
 						// check if we have a container tool for the tree
@@ -3986,7 +3986,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 							}
 						}
 					}
-					else if (((Keys.Tab & e.KeyCode) == Keys.Tab  && !e.Shift) ||
+					else if ((Keys.Tab == e.KeyCode && !e.Shift) ||
 						(Keys.Down == e.KeyCode && this.ActiveNode.Index == this.Nodes.Count - 1))
 					{
 						if (null != this.ControlContainer)
