@@ -151,13 +151,20 @@ namespace SupportDialogs.Tests
 				Click(Get<Control>(qat, "btnAdd"));
 				Assert.Equal(new string[] { "Save", "Undo", "Print" }, Texts(LayoutTree(qat).Nodes));
 
+				// A group goes on the toolbar as a popup group.
+				Choose(qat, AvailableItemsType.MainTabs);
+				Select(FindNode(Get<UltraTree>(qat, "treeAvailableItemView"), "Font"));
+				Click(Get<Control>(qat, "btnAdd"));
+				Assert.IsType<PopupRibbonGroupTool>(((ToolNode)LayoutTree(qat).Nodes[3]).Tool);
+
 				dialog.DialogResult = DialogResult.OK;
 			});
 
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(new string[] { "Paste", "Print", "Cut", "Copy" }, KeysOf(manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools));
 			Assert.Equal(new string[] { "Picture", "Table", "Italic" }, KeysOf(manager.Ribbon.Tabs["Insert"].Groups["Illustrations"].Tools));
-			Assert.Equal(new string[] { "Save", "Undo", "Print" }, KeysOf(manager.Ribbon.QuickAccessToolbar.Tools));
+			Assert.Equal("Print", manager.Ribbon.QuickAccessToolbar.Tools[2].Key);
+			Assert.Equal("Font", ((PopupRibbonGroupTool)manager.Ribbon.QuickAccessToolbar.Tools[3]).Group.Key);
 		}
 
 		[Fact]
