@@ -76,6 +76,14 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		}
 
 		/// <summary>
+		/// Returns the text of a condition operator in the preview sentence, e.g. "is greater than".
+		/// </summary>
+		internal static string GetOperatorPreviewText( ConditionOperator conditionOperator )
+		{
+			return ConditionHelperMethods.GetDisplayText( "ConditionalFormatting_PreviewOperator_", conditionOperator.ToString() ).ToLower( CultureInfo.CurrentCulture );
+		}
+
+		/// <summary>
 		/// Returns the display text of a kind of condition, e.g. "Formula".
 		/// </summary>
 		internal static string GetConditionTypeDisplayText( ConditionType conditionType )

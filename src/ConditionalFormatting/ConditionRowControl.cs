@@ -398,7 +398,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private bool IsEditorShown( Control control )
 		{
 			ConditionType type = this.superCondition.ConditionType;
-			if ( control == this.operatorComboBox || control == this.valueTextBox || control == this.caseSensitiveCheckBox )
+			if ( control == this.valueTextBox )
+				return type == ConditionType.Operator && this.superCondition.ConditionOperator != ConditionOperator.IsNullOrEmpty;
+			if ( control == this.operatorComboBox || control == this.caseSensitiveCheckBox )
 				return type == ConditionType.Operator;
 			if ( control == this.formulaTextBox || control == this.formulaBuilderButton )
 				return type == ConditionType.Formula;
@@ -451,6 +453,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			this.UpdateCondition();
 			this.manager.UpdateConditionPreview();
+
+			if ( sender == this.operatorComboBox )
+				this.UpdateEditorsVisibility();
 		}
 
 		private void OnFormulaBuilderButtonClick( object sender, EventArgs e )

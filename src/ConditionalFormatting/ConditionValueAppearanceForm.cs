@@ -175,11 +175,11 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			//
 			// bottomPanel
 			//
+			this.bottomPanel.Size = new Size( 744, 40 );
 			this.bottomPanel.Controls.Add( this.messageLabel );
 			this.bottomPanel.Controls.Add( this.okButton );
 			this.bottomPanel.Controls.Add( this.cancelButton );
 			this.bottomPanel.Dock = DockStyle.Bottom;
-			this.bottomPanel.Height = 40;
 			this.bottomPanel.Name = "bottomPanel";
 			//
 			// ConditionValueAppearanceForm
@@ -352,8 +352,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 					string value = ConditionHelperMethods.FormatCompareValue( superCondition.CompareValue );
 					ConditionValueAppearanceForm.AppendText( sb, SR.GetString( superCondition.IsCaseSensitive ? "ConditionalFormatting_Preview_OperatorCaseSensitive" : "ConditionalFormatting_Preview_Operator",
-						ConditionHelperMethods.GetOperatorDisplayText( superCondition.ConditionOperator ).ToLower( System.Globalization.CultureInfo.CurrentCulture ),
-						value.Length > 0 ? value : SR.GetString( "ConditionalFormatting_Preview_Empty" ) ) + invalid );
+						ConditionHelperMethods.GetOperatorPreviewText( superCondition.ConditionOperator ),
+						superCondition.ConditionOperator == ConditionOperator.IsNullOrEmpty ? string.Empty
+						: value.Length > 0 ? value : SR.GetString( "ConditionalFormatting_Preview_Empty" ) ).Replace( "  ", " " ) + invalid );
 					break;
 				case ConditionType.Formula:
 					ConditionValueAppearanceForm.AppendText( sb, showConditionDetail && !string.IsNullOrEmpty( superCondition.Formula )
