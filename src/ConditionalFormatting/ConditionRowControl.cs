@@ -366,7 +366,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				condition.CombineOperator = (LogicalOperator)value;
 
 			if ( this.isInvalid && condition.IsValid )
+			{
 				this.SetInvalid( false );
+				this.form.OnRowControlValid();
+			}
 		}
 
 		private void UpdateColors()
@@ -461,6 +464,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private void OnFormulaBuilderButtonClick( object sender, EventArgs e )
 		{
 			this.form.ActivateRowControl( this );
+			this.manager.ToolTipManager.HideToolTip();
 			this.manager.ShowFormulaBuilderDialog( this );
 		}
 

@@ -518,6 +518,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 		private void OnActiveRowChanged()
 		{
+			this.conditionManager.ToolTipManager.HideToolTip();
+
 			foreach ( ConditionRowControl rowControl in this.rowControls.Values )
 				rowControl.Invalidate();
 
@@ -555,6 +557,20 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			rowControl.UpdateFromCondition();
 			this.OnConditionsChanged( rowControl.SuperCondition );
+		}
+
+		/// <summary>
+		/// Called by a row control that was marked as not valid and became valid: the message goes when no row is marked.
+		/// </summary>
+		internal void OnRowControlValid()
+		{
+			foreach ( ConditionRowControl rowControl in this.rowControls.Values )
+			{
+				if ( rowControl.IsInvalid )
+					return;
+			}
+
+			this.messageLabel.Text = string.Empty;
 		}
 
 		private void UpdateButtons()
