@@ -494,6 +494,23 @@ namespace SupportDialogs.Tests
 		}
 
 		[Fact]
+		public void Drag_GroupOntoItsOwnRow_IsNotDroppedIntoItself()
+		{
+			ConditionValueAppearanceForm form = this.Open(this.Column("Name"));
+			BindingList<SuperCondition> root = form.ConditionManager.RootConditionList;
+			Click(form.MainConditionGroupControl.AddConditionGroupButton);
+			root[0].CompareValue = "G";
+			root[0].ChildConditions[0].CompareValue = "x";
+
+			ConditionRowControl group = form.GetRowControl(root[0]);
+			Cursor.Position = group.PointToScreen(new Point(group.Width / 2, group.Height - 4));
+			Raise(group.DragHandle, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+			Raise(group.DragHandle, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 20, 0));
+
+			Assert.Equal("G[x]", Names(root));
+		}
+
+		[Fact]
 		public void RecentStyles_MostRecentFirst_ReusedStyleMovesToTop()
 		{
 			ConditionValueAppearanceForm form = this.Open(this.Column("Name"));

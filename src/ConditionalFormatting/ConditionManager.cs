@@ -1032,6 +1032,14 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 					}
 				}
 
+				// A row cannot be dropped into itself or into one of its own descendants.
+				for ( UltraGridRow target = this.lastDropInfo.AddAsFirstChild ? this.lastDropInfo.ParentCollection[this.lastDropInfo.Position] : this.lastDropInfo.ParentCollection != null ? this.lastDropInfo.ParentCollection.ParentRow : null; target != null; target = target.ParentRow )
+					if ( target == activeRow )
+					{
+						this.lastDropInfo = null;
+						return false;
+					}
+
 				this.lastDropInfo.DropIndicatorLocation = grid.PointToScreen( this.lastDropInfo.DropIndicatorLocation );
 
 				return true;
