@@ -77,19 +77,6 @@ namespace Infragistics.Win.UltraWinGrid
 		FilterRow
 	}
 
-	/// <summary>
-	/// How the operand of a filter row cell is edited.
-	/// </summary>
-	public enum FilterOperandStyle
-	{
-		Default,
-		None,
-		Edit,
-		DropDownList,
-		Combo,
-		FilterUIProvider
-	}
-
 	#endregion // Enums
 
 	#region IFilterUIProvider

@@ -198,9 +198,6 @@ namespace Infragistics.Win.UltraWinGrid
 		/// <summary>The component that shows the filter user interface.</summary>
 		public IFilterUIProvider FilterUIProvider { get; set; }
 
-		/// <summary>How filter row cells edit their operand.</summary>
-		public FilterOperandStyle FilterOperandStyle { get; set; }
-
 		/// <summary>Whether filters apply to the whole band (the default) or to each rows collection.</summary>
 		public RowFilterMode RowFilterMode { get; set; }
 
@@ -586,9 +583,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.Dirty();
 			}
 		}
-
-		/// <summary>How the filter row cell of the column edits its operand.</summary>
-		public FilterOperandStyle FilterOperandStyle { get; set; }
 
 		/// <summary>Whether the column can be filtered (Default: the override's setting).</summary>
 		public DefaultableBoolean AllowRowFiltering { get; set; }

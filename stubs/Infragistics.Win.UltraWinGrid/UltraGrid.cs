@@ -108,14 +108,6 @@ namespace Infragistics.Win.UltraWinGrid
 			set { this.SetDataBinding(value, this.dataMember); }
 		}
 
-		/// <summary>The list of the data source to bind (e.g. a table of a data set).</summary>
-		[DefaultValue("")]
-		public string DataMember
-		{
-			get { return this.dataMember; }
-			set { this.SetDataBinding(this.dataSource, value); }
-		}
-
 		/// <summary>The active row, or null.</summary>
 		[Browsable(false)]
 		public UltraGridRow ActiveRow
@@ -749,23 +741,6 @@ namespace Infragistics.Win.UltraWinGrid
 				}
 
 				return new VisibleRowsCollection(rows);
-			}
-		}
-
-		/// <summary>The first row in view.</summary>
-		public UltraGridRow FirstRow
-		{
-			get
-			{
-				List<UltraGridRow> rows = this.grid.DisplayRows;
-				int index = this.grid.FirstDisplayIndex;
-				return index < rows.Count ? rows[index] : null;
-			}
-			set
-			{
-				int index = this.grid.DisplayRows.IndexOf(value);
-				if (index >= 0)
-					this.grid.FirstDisplayIndex = index;
 			}
 		}
 
