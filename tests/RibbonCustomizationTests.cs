@@ -621,13 +621,18 @@ namespace SupportDialogs.Tests
 
 		#region User
 
-		// Runs the action on the next form of the type that opens (a modal dialog opened by what the test does next).
+		// Runs the action on the next form of the type that opens (a modal dialog opened by what the test does next);
+		// gives up after ten seconds.
 		private static void WhenShown<T>(Action<T> action) where T : Form
 		{
 			Timer timer = new Timer();
+			int ticks = 0;
 			timer.Interval = 50;
 			timer.Tick += (sender, e) =>
 			{
+				if (++ticks > 200)
+					timer.Dispose();
+
 				foreach (Form form in Application.OpenForms)
 				{
 					T found = form as T;
