@@ -838,6 +838,21 @@ namespace Infragistics.Win.UltraWinTree
 
 		#endregion // Elements
 
+		public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+		{
+			DataObject dataObject = data as DataObject;
+
+			if (dataObject == null)
+			{
+				dataObject = new DataObject(data);
+
+				if (data is System.Runtime.Serialization.ISerializable)
+					dataObject.SetData(DataFormats.Serializable, data);
+			}
+
+			return base.DoDragDrop(dataObject, allowedEffects);
+		}
+
 		#region Control overrides
 
 		/// <summary>Starts the selection drag once the mouse moved far enough with the button down.</summary>
