@@ -349,6 +349,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                             Appearance appearance = this.Formatter.Deserialize(dataFile) as Appearance;
                             this.AppearancesManager.SetAppearance(ConvertEnumToIndex(rs), appearance);
                         }
+                        catch (System.Runtime.Serialization.SerializationException)
+                        {
+                            // a file that cannot be read (another format) leaves the slot empty
+                        }
                         finally
                         {
                             if (dataFile != null)
