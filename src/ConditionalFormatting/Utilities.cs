@@ -23,7 +23,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		/// </summary>
 		internal static bool CanAssert
 		{
-			get { return AppDomain.CurrentDomain.IsFullyTrusted && Type.GetType( "Mono.Runtime" ) == null; }
+			get { return AppDomain.CurrentDomain.IsFullyTrusted; }
 		}
 
 		#endregion // CanAssert
