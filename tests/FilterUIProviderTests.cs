@@ -538,6 +538,17 @@ namespace SupportDialogs.Tests
 			Assert.All(this.provider.Tree.Nodes.Cast<UltraTreeNode>(), node => Assert.Equal(CheckState.Unchecked, node.CheckedState));
 			this.ClickButton(ActionButtonType.Cancel);
 
+			// '>= 35 or <= 15' is not a range between two values: Custom Filter is marked, not Between.
+			this.Filter("Amount").ClearFilterConditions();
+			this.Filter("Amount").LogicalOperator = FilterLogicalOperator.Or;
+			this.Filter("Amount").FilterConditions.Add(FilterComparisionOperator.GreaterThanOrEqualTo, (object)35);
+			this.Filter("Amount").FilterConditions.Add(FilterComparisionOperator.LessThanOrEqualTo, (object)15);
+			this.Open("Amount");
+			numberFilters = (PopupMenuTool)this.MenuTool("Number Filters");
+			Assert.False(((StateButtonTool)numberFilters.Tools["Between"]).Checked);
+			Assert.True(((StateButtonTool)numberFilters.Tools["Custom Filter"]).Checked);
+			this.ClickButton(ActionButtonType.Cancel);
+
 			this.Filter("Date").FilterConditions.Add(FilterComparisionOperator.Equals, SpecialFilterOperands.ThisYear);
 			this.Open("Date");
 			Assert.True(((StateButtonTool)((PopupMenuTool)this.MenuTool("Date Filters")).Tools[SpecialFilterOperands.ThisYear.Name]).Checked);

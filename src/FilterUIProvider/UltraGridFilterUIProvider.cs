@@ -1780,7 +1780,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 					}
 				}
 				
-				if ( columnFilter.FilterConditions.Count == 2 )
+				if ( columnFilter.FilterConditions.Count == 2 && FilterLogicalOperator.And == columnFilter.LogicalOperator )
 				{
 					FilterCondition fc1 = columnFilter.FilterConditions[0];
 					FilterCondition fc2 = columnFilter.FilterConditions[1];
