@@ -33,6 +33,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private ConditionGroupControl mainConditionGroupControl;
 		private UltraGrid grid;
 		private GroupBox previewGroupBox;
+		private Panel previewPanel;
 		private UltraFormattedLinkLabel conditionPreviewFormattedLinkLabel;
 		private Panel bottomPanel;
 		private Label messageLabel;
@@ -95,6 +96,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.mainConditionGroupControl = new ConditionGroupControl();
 			this.grid = new UltraGrid();
 			this.previewGroupBox = new GroupBox();
+			this.previewPanel = new Panel();
 			this.conditionPreviewFormattedLinkLabel = new UltraFormattedLinkLabel();
 			this.bottomPanel = new Panel();
 			this.messageLabel = new Label();
@@ -136,12 +138,20 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			//
 			// conditionPreviewFormattedLinkLabel
 			//
-			this.conditionPreviewFormattedLinkLabel.Dock = DockStyle.Fill;
+			this.conditionPreviewFormattedLinkLabel.Dock = DockStyle.Top;
 			this.conditionPreviewFormattedLinkLabel.Name = "conditionPreviewFormattedLinkLabel";
+			this.conditionPreviewFormattedLinkLabel.TextChanged += new EventHandler( this.OnPreviewTextChanged );
+			//
+			// previewPanel
+			//
+			this.previewPanel.AutoScroll = true;
+			this.previewPanel.Controls.Add( this.conditionPreviewFormattedLinkLabel );
+			this.previewPanel.Dock = DockStyle.Fill;
+			this.previewPanel.Name = "previewPanel";
 			//
 			// previewGroupBox
 			//
-			this.previewGroupBox.Controls.Add( this.conditionPreviewFormattedLinkLabel );
+			this.previewGroupBox.Controls.Add( this.previewPanel );
 			this.previewGroupBox.Dock = DockStyle.Bottom;
 			this.previewGroupBox.Height = 130;
 			this.previewGroupBox.Name = "previewGroupBox";
@@ -774,6 +784,13 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			if ( !this.Modal )
 				this.Close();
+		}
+
+		// The preview label is as high as its lines; the panel around it scrolls.
+		private void OnPreviewTextChanged( object sender, EventArgs e )
+		{
+			string[] lines = this.conditionPreviewFormattedLinkLabel.Text.Split( '\n' );
+			this.conditionPreviewFormattedLinkLabel.Height = lines.Length * this.conditionPreviewFormattedLinkLabel.Font.Height + 4;
 		}
 
 		private void OnRemoveClick( object sender, EventArgs e )
