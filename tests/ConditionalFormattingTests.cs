@@ -52,6 +52,10 @@ namespace SupportDialogs.Tests
 				form.Dispose();
 
 			this.host.Dispose();
+
+			// The drag tests move the pointer; park it where no later test's window opens.
+			Rectangle screen = Screen.PrimaryScreen.Bounds;
+			Cursor.Position = new Point(screen.Right - 1, screen.Bottom - 1);
 		}
 
 		#region Helpers
