@@ -18,9 +18,6 @@ namespace Infragistics.Win.Misc
 		/// <summary>Raised after the popup opened.</summary>
 		public event EventHandler Opened;
 
-		/// <summary>Raised after the popup closed.</summary>
-		public event EventHandler Closed;
-
 		/// <summary>The control shown in the popup.</summary>
 		[DefaultValue(null)]
 		public Control PopupControl
@@ -96,9 +93,6 @@ namespace Infragistics.Win.Misc
 
 			closing.Close();
 			closing.Dispose();
-
-			if (this.Closed != null)
-				this.Closed(this, EventArgs.Empty);
 		}
 
 		/// <summary>Closes the popup.</summary>

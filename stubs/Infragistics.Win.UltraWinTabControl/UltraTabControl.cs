@@ -12,14 +12,10 @@ namespace Infragistics.Win.UltraWinTabControl
 	public class SelectedTabChangedEventArgs : EventArgs
 	{
 		/// <summary>Creates the arguments.</summary>
-		public SelectedTabChangedEventArgs(UltraTab previousSelectedTab, UltraTab tab)
+		public SelectedTabChangedEventArgs(UltraTab tab)
 		{
-			this.PreviousSelectedTab = previousSelectedTab;
 			this.Tab = tab;
 		}
-
-		/// <summary>The tab selected before.</summary>
-		public UltraTab PreviousSelectedTab { get; private set; }
 
 		/// <summary>The tab selected now.</summary>
 		public UltraTab Tab { get; private set; }
@@ -167,14 +163,13 @@ namespace Infragistics.Win.UltraWinTabControl
 				if (this.selectedTab == value)
 					return;
 
-				UltraTab previous = this.selectedTab;
 				this.selectedTab = value;
 				this.PerformLayout();
 				this.DirtyAllElements();
 
 				SelectedTabChangedEventHandler handler = this.SelectedTabChanged;
 				if (handler != null)
-					handler(this, new SelectedTabChangedEventArgs(previous, value));
+					handler(this, new SelectedTabChangedEventArgs(value));
 			}
 		}
 
