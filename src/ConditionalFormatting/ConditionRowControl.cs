@@ -32,6 +32,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private bool isDragging;
 		private bool isInvalid;
 		private bool initializing;
+		private bool? hideShowImageExpanded;
 		private Point mouseDownLocation = Point.Empty;
 
 		private PictureBox dragHandle;
@@ -282,8 +283,12 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				int count = this.superCondition.ChildCount;
 				this.hideShowCheckEditor.Checked = !this.superCondition.Expanded;
 				this.hideShowCheckEditor.Text = this.manager.SetHideShowCheckEditorText( this.superCondition.Expanded, count );
-				this.hideShowCheckEditor.Appearance.Image = this.manager.StyleAppearancesManager.GetImage(
-					this.superCondition.Expanded ? ColorizedImage.HideConditions : ColorizedImage.ShowConditions, this.hideShowCheckEditor );
+				if ( this.hideShowImageExpanded != this.superCondition.Expanded )
+				{
+					this.hideShowCheckEditor.Appearance.Image = this.manager.StyleAppearancesManager.GetImage(
+						this.superCondition.Expanded ? ColorizedImage.HideConditions : ColorizedImage.ShowConditions, this.hideShowCheckEditor );
+					this.hideShowImageExpanded = this.superCondition.Expanded;
+				}
 				this.styleButton.InitializeSelectedStyle( this.superCondition.Appearance );
 			}
 			finally
