@@ -549,6 +549,18 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		{
 			this.UpdateColors();
 			base.OnPaint( e );
+
+			// The editors' texts under the editors: hidden by them on screen, they are what a drawing of the row alone
+			// into a bitmap (the drag image) shows.
+			foreach ( Control control in this.Controls )
+			{
+				if ( !control.Visible || control.Text.Length == 0 )
+					continue;
+
+				ControlPaint.DrawBorder( e.Graphics, control.Bounds, SystemColors.ControlDark, ButtonBorderStyle.Solid );
+				TextRenderer.DrawText( e.Graphics, control.Text, this.Font, control.Bounds, this.ForeColor,
+					TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis );
+			}
 		}
 
 		#endregion // Overrides
