@@ -32,6 +32,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private bool isDragging;
 		private bool isInvalid;
 		private bool initializing;
+		private bool? hideShowImageExpanded;
 		private Point mouseDownLocation = Point.Empty;
 
 		private PictureBox dragHandle;
@@ -282,8 +283,12 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				int count = this.superCondition.ChildCount;
 				this.hideShowCheckEditor.Checked = !this.superCondition.Expanded;
 				this.hideShowCheckEditor.Text = this.manager.SetHideShowCheckEditorText( this.superCondition.Expanded, count );
-				this.hideShowCheckEditor.Appearance.Image = this.manager.StyleAppearancesManager.GetImage(
-					this.superCondition.Expanded ? ColorizedImage.HideConditions : ColorizedImage.ShowConditions, this.hideShowCheckEditor );
+				if ( this.hideShowImageExpanded != this.superCondition.Expanded )
+				{
+					this.hideShowCheckEditor.Appearance.Image = this.manager.StyleAppearancesManager.GetImage(
+						this.superCondition.Expanded ? ColorizedImage.HideConditions : ColorizedImage.ShowConditions, this.hideShowCheckEditor );
+					this.hideShowImageExpanded = this.superCondition.Expanded;
+				}
 				this.styleButton.InitializeSelectedStyle( this.superCondition.Appearance );
 			}
 			finally
@@ -544,6 +549,18 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		{
 			this.UpdateColors();
 			base.OnPaint( e );
+
+			// The editors' texts under the editors: hidden by them on screen, they are what a drawing of the row alone
+			// into a bitmap (the drag image) shows.
+			foreach ( Control control in this.Controls )
+			{
+				if ( !control.Visible || control.Text.Length == 0 )
+					continue;
+
+				ControlPaint.DrawBorder( e.Graphics, control.Bounds, SystemColors.ControlDark, ButtonBorderStyle.Solid );
+				TextRenderer.DrawText( e.Graphics, control.Text, this.Font, control.Bounds, this.ForeColor,
+					TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis );
+			}
 		}
 
 		#endregion // Overrides
