@@ -163,9 +163,11 @@ namespace SupportDialogs.Tests
 			group.Add(new ComplementCondition(new TrueCondition()));
 			existing.Add(group, new Appearance { BackColor = Color.Yellow });
 			existing.Add(new ComplementCondition(new FormulaCondition(column, "[Amount] > 5")), null);
+			existing.ApplyAllMatchingConditions = true;
 			column.ValueBasedAppearance = existing;
 
 			ConditionValueAppearanceForm form = this.Open(column);
+			Assert.True(form.MainConditionGroupControl.ApplyAllMatchingConditionsCheckBox.Checked);
 
 			Assert.Equal(3, form.Grid.Rows.Count);
 			Assert.Equal(2, form.Grid.Rows[1].ChildBands[0].Rows.Count);
@@ -215,9 +217,11 @@ namespace SupportDialogs.Tests
 			ClickSwatch(OpenStyleDropDown(second), 0, true);
 			Assert.Equal(BackColor(styles.GetDefaultAppearance(DefaultStyle.Style05)), BackColor(second.SuperCondition.Appearance));
 
+			form.MainConditionGroupControl.ApplyAllMatchingConditionsCheckBox.Checked = true;
 			Click(form.OkButton);
 
 			ConditionValueAppearance result = (ConditionValueAppearance)column.ValueBasedAppearance;
+			Assert.True(result.ApplyAllMatchingConditions);
 			List<ICondition> conditions = Conditions(result);
 			Assert.Equal(2, conditions.Count);
 			OperatorCondition negated = (OperatorCondition)((ComplementCondition)conditions[0]).Condition;
