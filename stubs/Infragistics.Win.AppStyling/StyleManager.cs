@@ -6,16 +6,10 @@ using System.Xml;
 
 namespace Infragistics.Win.AppStyling
 {
-	/// <summary>
-	/// Keeps the style libraries that have been loaded, by name.
-	/// </summary>
 	public static class StyleManager
 	{
 		private static readonly Dictionary<string, XmlDocument> libraries = new Dictionary<string, XmlDocument>();
 
-		/// <summary>
-		/// Loads a style library (an XML document whose root is styleLibrary) from the stream under the given name.
-		/// </summary>
 		public static void Load(Stream stream, bool validate, string styleLibraryName)
 		{
 			if (stream == null)
@@ -30,9 +24,6 @@ namespace Infragistics.Win.AppStyling
 			StyleManager.libraries[styleLibraryName] = document;
 		}
 
-		/// <summary>
-		/// Whether a style library has been loaded under the given name.
-		/// </summary>
 		public static bool IsLibraryLoaded(string styleLibraryName)
 		{
 			return StyleManager.libraries.ContainsKey(styleLibraryName);

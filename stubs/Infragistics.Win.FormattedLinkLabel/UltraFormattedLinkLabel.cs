@@ -7,21 +7,15 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.FormattedLinkLabel
 {
-	/// <summary>
-	/// A label showing formatted text (a small XML-like markup). The stand-in draws the plain text:
-	/// &lt;br/&gt; and &lt;p&gt; break lines, other tags are left out and entities are decoded.
-	/// </summary>
 	public class UltraFormattedLinkLabel : Control
 	{
 		private object value;
 
-		/// <summary>Creates the label.</summary>
 		public UltraFormattedLinkLabel()
 		{
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
 		}
 
-		/// <summary>The formatted text.</summary>
 		public object Value
 		{
 			get { return this.value; }
@@ -33,7 +27,6 @@ namespace Infragistics.Win.FormattedLinkLabel
 			}
 		}
 
-		/// <summary>Returns the text of a formatted text without its markup.</summary>
 		public static string ToPlainText(string formattedText)
 		{
 			if (string.IsNullOrEmpty(formattedText))
@@ -44,7 +37,6 @@ namespace Infragistics.Win.FormattedLinkLabel
 			return WebUtility.HtmlDecode(text).Replace('\u00a0', ' ');
 		}
 
-		/// <summary>Draws the text.</summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

@@ -5,22 +5,13 @@ using System.Globalization;
 
 namespace Infragistics.Win.FormulaUtility
 {
-	/// <summary>
-	/// A formula that cannot be read or evaluated.
-	/// </summary>
 	public class FormulaException : Exception
 	{
-		/// <summary>Creates the exception.</summary>
 		public FormulaException(string message) : base(message)
 		{
 		}
 	}
 
-	/// <summary>
-	/// A small formula evaluator: numbers, "text", true/false, [references], + - * /, = &lt;&gt; &lt; &gt; &lt;= &gt;=,
-	/// parentheses and the functions and, or, not, if.
-	/// A reference [a/b/Name] is resolved by its last part.
-	/// </summary>
 	public class FormulaEvaluator
 	{
 		private readonly string text;
@@ -33,7 +24,6 @@ namespace Infragistics.Win.FormulaUtility
 			this.resolve = resolve;
 		}
 
-		/// <summary>Evaluates a formula; references are resolved by the given function.</summary>
 		public static object Evaluate(string formula, Func<string, object> resolve)
 		{
 			FormulaEvaluator evaluator = new FormulaEvaluator(formula, resolve);
@@ -45,7 +35,6 @@ namespace Infragistics.Win.FormulaUtility
 			return result;
 		}
 
-		/// <summary>True for true, a non-zero number or the text "true".</summary>
 		public static bool ToBoolean(object value)
 		{
 			if (value is bool)

@@ -6,16 +6,12 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>How a drop-down button shows its drop-down part.</summary>
 	public enum SplitButtonDisplayStyle
 	{
-		/// <summary>A button part (raising Click) and an arrow part (opening the drop-down).</summary>
 		Default = 0,
-		/// <summary>The whole button opens the drop-down.</summary>
 		DropDownButtonOnly
 	}
 
-	/// <summary>The base of the buttons: appearance with an image from the image list, button style, auto size.</summary>
 	public abstract class UltraButtonBase : UltraControlBase
 	{
 		#region Members
@@ -27,7 +23,6 @@ namespace Infragistics.Win.Misc
 
 		#endregion // Members
 
-		/// <summary>Creates the button.</summary>
 		protected UltraButtonBase()
 		{
 			this.SetStyle(ControlStyles.Selectable | ControlStyles.StandardClick, true);
@@ -37,7 +32,6 @@ namespace Infragistics.Win.Misc
 
 		#region Properties
 
-		/// <summary>The appearance (colours, font, image and alignments).</summary>
 		public Appearance Appearance
 		{
 			get
@@ -57,24 +51,20 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>How the button is drawn.</summary>
 		public UIElementButtonStyle ButtonStyle
 		{
 			get { return this.buttonStyle; }
 			set { this.buttonStyle = value; this.OnLookChanged(); }
 		}
 
-		/// <summary>The image list that string or index images of the appearance come from.</summary>
 		public ImageList ImageList
 		{
 			get { return this.imageList; }
 			set { this.imageList = value; this.OnLookChanged(); }
 		}
 
-		/// <summary>Whether the button's border shows when the mouse is not over it.</summary>
 		public bool ShowOutline { get; set; } = true;
 
-		/// <summary>Whether the button sizes itself to its text and image.</summary>
 		[Browsable(true)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		public override bool AutoSize
@@ -83,14 +73,12 @@ namespace Infragistics.Win.Misc
 			set { base.AutoSize = value; this.OnLookChanged(); }
 		}
 
-		/// <summary>The text of the button.</summary>
 		public override string Text
 		{
 			get { return base.Text; }
 			set { base.Text = value; this.OnLookChanged(); }
 		}
 
-		/// <summary>The main element of the button.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ButtonControlUIElement UIElement
@@ -98,13 +86,11 @@ namespace Infragistics.Win.Misc
 			get { return this.uiElement ?? (this.uiElement = new ButtonControlUIElement(this)); }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
 		}
 
-		/// <summary>The width of the drop-down arrow part (0 for a plain button).</summary>
 		internal virtual int DropDownArrowWidth
 		{
 			get { return 0; }
@@ -114,7 +100,6 @@ namespace Infragistics.Win.Misc
 
 		#region Methods
 
-		/// <summary>Resolves the button's appearance: its Appearance, then the control's fore colour and a centred text.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (this.appearance != null)
@@ -132,7 +117,6 @@ namespace Infragistics.Win.Misc
 			flags &= ~(AppearancePropFlags.ForeColor | AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign);
 		}
 
-		/// <summary>The image of the appearance (from the image list when given by key or index), or null.</summary>
 		internal Image ResolveImage()
 		{
 			AppearanceData data = new AppearanceData();
@@ -144,7 +128,6 @@ namespace Infragistics.Win.Misc
 			return data.GetImage(this.imageList);
 		}
 
-		/// <summary>The size that shows the text and image.</summary>
 		public override Size GetPreferredSize(Size proposedSize)
 		{
 			Size text = TextRenderer.MeasureText(string.IsNullOrEmpty(this.Text) ? " " : this.Text, this.Font);
@@ -155,7 +138,6 @@ namespace Infragistics.Win.Misc
 			return new Size(Math.Max(width, this.MinimumSize.Width), Math.Max(height, this.MinimumSize.Height));
 		}
 
-		/// <summary>Repaints and (with AutoSize) resizes after a change of the look.</summary>
 		protected void OnLookChanged()
 		{
 			this.DirtyAllElements();
@@ -169,7 +151,6 @@ namespace Infragistics.Win.Misc
 			this.OnLookChanged();
 		}
 
-		/// <summary>Space clicks the button.</summary>
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
 			base.OnKeyUp(e);
@@ -181,24 +162,19 @@ namespace Infragistics.Win.Misc
 		#endregion // Methods
 	}
 
-	/// <summary>A push button.</summary>
 	public class UltraButton : UltraButtonBase
 	{
 	}
 
-	/// <summary>A button that opens a popup (a popup menu tool, a popup control container) below itself.</summary>
 	public class UltraDropDownButton : UltraButtonBase
 	{
 		private const int ArrowWidth = 14;
 
-		/// <summary>The popup shown by the button.</summary>
 		[DefaultValue(null)]
 		public IPopupItem PopupItem { get; set; }
 
-		/// <summary>Whether the arrow is a separate part.</summary>
 		public SplitButtonDisplayStyle Style { get; set; }
 
-		/// <summary>Whether the popup is showing.</summary>
 		[Browsable(false)]
 		public bool IsDroppedDown
 		{
@@ -210,7 +186,6 @@ namespace Infragistics.Win.Misc
 			get { return ArrowWidth; }
 		}
 
-		/// <summary>Opens the popup below the button.</summary>
 		public void DropDown()
 		{
 			if (this.PopupItem != null && !this.PopupItem.IsDisplayed)
@@ -219,7 +194,6 @@ namespace Infragistics.Win.Misc
 			this.Invalidate();
 		}
 
-		/// <summary>Closes the popup.</summary>
 		public void CloseUp()
 		{
 			if (this.IsDroppedDown)
@@ -228,7 +202,6 @@ namespace Infragistics.Win.Misc
 			this.Invalidate();
 		}
 
-		/// <summary>A press on the arrow part (or anywhere with DropDownButtonOnly) opens the popup.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
@@ -242,7 +215,6 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>A click on the button part raises Click.</summary>
 		protected override void OnClick(EventArgs e)
 		{
 			Point point = this.PointToClient(Control.MousePosition);
@@ -252,18 +224,15 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The main element of a button control: the button part over the client area.</summary>
 	public class ButtonControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraButtonBase button;
 
-		/// <summary>Creates the main element of the button.</summary>
 		public ButtonControlUIElement(UltraButtonBase button) : base(button, button)
 		{
 			this.button = button;
 		}
 
-		/// <summary>The button element over the client area.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -273,7 +242,6 @@ namespace Infragistics.Win.Misc
 			this.ChildElements.Add(part);
 		}
 
-		/// <summary>The parent's colour shows around the button.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (this.button.Parent != null)
@@ -281,37 +249,31 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The button part of a button control: image and text, with the arrow of a drop-down button.</summary>
 	public class ButtonPartUIElement : ImageAndTextButtonExUIElement
 	{
 		private readonly UltraButtonBase button;
 
-		/// <summary>Creates the button part.</summary>
 		public ButtonPartUIElement(UIElement parent, UltraButtonBase button) : base(parent)
 		{
 			this.button = button;
 			this.ImageAndTextElement.ImagePadding = new Size(2, 2);
 		}
 
-		/// <summary>The control's button style (Default: 3D).</summary>
 		public override UIElementButtonStyle ButtonStyle
 		{
 			get { return this.button.ButtonStyle == UIElementButtonStyle.Default ? UIElementButtonStyle.Button3D : this.button.ButtonStyle; }
 		}
 
-		/// <summary>A focus rectangle while the control has the focus.</summary>
 		protected override bool DrawsFocusRect
 		{
 			get { return true; }
 		}
 
-		/// <summary>The control's appearance.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.button.ResolveAppearance(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>With an outline, the border always shows.</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			if (this.button.ShowOutline && this.BorderStyle == UIElementBorderStyle.Solid)
@@ -320,7 +282,6 @@ namespace Infragistics.Win.Misc
 				base.DrawBorders(ref drawParams);
 		}
 
-		/// <summary>The arrow of a drop-down button.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			int arrowWidth = this.button.DropDownArrowWidth;
@@ -334,7 +295,6 @@ namespace Infragistics.Win.Misc
 			drawParams.Graphics.FillPolygon(drawParams.DrawCache.GetSolidBrush(this.Enabled ? SystemColors.ControlText : SystemColors.GrayText), arrow);
 		}
 
-		/// <summary>Image and text, left of the arrow of a drop-down button.</summary>
 		protected override void PositionChildElements()
 		{
 			base.PositionChildElements();

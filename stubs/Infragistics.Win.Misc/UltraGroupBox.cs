@@ -6,18 +6,13 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>How a group box draws its header and border.</summary>
 	public enum GroupBoxBorderStyle
 	{
-		/// <summary>A rectangle below the caption.</summary>
 		Default = 0,
-		/// <summary>No border.</summary>
 		None,
-		/// <summary>A filled header band with the caption, and a solid border.</summary>
 		HeaderSolid
 	}
 
-	/// <summary>A container with a caption header.</summary>
 	public class UltraGroupBox : UltraControlBase, ISupportInitialize
 	{
 		private Appearance appearance;
@@ -25,42 +20,36 @@ namespace Infragistics.Win.Misc
 		private GroupBoxBorderStyle borderStyle = GroupBoxBorderStyle.Default;
 		private UltraGroupBoxUIElement uiElement;
 
-		/// <summary>Creates the group box.</summary>
 		public UltraGroupBox()
 		{
 			this.SetStyle(ControlStyles.ContainerControl, true);
 			this.Size = new Size(200, 100);
 		}
 
-		/// <summary>The appearance of the box.</summary>
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = new Appearance()); }
 			set { this.appearance = value; this.DirtyAllElements(); }
 		}
 
-		/// <summary>The appearance of the header.</summary>
 		public Appearance HeaderAppearance
 		{
 			get { return this.headerAppearance ?? (this.headerAppearance = new Appearance()); }
 			set { this.headerAppearance = value; this.DirtyAllElements(); }
 		}
 
-		/// <summary>How the header and border are drawn.</summary>
 		public GroupBoxBorderStyle BorderStyle
 		{
 			get { return this.borderStyle; }
 			set { this.borderStyle = value; this.DirtyAllElements(); this.PerformLayout(); }
 		}
 
-		/// <summary>The caption.</summary>
 		public override string Text
 		{
 			get { return base.Text; }
 			set { base.Text = value; this.DirtyAllElements(); }
 		}
 
-		/// <summary>The main element.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraGroupBoxUIElement UIElement
@@ -68,13 +57,11 @@ namespace Infragistics.Win.Misc
 			get { return this.uiElement ?? (this.uiElement = new UltraGroupBoxUIElement(this)); }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
 		}
 
-		/// <summary>The area below the header, where child controls go.</summary>
 		public override Rectangle DisplayRectangle
 		{
 			get
@@ -85,7 +72,6 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>The height of the header band.</summary>
 		internal int HeaderHeight
 		{
 			get
@@ -117,18 +103,15 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The main element of a group box: the header and the border below it.</summary>
 	public class UltraGroupBoxUIElement : ControlUIElementBase
 	{
 		private readonly UltraGroupBox groupBox;
 
-		/// <summary>Creates the main element.</summary>
 		public UltraGroupBoxUIElement(UltraGroupBox groupBox) : base(groupBox, groupBox)
 		{
 			this.groupBox = groupBox;
 		}
 
-		/// <summary>The header band at the top.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -142,14 +125,12 @@ namespace Infragistics.Win.Misc
 			this.ChildElements.Add(header);
 		}
 
-		/// <summary>The box's appearance, then the parent's colour.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.groupBox.Appearance.MergeData(ref appearance, ref requestedProps);
 			base.InitAppearance(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>A solid border below the header.</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			if (this.groupBox.BorderStyle == GroupBoxBorderStyle.None)
@@ -162,19 +143,16 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The header of a group box: its caption on a light band.</summary>
 	public class GroupBoxHeaderUIElement : UIElement
 	{
 		private readonly UltraGroupBox groupBox;
 
-		/// <summary>Creates the header.</summary>
 		public GroupBoxHeaderUIElement(UIElement parent, UltraGroupBox groupBox) : base(parent)
 		{
 			this.groupBox = groupBox;
 			this.BorderStyle = UIElementBorderStyle.Solid;
 		}
 
-		/// <summary>The width the caption takes.</summary>
 		public int TextWidth
 		{
 			get
@@ -184,7 +162,6 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>The header appearance on a light band, then the box's.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.groupBox.HeaderAppearance.MergeData(ref appearance, ref requestedProps);
@@ -198,7 +175,6 @@ namespace Infragistics.Win.Misc
 			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
 		}
 
-		/// <summary>Draws the caption.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.RectInsideBorders;
@@ -209,13 +185,8 @@ namespace Infragistics.Win.Misc
 
 namespace Infragistics.Win.Misc.GroupBox
 {
-	/// <summary>
-	/// The draw filter dialogs put on their group boxes: the header is drawn as a caption followed by a
-	/// separator line, without a band or border.
-	/// </summary>
 	public class InternalDialogGroupboxHeaderUIElementDrawfilter : IUIElementDrawFilter
 	{
-		/// <summary>Takes over the background and borders of group box headers and the box border.</summary>
 		public DrawPhase GetPhasesToFilter(ref UIElementDrawParams drawParams)
 		{
 			if (drawParams.Element is GroupBoxHeaderUIElement)
@@ -224,7 +195,6 @@ namespace Infragistics.Win.Misc.GroupBox
 			return drawParams.Element is UltraGroupBoxUIElement ? DrawPhase.BeforeDrawBorders : DrawPhase.None;
 		}
 
-		/// <summary>Skips the band and borders; draws a line after the caption.</summary>
 		public bool DrawElement(DrawPhase drawPhase, ref UIElementDrawParams drawParams)
 		{
 			GroupBoxHeaderUIElement header = drawParams.Element as GroupBoxHeaderUIElement;

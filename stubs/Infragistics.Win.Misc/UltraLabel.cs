@@ -6,14 +6,12 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>A label showing an image and text with an appearance.</summary>
 	public class UltraLabel : UltraControlBase
 	{
 		private Appearance appearance;
 		private Size imageSize = Size.Empty;
 		private LabelControlUIElement uiElement;
 
-		/// <summary>Creates the label.</summary>
 		public UltraLabel()
 		{
 			this.SetStyle(ControlStyles.Selectable, false);
@@ -21,7 +19,6 @@ namespace Infragistics.Win.Misc
 			this.Size = new Size(100, 23);
 		}
 
-		/// <summary>The appearance (colours, font, image, alignments).</summary>
 		public Appearance Appearance
 		{
 			get
@@ -41,14 +38,12 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>The size the image is drawn at (empty: its own size).</summary>
 		public Size ImageSize
 		{
 			get { return this.imageSize; }
 			set { this.imageSize = value; this.OnAppearanceChanged(null); }
 		}
 
-		/// <summary>Whether the label sizes itself to its text and image.</summary>
 		[Browsable(true)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		public override bool AutoSize
@@ -57,14 +52,12 @@ namespace Infragistics.Win.Misc
 			set { base.AutoSize = value; this.OnAppearanceChanged(null); }
 		}
 
-		/// <summary>The text.</summary>
 		public override string Text
 		{
 			get { return base.Text; }
 			set { base.Text = value; this.OnAppearanceChanged(null); }
 		}
 
-		/// <summary>The main element.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public LabelControlUIElement UIElement
@@ -72,13 +65,11 @@ namespace Infragistics.Win.Misc
 			get { return this.uiElement ?? (this.uiElement = new LabelControlUIElement(this)); }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
 		}
 
-		/// <summary>The label's appearance over the parent's back colour and the control's fore colour.</summary>
 		internal AppearanceData ResolveAppearance(AppearancePropFlags flags)
 		{
 			AppearanceData data = new AppearanceData();
@@ -95,13 +86,11 @@ namespace Infragistics.Win.Misc
 			return data;
 		}
 
-		/// <summary>The image of the appearance, or null.</summary>
 		internal Image ResolveImage()
 		{
 			return this.ResolveAppearance(AppearancePropFlags.Image).GetImage(null);
 		}
 
-		/// <summary>The size the image is drawn at.</summary>
 		internal Size ImageDrawSize
 		{
 			get
@@ -111,7 +100,6 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>The size that shows the image and the text on one line.</summary>
 		public override Size GetPreferredSize(Size proposedSize)
 		{
 			Size text = Size.Empty;
@@ -141,24 +129,20 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The main element of a label: it draws the image at the left and the text.</summary>
 	public class LabelControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraLabel label;
 
-		/// <summary>Creates the main element.</summary>
 		public LabelControlUIElement(UltraLabel label) : base(label, label)
 		{
 			this.label = label;
 		}
 
-		/// <summary>The label's appearance.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			appearance = this.label.ResolveAppearance(requestedProps);
 		}
 
-		/// <summary>Draws the image and the text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.RectInsideBorders;

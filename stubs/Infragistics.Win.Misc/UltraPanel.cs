@@ -6,13 +6,11 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>A panel whose child controls go into its ClientArea, which can scroll.</summary>
 	public class UltraPanel : UltraControlBase
 	{
 		private readonly UltraPanelClientArea clientArea;
 		private Appearance appearance;
 
-		/// <summary>Creates the panel.</summary>
 		public UltraPanel()
 		{
 			this.SetStyle(ControlStyles.ContainerControl, true);
@@ -22,14 +20,12 @@ namespace Infragistics.Win.Misc
 			this.Size = new Size(200, 100);
 		}
 
-		/// <summary>The area the child controls are added to.</summary>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public UltraPanelClientArea ClientArea
 		{
 			get { return this.clientArea; }
 		}
 
-		/// <summary>The appearance (back colour) of the panel.</summary>
 		public Appearance Appearance
 		{
 			get { return this.appearance ?? (this.appearance = new Appearance()); }
@@ -40,21 +36,18 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>Whether the client area shows scroll bars when its content is larger.</summary>
 		public bool AutoScroll
 		{
 			get { return this.clientArea.AutoScroll; }
 			set { this.clientArea.AutoScroll = value; }
 		}
 
-		/// <summary>The smallest size of the scrolled content.</summary>
 		public Size AutoScrollMinSize
 		{
 			get { return this.clientArea.AutoScrollMinSize; }
 			set { this.clientArea.AutoScrollMinSize = value; }
 		}
 
-		/// <summary>The back colour also goes to the client area.</summary>
 		protected override void OnBackColorChanged(EventArgs e)
 		{
 			base.OnBackColorChanged(e);
@@ -80,7 +73,6 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	/// <summary>The scrollable area of an <see cref="UltraPanel"/> that holds its child controls.</summary>
 	[ToolboxItem(false)]
 	public class UltraPanelClientArea : Panel
 	{
@@ -91,7 +83,6 @@ namespace Infragistics.Win.Misc
 			this.panel = panel;
 		}
 
-		/// <summary>The panel the area belongs to.</summary>
 		public UltraPanel Panel
 		{
 			get { return this.panel; }

@@ -6,19 +6,13 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-	/// <summary>
-	/// Shows a control as a popup (a borderless window) until the user clicks elsewhere, presses Esc
-	/// or the code calls Close.
-	/// </summary>
 	public class UltraPopupControlContainer : Component, IPopupItem
 	{
 		private Control popupControl;
 		private Form form;
 
-		/// <summary>Raised after the popup opened.</summary>
 		public event EventHandler Opened;
 
-		/// <summary>The control shown in the popup.</summary>
 		[DefaultValue(null)]
 		public Control PopupControl
 		{
@@ -30,17 +24,14 @@ namespace Infragistics.Win.Misc
 			}
 		}
 
-		/// <summary>The size of the popup (empty: the control's size).</summary>
 		public Size PreferredDropDownSize { get; set; }
 
-		/// <summary>Whether the popup is showing.</summary>
 		[Browsable(false)]
 		public bool IsDisplayed
 		{
 			get { return this.form != null && this.form.Visible; }
 		}
 
-		/// <summary>Shows the popup below the exclusion rectangle (screen coordinates), left-aligned.</summary>
 		public void Open(Control owner, Rectangle exclusionRect)
 		{
 			if (this.popupControl == null || this.IsDisplayed)
@@ -79,7 +70,6 @@ namespace Infragistics.Win.Misc
 				this.Opened(this, EventArgs.Empty);
 		}
 
-		/// <summary>Closes the popup (the control stays alive).</summary>
 		public void Close()
 		{
 			Form closing = this.form;
@@ -95,7 +85,6 @@ namespace Infragistics.Win.Misc
 			closing.Dispose();
 		}
 
-		/// <summary>Closes the popup.</summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)

@@ -7,25 +7,18 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraMessageBox
 {
-	/// <summary>What a message box shows: text (plain or formatted), caption, buttons and icon.</summary>
 	public class UltraMessageBoxInfo : IDisposable
 	{
-		/// <summary>The plain text of the message.</summary>
 		public string Text { get; set; }
 
-		/// <summary>The message as formatted text (simple markup such as &lt;br/&gt; and &lt;b&gt;); used when set.</summary>
 		public string TextFormatted { get; set; }
 
-		/// <summary>The caption of the box.</summary>
 		public string Caption { get; set; }
 
-		/// <summary>The buttons of the box.</summary>
 		public MessageBoxButtons Buttons { get; set; }
 
-		/// <summary>The icon of the box.</summary>
 		public MessageBoxIcon Icon { get; set; }
 
-		/// <summary>The text shown: the formatted text with its markup turned into plain text, or the text.</summary>
 		public string DisplayText
 		{
 			get
@@ -39,35 +32,27 @@ namespace Infragistics.Win.UltraMessageBox
 			}
 		}
 
-		/// <summary>Releases the info (nothing to release here).</summary>
 		public void Dispose()
 		{
 		}
 	}
 
-	/// <summary>Shows modal message boxes for a containing control.</summary>
 	public class UltraMessageBoxManager : Component
 	{
-		/// <summary>Creates a manager and adds it to the container.</summary>
 		public UltraMessageBoxManager(IContainer container)
 		{
 			if (container != null)
 				container.Add(this);
 		}
 
-		/// <summary>The control whose form owns the message boxes.</summary>
 		public Control ContainingControl { get; set; }
 
-		/// <summary>The creation filter (kept; the box is a plain form).</summary>
 		public IUIElementCreationFilter CreationFilter { get; set; }
 
-		/// <summary>The cursor filter (kept; the box is a plain form).</summary>
 		public IUIElementCursorFilter CursorFilter { get; set; }
 
-		/// <summary>The draw filter (kept; the box is a plain form).</summary>
 		public IUIElementDrawFilter DrawFilter { get; set; }
 
-		/// <summary>Shows the message box modally and returns the button the user chose.</summary>
 		public DialogResult ShowMessageBox(UltraMessageBoxInfo info)
 		{
 			if (info == null)
@@ -81,15 +66,10 @@ namespace Infragistics.Win.UltraMessageBox
 		}
 	}
 
-	/// <summary>
-	/// The plain modal form of a message box. Its buttons are named after their DialogResult
-	/// ("buttonYes", "buttonNo", ...), and its text label is "labelText".
-	/// </summary>
 	public class MessageBoxForm : Form
 	{
 		public UltraMessageBoxInfo Info { get; private set; }
 
-		/// <summary>Builds the form for the info.</summary>
 		public MessageBoxForm(UltraMessageBoxInfo info)
 		{
 			this.Info = info;

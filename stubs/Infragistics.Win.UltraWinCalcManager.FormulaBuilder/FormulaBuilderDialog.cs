@@ -7,10 +7,6 @@ using Infragistics.Win.UltraWinGrid;
 
 namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 {
-	/// <summary>
-	/// A plain formula builder: a text box with the formula, the columns it may refer to (double-click inserts one),
-	/// and OK / Cancel. OK keeps the text as <see cref="Formula"/>.
-	/// </summary>
 	public class FormulaBuilderDialog : Form
 	{
 		private readonly IFormulaProvider formulaProvider;
@@ -19,9 +15,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 		private readonly Button okButton = new Button();
 		private readonly Button cancelButton = new Button();
 
-		/// <summary>
-		/// Creates the dialog on a formula provider; references are offered from the column of compileReference.
-		/// </summary>
 		public FormulaBuilderDialog(IFormulaProvider formulaProvider, bool showHelpLinks, IUltraCalcReference compileReference)
 		{
 			this.formulaProvider = formulaProvider;
@@ -36,14 +29,12 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 			}
 		}
 
-		/// <summary>The formula in the text box.</summary>
 		public string Formula
 		{
 			get { return this.formulaTextBox.Text; }
 			set { this.formulaTextBox.Text = value ?? string.Empty; }
 		}
 
-		/// <summary>The provider whose formula is edited.</summary>
 		public IFormulaProvider FormulaProvider
 		{
 			get { return this.formulaProvider; }

@@ -7,7 +7,6 @@ using Infragistics.Win.Misc;
 
 namespace Infragistics.Win.UltraWinEditors
 {
-	/// <summary>A drop-down list of value list items. Setting SelectedIndex (or the user picking an item) raises SelectionChanged.</summary>
 	public class UltraComboEditor : UltraControlBase, ISupportInitialize
 	{
 		#region Members
@@ -20,7 +19,6 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#endregion // Members
 
-		/// <summary>Creates the combo editor.</summary>
 		public UltraComboEditor()
 		{
 			this.SetStyle(ControlStyles.Selectable, true);
@@ -29,18 +27,15 @@ namespace Infragistics.Win.UltraWinEditors
 			this.valueList.ValueListItems.Changed += this.OnItemsChanged;
 		}
 
-		/// <summary>Raised after the selected item changed.</summary>
 		public event EventHandler SelectionChanged;
 
 		#region Properties
 
-		/// <summary>The items of the list.</summary>
 		public ValueListItemsCollection Items
 		{
 			get { return this.valueList.ValueListItems; }
 		}
 
-		/// <summary>The index of the selected item, or -1.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int SelectedIndex
@@ -55,7 +50,6 @@ namespace Infragistics.Win.UltraWinEditors
 			}
 		}
 
-		/// <summary>The selected item, or null.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ValueListItem SelectedItem
@@ -77,27 +71,22 @@ namespace Infragistics.Win.UltraWinEditors
 			}
 		}
 
-		/// <summary>The display text of the selected item.</summary>
 		public override string Text
 		{
 			get { return this.selectedItem != null ? this.selectedItem.DisplayText : string.Empty; }
 			set { }
 		}
 
-		/// <summary>Whether the user can type (the list only, here).</summary>
 		public DropDownStyle DropDownStyle { get; set; }
 
-		/// <summary>The look of the editor (plain here).</summary>
 		public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
-		/// <summary>Whether the list is open.</summary>
 		[Browsable(false)]
 		public bool IsDroppedDown
 		{
 			get { return this.popup != null && this.popup.IsDisplayed; }
 		}
 
-		/// <summary>The main element.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ComboEditorUIElement UIElement
@@ -105,7 +94,6 @@ namespace Infragistics.Win.UltraWinEditors
 			get { return this.uiElement ?? (this.uiElement = new ComboEditorUIElement(this)); }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
@@ -115,7 +103,6 @@ namespace Infragistics.Win.UltraWinEditors
 
 		#region Methods
 
-		/// <summary>Opens the list below the editor.</summary>
 		public void DropDown()
 		{
 			if (this.IsDroppedDown || this.Items.Count == 0 || !this.Enabled)
@@ -142,14 +129,12 @@ namespace Infragistics.Win.UltraWinEditors
 			this.popup.Open(this, this.RectangleToScreen(this.ClientRectangle));
 		}
 
-		/// <summary>Closes the list.</summary>
 		public void CloseUp()
 		{
 			if (this.IsDroppedDown)
 				this.popup.Close();
 		}
 
-		/// <summary>A click opens or closes the list.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
@@ -165,14 +150,12 @@ namespace Infragistics.Win.UltraWinEditors
 				this.DropDown();
 		}
 
-		/// <summary>Up / Down move the selection.</summary>
 		protected override bool IsInputKey(Keys keyData)
 		{
 			Keys key = keyData & Keys.KeyCode;
 			return key == Keys.Up || key == Keys.Down || base.IsInputKey(keyData);
 		}
 
-		/// <summary>Up / Down move the selection.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
@@ -215,7 +198,6 @@ namespace Infragistics.Win.UltraWinEditors
 				this.SelectedIndex = index;
 		}
 
-		/// <summary>Disposes the list.</summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.popup != null)
@@ -231,25 +213,21 @@ namespace Infragistics.Win.UltraWinEditors
 		#endregion // Methods
 	}
 
-	/// <summary>The main element of a combo editor: the text of the selected item and the drop-down button.</summary>
 	public class ComboEditorUIElement : ControlUIElementBase
 	{
 		private readonly UltraComboEditor combo;
 
-		/// <summary>Creates the main element.</summary>
 		public ComboEditorUIElement(UltraComboEditor combo) : base(combo, combo)
 		{
 			this.combo = combo;
 			this.BorderStyle = UIElementBorderStyle.Solid;
 		}
 
-		/// <summary>A focus rectangle while focused.</summary>
 		protected override bool DrawsFocusRect
 		{
 			get { return true; }
 		}
 
-		/// <summary>The text left of the button.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -262,7 +240,6 @@ namespace Infragistics.Win.UltraWinEditors
 			this.ChildElements.Add(text);
 		}
 
-		/// <summary>Draws the drop-down button.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			Rectangle inside = this.RectInsideBorders;
@@ -270,7 +247,6 @@ namespace Infragistics.Win.UltraWinEditors
 				ControlPaint.DrawComboButton(drawParams.Graphics, new Rectangle(inside.Right - 17, inside.Top, 17, inside.Height), this.Enabled ? ButtonState.Normal : ButtonState.Inactive);
 		}
 
-		/// <summary>Focus rectangle around the text.</summary>
 		protected override void DrawFocus(ref UIElementDrawParams drawParams)
 		{
 			Rectangle inside = this.RectInsideBorders;

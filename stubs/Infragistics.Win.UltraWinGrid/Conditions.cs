@@ -10,9 +10,6 @@ namespace Infragistics.Win
 {
 	#region Enums
 
-	/// <summary>
-	/// The comparison an <see cref="OperatorCondition"/> makes.
-	/// </summary>
 	public enum ConditionOperator
 	{
 		Equals,
@@ -34,9 +31,6 @@ namespace Infragistics.Win
 		IsNullOrEmpty
 	}
 
-	/// <summary>
-	/// How the conditions of a <see cref="ConditionGroup"/> are combined.
-	/// </summary>
 	public enum LogicalOperator
 	{
 		And,
@@ -47,25 +41,13 @@ namespace Infragistics.Win
 
 	#region Interfaces
 
-	/// <summary>
-	/// A condition on a value (and the row it comes from).
-	/// </summary>
 	public interface ICondition : ICloneable
 	{
-		/// <summary>
-		/// Returns whether the value meets the condition. The context is the grid row, or null.
-		/// </summary>
 		bool Matches(object value, object context);
 	}
 
-	/// <summary>
-	/// An appearance that depends on the value of a cell.
-	/// </summary>
 	public interface IValueAppearance
 	{
-		/// <summary>
-		/// Merges into appData the appearance that applies to the value; context is the grid row, or null.
-		/// </summary>
 		void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags, object value, object context);
 	}
 
@@ -73,9 +55,6 @@ namespace Infragistics.Win
 
 	#region ConditionValueAppearance
 
-	/// <summary>
-	/// An ordered list of conditions, each with the appearance it gives to the values that meet it.
-	/// </summary>
 	[Serializable]
 	public class ConditionValueAppearance : IValueAppearance, ICloneable
 	{
@@ -83,35 +62,22 @@ namespace Infragistics.Win
 		private readonly List<Appearance> appearances = new List<Appearance>();
 		private bool applyAllMatchingConditions;
 
-		/// <summary>
-		/// Whether every matching condition contributes its appearance (the first one wins per property),
-		/// or only the first matching condition.
-		/// </summary>
 		public bool ApplyAllMatchingConditions
 		{
 			get { return this.applyAllMatchingConditions; }
 			set { this.applyAllMatchingConditions = value; }
 		}
 
-		/// <summary>
-		/// The conditions, in order.
-		/// </summary>
 		public IEnumerator Conditions
 		{
 			get { return this.conditions.GetEnumerator(); }
 		}
 
-		/// <summary>
-		/// The number of conditions.
-		/// </summary>
 		public int Count
 		{
 			get { return this.conditions.Count; }
 		}
 
-		/// <summary>
-		/// The appearance of a condition, or null.
-		/// </summary>
 		public Appearance this[ICondition condition]
 		{
 			get
@@ -121,9 +87,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>
-		/// Adds a condition with its appearance.
-		/// </summary>
 		public void Add(ICondition condition, Appearance appearance)
 		{
 			if (condition == null)
@@ -133,18 +96,12 @@ namespace Infragistics.Win
 			this.appearances.Add(appearance);
 		}
 
-		/// <summary>
-		/// Removes every condition.
-		/// </summary>
 		public void Clear()
 		{
 			this.conditions.Clear();
 			this.appearances.Clear();
 		}
 
-		/// <summary>
-		/// Returns the appearances of the conditions the value meets, in order (only the first unless ApplyAllMatchingConditions).
-		/// </summary>
 		public List<Appearance> GetMatchingAppearances(object value, object context)
 		{
 			List<Appearance> result = new List<Appearance>();
@@ -163,18 +120,12 @@ namespace Infragistics.Win
 			return result;
 		}
 
-		/// <summary>
-		/// Merges the appearances of the matching conditions into appData.
-		/// </summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags, object value, object context)
 		{
 			foreach (Appearance appearance in this.GetMatchingAppearances(value, context))
 				appearance.MergeData(ref appData, ref flags);
 		}
 
-		/// <summary>
-		/// Returns a copy with cloned conditions and appearances.
-		/// </summary>
 		public object Clone()
 		{
 			ConditionValueAppearance clone = new ConditionValueAppearance();
@@ -193,9 +144,6 @@ namespace Infragistics.Win
 
 	#region Conditions
 
-	/// <summary>
-	/// Compares the value with a compare value by an operator.
-	/// </summary>
 	[Serializable]
 	public class OperatorCondition : ICondition
 	{
@@ -203,9 +151,6 @@ namespace Infragistics.Win
 		private readonly object compareValue;
 		private readonly bool isCaseSensitive;
 
-		/// <summary>
-		/// Creates the condition.
-		/// </summary>
 		public OperatorCondition(ConditionOperator op, object compareValue, bool caseSensitive)
 		{
 			this.conditionOperator = op;
@@ -217,27 +162,21 @@ namespace Infragistics.Win
 		{
 		}
 
-		/// <summary>The operator.</summary>
 		public ConditionOperator ConditionOperator
 		{
 			get { return this.conditionOperator; }
 		}
 
-		/// <summary>The value compared with.</summary>
 		public object CompareValue
 		{
 			get { return this.compareValue; }
 		}
 
-		/// <summary>Whether text comparisons are case sensitive.</summary>
 		public bool IsCaseSensitive
 		{
 			get { return this.isCaseSensitive; }
 		}
 
-		/// <summary>
-		/// Returns whether the value meets the condition.
-		/// </summary>
 		public bool Matches(object value, object context)
 		{
 			if (this.conditionOperator == ConditionOperator.IsNullOrEmpty)
@@ -246,52 +185,39 @@ namespace Infragistics.Win
 			return ValueComparison.Matches(ValueComparison.ToFilterOperator(this.conditionOperator), value, this.compareValue, this.isCaseSensitive, null);
 		}
 
-		/// <summary>Returns a copy.</summary>
 		public object Clone()
 		{
 			return new OperatorCondition(this.conditionOperator, this.compareValue, this.isCaseSensitive);
 		}
 	}
 
-	/// <summary>
-	/// A condition given by a formula on the row (for example <c>[Amount] &gt; 100</c>), evaluated by the stand-in's small formula evaluator.
-	/// </summary>
 	[Serializable]
 	public class FormulaCondition : ICondition
 	{
 		private readonly IFormulaProvider provider;
 		private readonly string formula;
 
-		/// <summary>
-		/// Creates the condition for a formula provider (a grid column).
-		/// </summary>
 		public FormulaCondition(IFormulaProvider provider, string formula)
 		{
 			this.provider = provider;
 			this.formula = formula;
 		}
 
-		/// <summary>The formula.</summary>
 		public string Formula
 		{
 			get { return this.formula; }
 		}
 
-		/// <summary>The formula provider the condition was made for.</summary>
 		public IFormulaProvider FormulaProvider
 		{
 			get { return this.provider; }
 		}
 
-		/// <summary>The calc reference formulas of this condition are compiled against.</summary>
 		public IUltraCalcReference ReferenceProvider
 		{
 			get { return this.provider != null ? this.provider.Reference : null; }
 		}
 
-		/// <summary>
-		/// Returns whether the formula, evaluated on the row given as context, is true (or a non-zero number).
-		/// </summary>
 		public bool Matches(object value, object context)
 		{
 			if (string.IsNullOrEmpty(this.formula))
@@ -316,42 +242,34 @@ namespace Infragistics.Win
 			}
 		}
 
-		/// <summary>Returns a copy.</summary>
 		public object Clone()
 		{
 			return new FormulaCondition(this.provider, this.formula);
 		}
 	}
 
-	/// <summary>
-	/// Combines conditions with And or Or.
-	/// </summary>
 	[Serializable]
 	public class ConditionGroup : ICondition, IEnumerable
 	{
 		private readonly List<ICondition> conditions = new List<ICondition>();
 		private LogicalOperator combineOperator = LogicalOperator.And;
 
-		/// <summary>How the conditions are combined.</summary>
 		public LogicalOperator CombineOperator
 		{
 			get { return this.combineOperator; }
 			set { this.combineOperator = value; }
 		}
 
-		/// <summary>The number of conditions.</summary>
 		public int Count
 		{
 			get { return this.conditions.Count; }
 		}
 
-		/// <summary>The condition at an index.</summary>
 		public ICondition this[int index]
 		{
 			get { return this.conditions[index]; }
 		}
 
-		/// <summary>Adds a condition.</summary>
 		public void Add(ICondition condition)
 		{
 			if (condition == null)
@@ -360,15 +278,11 @@ namespace Infragistics.Win
 			this.conditions.Add(condition);
 		}
 
-		/// <summary>Enumerates the conditions.</summary>
 		public IEnumerator GetEnumerator()
 		{
 			return this.conditions.GetEnumerator();
 		}
 
-		/// <summary>
-		/// And: every condition matches (true when empty); Or: at least one matches.
-		/// </summary>
 		public bool Matches(object value, object context)
 		{
 			foreach (ICondition condition in this.conditions)
@@ -384,7 +298,6 @@ namespace Infragistics.Win
 			return this.combineOperator == LogicalOperator.And;
 		}
 
-		/// <summary>Returns a deep copy.</summary>
 		public object Clone()
 		{
 			ConditionGroup clone = new ConditionGroup();
@@ -396,15 +309,11 @@ namespace Infragistics.Win
 		}
 	}
 
-	/// <summary>
-	/// Matches when the wrapped condition does not.
-	/// </summary>
 	[Serializable]
 	public class ComplementCondition : ICondition
 	{
 		private readonly ICondition condition;
 
-		/// <summary>Creates the complement of a condition.</summary>
 		public ComplementCondition(ICondition condition)
 		{
 			if (condition == null)
@@ -413,38 +322,30 @@ namespace Infragistics.Win
 			this.condition = condition;
 		}
 
-		/// <summary>The wrapped condition.</summary>
 		public ICondition Condition
 		{
 			get { return this.condition; }
 		}
 
-		/// <summary>Returns the opposite of the wrapped condition.</summary>
 		public bool Matches(object value, object context)
 		{
 			return !this.condition.Matches(value, context);
 		}
 
-		/// <summary>Returns a deep copy.</summary>
 		public object Clone()
 		{
 			return new ComplementCondition((ICondition)this.condition.Clone());
 		}
 	}
 
-	/// <summary>
-	/// Always matches.
-	/// </summary>
 	[Serializable]
 	public class TrueCondition : ICondition
 	{
-		/// <summary>Returns true.</summary>
 		public bool Matches(object value, object context)
 		{
 			return true;
 		}
 
-		/// <summary>Returns a new TrueCondition.</summary>
 		public object Clone()
 		{
 			return new TrueCondition();

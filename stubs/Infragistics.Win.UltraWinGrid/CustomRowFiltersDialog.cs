@@ -8,10 +8,6 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	/// <summary>
-	/// A plain custom filter dialog: for each condition an operator and an operand (typed, or picked from the column's
-	/// values and the special operands), And / Or, OK / Cancel. OK writes the conditions to the column filter it edits.
-	/// </summary>
 	public class CustomRowFiltersDialog : Form
 	{
 		private static readonly FilterComparisionOperator[] Operators = new FilterComparisionOperator[]
@@ -32,9 +28,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly Button okButton = new Button();
 		private readonly Button cancelButton = new Button();
 
-		/// <summary>
-		/// Creates the dialog for a column filter, offering the values of the rows.
-		/// </summary>
 		public CustomRowFiltersDialog(ColumnFilter columnFilter, RowsCollection rows)
 		{
 			if (columnFilter == null)
@@ -54,13 +47,11 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Properties
 
-		/// <summary>The filter the dialog edits.</summary>
 		public ColumnFilter ColumnFilter
 		{
 			get { return this.columnFilter; }
 		}
 
-		/// <summary>And or Or.</summary>
 		public FilterLogicalOperator LogicalOperator
 		{
 			get { return this.orRadioButton.Checked ? FilterLogicalOperator.Or : FilterLogicalOperator.And; }
@@ -75,7 +66,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Methods
 
-		/// <summary>Sets the operator and operand of a condition line (an operand of null leaves it empty).</summary>
 		public void SetCondition(int index, FilterComparisionOperator op, object operand)
 		{
 			int operatorIndex = Array.IndexOf(Operators, op);
@@ -94,13 +84,11 @@ namespace Infragistics.Win.UltraWinGrid
 				operandComboBox.Text = this.columnFilter.Column != null ? this.columnFilter.Column.GetDisplayText(operand) : ValueComparison.ToText(operand);
 		}
 
-		/// <summary>The operator of a condition line.</summary>
 		public FilterComparisionOperator GetOperator(int index)
 		{
 			return Operators[Math.Max(0, this.operatorComboBoxes[index].SelectedIndex)];
 		}
 
-		/// <summary>The operand of a condition line: a special operand, a picked value, the typed text (compared as the column's type), or null.</summary>
 		public object GetOperand(int index)
 		{
 			ComboBox operandComboBox = this.operandComboBoxes[index];
@@ -116,7 +104,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return string.IsNullOrEmpty(text) ? null : text;
 		}
 
-		/// <summary>Writes the condition lines with an operand to the column filter.</summary>
 		public void ApplyToColumnFilter()
 		{
 			this.columnFilter.ClearFilterConditions();
@@ -129,7 +116,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>On OK, writes the conditions to the column filter.</summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			base.OnClosing(e);

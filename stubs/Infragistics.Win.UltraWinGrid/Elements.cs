@@ -9,9 +9,6 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region UltraGridUIElement
 
-	/// <summary>
-	/// The grid's main element: the column headers (with filter icons) and filter row of the root band, and the row area.
-	/// </summary>
 	public class UltraGridUIElement : ControlUIElementBase
 	{
 		internal const int HeaderHeight = 22;
@@ -25,7 +22,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.grid = grid;
 		}
 
-		/// <summary>The grid.</summary>
 		public UltraGridBase Grid
 		{
 			get { return this.grid; }
@@ -72,7 +68,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return band.ChildBandList.Count > 0 && band.ShowExpansionIndicatorsResolved ? ExpansionIndicatorWidth : 0;
 		}
 
-		/// <summary>Creates the headers, the filter row and the row area.</summary>
 		protected override void PositionChildElements()
 		{
 			foreach (UIElement old in this.ChildElements)
@@ -144,16 +139,12 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Row area
 
-	/// <summary>
-	/// The area of the rows: a row element (or summary footer element) for each row in view.
-	/// </summary>
 	public class RowColRegionIntersectionUIElement : UIElement
 	{
 		internal RowColRegionIntersectionUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>Creates the elements of the rows in view.</summary>
 		protected override void PositionChildElements()
 		{
 			foreach (UIElement old in this.ChildElements)
@@ -230,9 +221,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The element of a row.
-	/// </summary>
 	public class RowUIElement : UIElement
 	{
 		internal RowUIElement(UIElement parent, UltraGridRow row) : base(parent)
@@ -240,20 +228,17 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = row;
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row
 		{
 			get { return (UltraGridRow)this.PrimaryContext; }
 		}
 
-		/// <summary>Activates the row.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			this.Row.Activate();
 			return true;
 		}
 
-		/// <summary>Expands or collapses the row.</summary>
 		protected override bool OnDoubleClick(bool adjustableArea)
 		{
 			if (!this.Row.HasChild())
@@ -264,25 +249,19 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The area left of a child row (the indentation below its parent row).
-	/// </summary>
 	public class PreRowAreaUIElement : UIElement
 	{
 		private UltraGridRow row;
 
-		/// <summary>Creates the element under a parent element.</summary>
 		public PreRowAreaUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row
 		{
 			get { return this.row; }
 		}
 
-		/// <summary>Sets the row.</summary>
 		public void Initialize(UltraGridRow row)
 		{
 			this.row = row;
@@ -290,9 +269,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The +/- box that expands and collapses a row with child rows.
-	/// </summary>
 	public class RowExpansionIndicatorUIElement : UIElement
 	{
 		internal RowExpansionIndicatorUIElement(UIElement parent, UltraGridRow row) : base(parent)
@@ -300,13 +276,11 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = row;
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row
 		{
 			get { return (UltraGridRow)this.PrimaryContext; }
 		}
 
-		/// <summary>Toggles the row.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			this.Row.Activate();
@@ -314,7 +288,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
-		/// <summary>Draws the box.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -328,9 +301,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The cells of a row (or its hosted control).
-	/// </summary>
 	public class RowCellAreaUIElement : UIElement
 	{
 		internal RowCellAreaUIElement(UIElement parent, UltraGridRow row) : base(parent)
@@ -338,19 +308,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = row;
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row
 		{
 			get { return (UltraGridRow)this.PrimaryContext; }
 		}
 
-		/// <summary>The active row's cell area has a border.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get { return this.Row.IsActiveRow ? UIElementBorderStyle.Solid : UIElementBorderStyle.None; }
 		}
 
-		/// <summary>The row's appearance (a highlight border for the active row).</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			UltraGridRow row = this.Row;
@@ -364,9 +331,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// A cell, painted with its resolved appearance (the column's value-based appearance when a condition matches).
-	/// </summary>
 	public class CellUIElement : UIElement
 	{
 		internal CellUIElement(UIElement parent, UltraGridCell cell) : base(parent)
@@ -374,25 +338,21 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = cell;
 		}
 
-		/// <summary>The cell.</summary>
 		public UltraGridCell Cell
 		{
 			get { return (UltraGridCell)this.PrimaryContext; }
 		}
 
-		/// <summary>Solid.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get { return UIElementBorderStyle.Solid; }
 		}
 
-		/// <summary>Right and bottom.</summary>
 		public override Border3DSide BorderSides
 		{
 			get { return Border3DSide.Right | Border3DSide.Bottom; }
 		}
 
-		/// <summary>The cell's context, then the row's.</summary>
 		public override object GetContext(Type type, bool checkParentElementContexts)
 		{
 			if (type == typeof(UltraGridColumn))
@@ -404,7 +364,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return base.GetContext(type, checkParentElementContexts);
 		}
 
-		/// <summary>The cell's resolved appearance.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.Cell.ResolveAppearance(ref appearance, ref requestedProps);
@@ -412,7 +371,6 @@ namespace Infragistics.Win.UltraWinGrid
 				appearance.TextVAlign = VAlign.Middle;
 		}
 
-		/// <summary>Draws the text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -420,7 +378,6 @@ namespace Infragistics.Win.UltraWinGrid
 			drawParams.DrawString(rect, this.Cell.Text, true, HotkeyPrefix.None, false);
 		}
 
-		/// <summary>Activates the row.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			this.Cell.Activate();
@@ -428,9 +385,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The footer row closing a rows collection.
-	/// </summary>
 	public class SummaryFooterUIElement : UIElement
 	{
 		internal SummaryFooterUIElement(UIElement parent, RowsCollection rows) : base(parent)
@@ -438,13 +392,11 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = rows;
 		}
 
-		/// <summary>The rows collection.</summary>
 		public RowsCollection Rows
 		{
 			get { return (RowsCollection)this.PrimaryContext; }
 		}
 
-		/// <summary>The summary row for UltraGridRow context.</summary>
 		public override object GetContext(Type type, bool checkParentElementContexts)
 		{
 			if (type == typeof(UltraGridRow) || type == typeof(UltraGridSummaryRow))
@@ -458,9 +410,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Headers and filter row
 
-	/// <summary>
-	/// The header of a column of the root band, with its filter icon when the column can be filtered.
-	/// </summary>
 	public class ColumnHeaderUIElement : UIElement
 	{
 		internal ColumnHeaderUIElement(UIElement parent, UltraGridColumn column) : base(parent)
@@ -468,25 +417,21 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = column;
 		}
 
-		/// <summary>The column.</summary>
 		public UltraGridColumn Column
 		{
 			get { return (UltraGridColumn)this.PrimaryContext; }
 		}
 
-		/// <summary>Solid.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get { return UIElementBorderStyle.Solid; }
 		}
 
-		/// <summary>Right and bottom.</summary>
 		public override Border3DSide BorderSides
 		{
 			get { return Border3DSide.Right | Border3DSide.Bottom; }
 		}
 
-		/// <summary>The control colours.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (!appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor))
@@ -499,7 +444,6 @@ namespace Infragistics.Win.UltraWinGrid
 				appearance.TextVAlign = VAlign.Middle;
 		}
 
-		/// <summary>Adds the filter icon.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -513,7 +457,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Draws the caption.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -525,9 +468,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The filter icon of a column header: clicking it shows the column's filter drop-down.
-	/// </summary>
 	public class FilterDropDownButtonUIElement : UIElement
 	{
 		internal FilterDropDownButtonUIElement(UIElement parent, UltraGridColumn column) : base(parent)
@@ -535,19 +475,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = column;
 		}
 
-		/// <summary>The column.</summary>
 		public UltraGridColumn Column
 		{
 			get { return (UltraGridColumn)this.PrimaryContext; }
 		}
 
-		/// <summary>Takes the mouse so the click comes here.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			return true;
 		}
 
-		/// <summary>Shows the filter drop-down.</summary>
 		protected override void OnClick()
 		{
 			UltraGridColumn column = this.Column;
@@ -555,7 +492,6 @@ namespace Infragistics.Win.UltraWinGrid
 			grid.ShowColumnFilterDropDown(column, grid.Rows, grid.RectangleToScreen(this.Rect));
 		}
 
-		/// <summary>Draws a small funnel-like triangle, highlighted while the column is filtered.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			UltraGridColumn column = this.Column;
@@ -567,9 +503,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// A cell of the root band's filter row: the filter's text and a drop-down button that opens the filter UI provider's menu.
-	/// </summary>
 	public class FilterCellUIElement : UIElement
 	{
 		internal FilterCellUIElement(UIElement parent, UltraGridFilterCell cell) : base(parent)
@@ -577,25 +510,21 @@ namespace Infragistics.Win.UltraWinGrid
 			this.PrimaryContext = cell;
 		}
 
-		/// <summary>The filter cell.</summary>
 		public UltraGridFilterCell Cell
 		{
 			get { return (UltraGridFilterCell)this.PrimaryContext; }
 		}
 
-		/// <summary>Solid.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get { return UIElementBorderStyle.Solid; }
 		}
 
-		/// <summary>Right and bottom.</summary>
 		public override Border3DSide BorderSides
 		{
 			get { return Border3DSide.Right | Border3DSide.Bottom; }
 		}
 
-		/// <summary>The cell, its row, column and rows collection.</summary>
 		public override object GetContext(Type type, bool checkParentElementContexts)
 		{
 			if (type == typeof(UltraGridColumn))
@@ -610,7 +539,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return base.GetContext(type, checkParentElementContexts);
 		}
 
-		/// <summary>A light background.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			if (!appearance.HasPropertyBeenSet(AppearancePropFlags.BackColor))
@@ -623,7 +551,6 @@ namespace Infragistics.Win.UltraWinGrid
 				appearance.TextVAlign = VAlign.Middle;
 		}
 
-		/// <summary>Adds the drop-down button (and the editor's element while the cell is dropped down).</summary>
 		protected override void PositionChildElements()
 		{
 			UIElement editorElement = UIElement.ExtractExistingElement(this.ChildElements, typeof(FilterCellEditorUIElement), false);
@@ -639,7 +566,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Draws the filter's text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -649,41 +575,33 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The drop-down button of a filter row cell.
-	/// </summary>
 	public class FilterCellDropDownButtonUIElement : UIElement
 	{
 		internal FilterCellDropDownButtonUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>Raised.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get { return UIElementBorderStyle.Solid; }
 		}
 
-		/// <summary>The button face.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			appearance.BackColor = SystemColors.Control;
 		}
 
-		/// <summary>Takes the mouse so the click comes here.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			return true;
 		}
 
-		/// <summary>Drops the cell down.</summary>
 		protected override void OnClick()
 		{
 			FilterCellUIElement cellElement = (FilterCellUIElement)this.Parent;
 			cellElement.Cell.DroppedDown = true;
 		}
 
-		/// <summary>Draws the arrow.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;

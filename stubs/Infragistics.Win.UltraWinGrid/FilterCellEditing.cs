@@ -5,17 +5,10 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	/// <summary>
-	/// Drops filter row cells down through the filter UI provider's filter cell editor.
-	/// </summary>
 	public abstract partial class UltraGridBase
 	{
 		private FilterCellOwner filterCellOwner;
 
-		/// <summary>
-		/// Puts the provider's filter cell editor in edit mode on the cell (its element's context gives the cell, the
-		/// rows and the value list) and drops it down; with no provider or editor the column's filter drop-down is shown.
-		/// </summary>
 		internal void DropDownFilterCell(UltraGridFilterCell cell)
 		{
 			FilterCellUIElement cellElement = this.MainElement.GetDescendant(typeof(FilterCellUIElement), cell) as FilterCellUIElement;
@@ -62,9 +55,6 @@ namespace Infragistics.Win.UltraWinGrid
 				provider.Close(false);
 		}
 
-		/// <summary>
-		/// The grid as owner of filter row cell editors: the value list of a filter cell is the column's filter list.
-		/// </summary>
 		private sealed class FilterCellOwner : EmbeddableEditorOwnerBase
 		{
 			private readonly UltraGridBase grid;
@@ -93,9 +83,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The element of the filter cell editor while a filter row cell is dropped down (its owner context is the filter cell).
-	/// </summary>
 	public class FilterCellEditorUIElement : EmbeddableUIElementBase
 	{
 		internal FilterCellEditorUIElement(UIElement parent, EmbeddableEditorOwnerBase owner, EmbeddableEditorBase editor, object ownerContext)

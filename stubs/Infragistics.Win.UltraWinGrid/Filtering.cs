@@ -12,9 +12,6 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region Enums
 
-	/// <summary>
-	/// The comparison of a <see cref="FilterCondition"/> (spelled as the grid spells it).
-	/// </summary>
 	public enum FilterComparisionOperator
 	{
 		Equals = 0,
@@ -38,18 +35,12 @@ namespace Infragistics.Win.UltraWinGrid
 		Custom = 18
 	}
 
-	/// <summary>
-	/// How the conditions of a <see cref="ColumnFilter"/> are combined.
-	/// </summary>
 	public enum FilterLogicalOperator
 	{
 		And,
 		Or
 	}
 
-	/// <summary>
-	/// Whether filters apply to all the rows of a band or to each rows collection separately.
-	/// </summary>
 	public enum RowFilterMode
 	{
 		Default,
@@ -57,9 +48,6 @@ namespace Infragistics.Win.UltraWinGrid
 		SiblingRowsOnly
 	}
 
-	/// <summary>
-	/// Which values the grid offers in a column's filter list.
-	/// </summary>
 	public enum OperandListFilterBehavior
 	{
 		Default,
@@ -67,9 +55,6 @@ namespace Infragistics.Win.UltraWinGrid
 		Cascading
 	}
 
-	/// <summary>
-	/// Where the grid shows its filter user interface.
-	/// </summary>
 	public enum FilterUIType
 	{
 		Default,
@@ -81,27 +66,17 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region IFilterUIProvider
 
-	/// <summary>
-	/// A component that shows the filter user interface of a column for the grid.
-	/// </summary>
 	public interface IFilterUIProvider
 	{
-		/// <summary>Shows the filter user interface for a column filter below the exclusion rectangle (screen coordinates).</summary>
 		void Show(ColumnFilter columnFilter, RowsCollection rows, Rectangle exclusionRect, ValueList values);
 
-		/// <summary>Returns the editor of the column's filter row cell.</summary>
 		EmbeddableEditorBase GetFilterCellEditor(UltraGridColumn column);
 
-		/// <summary>Closes the user interface, applying its changes or not.</summary>
 		void Close(bool applyChanges);
 	}
 
-	/// <summary>
-	/// More of the filter provider the grid reads.
-	/// </summary>
 	public interface IFilterUIProviderEx
 	{
-		/// <summary>Which values the grid collects for the filter list.</summary>
 		OperandListFilterBehavior OperandListFilterBehaviorResolved { get; }
 	}
 
@@ -109,31 +84,23 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Special values
 
-	/// <summary>The (Blanks) value of a filter condition.</summary>
 	public static class BlanksClass
 	{
-		/// <summary>The one instance.</summary>
 		public static readonly object Value = new SpecialValue("RowFilterDropDownBlanksItem");
 	}
 
-	/// <summary>The (NonBlanks) value of a filter condition.</summary>
 	public static class NonBlanksClass
 	{
-		/// <summary>The one instance.</summary>
 		public static readonly object Value = new SpecialValue("RowFilterDropDownNonBlanksItem");
 	}
 
-	/// <summary>The (Errors) item value of the filter list.</summary>
 	public static class ErrorsClass
 	{
-		/// <summary>The one instance.</summary>
 		public static readonly object Value = new SpecialValue("RowFilterDropDownErrorsItem");
 	}
 
-	/// <summary>The (NonErrors) item value of the filter list.</summary>
 	public static class NonErrorsClass
 	{
-		/// <summary>The one instance.</summary>
 		public static readonly object Value = new SpecialValue("RowFilterDropDownNonErrorsItem");
 	}
 
@@ -153,41 +120,29 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// An item of the filter list the grid adds itself: (All), (Blanks), (NonBlanks), (Errors), (NonErrors).
-	/// </summary>
 	public class FilterValueListItem : ValueListItem
 	{
-		/// <summary>Creates the item.</summary>
 		public FilterValueListItem(object dataValue, string displayText) : base(dataValue, displayText)
 		{
 		}
 	}
 
-	/// <summary>
-	/// The values of an In condition.
-	/// </summary>
 	[Serializable]
 	public class InOperand
 	{
 		private readonly List<object> values;
 
-		/// <summary>Creates the operand from its values.</summary>
 		public InOperand(List<object> values)
 		{
 			this.values = values != null ? new List<object>(values) : new List<object>();
 		}
 
-		/// <summary>Returns the values (the condition is not needed by the stand-in).</summary>
 		public List<object> GetValues(FilterCondition condition)
 		{
 			return new List<object>(this.values);
 		}
 	}
 
-	/// <summary>
-	/// Builds and parses delimited lists; items holding the delimiter, quotes or spaces at the ends are quoted with ".
-	/// </summary>
 	public class ListParser
 	{
 		private readonly char delimiter;
@@ -197,13 +152,11 @@ namespace Infragistics.Win.UltraWinGrid
 			this.delimiter = delimiter;
 		}
 
-		/// <summary>Returns a parser for the delimiter.</summary>
 		public static ListParser CreateDefault(char delimiter)
 		{
 			return new ListParser(delimiter);
 		}
 
-		/// <summary>Joins the items into a list.</summary>
 		public string ConstructList(List<string> items, bool quoteIfNeeded)
 		{
 			StringBuilder sb = new StringBuilder();
@@ -220,7 +173,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return sb.ToString();
 		}
 
-		/// <summary>Splits a list into its items (quoted items unquoted; others trimmed when trim is true).</summary>
 		public List<object> ParseList(string list, bool trim)
 		{
 			List<object> result = new List<object>();
@@ -270,53 +222,41 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Special operands
 
-	/// <summary>
-	/// A named operand a filter condition compares with (Today, This Month, Quarter 1, ...).
-	/// </summary>
 	[Serializable]
 	public abstract class SpecialFilterOperand
 	{
 		private readonly string name;
 		private readonly string displayText;
 
-		/// <summary>Creates the operand.</summary>
 		protected SpecialFilterOperand(string name, string displayText)
 		{
 			this.name = name;
 			this.displayText = displayText;
 		}
 
-		/// <summary>The name (also the menu tool's key).</summary>
 		public string Name
 		{
 			get { return this.name; }
 		}
 
-		/// <summary>The text shown to the user.</summary>
 		public string DisplayText
 		{
 			get { return this.displayText; }
 		}
 
-		/// <summary>Returns whether a value meets "value op this operand".</summary>
 		public abstract bool Match(FilterComparisionOperator comparisionOperator, object value);
 
-		/// <summary>Whether the operand applies to columns of the type.</summary>
 		public virtual bool SupportsDataType(Type dataType)
 		{
 			return true;
 		}
 
-		/// <summary>Returns the display text.</summary>
 		public override string ToString()
 		{
 			return this.displayText;
 		}
 	}
 
-	/// <summary>
-	/// A date operand meaning the dates of a period [start, end): relative to today, or within the value's own year.
-	/// </summary>
 	[Serializable]
 	internal sealed class DatePeriodFilterOperand : SpecialFilterOperand
 	{
@@ -354,9 +294,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The registered special operands.
-	/// </summary>
 	public static class SpecialFilterOperands
 	{
 		private static readonly List<SpecialFilterOperand> registered = new List<SpecialFilterOperand>();
@@ -398,7 +335,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#endregion // Operands
 
-		/// <summary>Registers an operand so the filter user interface offers it.</summary>
 		public static SpecialFilterOperand Register(SpecialFilterOperand operand)
 		{
 			if (operand != null && !registered.Contains(operand))
@@ -407,7 +343,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return operand;
 		}
 
-		/// <summary>Returns the registered operands that apply to a data type, in registration order.</summary>
 		public static SpecialFilterOperand[] GetRegisteredOperands(Type dataType)
 		{
 			List<SpecialFilterOperand> result = new List<SpecialFilterOperand>();
@@ -455,9 +390,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region FilterCondition
 
-	/// <summary>
-	/// One condition of a column filter: the cell value compared by an operator with a compare value.
-	/// </summary>
 	[Serializable]
 	public class FilterCondition : ISerializable
 	{
@@ -465,41 +397,35 @@ namespace Infragistics.Win.UltraWinGrid
 		private object compareValue;
 		private UltraGridColumn column;
 
-		/// <summary>Creates the condition.</summary>
 		public FilterCondition(FilterComparisionOperator comparisionOperator, object compareValue)
 		{
 			this.comparisionOperator = comparisionOperator;
 			this.compareValue = compareValue;
 		}
 
-		/// <summary>Creates the condition for a column.</summary>
 		public FilterCondition(UltraGridColumn column, FilterComparisionOperator comparisionOperator, object compareValue) : this(comparisionOperator, compareValue)
 		{
 			this.column = column;
 		}
 
-		/// <summary>Deserializes the condition.</summary>
 		protected FilterCondition(SerializationInfo info, StreamingContext context)
 		{
 			this.comparisionOperator = (FilterComparisionOperator)info.GetInt32("Operator");
 			this.compareValue = info.GetValue("CompareValue", typeof(object));
 		}
 
-		/// <summary>The operator.</summary>
 		public FilterComparisionOperator ComparisionOperator
 		{
 			get { return this.comparisionOperator; }
 			set { this.comparisionOperator = value; }
 		}
 
-		/// <summary>The value compared with (a value, BlanksClass.Value, a SpecialFilterOperand, an InOperand or a list text for In).</summary>
 		public object CompareValue
 		{
 			get { return this.compareValue; }
 			set { this.compareValue = value; }
 		}
 
-		/// <summary>The column, once the condition is in a column filter.</summary>
 		public UltraGridColumn Column
 		{
 			get { return this.column; }
@@ -511,7 +437,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.column = column;
 		}
 
-		/// <summary>Returns whether the row's cell of the column meets the condition.</summary>
 		public virtual bool MeetsCriteria(UltraGridRow row)
 		{
 			UltraGridColumn resolvedColumn = this.column;
@@ -521,61 +446,49 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.MeetsCriteria(row.GetCellValue(resolvedColumn), row.GetCellText(resolvedColumn));
 		}
 
-		/// <summary>Returns whether a value (shown as text) meets the condition.</summary>
 		public bool MeetsCriteria(object value, string text)
 		{
 			return ValueComparison.Matches(this.comparisionOperator, value, this.compareValue, false, text);
 		}
 
-		/// <summary>Saves the condition.</summary>
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("Operator", (int)this.comparisionOperator);
 			info.AddValue("CompareValue", this.compareValue);
 		}
 
-		/// <summary>Returns a copy.</summary>
 		public virtual FilterCondition Clone()
 		{
 			FilterCondition clone = (FilterCondition)this.MemberwiseClone();
 			return clone;
 		}
 
-		/// <summary>Returns the condition as text.</summary>
 		public override string ToString()
 		{
 			return Resources.GetString("FilterOperator_" + this.comparisionOperator) + " " + ValueComparison.ToText(this.compareValue);
 		}
 	}
 
-	/// <summary>
-	/// Matches rows whose cell has a data error (or, with false, rows whose cell has none).
-	/// A cell has a data error when its row's list object reports one through IDataErrorInfo, or its value cannot be read.
-	/// </summary>
 	[Serializable]
 	public class DataErrorFilterCondition : FilterCondition
 	{
 		private readonly bool shouldMatchError;
 
-		/// <summary>Creates the condition.</summary>
 		public DataErrorFilterCondition(bool shouldMatchError) : base(FilterComparisionOperator.Equals, shouldMatchError ? ErrorsClass.Value : NonErrorsClass.Value)
 		{
 			this.shouldMatchError = shouldMatchError;
 		}
 
-		/// <summary>Deserializes the condition.</summary>
 		protected DataErrorFilterCondition(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 			this.shouldMatchError = info.GetBoolean("ShouldMatchError");
 		}
 
-		/// <summary>Whether rows with an error match.</summary>
 		public bool ShouldMatchError
 		{
 			get { return this.shouldMatchError; }
 		}
 
-		/// <summary>Returns whether the cell's error state is the one matched.</summary>
 		public override bool MeetsCriteria(UltraGridRow row)
 		{
 			if (row == null || this.Column == null)
@@ -584,7 +497,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return row.HasDataError(this.Column) == this.shouldMatchError;
 		}
 
-		/// <summary>Saves the condition.</summary>
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
@@ -592,9 +504,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The conditions of a column filter.
-	/// </summary>
 	public class FilterConditionsCollection : IEnumerable<FilterCondition>, IEnumerable
 	{
 		private readonly ColumnFilter owner;
@@ -605,19 +514,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.owner = owner;
 		}
 
-		/// <summary>The number of conditions.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The condition at an index.</summary>
 		public FilterCondition this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>Adds a condition.</summary>
 		public int Add(FilterCondition condition)
 		{
 			if (condition == null)
@@ -628,7 +534,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.list.Count - 1;
 		}
 
-		/// <summary>Adds a condition comparing with a value.</summary>
 		public FilterCondition Add(FilterComparisionOperator comparisionOperator, object compareValue)
 		{
 			FilterCondition condition = new FilterCondition(this.owner.Column, comparisionOperator, compareValue);
@@ -636,25 +541,21 @@ namespace Infragistics.Win.UltraWinGrid
 			return condition;
 		}
 
-		/// <summary>Adds a condition comparing with a special operand (may be null for an operand still to be given).</summary>
 		public FilterCondition Add(FilterComparisionOperator comparisionOperator, SpecialFilterOperand operand)
 		{
 			return this.Add(comparisionOperator, (object)operand);
 		}
 
-		/// <summary>Removes a condition.</summary>
 		public void Remove(FilterCondition condition)
 		{
 			this.list.Remove(condition);
 		}
 
-		/// <summary>Removes every condition.</summary>
 		public void Clear()
 		{
 			this.list.Clear();
 		}
 
-		/// <summary>Enumerates the conditions.</summary>
 		public IEnumerator<FilterCondition> GetEnumerator()
 		{
 			return this.list.GetEnumerator();
@@ -670,9 +571,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region ColumnFilter
 
-	/// <summary>
-	/// The filter of one column: conditions combined with And or Or.
-	/// </summary>
 	public class ColumnFilter
 	{
 		private readonly UltraGridColumn column;
@@ -680,7 +578,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private FilterLogicalOperator logicalOperator;
 		private object owner;
 
-		/// <summary>Creates an empty filter of a column.</summary>
 		public ColumnFilter(UltraGridColumn column, FilterLogicalOperator logicalOperator)
 		{
 			this.column = column;
@@ -688,44 +585,37 @@ namespace Infragistics.Win.UltraWinGrid
 			this.filterConditions = new FilterConditionsCollection(this);
 		}
 
-		/// <summary>Creates an empty And filter of a column.</summary>
 		public ColumnFilter(UltraGridColumn column) : this(column, FilterLogicalOperator.And)
 		{
 		}
 
-		/// <summary>The column.</summary>
 		public UltraGridColumn Column
 		{
 			get { return this.column; }
 		}
 
-		/// <summary>The conditions.</summary>
 		public FilterConditionsCollection FilterConditions
 		{
 			get { return this.filterConditions; }
 		}
 
-		/// <summary>How the conditions are combined.</summary>
 		public FilterLogicalOperator LogicalOperator
 		{
 			get { return this.logicalOperator; }
 			set { this.logicalOperator = value; }
 		}
 
-		/// <summary>The band or rows collection whose filters this is, or null for a free filter.</summary>
 		internal object Owner
 		{
 			get { return this.owner; }
 			set { this.owner = value; }
 		}
 
-		/// <summary>Removes every condition.</summary>
 		public void ClearFilterConditions()
 		{
 			this.filterConditions.Clear();
 		}
 
-		/// <summary>Returns a free copy (the conditions are cloned).</summary>
 		public ColumnFilter Clone()
 		{
 			ColumnFilter clone = new ColumnFilter(this.column, this.logicalOperator);
@@ -735,7 +625,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return clone;
 		}
 
-		/// <summary>Returns whether the row passes the filter (always when there are no conditions).</summary>
 		public bool MeetsCriteria(UltraGridRow row)
 		{
 			if (this.filterConditions.Count == 0)
@@ -763,9 +652,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The column filters of a band or a rows collection, one per column, made on first use.
-	/// </summary>
 	public class ColumnFiltersCollection : IEnumerable<ColumnFilter>
 	{
 		private readonly object owner;
@@ -776,7 +662,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.owner = owner;
 		}
 
-		/// <summary>The filter of a column.</summary>
 		public ColumnFilter this[UltraGridColumn column]
 		{
 			get
@@ -793,7 +678,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Returns whether the row passes every column filter.</summary>
 		internal bool MeetsCriteria(UltraGridRow row)
 		{
 			foreach (ColumnFilter filter in this.filters.Values)
@@ -805,7 +689,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return true;
 		}
 
-		/// <summary>Enumerates the filters made so far.</summary>
 		public IEnumerator<ColumnFilter> GetEnumerator()
 		{
 			return this.filters.Values.GetEnumerator();
@@ -821,9 +704,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region ValueComparison
 
-	/// <summary>
-	/// The comparisons shared by filter conditions and operator conditions.
-	/// </summary>
 	internal static class ValueComparison
 	{
 		internal static bool IsBlank(object value)
@@ -845,7 +725,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return (FilterComparisionOperator)Enum.Parse(typeof(FilterComparisionOperator), op.ToString());
 		}
 
-		/// <summary>Converts the compare value to the value's type where it can; null when it cannot.</summary>
 		private static object Coerce(object compareValue, object value)
 		{
 			if (compareValue == null || value == null || compareValue.GetType() == value.GetType())
@@ -872,7 +751,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return null;
 		}
 
-		/// <summary>Compares value with compareValue; null when either is blank or they cannot be compared.</summary>
 		internal static int? Compare(object value, object compareValue, bool caseSensitive)
 		{
 			if (IsBlank(value) || IsBlank(compareValue))

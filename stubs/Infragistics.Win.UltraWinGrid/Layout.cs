@@ -11,9 +11,6 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region UltraGridLayout
 
-	/// <summary>
-	/// The layout of a grid: its bands (made from the bound list's item properties), the override defaults and the value lists.
-	/// </summary>
 	public class UltraGridLayout
 	{
 		private readonly UltraGridBase grid;
@@ -28,38 +25,32 @@ namespace Infragistics.Win.UltraWinGrid
 			this.grid = grid;
 		}
 
-		/// <summary>The grid.</summary>
 		public UltraGridBase Grid
 		{
 			get { return this.grid; }
 		}
 
-		/// <summary>The bands, the root band first.</summary>
 		public BandsCollection Bands
 		{
 			get { return this.bands; }
 		}
 
-		/// <summary>The defaults of every band.</summary>
 		public UltraGridOverride Override
 		{
 			get { return this.gridOverride; }
 		}
 
-		/// <summary>How deep child bands are made for lists of lists (the stand-in's default is 5; set it before binding).</summary>
 		public int MaxBandDepth
 		{
 			get { return this.maxBandDepth; }
 			set { this.maxBandDepth = Math.Max(1, value); }
 		}
 
-		/// <summary>The grid's main element.</summary>
 		public UIElement UIElement
 		{
 			get { return this.grid != null ? this.grid.MainElement : null; }
 		}
 
-		/// <summary>The root rows.</summary>
 		public RowsCollection Rows
 		{
 			get
@@ -125,26 +116,20 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The bands of a layout.
-	/// </summary>
 	public class BandsCollection : IEnumerable<UltraGridBand>
 	{
 		private readonly List<UltraGridBand> bands = new List<UltraGridBand>();
 
-		/// <summary>The number of bands.</summary>
 		public int Count
 		{
 			get { return this.bands.Count; }
 		}
 
-		/// <summary>The band at an index.</summary>
 		public UltraGridBand this[int index]
 		{
 			get { return this.bands[index]; }
 		}
 
-		/// <summary>The band with a key.</summary>
 		public UltraGridBand this[string key]
 		{
 			get
@@ -157,7 +142,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Enumerates the bands.</summary>
 		public IEnumerator<UltraGridBand> GetEnumerator()
 		{
 			return this.bands.GetEnumerator();
@@ -184,30 +168,20 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region UltraGridOverride
 
-	/// <summary>
-	/// Settings of a band, or the defaults of every band (DisplayLayout.Override); Default values fall back to the layout's.
-	/// </summary>
 	public class UltraGridOverride
 	{
-		/// <summary>Whether the columns can be filtered.</summary>
 		public DefaultableBoolean AllowRowFiltering { get; set; }
 
-		/// <summary>Where the filter user interface is shown (header icons by default).</summary>
 		public FilterUIType FilterUIType { get; set; }
 
-		/// <summary>The component that shows the filter user interface.</summary>
 		public IFilterUIProvider FilterUIProvider { get; set; }
 
-		/// <summary>Whether filters apply to the whole band (the default) or to each rows collection.</summary>
 		public RowFilterMode RowFilterMode { get; set; }
 
-		/// <summary>The height of rows; -1 (or 0) for the default of 20.</summary>
 		public int DefaultRowHeight { get; set; }
 
-		/// <summary>Whether a +/- indicator is drawn before rows that have child rows (True by default).</summary>
 		public DefaultableBoolean ShowExpansionIndicators { get; set; }
 
-		/// <summary>Whether a rows collection shows a thin summary footer row below its rows (False by default).</summary>
 		public DefaultableBoolean SummaryFooterVisible { get; set; }
 
 	}
@@ -216,9 +190,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region UltraGridBand
 
-	/// <summary>
-	/// A band: the columns of the items of one list level.
-	/// </summary>
 	public class UltraGridBand
 	{
 		private readonly UltraGridLayout layout;
@@ -242,40 +213,33 @@ namespace Infragistics.Win.UltraWinGrid
 			this.columns = new ColumnsCollection(this);
 		}
 
-		/// <summary>The key (the list property's name; "Band 0" or the data member for the root band).</summary>
 		public string Key
 		{
 			get { return this.key; }
 		}
 
-		/// <summary>The index in the layout's bands.</summary>
 		public int Index { get; internal set; }
 
-		/// <summary>The layout.</summary>
 		public UltraGridLayout Layout
 		{
 			get { return this.layout; }
 		}
 
-		/// <summary>The parent band, or null for the root band.</summary>
 		public UltraGridBand ParentBand
 		{
 			get { return this.parentBand; }
 		}
 
-		/// <summary>The columns.</summary>
 		public ColumnsCollection Columns
 		{
 			get { return this.columns; }
 		}
 
-		/// <summary>The band's own settings.</summary>
 		public UltraGridOverride Override
 		{
 			get { return this.bandOverride; }
 		}
 
-		/// <summary>Whether the column headers are shown (the stand-in shows the root band's headers only).</summary>
 		public bool ColHeadersVisible
 		{
 			get { return this.colHeadersVisible; }
@@ -286,7 +250,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the band's rows are hidden.</summary>
 		public bool Hidden
 		{
 			get { return this.hidden; }
@@ -297,7 +260,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The indentation of the band's rows below their parent rows, in pixels.</summary>
 		public int Indentation
 		{
 			get { return this.indentation; }
@@ -308,7 +270,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The filters of the band's columns.</summary>
 		public ColumnFiltersCollection ColumnFilters
 		{
 			get
@@ -320,7 +281,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The resolved row filter mode (AllRowsInBand unless set).</summary>
 		public RowFilterMode RowFilterModeResolved
 		{
 			get
@@ -330,7 +290,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The resolved filter UI type.</summary>
 		public FilterUIType FilterUITypeResolved
 		{
 			get
@@ -340,7 +299,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The resolved filter UI provider.</summary>
 		public IFilterUIProvider FilterUIProviderResolved
 		{
 			get { return this.bandOverride.FilterUIProvider ?? this.layout.Override.FilterUIProvider; }
@@ -380,7 +338,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.childBandList; }
 		}
 
-		/// <summary>The depth of the band (0 for the root band).</summary>
 		internal int Level
 		{
 			get { return this.parentBand == null ? 0 : this.parentBand.Level + 1; }
@@ -403,9 +360,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Columns
 
-	/// <summary>
-	/// The columns of a band.
-	/// </summary>
 	public class ColumnsCollection : IEnumerable<UltraGridColumn>
 	{
 		private readonly UltraGridBand band;
@@ -416,19 +370,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.band = band;
 		}
 
-		/// <summary>The number of columns.</summary>
 		public int Count
 		{
 			get { return this.columns.Count; }
 		}
 
-		/// <summary>The column at an index.</summary>
 		public UltraGridColumn this[int index]
 		{
 			get { return this.columns[index]; }
 		}
 
-		/// <summary>The column with a key.</summary>
 		public UltraGridColumn this[string key]
 		{
 			get
@@ -441,13 +392,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether a column with the key exists.</summary>
 		public bool Exists(string key)
 		{
 			return this.Find(key) != null;
 		}
 
-		/// <summary>Enumerates the columns.</summary>
 		public IEnumerator<UltraGridColumn> GetEnumerator()
 		{
 			return this.columns.GetEnumerator();
@@ -471,9 +420,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The header of a column.
-	/// </summary>
 	public class ColumnHeader
 	{
 		private readonly UltraGridColumn column;
@@ -484,7 +430,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.column = column;
 		}
 
-		/// <summary>The caption (the property's display name unless set).</summary>
 		public string Caption
 		{
 			get { return this.caption ?? (this.column.PropertyDescriptor != null ? this.column.PropertyDescriptor.DisplayName : this.column.Key); }
@@ -496,16 +441,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The column.</summary>
 		public UltraGridColumn Column
 		{
 			get { return this.column; }
 		}
 	}
 
-	/// <summary>
-	/// A column of a band: one property of the band's list items.
-	/// </summary>
 	public class UltraGridColumn : IFormulaProvider
 	{
 		private readonly UltraGridBand band;
@@ -528,41 +469,34 @@ namespace Infragistics.Win.UltraWinGrid
 			this.header = new ColumnHeader(this);
 		}
 
-		/// <summary>The key (the property's name).</summary>
 		public string Key
 		{
 			get { return this.key; }
 		}
 
-		/// <summary>The index in the band's columns.</summary>
 		public int Index { get; internal set; }
 
-		/// <summary>The band.</summary>
 		public UltraGridBand Band
 		{
 			get { return this.band; }
 		}
 
-		/// <summary>The layout.</summary>
 		public UltraGridLayout Layout
 		{
 			get { return this.band.Layout; }
 		}
 
-		/// <summary>The header.</summary>
 		public ColumnHeader Header
 		{
 			get { return this.header; }
 		}
 
-		/// <summary>The type of the values (the property's type unless set).</summary>
 		public Type DataType
 		{
 			get { return this.dataType ?? (this.propertyDescriptor != null ? this.propertyDescriptor.PropertyType : typeof(object)); }
 			set { this.dataType = value; }
 		}
 
-		/// <summary>The value list that maps values to display texts.</summary>
 		public IValueList ValueList
 		{
 			get { return this.valueList; }
@@ -573,7 +507,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The appearance cells get from their value (conditional formatting).</summary>
 		public IValueAppearance ValueBasedAppearance
 		{
 			get { return this.valueBasedAppearance; }
@@ -584,13 +517,10 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the column can be filtered (Default: the override's setting).</summary>
 		public DefaultableBoolean AllowRowFiltering { get; set; }
 
-		/// <summary>The format of the values' text (IFormattable format string).</summary>
 		public string Format { get; set; }
 
-		/// <summary>The width in pixels.</summary>
 		public int Width
 		{
 			get { return this.width; }
@@ -601,7 +531,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the column is hidden.</summary>
 		public bool Hidden
 		{
 			get { return this.hidden; }
@@ -612,20 +541,17 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The column's formula (not evaluated by the stand-in's grid).</summary>
 		public string Formula
 		{
 			get { return this.formula; }
 			set { this.formula = value; }
 		}
 
-		/// <summary>The grid's calc manager, or null.</summary>
 		public IUltraCalcManager CalcManager
 		{
 			get { return this.Layout.Grid != null ? this.Layout.Grid.CalcManager : null; }
 		}
 
-		/// <summary>The calc reference of the column.</summary>
 		public IUltraCalcReference Reference
 		{
 			get { return this.reference ?? (this.reference = new ColumnReference(this)); }
@@ -641,14 +567,12 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.AllowRowFiltering == DefaultableBoolean.Default ? this.band.AllowRowFilteringResolved : this.AllowRowFiltering == DefaultableBoolean.True; }
 		}
 
-		/// <summary>Returns the font of the column's cells (a new font the caller disposes).</summary>
 		public Font GetResolvedFont()
 		{
 			Control grid = this.Layout.Grid;
 			return (Font)(grid != null ? grid.Font : Control.DefaultFont).Clone();
 		}
 
-		/// <summary>Returns the text shown for a value: the value list's display text, or the formatted value.</summary>
 		public string GetDisplayText(object value)
 		{
 			if (value == null || value is DBNull)

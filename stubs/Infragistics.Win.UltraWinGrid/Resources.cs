@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	/// <summary>
-	/// The grid's user-visible strings (English).
-	/// </summary>
 	public static class Resources
 	{
 		private static readonly Dictionary<string, string> strings = new Dictionary<string, string>
@@ -74,14 +71,12 @@ namespace Infragistics.Win.UltraWinGrid
 			{ "FilterOperator_Custom", "custom" }
 		};
 
-		/// <summary>Returns the string of a key (the key itself when unknown).</summary>
 		public static string GetString(string name)
 		{
 			string value;
 			return name != null && strings.TryGetValue(name, out value) ? value : name;
 		}
 
-		/// <summary>Returns the formatted string of a key.</summary>
 		public static string GetString(string name, params object[] args)
 		{
 			return string.Format(GetString(name), args);

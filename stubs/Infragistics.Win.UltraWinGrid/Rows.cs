@@ -11,7 +11,6 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region Enums
 
-	/// <summary>What RowsCollection.Refresh does.</summary>
 	public enum RefreshRow
 	{
 		RefreshDisplay,
@@ -23,9 +22,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region UltraGridRow
 
-	/// <summary>
-	/// A row of the grid: one item of a bound list, with its cells and, for items holding lists, its child rows.
-	/// </summary>
 	public class UltraGridRow
 	{
 		private readonly UltraGridBand band;
@@ -46,37 +42,31 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Properties
 
-		/// <summary>The band.</summary>
 		public UltraGridBand Band
 		{
 			get { return this.band; }
 		}
 
-		/// <summary>The rows collection holding the row.</summary>
 		public RowsCollection ParentCollection
 		{
 			get { return this.parentCollection; }
 		}
 
-		/// <summary>The row's index in its collection (-1 for special rows).</summary>
 		public virtual int Index
 		{
 			get { return this.parentCollection != null ? this.parentCollection.IndexOf(this) : -1; }
 		}
 
-		/// <summary>The bound list item.</summary>
 		public object ListObject
 		{
 			get { return this.listObject; }
 		}
 
-		/// <summary>The row the row's collection belongs to, or null for root rows.</summary>
 		public virtual UltraGridRow ParentRow
 		{
 			get { return this.parentCollection != null ? this.parentCollection.ParentRow : null; }
 		}
 
-		/// <summary>The child bands with their rows; null when the band has no child bands.</summary>
 		public ChildBandsCollection ChildBands
 		{
 			get
@@ -88,7 +78,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The cells.</summary>
 		public CellsCollection Cells
 		{
 			get
@@ -100,7 +89,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the child rows are shown.</summary>
 		public bool Expanded
 		{
 			get { return this.expanded; }
@@ -116,7 +104,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the row is hidden by code.</summary>
 		public bool Hidden
 		{
 			get { return this.hidden; }
@@ -127,7 +114,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the row fails the filters of its band or collection.</summary>
 		public bool IsFilteredOut
 		{
 			get
@@ -141,13 +127,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether the row is not shown (hidden, or filtered out).</summary>
 		public bool HiddenResolved
 		{
 			get { return this.hidden || this.IsFilteredOut || (this.band.Hidden); }
 		}
 
-		/// <summary>Whether this is the active row.</summary>
 		public bool IsActiveRow
 		{
 			get
@@ -157,13 +141,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Whether this is a filter row.</summary>
 		public virtual bool IsFilterRow
 		{
 			get { return false; }
 		}
 
-		/// <summary>The row's height; -1 uses the hosted control's height or the override's DefaultRowHeight.</summary>
 		public int Height
 		{
 			get
@@ -183,10 +165,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>
-		/// A control the plain stand-in shows over the row's cell area while the row is in view (its way of hosting
-		/// a per-row editor, such as the conditional formatting dialog's row control). Focusing or clicking it activates the row.
-		/// </summary>
 		public Control HostedControl
 		{
 			get { return this.hostedControl; }
@@ -211,7 +189,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Methods
 
-		/// <summary>Makes this the active row; false when a BeforeRowActivate handler cancels.</summary>
 		public bool Activate()
 		{
 			UltraGridBase grid = this.band.Layout.Grid;
@@ -222,7 +199,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return grid.ActiveRow == this;
 		}
 
-		/// <summary>Whether the row has child rows.</summary>
 		public bool HasChild()
 		{
 			ChildBandsCollection bands = this.ChildBands;
@@ -238,20 +214,17 @@ namespace Infragistics.Win.UltraWinGrid
 			return false;
 		}
 
-		/// <summary>Whether the row has a parent row.</summary>
 		public bool HasParent()
 		{
 			return this.ParentRow != null;
 		}
 
-		/// <summary>Returns the row's element while it is in view, else null.</summary>
 		public UIElement GetUIElement()
 		{
 			UltraGridBase grid = this.band.Layout.Grid;
 			return grid != null ? grid.FindRowElement(this) : null;
 		}
 
-		/// <summary>Resolves the row's appearance: a ControlDark border on the window colours.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, AppearancePropFlags requestedProps)
 		{
 			AppearancePropFlags flags = requestedProps;
@@ -336,56 +309,39 @@ namespace Infragistics.Win.UltraWinGrid
 		#endregion // Methods
 	}
 
-	/// <summary>
-	/// The footer row closing a rows collection (shown when the band's Override.SummaryFooterVisible is True).
-	/// </summary>
 	public class UltraGridSummaryRow : UltraGridRow
 	{
 		internal UltraGridSummaryRow(RowsCollection rows) : base(rows.Band, rows, null)
 		{
 		}
 
-		/// <summary>Always -1.</summary>
 		public override int Index
 		{
 			get { return -1; }
 		}
 	}
 
-	/// <summary>
-	/// The filter row of a rows collection: one filter cell per column, whose editor comes from the filter UI provider.
-	/// </summary>
 	public class UltraGridFilterRow : UltraGridRow
 	{
 		internal UltraGridFilterRow(RowsCollection rows) : base(rows.Band, rows, null)
 		{
 		}
 
-		/// <summary>Always -1.</summary>
 		public override int Index
 		{
 			get { return -1; }
 		}
 
-		/// <summary>True.</summary>
 		public override bool IsFilterRow
 		{
 			get { return true; }
 		}
 
-		/// <summary>
-		/// Puts the conditions of newFilter on the filter that oldFilter stands for (the band's or the rows collection's
-		/// filter of the column) and hides the rows that fail it.
-		/// </summary>
 		public static void ApplyNewFiltersHelper(ColumnFilter oldFilter, ColumnFilter newFilter, UltraGridFilterRow filterRow)
 		{
 			ApplyNewFiltersHelper(oldFilter, newFilter, filterRow, true, filterRow != null ? filterRow.ParentCollection : null);
 		}
 
-		/// <summary>
-		/// Puts the conditions of newFilter on the filter that oldFilter stands for and hides the rows that fail it;
-		/// rows is the collection the filter was shown for (used for per-collection filters).
-		/// </summary>
 		public static void ApplyNewFiltersHelper(ColumnFilter oldFilter, ColumnFilter newFilter, UltraGridFilterRow filterRow, bool fireEvents, RowsCollection rows)
 		{
 			if (newFilter == null)
@@ -421,10 +377,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region RowsCollection
 
-	/// <summary>
-	/// The rows of one bound list (the root list, or the child list of a parent row for one child band).
-	/// Rows keep their identity when the data is reloaded.
-	/// </summary>
 	public class RowsCollection : IEnumerable<UltraGridRow>, IEnumerable
 	{
 		private readonly UltraGridBand band;
@@ -444,19 +396,16 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Properties
 
-		/// <summary>The band.</summary>
 		public UltraGridBand Band
 		{
 			get { return this.band; }
 		}
 
-		/// <summary>The row whose child rows these are, or null for the root rows.</summary>
 		public UltraGridRow ParentRow
 		{
 			get { return this.parentRow; }
 		}
 
-		/// <summary>The number of rows.</summary>
 		public int Count
 		{
 			get
@@ -466,7 +415,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The row at an index.</summary>
 		public UltraGridRow this[int index]
 		{
 			get
@@ -476,13 +424,11 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The number of shown rows, with the summary footer row when there is one.</summary>
 		public int VisibleRowCount
 		{
 			get { return this.GetVisibleRows().Count; }
 		}
 
-		/// <summary>The filter row of this collection.</summary>
 		public UltraGridFilterRow FilterRow
 		{
 			get
@@ -494,7 +440,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The summary footer row of this collection.</summary>
 		public UltraGridSummaryRow SummaryRow
 		{
 			get
@@ -506,7 +451,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The filters of this collection (used when the band's RowFilterMode is SiblingRowsOnly).</summary>
 		public ColumnFiltersCollection ColumnFilters
 		{
 			get
@@ -536,21 +480,18 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Methods
 
-		/// <summary>The index of a row, or -1.</summary>
 		public int IndexOf(UltraGridRow row)
 		{
 			this.EnsureLoaded();
 			return this.rows.IndexOf(row);
 		}
 
-		/// <summary>Returns the shown row at an index among the shown rows (the summary footer row comes last).</summary>
 		public UltraGridRow GetRowAtVisibleIndex(int visibleIndex)
 		{
 			List<UltraGridRow> visible = this.GetVisibleRows();
 			return visibleIndex >= 0 && visibleIndex < visible.Count ? visible[visibleIndex] : null;
 		}
 
-		/// <summary>Refreshes the rows; ReloadData re-reads the list (and, when recursive, the loaded child lists), keeping row identity.</summary>
 		public void Refresh(RefreshRow action, bool recursive)
 		{
 			if (action == RefreshRow.ReloadData)
@@ -560,13 +501,11 @@ namespace Infragistics.Win.UltraWinGrid
 				this.band.Layout.Grid.DirtyLayout();
 		}
 
-		/// <summary>Refreshes the rows.</summary>
 		public void Refresh(RefreshRow action)
 		{
 			this.Refresh(action, false);
 		}
 
-		/// <summary>Enumerates the rows.</summary>
 		public IEnumerator<UltraGridRow> GetEnumerator()
 		{
 			this.EnsureLoaded();
@@ -729,9 +668,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Child bands
 
-	/// <summary>
-	/// The child bands of a row, each with the row's child rows of that band.
-	/// </summary>
 	public class ChildBandsCollection : IEnumerable<UltraGridChildBand>
 	{
 		private readonly List<UltraGridChildBand> childBands = new List<UltraGridChildBand>();
@@ -742,19 +678,16 @@ namespace Infragistics.Win.UltraWinGrid
 				this.childBands.Add(new UltraGridChildBand(row, band));
 		}
 
-		/// <summary>The number of child bands.</summary>
 		public int Count
 		{
 			get { return this.childBands.Count; }
 		}
 
-		/// <summary>The child band at an index.</summary>
 		public UltraGridChildBand this[int index]
 		{
 			get { return this.childBands[index]; }
 		}
 
-		/// <summary>Enumerates the child bands.</summary>
 		public IEnumerator<UltraGridChildBand> GetEnumerator()
 		{
 			return this.childBands.GetEnumerator();
@@ -784,9 +717,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// One child band of a row, with the row's child rows.
-	/// </summary>
 	public class UltraGridChildBand
 	{
 		private readonly UltraGridRow parentRow;
@@ -799,19 +729,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.band = band;
 		}
 
-		/// <summary>The band.</summary>
 		public UltraGridBand Band
 		{
 			get { return this.band; }
 		}
 
-		/// <summary>The parent row.</summary>
 		public UltraGridRow ParentRow
 		{
 			get { return this.parentRow; }
 		}
 
-		/// <summary>The child rows.</summary>
 		public RowsCollection Rows
 		{
 			get
@@ -833,9 +760,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region Cells
 
-	/// <summary>
-	/// The cells of a row, by column index, key or column.
-	/// </summary>
 	public class CellsCollection
 	{
 		private readonly UltraGridRow row;
@@ -846,7 +770,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.row = row;
 		}
 
-		/// <summary>The cell of a column.</summary>
 		public UltraGridCell this[UltraGridColumn column]
 		{
 			get
@@ -862,16 +785,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The cell of the column with a key.</summary>
 		public UltraGridCell this[string key]
 		{
 			get { return this[this.row.Band.Columns[key]]; }
 		}
 	}
 
-	/// <summary>
-	/// A cell: the value of a row's list object for a column.
-	/// </summary>
 	public class UltraGridCell
 	{
 		private readonly UltraGridRow row;
@@ -883,57 +802,48 @@ namespace Infragistics.Win.UltraWinGrid
 			this.column = column;
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row
 		{
 			get { return this.row; }
 		}
 
-		/// <summary>The column.</summary>
 		public UltraGridColumn Column
 		{
 			get { return this.column; }
 		}
 
-		/// <summary>The band.</summary>
 		public UltraGridBand Band
 		{
 			get { return this.row.Band; }
 		}
 
-		/// <summary>Whether this is a cell of a filter row.</summary>
 		public virtual bool IsFilterRowCell
 		{
 			get { return false; }
 		}
 
-		/// <summary>The value.</summary>
 		public virtual object Value
 		{
 			get { return this.row.GetCellValue(this.column); }
 			set { this.row.SetCellValue(this.column, value); }
 		}
 
-		/// <summary>The text shown.</summary>
 		public virtual string Text
 		{
 			get { return this.row.GetCellText(this.column); }
 		}
 
-		/// <summary>Whether the cell's drop-down is shown (for a filter row cell: the filter UI provider's menu).</summary>
 		public virtual bool DroppedDown
 		{
 			get { return false; }
 			set { }
 		}
 
-		/// <summary>Activates the cell's row.</summary>
 		public bool Activate()
 		{
 			return this.row.Activate();
 		}
 
-		/// <summary>Resolves the cell's appearance: the column's value-based appearance when a condition matches, then the row's.</summary>
 		public void ResolveAppearance(ref AppearanceData appData, ref AppearancePropFlags flags)
 		{
 			if (!this.IsFilterRowCell && this.column.ValueBasedAppearance != null)
@@ -955,9 +865,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// A cell of the filter row; its editor is the filter UI provider's filter cell editor.
-	/// </summary>
 	public class UltraGridFilterCell : UltraGridCell
 	{
 		private bool droppedDown;
@@ -966,19 +873,16 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 		}
 
-		/// <summary>True.</summary>
 		public override bool IsFilterRowCell
 		{
 			get { return true; }
 		}
 
-		/// <summary>The filter of the column for this row's collection.</summary>
 		public ColumnFilter ColumnFilter
 		{
 			get { return this.Band.RowFilterModeResolved == RowFilterMode.SiblingRowsOnly ? this.Row.ParentCollection.ColumnFilters[this.Column] : this.Band.ColumnFilters[this.Column]; }
 		}
 
-		/// <summary>The text of the filter's conditions.</summary>
 		public override object Value
 		{
 			get
@@ -996,13 +900,11 @@ namespace Infragistics.Win.UltraWinGrid
 			set { }
 		}
 
-		/// <summary>The text of the filter's conditions.</summary>
 		public override string Text
 		{
 			get { return Convert.ToString(this.Value); }
 		}
 
-		/// <summary>Setting true opens the filter UI provider's menu through the filter cell editor's drop-down button.</summary>
 		public override bool DroppedDown
 		{
 			get { return this.droppedDown; }

@@ -11,31 +11,22 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	#region Events
 
-	/// <summary>Arguments of BeforeCustomRowFilterDialog: the dialog about to be shown.</summary>
 	public class BeforeCustomRowFilterDialogEventArgs : CancelEventArgs
 	{
-		/// <summary>Creates the arguments.</summary>
 		public BeforeCustomRowFilterDialogEventArgs(CustomRowFiltersDialog dialog)
 		{
 			this.CustomRowFiltersDialog = dialog;
 		}
 
-		/// <summary>The dialog.</summary>
 		public CustomRowFiltersDialog CustomRowFiltersDialog { get; private set; }
 	}
 
-	/// <summary>Handles BeforeCustomRowFilterDialog.</summary>
 	public delegate void BeforeCustomRowFilterDialogEventHandler(object sender, BeforeCustomRowFilterDialogEventArgs e);
 
 	#endregion // Events
 
 	#region UltraGridBase
 
-	/// <summary>
-	/// The plain stand-in grid: binds a list (whose items may hold child lists), shows the rows of the bands with
-	/// indented child rows, column headers with filter icons, an optional filter row, cells painted with the columns'
-	/// value-based appearances, and hosts per-row controls.
-	/// </summary>
 	public abstract partial class UltraGridBase : UltraControlBase
 	{
 		#region Members
@@ -57,7 +48,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Constructor
 
-		/// <summary>Creates the grid.</summary>
 		protected UltraGridBase()
 		{
 			this.layout = new UltraGridLayout(this);
@@ -75,17 +65,14 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Events
 
-		/// <summary>Raised after the active row changed.</summary>
 		public event EventHandler AfterRowActivate;
 
-		/// <summary>Raised before the custom filter dialog is shown.</summary>
 		public event BeforeCustomRowFilterDialogEventHandler BeforeCustomRowFilterDialog;
 
 		#endregion // Events
 
 		#region Properties
 
-		/// <summary>The layout: bands, override, value lists.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraGridLayout DisplayLayout
@@ -93,14 +80,12 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.layout; }
 		}
 
-		/// <summary>The root rows.</summary>
 		[Browsable(false)]
 		public RowsCollection Rows
 		{
 			get { return this.layout.Rows; }
 		}
 
-		/// <summary>The bound list, list source, data set or data table.</summary>
 		[DefaultValue(null)]
 		public object DataSource
 		{
@@ -108,7 +93,6 @@ namespace Infragistics.Win.UltraWinGrid
 			set { this.SetDataBinding(value, this.dataMember); }
 		}
 
-		/// <summary>The active row, or null.</summary>
 		[Browsable(false)]
 		public UltraGridRow ActiveRow
 		{
@@ -129,14 +113,12 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>The scroll region of the rows.</summary>
 		[Browsable(false)]
 		public RowScrollRegion ActiveRowScrollRegion
 		{
 			get { return this.activeRowScrollRegion; }
 		}
 
-		/// <summary>The calc manager formulas are evaluated with, or null.</summary>
 		[DefaultValue(null)]
 		public IUltraCalcManager CalcManager
 		{
@@ -144,7 +126,6 @@ namespace Infragistics.Win.UltraWinGrid
 			set { this.calcManager = value; }
 		}
 
-		/// <summary>The grid's main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get
@@ -185,7 +166,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Binding
 
-		/// <summary>Binds the grid to a data source and member; the bands and columns are made from the items' properties.</summary>
 		public void SetDataBinding(object dataSource, string dataMember)
 		{
 			this.dataSource = dataSource;
@@ -216,10 +196,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Filtering
 
-		/// <summary>
-		/// Does what clicking a column's filter icon does: builds the filter list of the column's values and shows the
-		/// filter UI provider's menu for it (or, with no provider, the custom filter dialog).
-		/// </summary>
 		public void ShowColumnFilterDropDown(UltraGridColumn column, RowsCollection rows, Rectangle exclusionRect)
 		{
 			if (column == null)
@@ -239,7 +215,6 @@ namespace Infragistics.Win.UltraWinGrid
 				UltraGridFilterRow.ApplyNewFiltersHelper(filter, edited, rows.FilterRow, true, rows);
 		}
 
-		/// <summary>Shows the filter drop-down of a column of the root band below its header.</summary>
 		public void ShowColumnFilterDropDown(UltraGridColumn column)
 		{
 			Rectangle rect = Rectangle.Empty;
@@ -250,11 +225,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.ShowColumnFilterDropDown(column, this.Rows, rect);
 		}
 
-		/// <summary>
-		/// The filter list of a column as the grid gives it to the filter UI provider: (Select All), (Blanks), the distinct
-		/// values sorted, and (Errors) / (NonErrors) when a cell has a data error. With the provider's
-		/// OperandListFilterBehavior NoCascading all rows count; otherwise only those passing the other columns' filters.
-		/// </summary>
 		public ValueList GetFilterValueList(UltraGridColumn column, RowsCollection rows)
 		{
 			rows = rows ?? this.Rows;
@@ -297,9 +267,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return list;
 		}
 
-		/// <summary>
-		/// Shows the grid's custom filter dialog on a column filter; on OK the dialog's conditions are in the filter and true is returned.
-		/// </summary>
 		public static bool ShowCustomFilterDialogHelper(ColumnFilter columnFilter, RowsCollection rows)
 		{
 			if (columnFilter == null)
@@ -371,7 +338,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Layout
 
-		/// <summary>Makes the grid lay out and paint its rows again.</summary>
 		internal void DirtyLayout()
 		{
 			this.displayRows = null;
@@ -381,7 +347,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.Invalidate();
 		}
 
-		/// <summary>The rows shown in order: rows, the child rows of expanded rows, and summary footer rows.</summary>
 		internal List<UltraGridRow> DisplayRows
 		{
 			get
@@ -563,11 +528,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Drag and drop
 
-		/// <summary>
-		/// A plain drag loop in place of the system's: while a mouse button is down it raises QueryContinueDrag and
-		/// DragOver (screen coordinates) on the grid; Esc (or a handler's Cancel) cancels, releasing the button drops
-		/// (DragDrop is raised). Returns the effect, None when cancelled.
-		/// </summary>
 		public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
 		{
 			DataObject dataObject = data as DataObject ?? new DataObject(data);
@@ -617,7 +577,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Notes Esc key presses for the drag loop.</summary>
 		private sealed class EscapeKeyFilter : IMessageFilter
 		{
 			private static readonly EscapeKeyFilter instance = new EscapeKeyFilter();
@@ -650,7 +609,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Control overrides
 
-		/// <summary>Activates the row under the mouse and focuses the grid.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			if (this.CanFocus && !this.ContainsFocus)
@@ -659,14 +617,12 @@ namespace Infragistics.Win.UltraWinGrid
 			base.OnMouseDown(e);
 		}
 
-		/// <summary>Scrolls three rows per wheel notch.</summary>
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			base.OnMouseWheel(e);
 			this.FirstDisplayIndex -= Math.Sign(e.Delta) * 3;
 		}
 
-		/// <summary>Lays the rows out again for the new size.</summary>
 		protected override void OnResize(EventArgs e)
 		{
 			this.displayRows = null;
@@ -687,9 +643,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>
-	/// The grid.
-	/// </summary>
 	[ToolboxItem(true)]
 	public class UltraGrid : UltraGridBase
 	{
@@ -699,7 +652,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 	#region RowScrollRegion
 
-	/// <summary>Scroll actions.</summary>
 	public enum RowScrollAction
 	{
 		LineUp,
@@ -710,9 +662,6 @@ namespace Infragistics.Win.UltraWinGrid
 		Bottom
 	}
 
-	/// <summary>
-	/// The scroll region of the grid's rows.
-	/// </summary>
 	public class RowScrollRegion
 	{
 		private readonly UltraGridBase grid;
@@ -722,7 +671,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.grid = grid;
 		}
 
-		/// <summary>The rows in view now.</summary>
 		public VisibleRowsCollection VisibleRows
 		{
 			get
@@ -744,7 +692,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Scrolls the rows.</summary>
 		public void Scroll(RowScrollAction action)
 		{
 			int page = Math.Max(1, this.VisibleRows.Count - 1);
@@ -759,7 +706,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		/// <summary>Scrolls so that the row is in view.</summary>
 		public void ScrollRowIntoView(UltraGridRow row)
 		{
 			List<UltraGridRow> rows = this.grid.DisplayRows;
@@ -793,7 +739,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>The rows in view.</summary>
 	public class VisibleRowsCollection : IEnumerable<VisibleRow>
 	{
 		private readonly List<VisibleRow> rows;
@@ -803,19 +748,16 @@ namespace Infragistics.Win.UltraWinGrid
 			this.rows = rows;
 		}
 
-		/// <summary>The number of rows in view.</summary>
 		public int Count
 		{
 			get { return this.rows.Count; }
 		}
 
-		/// <summary>The row in view at an index.</summary>
 		public VisibleRow this[int index]
 		{
 			get { return this.rows[index]; }
 		}
 
-		/// <summary>Enumerates the rows in view.</summary>
 		public IEnumerator<VisibleRow> GetEnumerator()
 		{
 			return this.rows.GetEnumerator();
@@ -827,7 +769,6 @@ namespace Infragistics.Win.UltraWinGrid
 		}
 	}
 
-	/// <summary>A row in view.</summary>
 	public class VisibleRow
 	{
 		internal VisibleRow(UltraGridRow row)
@@ -835,7 +776,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.Row = row;
 		}
 
-		/// <summary>The row.</summary>
 		public UltraGridRow Row { get; private set; }
 	}
 

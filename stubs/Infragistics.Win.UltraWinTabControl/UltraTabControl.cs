@@ -8,26 +8,20 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTabControl
 {
-	/// <summary>Arguments of SelectedTabChanged.</summary>
 	public class SelectedTabChangedEventArgs : EventArgs
 	{
-		/// <summary>Creates the arguments.</summary>
 		public SelectedTabChangedEventArgs(UltraTab tab)
 		{
 			this.Tab = tab;
 		}
 
-		/// <summary>The tab selected now.</summary>
 		public UltraTab Tab { get; private set; }
 	}
 
-	/// <summary>Handler of SelectedTabChanged.</summary>
 	public delegate void SelectedTabChangedEventHandler(object sender, SelectedTabChangedEventArgs e);
 
-	/// <summary>A tab of an <see cref="UltraTabControl"/>, with its page.</summary>
 	public class UltraTab
 	{
-		/// <summary>Creates a tab with a key and text.</summary>
 		public UltraTab(string key, string text)
 		{
 			this.Key = key;
@@ -35,32 +29,25 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.TabPage = new UltraTabPageControl();
 		}
 
-		/// <summary>The key of the tab.</summary>
 		public string Key { get; set; }
 
-		/// <summary>The text on the tab.</summary>
 		public string Text { get; set; }
 
-		/// <summary>The page shown while the tab is selected.</summary>
 		public UltraTabPageControl TabPage { get; private set; }
 
-		/// <summary>The tab control, or null.</summary>
 		public UltraTabControl TabControl { get; internal set; }
 
-		/// <summary>Whether the tab is the selected one.</summary>
 		public bool Selected
 		{
 			get { return this.TabControl != null && this.TabControl.SelectedTab == this; }
 		}
 	}
 
-	/// <summary>The page of a tab: the controls shown while the tab is selected.</summary>
 	[ToolboxItem(false)]
 	public class UltraTabPageControl : Panel
 	{
 	}
 
-	/// <summary>The tabs of a tab control, found by index or key.</summary>
 	public class UltraTabsCollection : IEnumerable<UltraTab>
 	{
 		private readonly List<UltraTab> tabs = new List<UltraTab>();
@@ -71,19 +58,16 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.tabControl = tabControl;
 		}
 
-		/// <summary>The number of tabs.</summary>
 		public int Count
 		{
 			get { return this.tabs.Count; }
 		}
 
-		/// <summary>The tab at the index.</summary>
 		public UltraTab this[int index]
 		{
 			get { return this.tabs[index]; }
 		}
 
-		/// <summary>The tab with the key (ignoring case).</summary>
 		public UltraTab this[string key]
 		{
 			get
@@ -97,13 +81,11 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 		}
 
-		/// <summary>Whether a tab has the key.</summary>
 		public bool Exists(string key)
 		{
 			return this.tabs.Exists(t => string.Equals(t.Key, key, StringComparison.OrdinalIgnoreCase));
 		}
 
-		/// <summary>Adds a tab with a new page and returns it; the first tab gets selected.</summary>
 		public UltraTab Add(string key, string text)
 		{
 			if (key != null && this.Exists(key))
@@ -116,7 +98,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			return tab;
 		}
 
-		/// <summary>Enumerates the tabs.</summary>
 		public IEnumerator<UltraTab> GetEnumerator()
 		{
 			return this.tabs.GetEnumerator();
@@ -128,14 +109,12 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	/// <summary>A row of tabs at the top; the selected tab's page fills the rest.</summary>
 	public class UltraTabControl : UltraControlBase, ISupportInitialize
 	{
 		private readonly UltraTabsCollection tabs;
 		private UltraTab selectedTab;
 		private TabControlUIElement uiElement;
 
-		/// <summary>Creates the tab control.</summary>
 		public UltraTabControl()
 		{
 			this.tabs = new UltraTabsCollection(this);
@@ -143,16 +122,13 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.Size = new Size(300, 200);
 		}
 
-		/// <summary>Raised after another tab was selected.</summary>
 		public event SelectedTabChangedEventHandler SelectedTabChanged;
 
-		/// <summary>The tabs.</summary>
 		public UltraTabsCollection Tabs
 		{
 			get { return this.tabs; }
 		}
 
-		/// <summary>The selected tab, whose page shows.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraTab SelectedTab
@@ -173,7 +149,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 		}
 
-		/// <summary>The main element.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TabControlUIElement UIElement
@@ -181,13 +156,11 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return this.uiElement ?? (this.uiElement = new TabControlUIElement(this)); }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
 		}
 
-		/// <summary>The area the pages fill.</summary>
 		public override Rectangle DisplayRectangle
 		{
 			get
@@ -215,7 +188,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.DirtyAllElements();
 		}
 
-		/// <summary>Shows the selected tab's page over the display area and hides the others.</summary>
 		protected override void OnLayout(LayoutEventArgs e)
 		{
 			base.OnLayout(e);
@@ -238,18 +210,15 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	/// <summary>The main element of a tab control: the tab items and the border of the page area.</summary>
 	public class TabControlUIElement : ControlUIElementBase
 	{
 		private readonly UltraTabControl tabControl;
 
-		/// <summary>Creates the main element.</summary>
 		public TabControlUIElement(UltraTabControl tabControl) : base(tabControl, tabControl)
 		{
 			this.tabControl = tabControl;
 		}
 
-		/// <summary>One element per tab, left to right.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -265,7 +234,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			}
 		}
 
-		/// <summary>The border of the page area.</summary>
 		protected override void DrawBorders(ref UIElementDrawParams drawParams)
 		{
 			Rectangle rect = this.Rect;
@@ -275,12 +243,10 @@ namespace Infragistics.Win.UltraWinTabControl
 		}
 	}
 
-	/// <summary>The element of one tab: a click selects the tab.</summary>
 	public class TabItemUIElement : UIElement
 	{
 		private readonly UltraTab tab;
 
-		/// <summary>Creates the element of the tab.</summary>
 		public TabItemUIElement(UIElement parent, UltraTab tab) : base(parent)
 		{
 			this.tab = tab;
@@ -289,13 +255,11 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.BorderSides = Border3DSide.Left | Border3DSide.Top | Border3DSide.Right;
 		}
 
-		/// <summary>The selected tab draws a focus rectangle while the control has the focus.</summary>
 		protected override bool DrawsFocusRect
 		{
 			get { return this.tab.Selected; }
 		}
 
-		/// <summary>Selects the tab.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			if (e.Button != MouseButtons.Left || this.tab.TabControl == null)
@@ -305,7 +269,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			return true;
 		}
 
-		/// <summary>The selected tab is white, the others grey; bold text on the selected one.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			appearance.BackColor = this.tab.Selected ? SystemColors.Window : SystemColors.Control;
@@ -313,7 +276,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			appearance.FontData.Bold = this.tab.Selected ? DefaultableBoolean.True : DefaultableBoolean.Default;
 		}
 
-		/// <summary>Draws the text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			drawParams.DrawString(this.Rect, this.tab.Text, this.Enabled, System.Drawing.Text.HotkeyPrefix.Show, false);

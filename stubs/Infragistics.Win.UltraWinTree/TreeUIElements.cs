@@ -8,24 +8,20 @@ namespace Infragistics.Win.UltraWinTree
 {
 	#region UltraTreeUIElement
 
-	/// <summary>The main element of a tree: the node client area (the scroll bar is a child control).</summary>
 	public class UltraTreeUIElement : ControlUIElementBase
 	{
 		private readonly UltraTree tree;
 
-		/// <summary>Creates the main element of the tree.</summary>
 		public UltraTreeUIElement(UltraTree tree) : base(tree, tree)
 		{
 			this.tree = tree;
 		}
 
-		/// <summary>The tree.</summary>
 		public UltraTree Tree
 		{
 			get { return this.tree; }
 		}
 
-		/// <summary>Places the node client area.</summary>
 		protected override void PositionChildElements()
 		{
 			NodeClientAreaUIElement area = UIElement.ExtractExistingElement(this.ChildElements, typeof(NodeClientAreaUIElement), true) as NodeClientAreaUIElement;
@@ -39,7 +35,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.ChildElements.Add(area);
 		}
 
-		/// <summary>The tree's appearance, then the control's colours.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.tree.Appearance.MergeData(ref appearance, ref requestedProps);
@@ -51,21 +46,17 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeClientAreaUIElement
 
-	/// <summary>The area the node rows are in; the empty space below the last row is this element.</summary>
 	public class NodeClientAreaUIElement : UIElement
 	{
-		/// <summary>Creates the area under the tree's main element.</summary>
 		public NodeClientAreaUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>The tree.</summary>
 		public UltraTree Tree
 		{
 			get { return this.Control as UltraTree; }
 		}
 
-		/// <summary>One row element per node shown, from the top row down.</summary>
 		protected override void PositionChildElements()
 		{
 			UltraTree tree = this.Tree;
@@ -109,35 +100,27 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region TreeNodeUIElement
 
-	/// <summary>
-	/// The row of one node: the pre-node area with the expansion indicator, the check box and the text.
-	/// A creation filter may replace these children.
-	/// </summary>
 	public class TreeNodeUIElement : UIElement
 	{
 		private const int CheckBoxWidth = 18;
 		private readonly UltraTreeNode node;
 
-		/// <summary>Creates the row element of the node.</summary>
 		public TreeNodeUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
 			this.PrimaryContext = node;
 		}
 
-		/// <summary>The node.</summary>
 		public UltraTreeNode Node
 		{
 			get { return this.node; }
 		}
 
-		/// <summary>The tree.</summary>
 		public UltraTree Tree
 		{
 			get { return this.Control as UltraTree; }
 		}
 
-		/// <summary>The node's resolved border style.</summary>
 		public override UIElementBorderStyle BorderStyle
 		{
 			get
@@ -148,7 +131,6 @@ namespace Infragistics.Win.UltraWinTree
 			set { base.BorderStyle = value; }
 		}
 
-		/// <summary>The active node draws a focus rectangle.</summary>
 		protected override bool DrawsFocusRect
 		{
 			get
@@ -158,7 +140,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Pre-node area (indentation and expansion indicator), check box, text.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -195,7 +176,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.ChildElements.Add(text);
 		}
 
-		/// <summary>The node's appearance; the selection colours over the whole row with FullRowSelect.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			UltraTree tree = this.Tree;
@@ -204,7 +184,6 @@ namespace Infragistics.Win.UltraWinTree
 				tree.ResolveNodeAppearance(this.node, ref appearance, ref requestedProps, tree.FullRowSelect);
 		}
 
-		/// <summary>Focus rectangle around the text (or the row).</summary>
 		protected override void DrawFocus(ref UIElementDrawParams drawParams)
 		{
 			UltraTree tree = this.Tree;
@@ -216,7 +195,6 @@ namespace Infragistics.Win.UltraWinTree
 				drawParams.DrawFocusRectangle(Rectangle.Inflate(this.RectInsideBorders, -1, -1));
 		}
 
-		/// <summary>Activates and selects the node; arms the selection drag.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			UltraTree tree = this.Tree;
@@ -228,7 +206,6 @@ namespace Infragistics.Win.UltraWinTree
 			return true;
 		}
 
-		/// <summary>Expands or collapses the node.</summary>
 		protected override bool OnDoubleClick(bool adjustableArea)
 		{
 			if (!this.node.HasNodes)
@@ -243,15 +220,12 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region PreNodeAreaUIElement
 
-	/// <summary>The space in front of a node: its indentation and expansion indicator.</summary>
 	public class PreNodeAreaUIElement : UIElement
 	{
-		/// <summary>Creates the area under the parent (whose context is the node).</summary>
 		public PreNodeAreaUIElement(UIElement parent) : base(parent)
 		{
 		}
 
-		/// <summary>The expansion indicator, centred in the last indentation column.</summary>
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -277,26 +251,22 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region ExpansionIndicatorUIElement
 
-	/// <summary>The plus / minus box that expands and collapses a node.</summary>
 	public class ExpansionIndicatorUIElement : UIElement
 	{
 		private readonly UltraTreeNode node;
 		private bool hot;
 
-		/// <summary>Creates the indicator of the node.</summary>
 		public ExpansionIndicatorUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
 			this.PrimaryContext = node;
 		}
 
-		/// <summary>The node.</summary>
 		public UltraTreeNode Node
 		{
 			get { return this.node; }
 		}
 
-		/// <summary>Toggles the node's expansion.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			if (e.Button != MouseButtons.Left)
@@ -306,14 +276,12 @@ namespace Infragistics.Win.UltraWinTree
 			return true;
 		}
 
-		/// <summary>Hot-tracks the indicator.</summary>
 		protected override void OnMouseEnter()
 		{
 			this.hot = true;
 			this.Invalidate();
 		}
 
-		/// <summary>Ends hot-tracking.</summary>
 		protected override void OnMouseLeave()
 		{
 			this.hot = false;
@@ -321,7 +289,6 @@ namespace Infragistics.Win.UltraWinTree
 		}
 
 
-		/// <summary>Draws the box, or the tree's indicator image.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			Graphics graphics = drawParams.Graphics;
@@ -363,12 +330,10 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeCheckBoxUIElement
 
-	/// <summary>The check box of a node: a click toggles it through BeforeCheck / AfterCheck.</summary>
 	public class NodeCheckBoxUIElement : CheckIndicatorUIElement
 	{
 		private readonly UltraTreeNode node;
 
-		/// <summary>Creates the check box of the node.</summary>
 		public NodeCheckBoxUIElement(UIElement parent, UltraTreeNode node) : base(parent)
 		{
 			this.node = node;
@@ -376,13 +341,11 @@ namespace Infragistics.Win.UltraWinTree
 			this.CheckState = node.CheckedState;
 		}
 
-		/// <summary>The node.</summary>
 		public UltraTreeNode Node
 		{
 			get { return this.node; }
 		}
 
-		/// <summary>Activates the node and toggles its check state.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			UltraTree tree = this.Control as UltraTree;
@@ -400,7 +363,6 @@ namespace Infragistics.Win.UltraWinTree
 
 
 
-		/// <summary>Draws the node's current state.</summary>
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
 			if (this.CheckState != this.node.CheckedState)
@@ -414,12 +376,10 @@ namespace Infragistics.Win.UltraWinTree
 
 	#region NodeTextUIElement
 
-	/// <summary>The text of a node, highlighted when the node is selected.</summary>
 	public class NodeTextUIElement : TextUIElement
 	{
 		private readonly UltraTreeNode node;
 
-		/// <summary>Creates the text element of the node.</summary>
 		public NodeTextUIElement(UIElement parent, UltraTreeNode node) : base(parent, node.Text)
 		{
 			this.node = node;
@@ -428,20 +388,17 @@ namespace Infragistics.Win.UltraWinTree
 			this.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
 		}
 
-		/// <summary>The node.</summary>
 		public UltraTreeNode Node
 		{
 			get { return this.node; }
 		}
 
-		/// <summary>Whether the node (and the tree) is enabled.</summary>
 		public override bool Enabled
 		{
 			get { return this.node.Enabled && base.Enabled; }
 			set { base.Enabled = value; }
 		}
 
-		/// <summary>The node's appearance with the selection colours.</summary>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			UltraTree tree = this.Control as UltraTree;
@@ -450,7 +407,6 @@ namespace Infragistics.Win.UltraWinTree
 				tree.ResolveNodeAppearance(this.node, ref appearance, ref requestedProps, true);
 		}
 
-		/// <summary>Fills the highlight when the node is selected.</summary>
 		protected override void DrawBackColor(ref UIElementDrawParams drawParams)
 		{
 			UltraTree tree = this.Control as UltraTree;
@@ -462,7 +418,6 @@ namespace Infragistics.Win.UltraWinTree
 			drawParams.DrawBackColor(ref appearance, this.Rect, drawParams.InvalidRect, this.Enabled);
 		}
 
-		/// <summary>Draws the node's current text.</summary>
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			if (this.Text != this.node.Text)

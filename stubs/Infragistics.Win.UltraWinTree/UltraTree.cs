@@ -7,10 +7,6 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-	/// <summary>
-	/// A tree of nodes painted through UI elements: expand / collapse, selection and activation,
-	/// check boxes, sorting, drag start of the selected node, keyboard navigation.
-	/// </summary>
 	public class UltraTree : UltraControlBase, ISupportInitialize
 	{
 		#region Constants
@@ -43,7 +39,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Constructor
 
-		/// <summary>Creates an empty tree.</summary>
 		public UltraTree()
 		{
 			this.nodes = new TreeNodesCollection(this, null);
@@ -64,38 +59,28 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Events
 
-		/// <summary>Raised before a node's check state changes; the new state can be changed or the change cancelled.</summary>
 		public event BeforeCheckEventHandler BeforeCheck;
 
-		/// <summary>Raised after a node's check state changed.</summary>
 		public event AfterNodeChangedEventHandler AfterCheck;
 
-		/// <summary>Raised after the selection changed.</summary>
 		public event AfterNodeSelectEventHandler AfterSelect;
 
-		/// <summary>Raised after the active node changed.</summary>
 		public event AfterNodeChangedEventHandler AfterActivate;
 
-		/// <summary>Raised before a node expands; can be cancelled.</summary>
 		public event BeforeNodeChangedEventHandler BeforeExpand;
 
-		/// <summary>Raised after a node expanded.</summary>
 		public event AfterNodeChangedEventHandler AfterExpand;
 
-		/// <summary>Raised before a node collapses; can be cancelled.</summary>
 		public event BeforeNodeChangedEventHandler BeforeCollapse;
 
-		/// <summary>Raised after a node collapsed.</summary>
 		public event AfterNodeChangedEventHandler AfterCollapse;
 
-		/// <summary>Raised when the user starts dragging the selected nodes (SelectionType SingleAutoDrag).</summary>
 		public event EventHandler SelectionDragStart;
 
 		#endregion // Events
 
 		#region Properties
 
-		/// <summary>The root nodes.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TreeNodesCollection Nodes
@@ -103,7 +88,6 @@ namespace Infragistics.Win.UltraWinTree
 			get { return this.nodes; }
 		}
 
-		/// <summary>The selected nodes.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public SelectedNodesCollection SelectedNodes
@@ -111,7 +95,6 @@ namespace Infragistics.Win.UltraWinTree
 			get { return this.selectedNodes; }
 		}
 
-		/// <summary>Turns the tree's events on and off.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public TreeEventManager EventManager
@@ -119,7 +102,6 @@ namespace Infragistics.Win.UltraWinTree
 			get { return this.eventManager; }
 		}
 
-		/// <summary>The main element of the tree.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraTreeUIElement UIElement
@@ -133,7 +115,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The settings of all nodes (the last level of resolution).</summary>
 		public Override Override
 		{
 			get
@@ -160,7 +141,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The active node (the one with the keyboard focus), or null.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraTreeNode ActiveNode
@@ -186,7 +166,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The node shown in the first row.</summary>
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public UltraTreeNode TopNode
@@ -207,7 +186,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The appearance of the tree's background and nodes.</summary>
 		public AppearanceBase Appearance
 		{
 			get
@@ -224,78 +202,57 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether a node's row is highlighted over its whole width.</summary>
 		public bool FullRowSelect { get; set; }
 
-		/// <summary>Whether the selection is hidden while the tree does not have the focus.</summary>
 		public bool HideSelection { get; set; } = true;
 
-		/// <summary>The separator of node paths.</summary>
 		public string PathSeparator { get; set; } = "\\";
 
-		/// <summary>How far the tree scrolls (always to the last item here).</summary>
 		public ScrollBounds ScrollBounds { get; set; }
 
-		/// <summary>Whether lines connect the nodes (not drawn here).</summary>
 		public bool ShowLines { get; set; } = true;
 
-		/// <summary>Whether the root nodes have expansion indicators in front of them.</summary>
 		public bool ShowRootLines { get; set; } = true;
 
-		/// <summary>The look of the tree (plain here).</summary>
 		public UltraTreeDisplayStyle DisplayStyle { get; set; }
 
-		/// <summary>Whether the active node draws a focus rectangle.</summary>
 		public DefaultableBoolean DrawsFocusRect { get; set; }
 
-		/// <summary>The colour of the expansion indicators.</summary>
 		public Color ExpansionIndicatorColor { get; set; }
 
-		/// <summary>The image of a collapsed node's indicator.</summary>
 		public Image ExpansionIndicatorImageCollapsed { get; set; }
 
-		/// <summary>The image of a collapsed node's indicator under the mouse.</summary>
 		public Image ExpansionIndicatorImageCollapsedHotTracked { get; set; }
 
-		/// <summary>The image of an expanded node's indicator.</summary>
 		public Image ExpansionIndicatorImageExpanded { get; set; }
 
-		/// <summary>The image of an expanded node's indicator under the mouse.</summary>
 		public Image ExpansionIndicatorImageExpandedHotTracked { get; set; }
 
-		/// <summary>The space around an expansion indicator (-1: default).</summary>
 		public int ExpansionIndicatorPadding { get; set; } = -1;
 
-		/// <summary>The size of an expansion indicator (empty: 9 x 9).</summary>
 		public Size ExpansionIndicatorSize { get; set; }
 
-		/// <summary>Whether the expansion indicators are hidden.</summary>
 		public DefaultableBoolean HideExpansionIndicators { get; set; }
 
-		/// <summary>The indentation of a level in pixels (-1: default).</summary>
 		public int Indent
 		{
 			get { return this.indent; }
 			set { this.indent = value; this.DirtyAllElements(); }
 		}
 
-		/// <summary>The colour of the lines between nodes (not drawn here).</summary>
 		public Color NodeConnectorColor { get; set; }
 
-		/// <summary>The indentation of a level in pixels, resolved.</summary>
 		[Browsable(false)]
 		public int IndentResolved
 		{
 			get { return this.indent >= 0 ? this.indent : DefaultIndent; }
 		}
 
-		/// <summary>The main element.</summary>
 		protected override ControlUIElementBase ControlUIElement
 		{
 			get { return this.UIElement; }
 		}
 
-		/// <summary>The nodes shown, top to bottom.</summary>
 		internal List<UltraTreeNode> VisibleRows
 		{
 			get
@@ -310,13 +267,11 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The index of the first row shown.</summary>
 		internal int TopIndex
 		{
 			get { return this.topIndex; }
 		}
 
-		/// <summary>The area the rows are drawn in.</summary>
 		internal Rectangle NodeArea
 		{
 			get
@@ -334,13 +289,11 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Methods
 
-		/// <summary>Stops repainting until EndUpdate.</summary>
 		public void BeginUpdate()
 		{
 			this.updateCount++;
 		}
 
-		/// <summary>Repaints the changes made since BeginUpdate.</summary>
 		public void EndUpdate()
 		{
 			if (this.updateCount > 0)
@@ -350,21 +303,18 @@ namespace Infragistics.Win.UltraWinTree
 				this.OnNodesChanged(true);
 		}
 
-		/// <summary>Removes every node.</summary>
 		public void ResetNodes()
 		{
 			this.nodes.Clear();
 			this.topIndex = 0;
 		}
 
-		/// <summary>Collapses every node (each raising BeforeCollapse, which can keep it open).</summary>
 		public void CollapseAll()
 		{
 			foreach (UltraTreeNode node in this.nodes.ToArray())
 				node.CollapseAll();
 		}
 
-		/// <summary>The node whose row is under the point (client coordinates), or null.</summary>
 		public UltraTreeNode GetNodeFromPoint(Point point)
 		{
 			Rectangle area = this.NodeArea;
@@ -401,9 +351,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Resolution
 
-		/// <summary>
-		/// A setting of the node resolved through the node's override, its collection's override and the tree's override.
-		/// </summary>
 		private T Resolve<T>(UltraTreeNode node, Func<Override, T> get, Func<T, bool> isSet, T fallback)
 		{
 			if (node.HasOverride && isSet(get(node.Override)))
@@ -462,10 +409,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Resolves a node's appearance: node override, its collection's override, the tree's override,
-		/// the tree's appearance, then the selection colours.
-		/// </summary>
 		internal void ResolveNodeAppearance(UltraTreeNode node, ref AppearanceData appearance, ref AppearancePropFlags requestedProps, bool includeHighlight)
 		{
 			if (includeHighlight && this.IsNodeHighlighted(node))
@@ -622,7 +565,6 @@ namespace Infragistics.Win.UltraWinTree
 				handler(this, new NodeEventArgs(node));
 		}
 
-		/// <summary>Raises SelectionDragStart.</summary>
 		protected virtual void OnSelectionDragStart(EventArgs e)
 		{
 			if (!this.eventManager.IsEnabled(TreeEventIds.SelectionDragStart))
@@ -855,7 +797,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Control overrides
 
-		/// <summary>Starts the selection drag once the mouse moved far enough with the button down.</summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
@@ -881,14 +822,12 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Ends a drag that did not start.</summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			this.dragArmed = false;
 			base.OnMouseUp(e);
 		}
 
-		/// <summary>Scrolls three rows per notch.</summary>
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
 			base.OnMouseWheel(e);
@@ -897,14 +836,12 @@ namespace Infragistics.Win.UltraWinTree
 				this.SetTopIndex(this.topIndex - Math.Sign(e.Delta) * 3);
 		}
 
-		/// <summary>Lays the rows out again.</summary>
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
 			this.UpdateScrollBar();
 		}
 
-		/// <summary>Arrow keys move the active node.</summary>
 		protected override bool IsInputKey(Keys keyData)
 		{
 			switch (keyData & Keys.KeyCode)
@@ -919,7 +856,6 @@ namespace Infragistics.Win.UltraWinTree
 			return base.IsInputKey(keyData);
 		}
 
-		/// <summary>Raises KeyDown, then (unless handled) moves the active node, expands / collapses or toggles the check box.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
@@ -981,7 +917,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Disposes the nodes and the main element.</summary>
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)

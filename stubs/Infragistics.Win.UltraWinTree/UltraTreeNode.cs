@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinTree
 {
-	/// <summary>A node of an <see cref="UltraTree"/>. It can be built and filled before it is added to a tree.</summary>
 	[Serializable]
 	public class UltraTreeNode : IDisposable, ISerializable
 	{
@@ -31,18 +30,15 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Constructors
 
-		/// <summary>Creates a node without key or text.</summary>
 		public UltraTreeNode()
 		{
 		}
 
-		/// <summary>Creates a node with the given key (may be null).</summary>
 		public UltraTreeNode(string key)
 		{
 			this.key = key;
 		}
 
-		/// <summary>Creates a node with the given key (may be null) and text.</summary>
 		public UltraTreeNode(string key, string text)
 		{
 			this.key = key;
@@ -53,14 +49,12 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Properties
 
-		/// <summary>The key that finds the node in its collection; may be null.</summary>
 		public string Key
 		{
 			get { return this.key; }
 			set { this.key = value; }
 		}
 
-		/// <summary>The text shown for the node.</summary>
 		public string Text
 		{
 			get { return this.text == null ? string.Empty : this.text; }
@@ -71,14 +65,12 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Any object the application keeps with the node.</summary>
 		public object Tag
 		{
 			get { return this.tag; }
 			set { this.tag = value; }
 		}
 
-		/// <summary>Whether the node (and so its child nodes) is shown.</summary>
 		public bool Visible
 		{
 			get { return this.visible; }
@@ -92,7 +84,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the node responds to the user.</summary>
 		public bool Enabled
 		{
 			get { return this.enabled; }
@@ -103,10 +94,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>
-		/// Whether the child nodes are shown. In a tree, changing it raises the cancelable
-		/// BeforeExpand / BeforeCollapse and then AfterExpand / AfterCollapse.
-		/// </summary>
 		public bool Expanded
 		{
 			get { return this.expanded; }
@@ -130,7 +117,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the node is selected. Selecting a node in a tree raises AfterSelect.</summary>
 		public bool Selected
 		{
 			get { return this.selected; }
@@ -148,16 +134,11 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the node can be selected.</summary>
 		public virtual bool IsSelectable
 		{
 			get { return this.enabled; }
 		}
 
-		/// <summary>
-		/// The check state of the node. In a tree, a change raises BeforeCheck (which may alter or
-		/// cancel it) and AfterCheck.
-		/// </summary>
 		public CheckState CheckedState
 		{
 			get { return this.checkedState; }
@@ -189,7 +170,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The child nodes.</summary>
 		public TreeNodesCollection Nodes
 		{
 			get
@@ -201,13 +181,11 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the node has child nodes.</summary>
 		public bool HasNodes
 		{
 			get { return this.nodes != null && this.nodes.Count > 0; }
 		}
 
-		/// <summary>Whether the node has child nodes that are visible.</summary>
 		public bool HasVisibleNodes
 		{
 			get
@@ -225,31 +203,26 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The parent node, or null for a root node.</summary>
 		public UltraTreeNode Parent
 		{
 			get { return this.parentCollection == null ? null : this.parentCollection.ParentNode; }
 		}
 
-		/// <summary>The collection the node is in, or null.</summary>
 		public TreeNodesCollection ParentNodesCollection
 		{
 			get { return this.parentCollection; }
 		}
 
-		/// <summary>The tree the node is in, or null.</summary>
 		public UltraTree Control
 		{
 			get { return this.parentCollection == null ? null : this.parentCollection.Control; }
 		}
 
-		/// <summary>The position of the node in its collection, or -1.</summary>
 		public int Index
 		{
 			get { return this.parentCollection == null ? -1 : this.parentCollection.IndexOf(this); }
 		}
 
-		/// <summary>The depth of the node: 0 for a root node.</summary>
 		public int Level
 		{
 			get
@@ -262,7 +235,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The settings of this node alone.</summary>
 		public Override Override
 		{
 			get
@@ -277,13 +249,11 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the node has its own settings.</summary>
 		public bool HasOverride
 		{
 			get { return this.nodeOverride != null; }
 		}
 
-		/// <summary>The width of the node's text in the tree's font.</summary>
 		public int TextWidth
 		{
 			get
@@ -295,7 +265,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The element that shows the node, or null when the node is not in view.</summary>
 		public UIElement UIElement
 		{
 			get
@@ -305,7 +274,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The nearest node shown above this one (whether or not this one is shown), or null.</summary>
 		public UltraTreeNode PrevVisibleNode
 		{
 			get
@@ -319,7 +287,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Methods
 
-		/// <summary>A sibling of this node, or null.</summary>
 		public UltraTreeNode GetSibling(NodePosition position)
 		{
 			TreeNodesCollection collection = this.parentCollection;
@@ -343,14 +310,12 @@ namespace Infragistics.Win.UltraWinTree
 			return null;
 		}
 
-		/// <summary>Takes the node out of its collection.</summary>
 		public void Remove()
 		{
 			if (this.parentCollection != null)
 				this.parentCollection.Remove(this);
 		}
 
-		/// <summary>Moves the node into the given collection at the given index (its index afterwards).</summary>
 		public void Reposition(TreeNodesCollection nodes, int index)
 		{
 			if (nodes == null)
@@ -366,7 +331,6 @@ namespace Infragistics.Win.UltraWinTree
 			nodes.InsertInternal(index, this);
 		}
 
-		/// <summary>Expands the ancestors of the node and scrolls the tree so that the node shows.</summary>
 		public void BringIntoView()
 		{
 			for (UltraTreeNode parent = this.Parent; parent != null; parent = parent.Parent)
@@ -377,7 +341,6 @@ namespace Infragistics.Win.UltraWinTree
 				tree.ScrollIntoView(this);
 		}
 
-		/// <summary>Collapses this node and all its descendants.</summary>
 		public void CollapseAll()
 		{
 			if (this.nodes != null)
@@ -389,7 +352,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.Expanded = false;
 		}
 
-		/// <summary>Returns the text.</summary>
 		public override string ToString()
 		{
 			return this.Text;
@@ -416,7 +378,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Dispose
 
-		/// <summary>Disposes the node and its child nodes.</summary>
 		public void Dispose()
 		{
 			if (this.disposed)
@@ -426,7 +387,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.OnDispose();
 		}
 
-		/// <summary>Called once when the node is disposed.</summary>
 		protected virtual void OnDispose()
 		{
 			if (this.nodes != null)
@@ -440,7 +400,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region ISerializable
 
-		/// <summary>Writes the key and text (the node is serializable so that it can be dragged).</summary>
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("Key", this.key);
@@ -450,7 +409,6 @@ namespace Infragistics.Win.UltraWinTree
 		#endregion // ISerializable
 	}
 
-	/// <summary>The root nodes of a tree, or the child nodes of a node.</summary>
 	public class TreeNodesCollection : IEnumerable<UltraTreeNode>
 	{
 		#region Members
@@ -474,7 +432,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Properties
 
-		/// <summary>The tree the collection belongs to, or null.</summary>
 		public UltraTree Control
 		{
 			get
@@ -486,25 +443,21 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>The node that owns the collection, or null for the root nodes.</summary>
 		public UltraTreeNode ParentNode
 		{
 			get { return this.parentNode; }
 		}
 
-		/// <summary>The number of nodes.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The node at the index.</summary>
 		public UltraTreeNode this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>The first node with the key, or null.</summary>
 		public UltraTreeNode this[string key]
 		{
 			get
@@ -519,7 +472,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Settings for the nodes of this collection.</summary>
 		public Override Override
 		{
 			get
@@ -534,7 +486,6 @@ namespace Infragistics.Win.UltraWinTree
 			}
 		}
 
-		/// <summary>Whether the collection has its own settings.</summary>
 		public bool HasOverride
 		{
 			get { return this.collectionOverride != null; }
@@ -544,7 +495,6 @@ namespace Infragistics.Win.UltraWinTree
 
 		#region Methods
 
-		/// <summary>Adds a new node with the key (may be null) and text and returns it.</summary>
 		public UltraTreeNode Add(string key, string text)
 		{
 			UltraTreeNode node = new UltraTreeNode(key, text);
@@ -552,7 +502,6 @@ namespace Infragistics.Win.UltraWinTree
 			return node;
 		}
 
-		/// <summary>Adds the node (taking it out of the collection it was in). A null node is ignored.</summary>
 		public void Add(UltraTreeNode node)
 		{
 			if (node == null)
@@ -573,7 +522,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.InsertInternal(index, node);
 		}
 
-		/// <summary>Inserts the node at the index (taking it out of the collection it was in).</summary>
 		public void Insert(int index, UltraTreeNode node)
 		{
 			if (node == null)
@@ -589,14 +537,12 @@ namespace Infragistics.Win.UltraWinTree
 			this.Sort();
 		}
 
-		/// <summary>Removes the node.</summary>
 		public void Remove(UltraTreeNode node)
 		{
 			if (node != null && node.parentCollection == this)
 				this.RemoveInternal(node, true);
 		}
 
-		/// <summary>Removes every node.</summary>
 		public void Clear()
 		{
 			UltraTree tree = this.Control;
@@ -616,25 +562,21 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>Whether the node is in this collection.</summary>
 		public bool Contains(UltraTreeNode node)
 		{
 			return node != null && this.list.Contains(node);
 		}
 
-		/// <summary>Whether a node with the key is in this collection.</summary>
 		public bool Exists(string key)
 		{
 			return this[key] != null;
 		}
 
-		/// <summary>The index of the node, or -1.</summary>
 		public int IndexOf(UltraTreeNode node)
 		{
 			return this.list.IndexOf(node);
 		}
 
-		/// <summary>Removes the collection's own settings.</summary>
 		public void ResetOverride()
 		{
 			if (this.collectionOverride != null)
@@ -648,7 +590,6 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>Sorts the nodes when the resolved Sort asks for it.</summary>
 		public void Sort()
 		{
 			IComparer comparer;
@@ -674,13 +615,11 @@ namespace Infragistics.Win.UltraWinTree
 				tree.OnNodesChanged(true);
 		}
 
-		/// <summary>The nodes as an array.</summary>
 		public UltraTreeNode[] ToArray()
 		{
 			return this.list.ToArray();
 		}
 
-		/// <summary>Enumerates the nodes.</summary>
 		public IEnumerator<UltraTreeNode> GetEnumerator()
 		{
 			return this.list.GetEnumerator();
@@ -807,7 +746,6 @@ namespace Infragistics.Win.UltraWinTree
 		#endregion // Comparers
 	}
 
-	/// <summary>The selected nodes of a tree.</summary>
 	public class SelectedNodesCollection : IEnumerable<UltraTreeNode>
 	{
 		private readonly List<UltraTreeNode> list = new List<UltraTreeNode>();
@@ -821,25 +759,21 @@ namespace Infragistics.Win.UltraWinTree
 			this.list.AddRange(nodes);
 		}
 
-		/// <summary>The number of selected nodes.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The selected node at the index.</summary>
 		public UltraTreeNode this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		/// <summary>Whether the node is selected.</summary>
 		public bool Contains(UltraTreeNode node)
 		{
 			return this.list.Contains(node);
 		}
 
-		/// <summary>Enumerates the selected nodes.</summary>
 		public IEnumerator<UltraTreeNode> GetEnumerator()
 		{
 			return this.list.GetEnumerator();

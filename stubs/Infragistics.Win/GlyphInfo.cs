@@ -4,18 +4,12 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// The kinds of glyph a glyph info draws.
-	/// </summary>
 	public enum GlyphType
 	{
 		CheckBox,
 		RadioButton
 	}
 
-	/// <summary>
-	/// A named look of a check box or radio button glyph.
-	/// </summary>
 	public abstract class GlyphInfoBase
 	{
 		private readonly string name;
@@ -34,9 +28,6 @@ namespace Infragistics.Win
 
 		public abstract GlyphType GlyphType { get; }
 
-		/// <summary>
-		/// The glyph infos available for the given glyph type.
-		/// </summary>
 		public static GlyphInfoBase[] GetGlyphInfos(GlyphType glyphType)
 		{
 			if (glyphType == GlyphType.CheckBox)
@@ -45,9 +36,6 @@ namespace Infragistics.Win
 			return new GlyphInfoBase[] { RadioButtonGlyphInfo.Standard, RadioButtonGlyphInfo.Flat };
 		}
 
-		/// <summary>
-		/// Draws the glyph, checked or not, in the given rectangle.
-		/// </summary>
 		public void Draw(Graphics graphics, Rectangle rect, bool isChecked)
 		{
 			ButtonState state = this.buttonState | (isChecked ? ButtonState.Checked : ButtonState.Normal);
@@ -64,9 +52,6 @@ namespace Infragistics.Win
 		}
 	}
 
-	/// <summary>
-	/// A check box glyph.
-	/// </summary>
 	public class CheckBoxGlyphInfo : GlyphInfoBase
 	{
 		public static readonly CheckBoxGlyphInfo Standard = new CheckBoxGlyphInfo("Standard", ButtonState.Normal);
@@ -82,9 +67,6 @@ namespace Infragistics.Win
 		}
 	}
 
-	/// <summary>
-	/// A radio button glyph.
-	/// </summary>
 	public class RadioButtonGlyphInfo : GlyphInfoBase
 	{
 		public static readonly RadioButtonGlyphInfo Standard = new RadioButtonGlyphInfo("Standard", ButtonState.Normal);
