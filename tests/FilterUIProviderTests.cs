@@ -401,6 +401,13 @@ namespace SupportDialogs.Tests
 			Application.DoEvents();
 			Assert.Equal(new[] { "Anna", "Cleo" }, this.Shown());
 
+			// Closing an untouched tree keeps a special operand filter (its tree is shown unticked).
+			this.Filter("Date").FilterConditions.Add(FilterComparisionOperator.Equals, SpecialFilterOperands.Quarter1);
+			this.Open("Date");
+			this.provider.MainPopupTool.ClosePopup();
+			Application.DoEvents();
+			Assert.Same(SpecialFilterOperands.Quarter1, this.Filter("Date").FilterConditions.Single().CompareValue);
+
 			this.provider.ViewStyle = FilterUIProviderViewStyle.Vista;
 			this.Open("Name");
 			Assert.Equal(UltraTreeDisplayStyle.WindowsVista, this.provider.Tree.DisplayStyle);

@@ -1471,7 +1471,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
 		private void ApplyTreeSelection( )
 		{
-			if ( !this.treeHasChanges && ( OperandListFilterBehavior.Default == this.OperandListFilterBehaviorResolved || CustomFilterButtonType.None != this.checkedDialogType ) )
+			if ( !this.treeHasChanges && ( OperandListFilterBehavior.Default == this.OperandListFilterBehaviorResolved || CustomFilterButtonType.None != this.checkedDialogType || this.CheckedSpecialOperands.Count > 0 ) )
 				return;
 
 			ColumnFilter oldFilter = this.LastColumnFilter;
