@@ -118,8 +118,9 @@ namespace Infragistics.Win
 			this.dragForm.Image = this.dragImage;
 			// The image stays off the pointer: a window under it would take the drop (X11).
 			Rectangle bounds = new Rectangle(location.X + this.offset.X, location.Y + this.offset.Y, this.dragImage.Width, this.dragImage.Height);
-			if (bounds.Contains(location))
-				bounds.Location = new Point(location.X + 16, location.Y + 16);
+			Point pointer = Control.MousePosition;
+			if (bounds.Contains(pointer))
+				bounds.Location = new Point(pointer.X + 16, pointer.Y + 16);
 
 			this.dragForm.ShowAt(bounds);
 		}
