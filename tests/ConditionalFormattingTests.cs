@@ -404,6 +404,10 @@ namespace SupportDialogs.Tests
 			Assert.NotEqual(string.Empty, form.MessageLabel.Text);
 			Assert.Null(column.ValueBasedAppearance);
 
+			// "Is empty" hides the value box: the text left in it does not keep the row invalid.
+			Select(row.OperatorComboBox, "Is empty");
+			Assert.False(row.IsInvalid);
+			Select(row.OperatorComboBox, "Greater than");
 			row.ValueTextBox.Text = "100";
 			Assert.False(row.IsInvalid);
 			Click(form.OkButton);

@@ -211,7 +211,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				switch ( this.conditionType )
 				{
 					case ConditionType.Operator:
-						return this.isCompareValueValid;
+						return this.isCompareValueValid || this.conditionOperator == ConditionOperator.IsNullOrEmpty;
 					case ConditionType.Formula:
 						return !string.IsNullOrEmpty( this.formula );
 					case ConditionType.ConditionGroup:
