@@ -7,8 +7,6 @@ namespace Infragistics.Win.CalcEngine
 
 	public interface IUltraCalcReference
 	{
-		string AbsoluteName { get; }
-
 		object Context { get; }
 	}
 

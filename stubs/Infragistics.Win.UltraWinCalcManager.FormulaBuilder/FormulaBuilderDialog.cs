@@ -9,7 +9,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 {
 	public class FormulaBuilderDialog : Form
 	{
-		private readonly IFormulaProvider formulaProvider;
 		private readonly TextBox formulaTextBox = new TextBox();
 		private readonly ListBox referencesListBox = new ListBox();
 		private readonly Button okButton = new Button();
@@ -17,7 +16,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 
 		public FormulaBuilderDialog(IFormulaProvider formulaProvider, bool showHelpLinks, IUltraCalcReference compileReference)
 		{
-			this.formulaProvider = formulaProvider;
 			this.InitializeComponent();
 			this.formulaTextBox.Text = formulaProvider != null ? formulaProvider.Formula ?? string.Empty : string.Empty;
 
@@ -33,11 +31,6 @@ namespace Infragistics.Win.UltraWinCalcManager.FormulaBuilder
 		{
 			get { return this.formulaTextBox.Text; }
 			set { this.formulaTextBox.Text = value ?? string.Empty; }
-		}
-
-		public IFormulaProvider FormulaProvider
-		{
-			get { return this.formulaProvider; }
 		}
 
 		private void InitializeComponent()

@@ -610,11 +610,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.column = column;
 			}
 
-			public string AbsoluteName
-			{
-				get { return "//" + (this.column.Layout.Grid != null ? this.column.Layout.Grid.Name : "Grid") + "/" + this.column.Band.Key + "/" + this.column.Key; }
-			}
-
 			public object Context
 			{
 				get { return this.column; }

@@ -12,42 +12,27 @@ namespace Infragistics.Win.UltraWinToolTip
 		private string toolTipText;
 		private ToolTipImage toolTipImage;
 		private string toolTipTitle;
-		private DefaultableBoolean enabled;
-
-		public UltraToolTipInfo() : this(string.Empty, ToolTipImage.Default, string.Empty, DefaultableBoolean.Default)
-		{
-		}
 
 		public UltraToolTipInfo(string toolTipText, ToolTipImage toolTipImage, string toolTipTitle, DefaultableBoolean enabled)
 		{
 			this.toolTipText = toolTipText;
 			this.toolTipImage = toolTipImage;
 			this.toolTipTitle = toolTipTitle;
-			this.enabled = enabled;
 		}
 
 		public string ToolTipText
 		{
 			get { return this.toolTipText; }
-			set { this.toolTipText = value; }
 		}
 
 		public ToolTipImage ToolTipImage
 		{
 			get { return this.toolTipImage; }
-			set { this.toolTipImage = value; }
 		}
 
 		public string ToolTipTitle
 		{
 			get { return this.toolTipTitle; }
-			set { this.toolTipTitle = value; }
-		}
-
-		public DefaultableBoolean Enabled
-		{
-			get { return this.enabled; }
-			set { this.enabled = value; }
 		}
 	}
 
@@ -58,10 +43,6 @@ namespace Infragistics.Win.UltraWinToolTip
 		private Control shownOn;
 		private int autoPopDelay = 5000;
 		private ToolTipDisplayStyle displayStyle;
-
-		public UltraToolTipManager()
-		{
-		}
 
 		public int AutoPopDelay
 		{
