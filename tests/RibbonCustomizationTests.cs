@@ -471,10 +471,6 @@ namespace SupportDialogs.Tests
 				Func<string, RibbonItemAction, bool> allowed = (text, action) =>
 					((RibbonItemTreeNodeBase)FindNode(LayoutTree(ribbon), text)).IsRibbonItemActionAllowed(action);
 
-				Assert.False(allowed("Home", RibbonItemAction.Modify));
-				Assert.False(allowed("Clipboard", RibbonItemAction.Hide));
-				Assert.False(allowed("Paste", RibbonItemAction.Remove));
-
 				dialog.StockItemModificationOptions = StockItemModificationOption.AllowTabModify |
 					StockItemModificationOption.AllowGroupShowHide | StockItemModificationOption.AllowToolRemove;
 

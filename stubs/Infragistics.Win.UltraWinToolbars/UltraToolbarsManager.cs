@@ -283,11 +283,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.OnProcessEscapeKey();
 		}
 
-		internal bool IsFormActiveInternal
-		{
-			get { return this.IsFormActive; }
-		}
-
 		#endregion // Events
 
 		#region Active tool and clicks
