@@ -356,7 +356,7 @@ namespace SupportDialogs.Tests
 			QueryContinueDragEventHandler pressEscape = delegate(object sender, QueryContinueDragEventArgs e)
 			{
 				Message escape = Message.Create(form.Grid.Handle, 0x0100, (IntPtr)0x1B, IntPtr.Zero);
-				escaped = ((IMessageFilter)form.ConditionManager).PreFilterMessage(ref escape);
+				escaped = ((IMessageFilter)form.ConditionManager).PreFilterMessage(ref escape) && !form.ConditionManager.IsDragging;
 				e.Action = DragAction.Cancel;
 			};
 			form.Grid.QueryContinueDrag += pressEscape;
