@@ -40,12 +40,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.gridOverride; }
 		}
 
-		public int MaxBandDepth
-		{
-			get { return this.maxBandDepth; }
-			set { this.maxBandDepth = Math.Max(1, value); }
-		}
-
 		public UIElement UIElement
 		{
 			get { return this.grid != null ? this.grid.MainElement : null; }

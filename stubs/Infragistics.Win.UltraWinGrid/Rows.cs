@@ -284,11 +284,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return errorInfo != null && !string.IsNullOrEmpty(errorInfo[column.Key]);
 		}
 
-		internal void SetListObject(object listObject)
-		{
-			this.listObject = listObject;
-		}
-
 		internal void SetParentCollection(RowsCollection collection)
 		{
 			this.parentCollection = collection;
@@ -469,11 +464,6 @@ namespace Infragistics.Win.UltraWinGrid
 				this.EnsureLoaded();
 				return this.list;
 			}
-		}
-
-		internal bool ShowsSummaryFooter
-		{
-			get { return this.band.SummaryFooterVisibleResolved && this.Count > 0; }
 		}
 
 		#endregion // Properties

@@ -36,7 +36,6 @@ namespace Infragistics.Win.UltraWinGrid
 		private readonly VScrollBar scrollBar = new VScrollBar();
 		private readonly List<Control> hostedControls = new List<Control>();
 		private UltraGridUIElement mainElement;
-		private object dataSource;
 		private string dataMember = string.Empty;
 		private UltraGridRow activeRow;
 		private IUltraCalcManager calcManager;
@@ -84,13 +83,6 @@ namespace Infragistics.Win.UltraWinGrid
 		public RowsCollection Rows
 		{
 			get { return this.layout.Rows; }
-		}
-
-		[DefaultValue(null)]
-		public object DataSource
-		{
-			get { return this.dataSource; }
-			set { this.SetDataBinding(value, this.dataMember); }
 		}
 
 		[Browsable(false)]
@@ -168,7 +160,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		public void SetDataBinding(object dataSource, string dataMember)
 		{
-			this.dataSource = dataSource;
 			this.dataMember = dataMember ?? string.Empty;
 			this.activeRow = null;
 			this.firstDisplayIndex = 0;
