@@ -356,7 +356,7 @@ namespace SupportDialogs.Tests
 			QueryContinueDragEventHandler pressEscape = delegate(object sender, QueryContinueDragEventArgs e)
 			{
 				Message escape = Message.Create(form.Grid.Handle, 0x0100, (IntPtr)0x1B, IntPtr.Zero);
-				escaped = ((IMessageFilter)form.ConditionManager).PreFilterMessage(ref escape);
+				escaped = ((IMessageFilter)form.ConditionManager).PreFilterMessage(ref escape) && !form.ConditionManager.IsDragging;
 				e.Action = DragAction.Cancel;
 			};
 			form.Grid.QueryContinueDrag += pressEscape;
@@ -404,6 +404,10 @@ namespace SupportDialogs.Tests
 			Assert.NotEqual(string.Empty, form.MessageLabel.Text);
 			Assert.Null(column.ValueBasedAppearance);
 
+			// "Is empty" hides the value box: the text left in it does not keep the row invalid.
+			Select(row.OperatorComboBox, "Is empty");
+			Assert.False(row.IsInvalid);
+			Select(row.OperatorComboBox, "Greater than");
 			row.ValueTextBox.Text = "100";
 			Assert.False(row.IsInvalid);
 			Click(form.OkButton);

@@ -40,12 +40,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.gridOverride; }
 		}
 
-		public int MaxBandDepth
-		{
-			get { return this.maxBandDepth; }
-			set { this.maxBandDepth = Math.Max(1, value); }
-		}
-
 		public UIElement UIElement
 		{
 			get { return this.grid != null ? this.grid.MainElement : null; }
@@ -608,11 +602,6 @@ namespace Infragistics.Win.UltraWinGrid
 			internal ColumnReference(UltraGridColumn column)
 			{
 				this.column = column;
-			}
-
-			public string AbsoluteName
-			{
-				get { return "//" + (this.column.Layout.Grid != null ? this.column.Layout.Grid.Name : "Grid") + "/" + this.column.Band.Key + "/" + this.column.Key; }
 			}
 
 			public object Context
