@@ -28,7 +28,7 @@ namespace Example
 
 			this.messageLabel = new Label();
 			this.messageLabel.Dock = DockStyle.Bottom;
-			this.messageLabel.Height = 60;
+			this.messageLabel.Height = 90;
 
 			this.buttonPanel = new FlowLayoutPanel();
 			this.buttonPanel.Dock = DockStyle.Top;
