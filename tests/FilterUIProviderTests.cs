@@ -569,6 +569,22 @@ namespace SupportDialogs.Tests
 		}
 
 		[Fact]
+		public void BeforeMenuPopulate_HandledTree_TicksByItsOwnColumnsFilter()
+		{
+			this.Filter("Name").FilterConditions.Add(FilterComparisionOperator.Equals, (object)"Cleo");
+			this.Open("Name");
+			this.ClickButton(ActionButtonType.Cancel);
+
+			this.provider.BeforeMenuPopulate += delegate(object sender, BeforeMenuPopulateEventArgs e)
+			{
+				e.MenuItems.Add(new FilterTreeTool());
+				e.Handled = true;
+			};
+			this.Open("Amount");
+			Assert.All(this.provider.Tree.Nodes.Cast<UltraTreeNode>(), node => Assert.Equal(CheckState.Checked, node.CheckedState));
+		}
+
+		[Fact]
 		public void Keyboard_OnlyTabLeavesTheTree_UpFromTheButtonsSkipsDisabledTools()
 		{
 			this.Open("Name");

@@ -17,7 +17,6 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		private const int ButtonSpacing = 6;
 
 		private UltraGridFilterUIProvider provider;
-		private object menuItemContext;
 
 		#endregion // Private Members
 
@@ -28,12 +27,11 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		/// </summary>
 		/// <param name="provider">The provider whose menu shows the area.</param>
 		/// <param name="parentElement">The menu item element that holds the area.</param>
-		/// <param name="menuItemContext">The context of the menu item.</param>
+		/// <param name="menuItemContext">The context of the menu item (not needed by the area).</param>
 		public ActionButtonAreaUIElement(UltraGridFilterUIProvider provider, UIElement parentElement, object menuItemContext)
 			: base(parentElement)
 		{
 			this.provider = provider;
-			this.menuItemContext = menuItemContext;
 		}
 
 		#endregion // Constructor
@@ -46,14 +44,6 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		public UltraGridFilterUIProvider Provider
 		{
 			get { return this.provider; }
-		}
-
-		/// <summary>
-		/// Returns the context of the menu item that holds the area.
-		/// </summary>
-		public object MenuItemContext
-		{
-			get { return this.menuItemContext; }
 		}
 
 		#endregion // Properties

@@ -151,14 +151,6 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			get { return this.checkedAppearance != null; }
 		}
 
-		/// <summary>
-		/// Returns whether the tool has been disposed.
-		/// </summary>
-		public bool Disposed
-		{
-			get { return this.disposed; }
-		}
-
 		#endregion // Properties
 
 		#region Dispose

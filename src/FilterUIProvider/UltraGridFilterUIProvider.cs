@@ -2131,13 +2131,13 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
 			List<FilterTool> list = new List<FilterTool>( );
 
+			// build the filter check boxes
+			this.BuildCheckedLists();
+
             BeforeMenuPopulateEventArgs args = new BeforeMenuPopulateEventArgs(columnFilter, list);
 			this.OnBeforeMenuPopulate( args );
 			if (args.Handled)
 				return list;
-
-			// build the filter check boxes
-			this.BuildCheckedLists();
 
 			FilterCustomButtonTool clearFilterTool = new FilterCustomButtonTool("Clear Filter", Shared.SR.GetString("FilterUIProvider_Menu_ClearFilter"), CustomFilterButtonType.ClearFilters);
 			clearFilterTool.IsFirstInGroup = true;
