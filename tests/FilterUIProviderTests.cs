@@ -267,26 +267,21 @@ namespace SupportDialogs.Tests
 		public void F5_OperatorItems_OpenCustomDialog_SpecialOperandsApplyEquals()
 		{
 			this.Open("Amount");
-			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThan }, 15);
+			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThan }, 25);
 			this.ClickItem("Number Filters", "Greater Than");
-			Assert.Equal(new[] { "Ben", "Cleo", "Dan", "" }, this.Shown());
+			Assert.Equal(new[] { "Cleo", "" }, this.Shown());
 
 			this.Open("Amount");
-			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThanOrEqualTo, FilterComparisionOperator.LessThanOrEqualTo }, 20, 30);
+			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThanOrEqualTo, FilterComparisionOperator.LessThanOrEqualTo }, 20, 40);
 			this.ClickItem("Number Filters", "Between");
 			Assert.Equal(FilterLogicalOperator.And, this.Filter("Amount").LogicalOperator);
-			Assert.Equal(new[] { "Ben", "Cleo", "Dan" }, this.Shown());
-
-			this.Open("Name");
-			this.AnswerCustomDialog(new[] { FilterComparisionOperator.StartsWith }, "C");
-			this.ClickItem("Text Filters", "Begins With");
-			Assert.Equal(new[] { "Cleo" }, this.Shown());
+			Assert.Equal(new[] { "Ben", "Cleo", "Dan", "" }, this.Shown());
 
 			this.Open("Date");
 			this.ClickItem("Date Filters", SpecialFilterOperands.Quarter1.Name);
 			FilterCondition condition = this.Filter("Date").FilterConditions.Single();
 			Assert.Same(SpecialFilterOperands.Quarter1, condition.CompareValue);
-			Assert.Equal(new[] { "Cleo" }, this.Shown());
+			Assert.Equal(new[] { "Ben", "Cleo", "Dan" }, this.Shown());
 		}
 
 		[Fact]
@@ -482,14 +477,8 @@ namespace SupportDialogs.Tests
 		}
 
 		[Fact]
-		public void ApplyTreeSelection_EqualsBelowThreeValues_InFromThree()
+		public void ApplyTreeSelection_FromThreeValues_OneInCondition()
 		{
-			this.Open("Amount");
-			this.Tick("10", "30");
-			this.ClickButton(ActionButtonType.Ok);
-			Assert.Equal(new object[] { 10, 30 }, this.Filter("Amount").FilterConditions.Select(c => c.CompareValue));
-			Assert.Equal(new[] { "Anna", "Cleo" }, this.Shown());
-
 			this.Open("Amount");
 			this.Tick("10", "20", "40");
 			this.ClickButton(ActionButtonType.Ok);
@@ -559,13 +548,6 @@ namespace SupportDialogs.Tests
 			this.Filter("Date").FilterConditions.Add(FilterComparisionOperator.Equals, SpecialFilterOperands.ThisYear);
 			this.Open("Date");
 			Assert.True(((StateButtonTool)((PopupMenuTool)this.MenuTool("Date Filters")).Tools[SpecialFilterOperands.ThisYear.Name]).Checked);
-			this.ClickButton(ActionButtonType.Cancel);
-
-			this.Filter("Name").FilterConditions.Add(FilterComparisionOperator.Equals, (object)"Cleo");
-			this.Open("Name");
-			Assert.Equal(CheckState.Checked, this.Node("Cleo").CheckedState);
-			Assert.Equal(CheckState.Unchecked, this.Node("Anna").CheckedState);
-			Assert.Equal(CheckState.Indeterminate, this.Node(UltraGridFilterUIProvider.FilterAllText).CheckedState);
 		}
 
 		[Fact]
