@@ -381,6 +381,9 @@ namespace SupportDialogs.Tests
 			this.provider.ButtonSettings.ShowOkCancel = false;
 			IUIElementDrawFilter drawFilter = new CountingDrawFilter();
 			this.provider.DrawFilter = drawFilter;
+			this.provider.UseOsThemes = DefaultableBoolean.False;
+			IUIElementCreationFilter creationFilter = new NoCreationFilter();
+			this.provider.CreationFilter = creationFilter;
 
 			this.Open("Name");
 			UltraToolbarsManager manager = GetField<UltraToolbarsManager>(this.provider, "toolbarsManager");
@@ -388,6 +391,10 @@ namespace SupportDialogs.Tests
 			Assert.Equal(Color.Honeydew, manager.MenuSettings.Appearance.BackColor);
 			Assert.Same(drawFilter, manager.DrawFilter);
 			Assert.Same(drawFilter, this.provider.Tree.DrawFilter);
+			Assert.Same(creationFilter, manager.CreationFilter);
+			Assert.Same(creationFilter, this.provider.Tree.CreationFilter);
+			Assert.Equal(DefaultableBoolean.False, manager.UseOsThemes);
+			Assert.Equal(DefaultableBoolean.False, this.provider.Tree.UseOsThemes);
 			Assert.False(this.provider.Tree.ShowLines);
 			Assert.False(this.provider.MainPopupTool.Tools.Exists(UltraGridFilterUIProvider.OK_CANCEL_KEY));
 
@@ -408,6 +415,18 @@ namespace SupportDialogs.Tests
 			Assert.Equal(UltraTreeDisplayStyle.WindowsVista, this.provider.Tree.DisplayStyle);
 			Assert.Equal(CheckState.Indeterminate, this.Node(UltraGridFilterUIProvider.FilterAllText).CheckedState);
 			Assert.Equal(new[] { "Anna", "Cleo" }, this.provider.Tree.Nodes.Cast<UltraTreeNode>().Where(node => node.CheckedState == CheckState.Checked).Select(node => node.Text));
+		}
+
+		private class NoCreationFilter : IUIElementCreationFilter
+		{
+			public void AfterCreateChildElements(UIElement parent)
+			{
+			}
+
+			public bool BeforeCreateChildElements(UIElement parent)
+			{
+				return false;
+			}
 		}
 
 		private class CountingDrawFilter : IUIElementDrawFilter
