@@ -257,34 +257,24 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#endregion // RibbonTab
 
-	#region RibbonTabCollection
+	#region RibbonCollectionBase
 
-	public class RibbonTabCollection : IEnumerable
+	// The keyed, ordered list behind the tab and group collections; an item lives in one collection at a time.
+	public abstract class RibbonCollectionBase<T> : IEnumerable where T : class
 	{
-		private Ribbon ribbon;
-		internal readonly List<RibbonTab> list = new List<RibbonTab>();
-
-		internal RibbonTabCollection(Ribbon ribbon)
-		{
-			this.ribbon = ribbon;
-		}
-
-		internal Ribbon Ribbon
-		{
-			get { return this.ribbon; }
-		}
+		internal readonly List<T> list = new List<T>();
 
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		public RibbonTab this[int index]
+		public T this[int index]
 		{
 			get { return this.list[index]; }
 		}
 
-		public RibbonTab this[string key]
+		public T this[string key]
 		{
 			get
 			{
@@ -301,51 +291,69 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.IndexOf(key) >= 0;
 		}
 
-		public int IndexOf(RibbonTab tab)
+		public int IndexOf(T item)
 		{
-			return this.list.IndexOf(tab);
+			return this.list.IndexOf(item);
 		}
 
 		public int IndexOf(string key)
 		{
-			return this.list.FindIndex(t => t.Key == key);
+			return this.list.FindIndex(item => this.GetKey(item) == key);
 		}
 
-		public RibbonTab Add(RibbonTab tab)
+		public T Add(T item)
 		{
-			this.Insert(this.list.Count, tab);
-			return tab;
+			this.Insert(this.list.Count, item);
+			return item;
 		}
 
-		public RibbonTab Add(string key)
+		public void Insert(int index, T item)
 		{
-			return this.Add(new RibbonTab(key));
+			if (item == null)
+				throw new ArgumentNullException("item");
+
+			string key = this.GetKey(item);
+			if (this.Exists(key) && this[key] != item)
+				throw new ArgumentException("An item with the key '" + key + "' already exists.", "item");
+
+			this.RemoveFromParent(item);
+			this.list.Insert(Math.Max(0, Math.Min(index, this.list.Count)), item);
+			this.SetParent(item);
+		}
+
+		internal abstract string GetKey(T item);
+
+		internal abstract void RemoveFromParent(T item);
+
+		internal abstract void SetParent(T item);
+
+		public IEnumerator GetEnumerator()
+		{
+			return this.list.ToArray().GetEnumerator();
+		}
+	}
+
+	#endregion // RibbonCollectionBase
+
+	#region RibbonTabCollection
+
+	public class RibbonTabCollection : RibbonCollectionBase<RibbonTab>
+	{
+		private Ribbon ribbon;
+
+		internal RibbonTabCollection(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+		}
+
+		internal Ribbon Ribbon
+		{
+			get { return this.ribbon; }
 		}
 
 		public RibbonTab Add(string key, string caption)
 		{
 			return this.Add(new RibbonTab(key, caption));
-		}
-
-		public void AddRange(RibbonTab[] tabs)
-		{
-			foreach (RibbonTab tab in tabs)
-				this.Add(tab);
-		}
-
-		public void Insert(int index, RibbonTab tab)
-		{
-			if (tab == null)
-				throw new ArgumentNullException("tab");
-
-			if (this.Exists(tab.Key) && this[tab.Key] != tab)
-				throw new ArgumentException("A tab with the key '" + tab.Key + "' already exists.", "tab");
-
-			if (tab.ParentCollection != null)
-				tab.ParentCollection.Remove(tab);
-
-			this.list.Insert(Math.Max(0, Math.Min(index, this.list.Count)), tab);
-			tab.SetParentCollection(this);
 		}
 
 		public void Remove(RibbonTab tab)
@@ -364,9 +372,20 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.list.ToArray();
 		}
 
-		public IEnumerator GetEnumerator()
+		internal override string GetKey(RibbonTab tab)
 		{
-			return this.list.ToArray().GetEnumerator();
+			return tab.Key;
+		}
+
+		internal override void RemoveFromParent(RibbonTab tab)
+		{
+			if (tab.ParentCollection != null)
+				tab.ParentCollection.Remove(tab);
+		}
+
+		internal override void SetParent(RibbonTab tab)
+		{
+			tab.SetParentCollection(this);
 		}
 	}
 
@@ -519,10 +538,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region RibbonGroupCollection
 
-	public class RibbonGroupCollection : IEnumerable
+	public class RibbonGroupCollection : RibbonCollectionBase<RibbonGroup>
 	{
 		private RibbonTab tab;
-		private readonly List<RibbonGroup> list = new List<RibbonGroup>();
 
 		internal RibbonGroupCollection(RibbonTab tab)
 		{
@@ -534,78 +552,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.tab; }
 		}
 
-		public int Count
-		{
-			get { return this.list.Count; }
-		}
-
-		public RibbonGroup this[int index]
-		{
-			get { return this.list[index]; }
-		}
-
-		public RibbonGroup this[string key]
-		{
-			get
-			{
-				int index = this.IndexOf(key);
-				if (index < 0)
-					throw new KeyNotFoundException(key);
-
-				return this.list[index];
-			}
-		}
-
-		public bool Exists(string key)
-		{
-			return this.IndexOf(key) >= 0;
-		}
-
-		public int IndexOf(RibbonGroup group)
-		{
-			return this.list.IndexOf(group);
-		}
-
-		public int IndexOf(string key)
-		{
-			return this.list.FindIndex(g => g.Key == key);
-		}
-
-		public RibbonGroup Add(RibbonGroup group)
-		{
-			this.Insert(this.list.Count, group);
-			return group;
-		}
-
-		public RibbonGroup Add(string key)
-		{
-			return this.Add(new RibbonGroup(key));
-		}
-
 		public RibbonGroup Add(string key, string caption)
 		{
 			return this.Add(new RibbonGroup(key, caption));
-		}
-
-		public void AddRange(RibbonGroup[] groups)
-		{
-			foreach (RibbonGroup group in groups)
-				this.Add(group);
-		}
-
-		public void Insert(int index, RibbonGroup group)
-		{
-			if (group == null)
-				throw new ArgumentNullException("group");
-
-			if (this.Exists(group.Key) && this[group.Key] != group)
-				throw new ArgumentException("A group with the key '" + group.Key + "' already exists.", "group");
-
-			if (group.ParentCollection != null)
-				group.ParentCollection.Remove(group);
-
-			this.list.Insert(Math.Max(0, Math.Min(index, this.list.Count)), group);
-			group.SetParentCollection(this);
 		}
 
 		public void Remove(RibbonGroup group)
@@ -614,9 +563,20 @@ namespace Infragistics.Win.UltraWinToolbars
 				group.SetParentCollection(null);
 		}
 
-		public IEnumerator GetEnumerator()
+		internal override string GetKey(RibbonGroup group)
 		{
-			return this.list.ToArray().GetEnumerator();
+			return group.Key;
+		}
+
+		internal override void RemoveFromParent(RibbonGroup group)
+		{
+			if (group.ParentCollection != null)
+				group.ParentCollection.Remove(group);
+		}
+
+		internal override void SetParent(RibbonGroup group)
+		{
+			group.SetParentCollection(this);
 		}
 	}
 
