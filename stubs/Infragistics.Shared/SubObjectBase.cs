@@ -6,30 +6,16 @@ namespace Infragistics.Shared
 {
 	public class PropChangeInfo
 	{
-		private readonly object source;
 		private readonly object propId;
-		private readonly PropChangeInfo trigger;
 
 		public PropChangeInfo(object source, object propId, PropChangeInfo trigger)
 		{
-			this.source = source;
 			this.propId = propId;
-			this.trigger = trigger;
-		}
-
-		public object Source
-		{
-			get { return this.source; }
 		}
 
 		public object PropId
 		{
 			get { return this.propId; }
-		}
-
-		public PropChangeInfo Trigger
-		{
-			get { return this.trigger; }
 		}
 
 	}

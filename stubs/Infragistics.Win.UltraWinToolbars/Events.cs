@@ -57,12 +57,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 	}
 
-	public delegate void ToolEventHandler(object sender, ToolEventArgs e);
-
-	public delegate void CancelableToolEventHandler(object sender, CancelableToolEventArgs e);
-
-	public delegate void ToolDropdownEventHandler(object sender, ToolDropdownEventArgs e);
-
 	public delegate void BeforeToolDropdownEventHandler(object sender, BeforeToolDropdownEventArgs e);
 
 	public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);

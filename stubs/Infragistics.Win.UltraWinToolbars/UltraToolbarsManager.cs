@@ -186,17 +186,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public event BeforeToolDropdownEventHandler BeforeToolDropdown;
 
-		public event ToolDropdownEventHandler AfterToolDropdown;
-
-		public event ToolDropdownEventHandler AfterToolCloseup;
-
 		public event ToolClickEventHandler ToolClick;
-
-		public event CancelableToolEventHandler BeforeToolActivate;
-
-		public event ToolEventHandler AfterToolActivate;
-
-		public event ToolEventHandler AfterToolDeactivate;
 
 		protected virtual void OnBeforeToolDropdown(BeforeToolDropdownEventArgs e)
 		{
@@ -206,14 +196,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected virtual void OnAfterToolDropdown(ToolDropdownEventArgs e)
 		{
-			if (this.AfterToolDropdown != null)
-				this.AfterToolDropdown(this, e);
 		}
 
 		protected virtual void OnAfterToolCloseup(ToolDropdownEventArgs e)
 		{
-			if (this.AfterToolCloseup != null)
-				this.AfterToolCloseup(this, e);
 		}
 
 		protected virtual void OnToolClick(ToolClickEventArgs e)
@@ -224,20 +210,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected virtual void OnBeforeToolActivate(CancelableToolEventArgs e)
 		{
-			if (this.BeforeToolActivate != null)
-				this.BeforeToolActivate(this, e);
 		}
 
 		protected virtual void OnAfterToolActivate(ToolEventArgs e)
 		{
-			if (this.AfterToolActivate != null)
-				this.AfterToolActivate(this, e);
 		}
 
 		protected virtual void OnAfterToolDeactivate(ToolEventArgs e)
 		{
-			if (this.AfterToolDeactivate != null)
-				this.AfterToolDeactivate(this, e);
 		}
 
 		protected virtual void OnProcessEscapeKey()

@@ -321,7 +321,6 @@ namespace Infragistics.Win
 		private HAlign textHAlign;
 		private VAlign textVAlign;
 		private HotkeyPrefix hotkeyPrefix = HotkeyPrefix.Show;
-		private bool wrapText;
 
 		public TextUIElement(UIElement parent, string text) : base(parent)
 		{
@@ -352,12 +351,6 @@ namespace Infragistics.Win
 			set { this.hotkeyPrefix = value; }
 		}
 
-		public bool WrapText
-		{
-			get { return this.wrapText; }
-			set { this.wrapText = value; }
-		}
-
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			this.InitAppearanceFromParent(ref appearance, ref requestedProps);
@@ -382,7 +375,7 @@ namespace Infragistics.Win
 				appearance.TextVAlign = this.textVAlign;
 
 			drawParams.AppearanceData = appearance;
-			drawParams.DrawString(this.Rect, this.text, this.Enabled, this.hotkeyPrefix, this.wrapText);
+			drawParams.DrawString(this.Rect, this.text, this.Enabled, this.hotkeyPrefix, false);
 		}
 	}
 

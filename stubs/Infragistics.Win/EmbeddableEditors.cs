@@ -220,8 +220,6 @@ namespace Infragistics.Win
 
 		public event EventHandler AfterCloseUp;
 
-		public event EventHandler AfterEnterEditMode;
-
 		public event EventHandler AfterExitEditMode;
 
 		public bool IsInEditMode
@@ -258,10 +256,6 @@ namespace Infragistics.Win
 				return false;
 
 			this.elementBeingEdited = element;
-
-			EventHandler handler = this.AfterEnterEditMode;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
 
 			return true;
 		}

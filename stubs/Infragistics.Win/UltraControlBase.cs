@@ -23,8 +23,6 @@ namespace Infragistics.Win
 		}
 	}
 
-	public delegate void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs e);
-
 	public abstract class UltraControlBase : Control, ISupportAppStyling
 	{
 		private ControlUIElementBase defaultControlElement;
@@ -44,8 +42,6 @@ namespace Infragistics.Win
 			this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
 		}
-
-		public event PropertyChangedEventHandler PropertyChanged;
 
 		protected virtual ControlUIElementBase ControlUIElement
 		{
@@ -226,10 +222,6 @@ namespace Infragistics.Win
 
 		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
-			PropertyChangedEventHandler handler = this.PropertyChanged;
-
-			if (handler != null)
-				handler(this, e);
 		}
 
 		protected void DirtyAllElements()
@@ -385,8 +377,6 @@ namespace Infragistics.Win
 		private string styleSetName;
 		private bool useAppStyling = true;
 
-		public event PropertyChangedEventHandler PropertyChanged;
-
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ComponentRole ComponentRole
@@ -471,10 +461,6 @@ namespace Infragistics.Win
 
 		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
 		{
-			PropertyChangedEventHandler handler = this.PropertyChanged;
-
-			if (handler != null)
-				handler(this, e);
 		}
 
 	}
