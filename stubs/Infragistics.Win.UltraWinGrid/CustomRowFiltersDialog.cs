@@ -47,11 +47,6 @@ namespace Infragistics.Win.UltraWinGrid
 
 		#region Properties
 
-		public ColumnFilter ColumnFilter
-		{
-			get { return this.columnFilter; }
-		}
-
 		public FilterLogicalOperator LogicalOperator
 		{
 			get { return this.orRadioButton.Checked ? FilterLogicalOperator.Or : FilterLogicalOperator.And; }

@@ -332,11 +332,6 @@ namespace Infragistics.Win.UltraWinGrid
 			get { return this.childBandList; }
 		}
 
-		internal int Level
-		{
-			get { return this.parentBand == null ? 0 : this.parentBand.Level + 1; }
-		}
-
 		private static bool Resolve(DefaultableBoolean bandValue, DefaultableBoolean layoutValue, bool defaultValue)
 		{
 			DefaultableBoolean value = bandValue != DefaultableBoolean.Default ? bandValue : layoutValue;
@@ -433,11 +428,6 @@ namespace Infragistics.Win.UltraWinGrid
 				if (this.column.Layout.Grid != null)
 					this.column.Layout.Grid.DirtyLayout();
 			}
-		}
-
-		public UltraGridColumn Column
-		{
-			get { return this.column; }
 		}
 	}
 

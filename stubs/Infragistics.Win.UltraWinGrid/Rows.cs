@@ -457,15 +457,6 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		internal IList List
-		{
-			get
-			{
-				this.EnsureLoaded();
-				return this.list;
-			}
-		}
-
 		#endregion // Properties
 
 		#region Methods
@@ -717,16 +708,6 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			this.parentRow = parentRow;
 			this.band = band;
-		}
-
-		public UltraGridBand Band
-		{
-			get { return this.band; }
-		}
-
-		public UltraGridRow ParentRow
-		{
-			get { return this.parentRow; }
 		}
 
 		public RowsCollection Rows

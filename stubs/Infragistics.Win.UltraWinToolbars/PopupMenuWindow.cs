@@ -55,11 +55,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Properties
 
-		public PopupMenuTool Menu
-		{
-			get { return this.menu; }
-		}
-
 		public Control SourceControl
 		{
 			get { return this.sourceControl; }
@@ -648,11 +643,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.tool = tool;
 			this.PrimaryContext = tool;
-		}
-
-		public ToolBase Tool
-		{
-			get { return this.tool; }
 		}
 
 		public override bool Enabled

@@ -764,11 +764,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public bool Visible { get; set; }
 
-		public UltraToolbarsManager ToolbarsManager
-		{
-			get { return this.manager; }
-		}
-
 		UltraToolbarsManager IToolsCollectionOwner.Manager
 		{
 			get { return this.manager; }

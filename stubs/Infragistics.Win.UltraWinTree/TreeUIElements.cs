@@ -17,11 +17,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.tree = tree;
 		}
 
-		public UltraTree Tree
-		{
-			get { return this.tree; }
-		}
-
 		protected override void PositionChildElements()
 		{
 			NodeClientAreaUIElement area = UIElement.ExtractExistingElement(this.ChildElements, typeof(NodeClientAreaUIElement), true) as NodeClientAreaUIElement;
@@ -262,11 +257,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.PrimaryContext = node;
 		}
 
-		public UltraTreeNode Node
-		{
-			get { return this.node; }
-		}
-
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
 			if (e.Button != MouseButtons.Left)
@@ -339,11 +329,6 @@ namespace Infragistics.Win.UltraWinTree
 			this.node = node;
 			this.PrimaryContext = node;
 			this.CheckState = node.CheckedState;
-		}
-
-		public UltraTreeNode Node
-		{
-			get { return this.node; }
 		}
 
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)

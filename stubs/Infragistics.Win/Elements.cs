@@ -159,12 +159,6 @@ namespace Infragistics.Win
 			get { return this.imageAndTextElement; }
 		}
 
-		public string Text
-		{
-			get { return this.imageAndTextElement.Text; }
-			set { this.imageAndTextElement.Text = value; }
-		}
-
 		protected override void PositionChildElements()
 		{
 			this.ChildElements.Clear();
@@ -214,12 +208,6 @@ namespace Infragistics.Win
 		{
 			get { return this.textVAlign; }
 			set { this.textVAlign = value; }
-		}
-
-		public HotkeyPrefix HotkeyPrefix
-		{
-			get { return this.hotkeyPrefix; }
-			set { this.hotkeyPrefix = value; }
 		}
 
 		public Size ScaledImageSize

@@ -47,11 +47,6 @@ namespace Infragistics.Win
 			get { return this.owner; }
 		}
 
-		public EmbeddableEditorBase Editor
-		{
-			get { return this.editor; }
-		}
-
 		public object OwnerContext
 		{
 			get { return this.ownerContext; }

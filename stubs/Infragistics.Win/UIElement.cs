@@ -32,12 +32,6 @@ namespace Infragistics.Win
 				this.list.Add(element);
 		}
 
-		public void Insert(int index, UIElement element)
-		{
-			if (element != null)
-				this.list.Insert(index, element);
-		}
-
 		public bool Remove(UIElement element)
 		{
 			return this.list.Remove(element);
@@ -120,8 +114,6 @@ namespace Infragistics.Win
 		public ToolTipImage ToolTipImage { get; set; }
 
 		public int MaxWidth { get; set; }
-
-		public DefaultableBoolean Enabled { get; set; }
 	}
 
 	public interface IToolTipItem

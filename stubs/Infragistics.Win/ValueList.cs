@@ -105,12 +105,6 @@ namespace Infragistics.Win
 			return this.Add(new ValueListItem(dataValue));
 		}
 
-		public void Insert(int index, ValueListItem item)
-		{
-			this.items.Insert(index, item);
-			this.OnChanged();
-		}
-
 		public bool Remove(ValueListItem item)
 		{
 			bool removed = this.items.Remove(item);
@@ -141,11 +135,6 @@ namespace Infragistics.Win
 		public int IndexOf(ValueListItem item)
 		{
 			return this.items.IndexOf(item);
-		}
-
-		public ValueListItem[] All
-		{
-			get { return this.items.ToArray(); }
 		}
 
 		public IEnumerator<ValueListItem> GetEnumerator()
