@@ -73,11 +73,6 @@ namespace Infragistics.Win
 			get { return this.conditions.GetEnumerator(); }
 		}
 
-		public int Count
-		{
-			get { return this.conditions.Count; }
-		}
-
 		public Appearance this[ICondition condition]
 		{
 			get

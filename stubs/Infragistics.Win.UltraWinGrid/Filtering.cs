@@ -546,11 +546,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return this.Add(comparisionOperator, (object)operand);
 		}
 
-		public void Remove(FilterCondition condition)
-		{
-			this.list.Remove(condition);
-		}
-
 		public void Clear()
 		{
 			this.list.Clear();

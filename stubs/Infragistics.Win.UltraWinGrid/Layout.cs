@@ -359,11 +359,6 @@ namespace Infragistics.Win.UltraWinGrid
 			this.band = band;
 		}
 
-		public int Count
-		{
-			get { return this.columns.Count; }
-		}
-
 		public UltraGridColumn this[int index]
 		{
 			get { return this.columns[index]; }

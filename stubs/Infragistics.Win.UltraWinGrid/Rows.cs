@@ -284,11 +284,6 @@ namespace Infragistics.Win.UltraWinGrid
 			return errorInfo != null && !string.IsNullOrEmpty(errorInfo[column.Key]);
 		}
 
-		internal void SetParentCollection(RowsCollection collection)
-		{
-			this.parentCollection = collection;
-		}
-
 		internal ChildBandsCollection LoadedChildBands
 		{
 			get { return this.childBands; }

@@ -58,11 +58,6 @@ namespace Infragistics.Win.UltraWinTabControl
 			this.tabControl = tabControl;
 		}
 
-		public int Count
-		{
-			get { return this.tabs.Count; }
-		}
-
 		public UltraTab this[int index]
 		{
 			get { return this.tabs[index]; }

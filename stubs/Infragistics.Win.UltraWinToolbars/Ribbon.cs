@@ -201,11 +201,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.parentCollection != null ? this.parentCollection.Ribbon : null; }
 		}
 
-		public int Index
-		{
-			get { return this.parentCollection != null ? this.parentCollection.IndexOf(this) : -1; }
-		}
-
 		public ContextualTabGroup ContextualTabGroup
 		{
 			get { return this.contextualTabGroup; }
@@ -474,11 +469,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.Tab != null ? this.Tab.Ribbon : null; }
 		}
 
-		public int Index
-		{
-			get { return this.parentCollection != null ? this.parentCollection.IndexOf(this) : -1; }
-		}
-
 		public bool IsStockItem
 		{
 			get { return this.isStockItem ?? true; }
@@ -622,19 +612,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.group = group;
 		}
 
-		public int Count
-		{
-			get { return this.list.Count; }
-		}
-
 		public RibbonTab this[int index]
 		{
 			get { return this.list[index]; }
-		}
-
-		public bool Contains(RibbonTab tab)
-		{
-			return this.list.Contains(tab);
 		}
 
 		public void Add(RibbonTab tab)

@@ -80,11 +80,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				tool.SetParentCollection(null);
 		}
 
-		public void RemoveAt(int index)
-		{
-			this.Remove(this.list[index]);
-		}
-
 		public void Clear()
 		{
 			foreach (ToolBase tool in this.list.ToArray())

@@ -430,14 +430,6 @@ namespace Infragistics.Win
 			return true;
 		}
 
-		internal void Clear(AppearancePropFlags flags)
-		{
-			this.propsSet &= ~flags;
-
-			if ((flags & AppearancePropFlags.AllFont) != 0)
-				this.fontData = null;
-		}
-
 		internal void DetachFontData()
 		{
 			if (this.fontData != null)

@@ -18,11 +18,6 @@ namespace Infragistics.Win
 			this.appearances = new AppearanceBase[appearancePropertyIds.Length];
 		}
 
-		public int Count
-		{
-			get { return this.appearances.Length; }
-		}
-
 		public AppearanceBase GetAppearance(int index)
 		{
 			if (this.appearances[index] == null)

@@ -321,12 +321,6 @@ namespace Infragistics.Win
 			set { this.text = value; this.Invalidate(); }
 		}
 
-		public HAlign TextHAlign
-		{
-			get { return this.textHAlign; }
-			set { this.textHAlign = value; }
-		}
-
 		public VAlign TextVAlign
 		{
 			get { return this.textVAlign; }

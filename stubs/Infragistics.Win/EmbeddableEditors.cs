@@ -99,12 +99,6 @@ namespace Infragistics.Win
 		private Appearance appearance;
 		private EmbeddableEditorBase editor;
 
-		public string Key
-		{
-			get { return this.key; }
-			set { this.key = value; }
-		}
-
 		public bool Enabled
 		{
 			get { return this.enabled; }
@@ -168,11 +162,6 @@ namespace Infragistics.Win
 			this.editor = editor;
 		}
 
-		public int Count
-		{
-			get { return this.buttons.Count; }
-		}
-
 		public EditorButtonBase this[int index]
 		{
 			get { return this.buttons[index]; }
@@ -183,20 +172,6 @@ namespace Infragistics.Win
 			button.SetEditor(this.editor);
 			this.buttons.Add(button);
 			return this.buttons.Count - 1;
-		}
-
-		public void Remove(EditorButtonBase button)
-		{
-			if (this.buttons.Remove(button))
-				button.SetEditor(null);
-		}
-
-		public void Clear()
-		{
-			foreach (EditorButtonBase button in this.buttons)
-				button.SetEditor(null);
-
-			this.buttons.Clear();
 		}
 
 		public IEnumerator GetEnumerator()

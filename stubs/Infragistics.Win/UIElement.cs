@@ -47,21 +47,6 @@ namespace Infragistics.Win
 			this.list.Clear();
 		}
 
-		public bool Contains(UIElement element)
-		{
-			return this.list.Contains(element);
-		}
-
-		public int IndexOf(UIElement element)
-		{
-			return this.list.IndexOf(element);
-		}
-
-		public UIElement[] ToArray()
-		{
-			return this.list.ToArray();
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return this.list.ToArray().GetEnumerator();
@@ -110,8 +95,6 @@ namespace Infragistics.Win
 		public ToolTipTextStyle ToolTipTextStyle { get; set; }
 
 		public ToolTipDisplayStyle DisplayStyle { get; set; }
-
-		public ToolTipImage ToolTipImage { get; set; }
 
 		public int MaxWidth { get; set; }
 	}

@@ -105,22 +105,6 @@ namespace Infragistics.Win
 			return this.Add(new ValueListItem(dataValue));
 		}
 
-		public bool Remove(ValueListItem item)
-		{
-			bool removed = this.items.Remove(item);
-
-			if (removed)
-				this.OnChanged();
-
-			return removed;
-		}
-
-		public void RemoveAt(int index)
-		{
-			this.items.RemoveAt(index);
-			this.OnChanged();
-		}
-
 		public void Clear()
 		{
 			this.items.Clear();
