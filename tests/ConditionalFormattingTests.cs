@@ -282,6 +282,11 @@ namespace SupportDialogs.Tests
 			form.GetRow(group.SuperCondition.ChildConditions[0]).Activate();
 			ConditionRowControl nested = AddCondition(form);
 			Select(nested.TypeComboBox, "Condition group");
+			SuperCondition dropped = nested.SuperCondition.ChildConditions[0];
+			Select(nested.TypeComboBox, "Operator");
+			Assert.Null(form.GetRowControl(dropped));
+			Select(nested.TypeComboBox, "Condition group");
+			Assert.NotSame(dropped, nested.SuperCondition.ChildConditions.Single());
 			ConditionRowControl inner = form.GetRowControl(nested.SuperCondition.ChildConditions[0]);
 			Select(inner.OperatorComboBox, "Starts with");
 			inner.ValueTextBox.Text = "Ap";

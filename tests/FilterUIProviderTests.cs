@@ -270,6 +270,7 @@ namespace SupportDialogs.Tests
 			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThan }, 25);
 			this.ClickItem("Number Filters", "Greater Than");
 			Assert.Equal(new[] { "Cleo", "" }, this.Shown());
+			Assert.Equal(25, this.Filter("Amount").FilterConditions.Single().CompareValue);
 
 			this.Open("Amount");
 			this.AnswerCustomDialog(new[] { FilterComparisionOperator.GreaterThanOrEqualTo, FilterComparisionOperator.LessThanOrEqualTo }, 20, 40);

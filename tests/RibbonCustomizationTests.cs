@@ -243,6 +243,10 @@ namespace SupportDialogs.Tests
 				Click(moveDown);
 				Assert.Equal(new string[] { "Insert", "Home" }, Texts(layout.Nodes[0].Nodes));
 				Assert.True(FindNode(layout, "Home").Selected);
+				Assert.True(moveUp.Enabled);
+				Click(moveUp);
+				Assert.False(moveUp.Enabled);
+				Click(moveDown);
 
 				// Groups and tools with the context menu.
 				ContextMenuClick(ribbon, FindNode(layout, "Font"), "MoveUp");

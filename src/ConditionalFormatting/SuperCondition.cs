@@ -141,7 +141,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		}
 
 		/// <summary>
-		/// The kind of condition. Making it a group gives it a list of child conditions.
+		/// The kind of condition. Making it a group gives it a list of child conditions; making it another kind drops them.
 		/// </summary>
 		public ConditionType ConditionType
 		{
@@ -150,7 +150,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			{
 				this.conditionType = value;
 
-				if ( value == ConditionType.ConditionGroup && this.childConditions == null )
+				if ( value != ConditionType.ConditionGroup )
+					this.childConditions = null;
+				else if ( this.childConditions == null )
 					this.childConditions = new BindingList<SuperCondition>();
 			}
 		}

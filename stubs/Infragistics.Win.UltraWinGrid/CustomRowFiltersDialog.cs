@@ -96,7 +96,24 @@ namespace Infragistics.Win.UltraWinGrid
 				return item.DataValue;
 
 			string text = operandComboBox.Text;
-			return string.IsNullOrEmpty(text) ? null : text;
+			if (string.IsNullOrEmpty(text))
+				return null;
+
+			// A typed operand becomes a value of the column's type where it converts; otherwise the text stays.
+			Type dataType = this.columnFilter.Column != null ? this.columnFilter.Column.DataType : typeof(string);
+			try
+			{
+				if (typeof(IConvertible).IsAssignableFrom(dataType))
+					return Convert.ChangeType(text, dataType, CultureInfo.CurrentCulture);
+			}
+			catch (FormatException)
+			{
+			}
+			catch (OverflowException)
+			{
+			}
+
+			return text;
 		}
 
 		public void ApplyToColumnFilter()

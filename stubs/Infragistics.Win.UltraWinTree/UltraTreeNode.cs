@@ -321,8 +321,10 @@ namespace Infragistics.Win.UltraWinTree
 			if (nodes == null)
 				throw new ArgumentNullException("nodes");
 
-			// Within one tree the selection and activation stay with the node.
+			// Within one tree the activation stays with the node; like a removal, the move takes it out of the selection.
 			bool sameTree = this.Control != null && this.Control == nodes.Control;
+			if (sameTree)
+				this.Selected = false;
 
 			if (this.parentCollection != null)
 				this.parentCollection.RemoveInternal(this, !sameTree);
