@@ -109,6 +109,9 @@ namespace Infragistics.Win.UltraWinGrid
 			catch (FormatException)
 			{
 			}
+			catch (InvalidCastException)
+			{
+			}
 			catch (OverflowException)
 			{
 			}
