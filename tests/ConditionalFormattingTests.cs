@@ -189,6 +189,12 @@ namespace SupportDialogs.Tests
 			Assert.Equal("[Amount] > 5", formula.FormulaTextBox.Text);
 			Assert.Null(formula.StyleButton.SelectedStyle);
 			Assert.True(formula.Visible && formula.Parent == form.Grid);
+
+			// A button image handed out is the caller's own: disposing it leaves the next request whole.
+			form.ConditionManager.GetImage(ColorizedImage.DragHandle, null).Dispose();
+			form.ConditionManager.StyleAppearancesManager.GetImage(ColorizedImage.DragHandle, null).Dispose();
+			Assert.Equal(new Size(16, 16), form.ConditionManager.GetImage(ColorizedImage.DragHandle, null).Size);
+			Assert.Equal(new Size(16, 16), form.ConditionManager.StyleAppearancesManager.GetImage(ColorizedImage.DragHandle, null).Size);
 		}
 
 		[Fact]

@@ -261,6 +261,21 @@ namespace SupportDialogs.Tests
 			DateHierarchyFilterOperand operand = (DateHierarchyFilterOperand)this.Filter("Date").FilterConditions.Single().CompareValue;
 			Assert.Equal(DateHierarchyLevel.Month, operand.Level);
 			Assert.Equal(new[] { "Anna", "Ben" }, this.Shown());
+
+			// Reopened on a list without (Blanks), a partly ticked first year leaves (Select All) indeterminate.
+			this.Open("Date");
+			this.Node("2025").CheckedState = CheckState.Checked;
+			this.ClickButton(ActionButtonType.Ok);
+			Assert.Equal(new[] { "Anna", "Ben", "Dan", "" }, this.Shown());
+			ValueList values = new ValueList();
+			foreach (ValueListItem item in this.grid.GetFilterValueList(this.Column("Date"), this.grid.Rows).ValueListItems)
+				if (item.DataValue != BlanksClass.Value)
+					values.ValueListItems.Add(item);
+			((IFilterUIProvider)this.provider).Show(this.Filter("Date"), this.grid.Rows, Rectangle.Empty, values);
+			Application.DoEvents();
+			Assert.Equal(CheckState.Indeterminate, this.Node(UltraGridFilterUIProvider.FilterAllText).CheckedState);
+			this.ClickButton(ActionButtonType.Ok);
+			Assert.Equal(new[] { "Anna", "Ben", "Dan", "" }, this.Shown());
 		}
 
 		[Fact]

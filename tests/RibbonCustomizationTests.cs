@@ -71,7 +71,16 @@ namespace SupportDialogs.Tests
 		[Fact]
 		public void R3_ChooseCommandsFillsTheAvailableItemsTree()
 		{
-			UltraToolbarsManager manager = CreateManager();
+			// A menu in a group lists its tools, but not one merged in from elsewhere (no root tool here).
+			UltraToolbarsManager manager = CreateManager(delegate(UltraToolbarsManager m)
+			{
+				PopupMenuTool paragraph = new PopupMenuTool("Paragraph");
+				paragraph.SharedProps.Caption = "Paragraph";
+				m.Tools.AddRange(new ToolBase[] { paragraph, new ButtonTool("Align") });
+				paragraph.Tools.AddTools(new string[] { "Bold", "Align" });
+				m.Tools.Remove(m.Tools["Align"]);
+				m.Ribbon.Tabs["Home"].Groups["Font"].Tools.AddTool("Paragraph");
+			});
 
 			Customize(CreateProvider(), manager, RibbonCustomizationType.Ribbon, dialog =>
 			{
@@ -84,7 +93,7 @@ namespace SupportDialogs.Tests
 				Assert.Equal(new string[] { "Paste", "Save" }, Texts(tree.Nodes));
 
 				Choose(control, AvailableItemsType.AllCommands);
-				Assert.Equal(new string[] { "Bold", "Copy", "Cut", "Italic", "Paste", "Picture", "Print", "Save", "Styles", "Table", "Undo" }, Texts(tree.Nodes));
+				Assert.Equal(new string[] { "Bold", "Copy", "Cut", "Italic", "Paragraph", "Paste", "Picture", "Print", "Save", "Styles", "Table", "Undo" }, Texts(tree.Nodes));
 
 				Choose(control, AvailableItemsType.ApplicationMenuCommands);
 				Assert.Equal(new string[] { "Print", "Save" }, Texts(tree.Nodes));
@@ -93,6 +102,7 @@ namespace SupportDialogs.Tests
 				Assert.Equal(new string[] { "Main Tabs", "Table Tools" }, Texts(tree.Nodes));
 				Assert.Equal(new string[] { "Home", "Insert" }, Texts(tree.Nodes[0].Nodes));
 				Assert.Equal(new string[] { "Clipboard", "Font" }, Texts(tree.Nodes[0].Nodes[0].Nodes));
+				Assert.Equal(new string[] { "Bold" }, Texts(FindNode(tree.Nodes[0].Nodes[0].Nodes[1].Nodes, "Paragraph").Nodes));
 
 				Choose(control, AvailableItemsType.MainTabs);
 				Assert.Equal(new string[] { "Main Tabs" }, Texts(tree.Nodes));
@@ -532,7 +542,7 @@ namespace SupportDialogs.Tests
 
 		// The host's manager: Home (Clipboard, Font) and Insert (Illustrations), the contextual group Table Tools
 		// with Design (Table Styles), a quick access toolbar and an application menu.
-		private static UltraToolbarsManager CreateManager()
+		private static UltraToolbarsManager CreateManager(Action<UltraToolbarsManager> addTools = null)
 		{
 			UltraToolbarsManager manager = new UltraToolbarsManager();
 			manager.BeginInit();
@@ -560,6 +570,9 @@ namespace SupportDialogs.Tests
 			manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu;
 			manager.Ribbon.FileMenuButtonCaption = "File";
 			manager.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTools(new string[] { "Save", "Print" });
+
+			if (addTools != null)
+				addTools(manager);
 
 			manager.EndInit();
 			return manager;

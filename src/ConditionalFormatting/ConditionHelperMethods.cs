@@ -139,7 +139,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			if ( string.IsNullOrEmpty( text ) )
 				return true;
 
-			Type type = Nullable.GetUnderlyingType( dataType ) ?? dataType;
+			Type type = dataType != null ? Nullable.GetUnderlyingType( dataType ) ?? dataType : null;
 
 			if ( type == null || type == typeof( object ) || type == typeof( string ) )
 			{

@@ -242,6 +242,12 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				this.formulaDialog = null;
 			}
 
+			if (this.toolTipManager != null)
+			{
+				this.toolTipManager.Dispose();
+				this.toolTipManager = null;
+			}
+
 			if (this.colorizedImageColorDictionary != null)
 			{
 				this.colorizedImageColorDictionary.Clear();
@@ -333,7 +339,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 				this.colorizedImageDictionary[colorizedImageType] = image;
 			}
 
-			return image;
+			return image != null ? image.Clone() as Image : null;
 		}
 
 		internal ValueList GetConditonTypesValueList( ConditionType conditionTypes )

@@ -310,7 +310,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                 this.colorizedImageColorDictionary[colorizedImageType] = foreColor;
                 this.colorizedImageDictionary[colorizedImageType] = resultImage;
             }
-            return resultImage;
+            return resultImage != null ? resultImage.Clone() as Image : null;
         }
 
         private static bool IsSameStyle(AppearanceBase appearance1, AppearanceBase appearance2)
@@ -360,6 +360,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                         }
                     }
                 }
+
+                store.Close();
             }
             catch (System.IO.IsolatedStorage.IsolatedStorageException)
             {
@@ -402,6 +404,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                         }
                     }
                 }
+
+                store.Close();
             }
             catch (System.IO.IsolatedStorage.IsolatedStorageException)
             {
@@ -456,6 +460,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                         AppearancesManager.ResetAppearance(index);
                     }
                 }
+
+                store.Close();
             }
             catch (System.IO.IsolatedStorage.IsolatedStorageException)
             {

@@ -1508,7 +1508,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						foundBlanks = true;
 						blanksWereChecked = this.blanksNode.CheckedState == CheckState.Checked;
 					}
-					else if ( node != this.selectAllNode && CheckState.Unchecked == node.CheckedState )
+					else if ( node != this.selectAllNode && CheckState.Checked != node.CheckedState )
 						everythingElseIsUnchecked = false;
 					
 					if ( node != this.selectAllNode && CheckState.Unchecked != node.CheckedState )
@@ -2887,14 +2887,14 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			if ( null == this.selectAllNode || !nodes.Contains(this.selectAllNode) || nodes.Count < 2 )
 				return CheckState.Indeterminate;
 
-			CheckState checkState = CheckState.Indeterminate;
+			CheckState? checkState = null;
 
 			foreach ( UltraTreeNode node in nodes )
 			{
 				if ( node == this.selectAllNode || node.CheckedState == checkState )
 					continue;
 
-				if ( CheckState.Indeterminate == checkState )
+				if ( null == checkState )
 				{
 					checkState = node.CheckedState;
 				}
@@ -2905,8 +2905,8 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				}
 			}
 
-			this.selectAllNode.CheckedState = checkState;
-			return checkState;
+			this.selectAllNode.CheckedState = checkState.Value;
+			return checkState.Value;
 		}
 
 		private void UpdateEnableOKButton( )

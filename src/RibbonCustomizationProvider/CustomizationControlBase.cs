@@ -942,10 +942,10 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                             {
                                 // we might have got a tool that is being merged in from a child - just ignore that tool for now.
                                 //
-                                if (tool.UnderlyingTool == null)
+                                if (inTool.UnderlyingTool == null)
                                     continue;
 
-                                if (!(tool is MdiMergePlaceholderTool) && !this.IsToolTypeValid(tool))
+                                if (!(inTool is MdiMergePlaceholderTool) && !this.IsToolTypeValid(inTool))
                                     continue;
 
                                 ToolNode childNode = CreateNodeForTool(inTool, true, nodesCollection, isLayoutView) as ToolNode;
@@ -2335,7 +2335,9 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             {
                 if (stream != null)
                 {
-                    Bitmap bitmap = new Bitmap(Image.FromStream(stream));
+                    Bitmap bitmap;
+                    using (Image streamImage = Image.FromStream(stream))
+                        bitmap = new Bitmap(streamImage);
 
                     this.ColorizedImageDictionary[actionType] = foreColor.IsEmpty ? bitmap : Infragistics.Win.Design.DesignerUtilities.ColorizeBitmap(bitmap, foreColor);
                     this.ColorizedImageColorDictionary[actionType] = foreColor;
@@ -2442,8 +2444,8 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
             ResolutionOrderInfo roInfo = ComponentRole.GetResolutionOrderInfo(this.ComponentRole);
 
-            if (roInfo.UseStyleBefore ||
-                (roInfo.UseStyleAfter && uiRole != null))
+            if ((roInfo.UseStyleBefore ||
+                roInfo.UseStyleAfter) && uiRole != null)
             {
                 uiRole.ResolveAppearance(ref appearance, ref requestedProps, RoleState.Normal);
             }
@@ -2986,7 +2988,8 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                 if (positionInfo == null)
                 {
                     e.Effect = DragDropEffects.None;
-                    this.dragDropIndicatorManager.HideDropIndicator();
+                    if (this.IsDragging)
+                        this.dragDropIndicatorManager.HideDropIndicator();
                     return;
                 }
 

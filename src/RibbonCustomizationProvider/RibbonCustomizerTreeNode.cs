@@ -324,7 +324,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             bool isSelected = this.Selected;
             bool isHot = state == UIElementButtonState.HotTracking;
 
-            if (resolutionOrderInfo.UseStyleBefore || (resolutionOrderInfo.UseStyleAfter && role != null))
+            if ((resolutionOrderInfo.UseStyleBefore || resolutionOrderInfo.UseStyleAfter) && role != null)
             {
                 if (isHot && isSelected)
                     role.ResolveAppearance(ref appearance, ref requestedProps, AppStyling.RoleState.HotTrackSelected);
@@ -426,7 +426,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             bool isPressed = (state & UIElementButtonState.Pressed) == UIElementButtonState.Pressed;
             bool isHot = (state & UIElementButtonState.HotTracking) == UIElementButtonState.HotTracking;
 
-            if (resolutionOrderInfo.UseStyleBefore || (resolutionOrderInfo.UseStyleAfter && role != null))
+            if ((resolutionOrderInfo.UseStyleBefore || resolutionOrderInfo.UseStyleAfter) && role != null)
             {
                 if (isPressed)
                     role.ResolveAppearance(ref appearance, ref requestedProps, RoleState.Checked);
@@ -488,7 +488,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
         {
             ResolutionOrderInfo resolutionOrderInfo = ComponentRole.GetResolutionOrderInfo(this.CustomizationControl.ComponentRole);
 
-            if (resolutionOrderInfo.UseStyleBefore || (resolutionOrderInfo.UseStyleAfter && role != null))
+            if ((resolutionOrderInfo.UseStyleBefore || resolutionOrderInfo.UseStyleAfter) && role != null)
             {
                 role.ResolveAppearance(ref appearance, ref requestedProps);
             }

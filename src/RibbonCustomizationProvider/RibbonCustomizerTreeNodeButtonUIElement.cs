@@ -295,7 +295,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             AppearanceData appearance = new AppearanceData();
             AppearancePropFlags propFlags = AppearancePropFlags.BorderAlpha | AppearancePropFlags.BorderColor | AppearancePropFlags.FontData
 				// BackColor2 and BackGradientStyle can also affect the FontHeight property.
-				| AppearancePropFlags.BackColor2 | AppearancePropFlags.BackGradientStyle;
+				| AppearancePropFlags.BackColor2 | AppearancePropFlags.BackGradientStyle | AppearancePropFlags.Image;
             this.InitAppearance(ref appearance, ref propFlags);
 
             UltraTree tree = this.node.Control;

@@ -650,8 +650,6 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                         }
 
                         tool.ResolveAppearance(ref appData, ref requestedProps);
-
-                        tbarMgr = null != tool.UnderlyingTool ? tool.UnderlyingTool.ToolbarsManager : tool.ToolbarsManager;
                     }
                     finally
                     {
@@ -671,6 +669,8 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                             tbarMgr.ToolbarSettings.UseLargeImages = oldLargeImages;
                         }
                     }
+
+                    tbarMgr = null != tool.UnderlyingTool ? tool.UnderlyingTool.ToolbarsManager : tool.ToolbarsManager;
                     break;
                 case RibbonItemTreeNodeType.RibbonTabNode:
                     RibbonTab tab = ((RibbonTabNode)node).Tab;

@@ -37,6 +37,8 @@ namespace Infragistics.Win.SupportDialogs.Glyphs.Design
                     {
                         value = editForm.GlyphInfo;
                     }
+
+                    editForm.Dispose();
                 }
             }
 
@@ -59,10 +61,11 @@ namespace Infragistics.Win.SupportDialogs.Glyphs.Design
                     string[] names = thisAssembly.GetManifestResourceNames();
 
                     string resourcePath = "Infragistics.Win.SupportDialogs.Style_Libraries.DesignerStyleLibrary.isl";
-                    Stream stream = thisAssembly.GetManifestResourceStream(resourcePath);
-
-                    // Load the stream / library
-                    Infragistics.Win.AppStyling.StyleManager.Load(stream, true, "InfragisticsDesignerStyleLibrary");
+                    using (Stream stream = thisAssembly.GetManifestResourceStream(resourcePath))
+                    {
+                        // Load the stream / library
+                        Infragistics.Win.AppStyling.StyleManager.Load(stream, true, "InfragisticsDesignerStyleLibrary");
+                    }
                 }
             } 
             catch { } 
