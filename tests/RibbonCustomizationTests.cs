@@ -541,7 +541,8 @@ namespace SupportDialogs.Tests
 		#region Host
 
 		// The host's manager: Home (Clipboard, Font) and Insert (Illustrations), the contextual group Table Tools
-		// with Design (Table Styles), a quick access toolbar and an application menu.
+		// with Design (Table Styles), a quick access toolbar and an application menu; addTools adds a test's own tools
+		// before EndInit, so that they are part of the restore point.
 		private static UltraToolbarsManager CreateManager(Action<UltraToolbarsManager> addTools = null)
 		{
 			UltraToolbarsManager manager = new UltraToolbarsManager();
