@@ -12,7 +12,6 @@ namespace Infragistics.Win.SupportDialogs.Glyphs
 	{
 		#region Members
 
-		private GlyphType glyphType;
 		private Label labelGlyphs;
 		private ListBox listGlyphs;
 		private Button buttonOK;
@@ -29,7 +28,6 @@ namespace Infragistics.Win.SupportDialogs.Glyphs
 		/// <param name="initialGlyphInfo">The glyph info to select first, or null.</param>
 		public GlyphInfoEditorForm(GlyphType glyphType, GlyphInfoBase initialGlyphInfo)
 		{
-			this.glyphType = glyphType;
 			this.InitializeComponent();
 
 			foreach (GlyphInfoBase glyphInfo in GlyphInfoBase.GetGlyphInfos(glyphType))

@@ -58,7 +58,6 @@ namespace Infragistics.Win.SupportDialogs.Glyphs.Design
                 {
                     // Load the designer style library
                     Assembly thisAssembly = this.GetType().Assembly;
-                    string[] names = thisAssembly.GetManifestResourceNames();
 
                     string resourcePath = "Infragistics.Win.SupportDialogs.Style_Libraries.DesignerStyleLibrary.isl";
                     using (Stream stream = thisAssembly.GetManifestResourceStream(resourcePath))
@@ -77,14 +76,12 @@ namespace Infragistics.Win.SupportDialogs.Glyphs.Design
 
         private bool GetIsDesignMode(IServiceProvider provider)
         {
-            object siteObj = provider.GetService(typeof(ISite));
-            ISite site = siteObj as ISite;
+            ISite site = provider.GetService(typeof(ISite)) as ISite;
 
             if (site != null)
                 return site.DesignMode;
 
-            object designerSiteObj = provider.GetService(typeof(IDesignerHost));
-            IDesignerHost host = designerSiteObj as IDesignerHost;
+            IDesignerHost host = provider.GetService(typeof(IDesignerHost)) as IDesignerHost;
 
             if (host != null)
                 return true;
