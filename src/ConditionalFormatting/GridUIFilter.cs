@@ -19,10 +19,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                 return true;
             }
 
-            PreRowAreaUIElement rowFillerUIElement = drawParams.Element as PreRowAreaUIElement;
-            if (rowFillerUIElement != null)
+            PreRowAreaUIElement preRowAreaUIElement = drawParams.Element as PreRowAreaUIElement;
+            if (preRowAreaUIElement != null)
             {
-                UltraGridRow row = rowFillerUIElement.Row;
+                UltraGridRow row = preRowAreaUIElement.Row;
                 bool draw = row.ParentRow != null && row.ParentRow.IsActiveRow;
                 if (drawPhase == DrawPhase.AfterDrawBackColor)
                 {
@@ -42,10 +42,10 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                 else if (drawPhase == DrawPhase.AfterDrawBorders)
                 {
                     bool isLastRow = row is UltraGridSummaryRow;
-                    RowFillerUIElement rowFillerUIElement2 = rowFillerUIElement as RowFillerUIElement;
-                    if (rowFillerUIElement2 != null)
+                    RowFillerUIElement rowFillerUIElement = preRowAreaUIElement as RowFillerUIElement;
+                    if (rowFillerUIElement != null)
                     {
-                        isLastRow = isLastRow || rowFillerUIElement2.IsLastRow;
+                        isLastRow = isLastRow || rowFillerUIElement.IsLastRow;
                     }
                     AppearanceData appearanceData = new AppearanceData();
                     AppearancePropFlags propertyFlags = AppearancePropFlags.BorderColor;
