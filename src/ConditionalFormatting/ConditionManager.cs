@@ -345,9 +345,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		internal ValueList GetConditonTypesValueList( ConditionType conditionTypes )
 		{
 			ValueList valueList;
-			bool exists = this.valueLists.TryGetValue( conditionTypes, out valueList );
-
-			if ( exists )
+			if ( this.valueLists.TryGetValue( conditionTypes, out valueList ) )
 				return valueList;
 
 			valueList = ConditionHelperMethods.CreateConditionTypesValueList( conditionTypes );
@@ -413,10 +411,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 		private static void FindNewPosition(UltraGridRow row, int relativePosition, ref UltraWinGrid.RowsCollection rows, ref int index, ref bool addAsChild)
 		{
 			// Find new position
-			int absolute = Math.Abs(relativePosition);
 			bool up = relativePosition < 0;
 
-			int counter = absolute;
+			int counter = Math.Abs(relativePosition);
 
 			rows = row.ParentCollection;
 			index = row.Index;
@@ -509,9 +506,9 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 							{
 								UltraGridRow sibling = parent.ParentCollection[parent.Index + 1];
 
-								bool is2 = ((SuperCondition)sibling.ListObject).ConditionType == ConditionType.ConditionGroup;
+								bool siblingIsGroup = ((SuperCondition)sibling.ListObject).ConditionType == ConditionType.ConditionGroup;
 
-								if (is2 && sibling.Expanded && sibling.ChildBands != null)
+								if (siblingIsGroup && sibling.Expanded && sibling.ChildBands != null)
 								{
 									if (sibling.ChildBands.Count > 0)
 									{
@@ -724,8 +721,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
 			this.formulaDialog = new FormulaBuilderDialog( dummyFormulaCondition, false, properFormulaCondition.ReferenceProvider );
 
-			DialogResult result = this.formulaDialog.ShowDialog();
-			if ( result == DialogResult.OK )
+			if ( this.formulaDialog.ShowDialog() == DialogResult.OK )
 			{
 				rowControl.Formula = this.formulaDialog.Formula;
 			}
@@ -1012,13 +1008,13 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 								if ( lastChildRow == null )
 									return false;
 
-								SummaryFooterUIElement otherUIElement = grid.DisplayLayout.UIElement.GetDescendant( typeof( SummaryFooterUIElement ), lastRow.ChildBands[0].Rows ) as SummaryFooterUIElement;
+								SummaryFooterUIElement summaryFooterUIElement = grid.DisplayLayout.UIElement.GetDescendant( typeof( SummaryFooterUIElement ), lastRow.ChildBands[0].Rows ) as SummaryFooterUIElement;
 
 								// If the summary footer UI element could not be retrieved, we can't continue so exit
-								if (otherUIElement == null)
+								if (summaryFooterUIElement == null)
 									return false;
 
-								rowUIElement = otherUIElement;
+								rowUIElement = summaryFooterUIElement;
 								indent = 18;
 							}
 
