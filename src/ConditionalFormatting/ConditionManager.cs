@@ -902,8 +902,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 						if ( parentRow != null )
 						{
 							this.lastDropInfo.ParentCollection = parentRow.ParentCollection;
-							this.lastDropInfo.DropIndicatorLocation = new Point( summaryUIElement.Rect.X - 18, summaryUIElement.Rect.Bottom - 1 );
-							this.lastDropInfo.WidthOfRow = summaryUIElement.Rect.Width + 18;
+							this.lastDropInfo.DropIndicatorLocation = new Point( summaryUIElement.Rect.X - RowFillerUIElement.DefaultWidth, summaryUIElement.Rect.Bottom - 1 );
+							this.lastDropInfo.WidthOfRow = summaryUIElement.Rect.Width + RowFillerUIElement.DefaultWidth;
 							this.lastDropInfo.Position = parentRow.Index + 1;
 						}
 					}
@@ -927,8 +927,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 							{
 								this.lastDropInfo.ParentCollection = row.ChildBands[0].Rows;
 								this.lastDropInfo.Position = 0;
-								this.lastDropInfo.DropIndicatorLocation = new Point( rect.X + 18, rect.Bottom - 1 );
-								this.lastDropInfo.WidthOfRow = rect.Width - 18;
+								this.lastDropInfo.DropIndicatorLocation = new Point( rect.X + RowFillerUIElement.DefaultWidth, rect.Bottom - 1 );
+								this.lastDropInfo.WidthOfRow = rect.Width - RowFillerUIElement.DefaultWidth;
 							}
 							else
 							{
@@ -944,8 +944,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 									this.lastDropInfo.AddAsFirstChild = true;
 									this.lastDropInfo.ParentCollection = row.ParentCollection;
 									this.lastDropInfo.Position = row.Index;
-									this.lastDropInfo.DropIndicatorLocation = new Point( rect.X + 18, rect.Y + rect.Height / 2 );
-									this.lastDropInfo.WidthOfRow = rect.Width - 18;
+									this.lastDropInfo.DropIndicatorLocation = new Point( rect.X + RowFillerUIElement.DefaultWidth, rect.Y + rect.Height / 2 );
+									this.lastDropInfo.WidthOfRow = rect.Width - RowFillerUIElement.DefaultWidth;
 								}
 								else
 								{
@@ -1015,7 +1015,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 									return false;
 
 								rowUIElement = summaryFooterUIElement;
-								indent = 18;
+								indent = RowFillerUIElement.DefaultWidth;
 							}
 
 							Rectangle rect = rowUIElement.Rect;
