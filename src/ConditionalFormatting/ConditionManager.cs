@@ -342,7 +342,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			return image != null ? image.Clone() as Image : null;
 		}
 
-		internal ValueList GetConditonTypesValueList( ConditionType conditionTypes )
+		internal ValueList GetConditionTypesValueList( ConditionType conditionTypes )
 		{
 			ValueList valueList;
 			if ( this.valueLists.TryGetValue( conditionTypes, out valueList ) )
@@ -706,7 +706,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			return this.GetColorizedImage(colorizedImageType, foreColor);
 		}
 
-		internal string SetHideShowCheckEditorText( bool isHide, int numberOfConditions )
+		internal string GetHideShowCheckEditorText( bool isHide, int numberOfConditions )
 		{
 			if ( !isHide )
 				return SR.GetString( "ConditionalFormatting_ConditionRowControl_Show", numberOfConditions );

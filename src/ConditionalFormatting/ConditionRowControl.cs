@@ -105,7 +105,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			this.typeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.typeComboBox.Name = "typeComboBox";
 			this.typeComboBox.Size = new Size( 110, 22 );
-			ConditionRowControl.FillComboBox( this.typeComboBox, this.manager.GetConditonTypesValueList( ConditionType.All ) );
+			ConditionRowControl.FillComboBox( this.typeComboBox, this.manager.GetConditionTypesValueList( ConditionType.All ) );
 			this.typeComboBox.SelectedIndexChanged += new EventHandler( this.OnTypeChanged );
 			//
 			// operatorComboBox
@@ -282,7 +282,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 			{
 				int count = this.superCondition.ChildCount;
 				this.hideShowCheckEditor.Checked = !this.superCondition.Expanded;
-				this.hideShowCheckEditor.Text = this.manager.SetHideShowCheckEditorText( this.superCondition.Expanded, count );
+				this.hideShowCheckEditor.Text = this.manager.GetHideShowCheckEditorText( this.superCondition.Expanded, count );
 				if ( this.hideShowImageExpanded != this.superCondition.Expanded )
 				{
 					this.hideShowCheckEditor.Appearance.Image = this.manager.StyleAppearancesManager.GetImage(
