@@ -94,10 +94,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
         {
             this.NUMBEROFDEFAULTSTYLES = Enum.GetValues(typeof(DefaultStyle)).Length;
             this.NUMBEROFRECENTSTYLES = Enum.GetValues(typeof(RecentStyle)).Length;
-            int evidenceCount = 0;
-            evidenceCount = System.AppDomain.CurrentDomain.Evidence.Count;
-
-            if (evidenceCount == 0)
+            if (System.AppDomain.CurrentDomain.Evidence.Count == 0)
             {
                 this.scope = System.IO.IsolatedStorage.IsolatedStorageScope.User | System.IO.IsolatedStorage.IsolatedStorageScope.Assembly;
 
@@ -419,8 +416,8 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
 
         internal void AddRecentAppearance(AppearanceBase appearance)
         {
-            RecentStyle psuedoRecentStyle;
-            bool found = this.IsRecentStyle(appearance, out psuedoRecentStyle);
+            RecentStyle existingRecentStyle;
+            bool found = this.IsRecentStyle(appearance, out existingRecentStyle);
 
             AppearanceBase carryOver = appearance;
             foreach (RecentStyle rs in Enum.GetValues(typeof(RecentStyle)))
@@ -433,7 +430,7 @@ namespace Infragistics.Win.SupportDialogs.ConditionalFormatting
                     carryOver = tempSaveOff;
                 }
 
-                if (found && rs == psuedoRecentStyle)
+                if (found && rs == existingRecentStyle)
                 {
                     break;
                 }
