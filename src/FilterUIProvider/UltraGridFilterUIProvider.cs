@@ -1618,46 +1618,46 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			this.ExistingDateFilterOperands.Clear( );
 			this.ExistingEqualsFilterConditionValues.Clear( );
 			
-			bool isAnd = columnFilter.FilterConditions.Count == 1 || FilterLogicalOperator.Or == columnFilter.LogicalOperator;
+			bool ticksConditionValues = columnFilter.FilterConditions.Count == 1 || FilterLogicalOperator.Or == columnFilter.LogicalOperator;
 			List<FilterCondition> equalsConditionsList = new List<FilterCondition>( );
 
-			foreach ( FilterCondition fc in columnFilter.FilterConditions )
+			foreach ( FilterCondition condition in columnFilter.FilterConditions )
 			{
-				SpecialFilterOperand sfo = fc.CompareValue as SpecialFilterOperand;
+				SpecialFilterOperand specialOperand = condition.CompareValue as SpecialFilterOperand;
 
 				// do not add in dropdown of filter operands which will be added later if there is a SpecialFilterOperand applied to conditions
 				// there is a separate "tool" for these special filter conditions in the custom filter UI
-				if ( null != sfo && FilterComparisionOperator.Equals == fc.ComparisionOperator )
+				if ( null != specialOperand && FilterComparisionOperator.Equals == condition.ComparisionOperator )
 				{
 					showAllChecked = false;
-					isAnd = false;
+					ticksConditionValues = false;
 
-					if ( sfo is DateHierarchyFilterOperand )
+					if ( specialOperand is DateHierarchyFilterOperand )
 					{
-						DateHierarchyFilterOperand tempSfo = (DateHierarchyFilterOperand)sfo;
+						DateHierarchyFilterOperand dateOperand = (DateHierarchyFilterOperand)specialOperand;
 						isTreeChecked = true;
-						string key = GetTreeFilterKey( tempSfo.Value, tempSfo.Level );
+						string key = GetTreeFilterKey( dateOperand.Value, dateOperand.Level );
 
 						if ( ! this.ExistingDateFilterOperands.ContainsKey( key ) )
-							this.ExistingDateFilterOperands.Add( key, tempSfo.Level );
+							this.ExistingDateFilterOperands.Add( key, dateOperand.Level );
 					}
 					else
 					{
-						if ( !this.CheckedSpecialOperands.ContainsKey( sfo ) )
-							this.CheckedSpecialOperands.Add( sfo, true );
+						if ( !this.CheckedSpecialOperands.ContainsKey( specialOperand ) )
+							this.CheckedSpecialOperands.Add( specialOperand, true );
 					}
 				}
 				else
 				{
-					if ( fc is TreeFilterCondition || fc is TreeDataErrorFilterCondition )
+					if ( condition is TreeFilterCondition || condition is TreeDataErrorFilterCondition )
 					{
 						showAllChecked = false;
 						isTreeChecked = true;
 
 						// Only equals and in conditions contribute values to the ExistingEqualsFilterConditionValues list.
-						object compareValue = fc.CompareValue ?? NullDictionaryKey;
+						object compareValue = condition.CompareValue ?? NullDictionaryKey;
 
-						switch ( fc.ComparisionOperator )
+						switch ( condition.ComparisionOperator )
 						{
 							case FilterComparisionOperator.NotEquals:
 								break;
@@ -1675,7 +1675,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 								// compare value is parsed as a list string.
 								//
 								IEnumerable<object> values = compareValue is InOperand
-									? (IEnumerable<object>)((InOperand)compareValue).GetValues(fc)
+									? (IEnumerable<object>)((InOperand)compareValue).GetValues(condition)
 									: ListParser.CreateDefault( ',' ).ParseList( compareValue.ToString(), true );
 
 								foreach ( object val in values )
@@ -1689,25 +1689,25 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 							}
 						}
 					}
-					else if ( isAnd )
+					else if ( ticksConditionValues )
 					{
-						equalsConditionsList.Add( fc );
+						equalsConditionsList.Add( condition );
 					}
 				}
 			}
 
-			if ( isAnd )
+			if ( ticksConditionValues )
 			{
-				foreach ( FilterCondition fc in equalsConditionsList )
+				foreach ( FilterCondition condition in equalsConditionsList )
 				{
-                    System.Type type = fc.GetType();
+                    System.Type type = condition.GetType();
                     if( type == typeof( FilterCondition ) )
                     {
-					    if ( FilterComparisionOperator.Equals == fc.ComparisionOperator )
+					    if ( FilterComparisionOperator.Equals == condition.ComparisionOperator )
 					    {
 						    showAllChecked = false;
 						    this.isTreeChecked = true;
-						    object compareValue = fc.CompareValue ?? NullDictionaryKey;
+						    object compareValue = condition.CompareValue ?? NullDictionaryKey;
 						    if ( !this.ExistingEqualsFilterConditionValues.ContainsKey( compareValue ) )
 						    {
 							    this.ExistingEqualsFilterConditionValues.Add( compareValue, true );
@@ -1721,7 +1721,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						// 
 						showAllChecked = false;
 						this.isTreeChecked = true;
-						object compareValue = fc;
+						object compareValue = condition;
 						if ( !this.ExistingEqualsFilterConditionValues.ContainsKey( compareValue ) )
 						{
 							this.ExistingEqualsFilterConditionValues.Add( compareValue, true );
@@ -1738,9 +1738,9 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
 				if (columnFilter.FilterConditions.Count == 1)
 				{
-					FilterCondition fc = columnFilter.FilterConditions[0];
+					FilterCondition condition = columnFilter.FilterConditions[0];
 
-					switch (fc.ComparisionOperator)
+					switch (condition.ComparisionOperator)
 					{
 
 						case FilterComparisionOperator.GreaterThan:
@@ -1773,7 +1773,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						case FilterComparisionOperator.Contains:
 						case FilterComparisionOperator.DoesNotContain:
 						{	
-							this.checkedDialogType = (CustomFilterButtonType)fc.ComparisionOperator;
+							this.checkedDialogType = (CustomFilterButtonType)condition.ComparisionOperator;
 							handled = true;
 							break;
 						}
@@ -1782,13 +1782,13 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				
 				if ( columnFilter.FilterConditions.Count == 2 && FilterLogicalOperator.And == columnFilter.LogicalOperator )
 				{
-					FilterCondition fc1 = columnFilter.FilterConditions[0];
-					FilterCondition fc2 = columnFilter.FilterConditions[1];
+					FilterCondition firstCondition = columnFilter.FilterConditions[0];
+					FilterCondition secondCondition = columnFilter.FilterConditions[1];
 
-					if ( ( fc1.ComparisionOperator == FilterComparisionOperator.GreaterThanOrEqualTo  && 
-						     fc2.ComparisionOperator == FilterComparisionOperator.LessThanOrEqualTo ) ||
-						 ( fc1.ComparisionOperator == FilterComparisionOperator.LessThanOrEqualTo  && 
-							fc2.ComparisionOperator == FilterComparisionOperator.GreaterThanOrEqualTo ))
+					if ( ( firstCondition.ComparisionOperator == FilterComparisionOperator.GreaterThanOrEqualTo  && 
+						     secondCondition.ComparisionOperator == FilterComparisionOperator.LessThanOrEqualTo ) ||
+						 ( firstCondition.ComparisionOperator == FilterComparisionOperator.LessThanOrEqualTo  && 
+							secondCondition.ComparisionOperator == FilterComparisionOperator.GreaterThanOrEqualTo ))
 					{	
 						this.checkedDialogType = CustomFilterButtonType.Between;
 						handled = true;
