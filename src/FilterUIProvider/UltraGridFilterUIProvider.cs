@@ -1297,7 +1297,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
 				if ( e.TreeNode != this.selectAllNode && this.Tree.Nodes.Contains(this.selectAllNode) )
 				{
-					bool otherItemChecked = false;
+					bool otherItemSeen = false;
 					CheckState checkState = CheckState.Checked;
 
 					for ( int i = 0; i < this.Tree.Nodes.Count; i++ )
@@ -1307,10 +1307,10 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						if ( node == this.selectAllNode )
 							continue;
 
-						if ( !otherItemChecked )
+						if ( !otherItemSeen )
 						{
 							checkState = node.CheckedState;
-							otherItemChecked = true;
+							otherItemSeen = true;
 						}
 						else if ( checkState != node.CheckedState )
 						{
@@ -1385,11 +1385,11 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 					// is a valid string (so it can be looked up).
 					if ( this.ToolbarsManager.Tools.Exists( key ) )
 					{
-						int num = 1;
+						int suffix = 1;
 						string newKey;
 						do
 						{
-							newKey = string.Format( "{0}_{1}", filterTool.Id, num++ );
+							newKey = string.Format( "{0}_{1}", filterTool.Id, suffix++ );
 						}
 						while ( this.ToolbarsManager.Tools.Exists( newKey ) );
 						
@@ -1490,7 +1490,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 			}
 			else
 			{
-				List<UltraTreeNode> firstLoopFilterList = new List<UltraTreeNode>();
+				List<UltraTreeNode> checkedValueNodes = new List<UltraTreeNode>();
 				bool foundBlanks = false;
 				bool blanksWereChecked = false;
 				bool everythingElseIsUnchecked = true;
@@ -1528,7 +1528,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 							if ( null != filterCondition )
 								newColumnFilter.FilterConditions.Add(filterCondition);
 							else
-								firstLoopFilterList.Add(node);
+								checkedValueNodes.Add(node);
 						}
 					}
 				}
@@ -1541,7 +1541,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				else
 				{
 					bool stringColumn = dataType.IsAssignableFrom(typeof(string));
-					bool addsInFilter = firstLoopFilterList.Count >= UseInOperatorThreshold;
+					bool addsInFilter = checkedValueNodes.Count >= UseInOperatorThreshold;
 
 					if (addsInFilter)
 					{
@@ -1549,7 +1549,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						{
 							//Creates a comma delimited string
 							List<string> strList = new List<string>();
-							foreach (UltraTreeNode treeItem in firstLoopFilterList)
+							foreach (UltraTreeNode treeItem in checkedValueNodes)
 							{
 								strList.Add(treeItem.Text);
 							}
@@ -1562,7 +1562,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						else
 						{
 							List<object> vlist = new List<object>();
-							foreach (UltraTreeNode treeItem in firstLoopFilterList)
+							foreach (UltraTreeNode treeItem in checkedValueNodes)
 							{
 								vlist.Add(treeItem.Tag as object);
 							}
@@ -1574,7 +1574,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 					}
 					else
 					{
-						foreach (UltraTreeNode item in firstLoopFilterList)
+						foreach (UltraTreeNode item in checkedValueNodes)
 						{
 							newColumnFilter.FilterConditions.Add(new TreeFilterCondition(FilterComparisionOperator.Equals, item.Tag));
 						}
@@ -1593,8 +1593,8 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
 			if ( dateNode.CheckedState == System.Windows.Forms.CheckState.Checked )
 			{
-				DateHierarchyFilterOperand filter = new DateHierarchyFilterOperand( (DateTime)dateNode.Tag, dateNode.HierarchyLevel );
-				newColumnFilter.FilterConditions.Add( new TreeFilterCondition( FilterComparisionOperator.Equals, filter ) );
+				DateHierarchyFilterOperand operand = new DateHierarchyFilterOperand( (DateTime)dateNode.Tag, dateNode.HierarchyLevel );
+				newColumnFilter.FilterConditions.Add( new TreeFilterCondition( FilterComparisionOperator.Equals, operand ) );
 			}
 			else if ( System.Windows.Forms.CheckState.Indeterminate == dateNode.CheckedState && dateNode.HasNodes )
 			{
@@ -2301,12 +2301,12 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		{
 			bool wasInitializingTree = this.isInitializingTree;
 
-            UltraTree helper = this.Tree;
+            UltraTree tree = this.Tree;
 
-            helper.EventManager.SetEnabled(TreeEventIds.TextFilterClear, false);
-            helper.EventManager.SetEnabled(TreeEventIds.AfterSelect, false);
+            tree.EventManager.SetEnabled(TreeEventIds.TextFilterClear, false);
+            tree.EventManager.SetEnabled(TreeEventIds.AfterSelect, false);
 
-            helper.BeginUpdate();
+            tree.BeginUpdate();
 			try
 			{
 				this.Tree.ResetNodes();
@@ -2412,15 +2412,14 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						}
 						else
 						{
-							ValueListItem newItem = item;
-							Infragistics.Win.UltraWinTree.UltraTreeNode node = this.Tree.Nodes.Add( null, newItem.DisplayText );
-							node.Tag = newItem.DataValue;
+							Infragistics.Win.UltraWinTree.UltraTreeNode node = this.Tree.Nodes.Add( null, item.DisplayText );
+							node.Tag = item.DataValue;
 						
 							if ( isBlank )
 								node.CheckedState = CheckState.Checked;
 							else if ( this.ExistingEqualsFilterConditionValues.Count > 0 )
 							{
-								if ( needsFilterNonBlanks || this.ExistingEqualsFilterConditionValues.ContainsKey( newItem.DataValue ) )
+								if ( needsFilterNonBlanks || this.ExistingEqualsFilterConditionValues.ContainsKey( item.DataValue ) )
 									nodesToCheck.Add( node );
 							}
 						}
@@ -2451,13 +2450,13 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				this.isInitializingTree = wasInitializingTree;
 
 				// Enable the tree events again.
-                helper.EventManager.SetEnabled(TreeEventIds.TextFilterClear, true);
-                helper.EventManager.SetEnabled(TreeEventIds.AfterSelect, true);
+                tree.EventManager.SetEnabled(TreeEventIds.TextFilterClear, true);
+                tree.EventManager.SetEnabled(TreeEventIds.AfterSelect, true);
 
 				if ( this.Tree.Nodes.Count > 0 )
 					this.Tree.TopNode = this.Tree.Nodes[0];
 
-                helper.EndUpdate();
+                tree.EndUpdate();
 			}
 		}
 
@@ -2660,8 +2659,8 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				UltraGridFilterUIProvider.DateTreeNode dateNode = nodeToPopulate as DateTreeNode;
 				if ( null != dateNode )
 				{
-					string key2 = GetTreeFilterKey( (DateTime)dateNode.Tag, dateNode.HierarchyLevel );
-					if ( this.ExistingDateFilterOperands.ContainsKey( key2 ) )
+					string filterKey = GetTreeFilterKey( (DateTime)dateNode.Tag, dateNode.HierarchyLevel );
+					if ( this.ExistingDateFilterOperands.ContainsKey( filterKey ) )
 						nodesToCheck.Add( dateNode );
 				}
 			}
@@ -3310,18 +3309,18 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 						}
 
 						ToolsCollectionBase tools = newTool.ParentCollection;
-						bool otherThanSeparatorToolsBeforeTheOldTool = true;
+						bool noEnabledToolBeforeOldTool = true;
 
 						for (int i = oldToolIndex - 1; i >= 0; i--)
 						{
 							if (tools[i].EnabledResolved)
 							{
-								otherThanSeparatorToolsBeforeTheOldTool = false;
+								noEnabledToolBeforeOldTool = false;
 								break;
 							}
 						}
 
-						if (otherThanSeparatorToolsBeforeTheOldTool)
+						if (noEnabledToolBeforeOldTool)
 							this.provider.ActiveButton = ActionButtonType.Cancel;
 					}
 				}
