@@ -1008,9 +1008,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		{
 			get
 			{
-				FilterUIProviderViewStyle resolvedViewStyle = this.ViewStyleResolved;
-
-				if ( resolvedViewStyle == FilterUIProviderViewStyle.Vista )
+				if ( this.ViewStyleResolved == FilterUIProviderViewStyle.Vista )
 					return UltraTreeDisplayStyle.WindowsVista;
 				else
 					return UltraTreeDisplayStyle.Standard;
@@ -1486,7 +1484,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				UltraGridFilterRow filterRow = Rows != null ? Rows.FilterRow : null;
 				
 				
-				UltraGridFilterRow.ApplyNewFiltersHelper(oldFilter, newColumnFilter, filterRow, true, Rows != null ? Rows : null);
+				UltraGridFilterRow.ApplyNewFiltersHelper(oldFilter, newColumnFilter, filterRow, true, Rows);
 			}
 			else
 			{
@@ -1564,7 +1562,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 							List<object> vlist = new List<object>();
 							foreach (UltraTreeNode treeItem in checkedValueNodes)
 							{
-								vlist.Add(treeItem.Tag as object);
+								vlist.Add(treeItem.Tag);
 							}
 
 							InOperand inOp = new InOperand(vlist);
@@ -1582,7 +1580,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 				}
 				
 				UltraGridFilterRow filterRow = Rows != null ? Rows.FilterRow : null;
-				UltraGridFilterRow.ApplyNewFiltersHelper(oldFilter, newColumnFilter, filterRow, true, Rows != null ? Rows : null);
+				UltraGridFilterRow.ApplyNewFiltersHelper(oldFilter, newColumnFilter, filterRow, true, Rows);
 			}
 		}
 
@@ -2829,7 +2827,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
                 UltraGridFilterRow filterRow = Rows != null ? Rows.FilterRow : null;
 				
-				UltraGridFilterRow.ApplyNewFiltersHelper(columnFilter, newColumnFilter, filterRow, true, Rows != null ? Rows : null);
+				UltraGridFilterRow.ApplyNewFiltersHelper(columnFilter, newColumnFilter, filterRow, true, Rows);
 			}
 		}
 
@@ -3790,7 +3788,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 
                     newTool.IsChecked = this.IsChecked;
 
-                    FilterTree otherTree = (FilterTree)((TBFilterControlContainerTool)newTool).Control;
+                    FilterTree otherTree = (FilterTree)newTool.Control;
                     otherTree.ControlContainer = ((FilterTree)this.Control).ControlContainer;
 
                     return newTool;
