@@ -156,7 +156,7 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 					requestedProps &= ~AppearancePropFlags.ForeColor;
 				}
 
-				UIElementButtonState state = this.IsButtonEnabled ? this.ButtonState : (UIElementButtonState)0;
+				UIElementButtonState state = this.IsButtonEnabled ? this.ButtonState : UIElementButtonState.Normal;
 				this.Provider.ResolveButtonAppearance(state, this.buttonType, ref appearance, ref requestedProps, this.UIRole);
 				base.InitAppearance(ref appearance, ref requestedProps);
 			}

@@ -2185,9 +2185,9 @@ namespace Infragistics.Win.SupportDialogs.FilterUIProvider
 		private void DirtyButtonAreaElement()
 		{
 			System.Diagnostics.Debug.Assert( null != this.mainPopupTool, "the main popup tool has been disposed!" );
-			if ( null != this.mainPopupTool && this.mainPopupTool.Tools.Exists( "OkCancel" ) )
+			if ( null != this.mainPopupTool && this.mainPopupTool.Tools.Exists( OK_CANCEL_KEY ) )
 			{
-				UIElement buttonArea = this.MainPopupTool.Tools["OkCancel"].UIElement;
+				UIElement buttonArea = this.MainPopupTool.Tools[OK_CANCEL_KEY].UIElement;
 
 				if (buttonArea != null)
 					buttonArea.DirtyChildElements();
