@@ -15,24 +15,24 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 			// Tag on the node is set to the node's context's text value with mnemonics removed. Storing in Tag to allow easy
 			// comparison between the values being sorted, rather than modifying the Text on the UltraTreeNode, which could 
 			// affect parts of the logic in this customizer.
-			UltraTreeNode n1 = (UltraTreeNode)x;
-			string text1 = (string)n1.Tag;
+			UltraTreeNode xNode = (UltraTreeNode)x;
+			string xText = (string)xNode.Tag;
 
-			if ( string.IsNullOrEmpty( text1 ) )
+			if ( string.IsNullOrEmpty( xText ) )
 			{
-				text1 = Infragistics.Win.Utilities.StripMnemonics( n1.Text );
-				n1.Tag = text1;
+				xText = Infragistics.Win.Utilities.StripMnemonics( xNode.Text );
+				xNode.Tag = xText;
 			}
 
-			UltraTreeNode n2 = (UltraTreeNode)y;
-			string text2 = (string)n2.Tag;
-			if ( string.IsNullOrEmpty( text2 ) )
+			UltraTreeNode yNode = (UltraTreeNode)y;
+			string yText = (string)yNode.Tag;
+			if ( string.IsNullOrEmpty( yText ) )
 			{
-				text2 = Infragistics.Win.Utilities.StripMnemonics( n2.Text );
-				n2.Tag = text2;
+				yText = Infragistics.Win.Utilities.StripMnemonics( yNode.Text );
+				yNode.Tag = yText;
 			}
 
-			return string.Compare( text1, text2 );
+			return string.Compare( xText, yText );
 		}
 
 		#endregion
