@@ -390,7 +390,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
         /// </summary>
         public void Import(string fileName, SerializationFormat format)
         {
-            bool loadFromOriginalFormat = false;
+            bool loaded = false;
 
             if (string.IsNullOrEmpty(fileName) == false && File.Exists(fileName) && this.ToolbarsManager != null)
             {
@@ -401,7 +401,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                     else
                         this.ToolbarsManager.LoadFromBinary(fileName);
 
-                    loadFromOriginalFormat = true;
+                    loaded = true;
                 }
                 catch
                 {
@@ -410,7 +410,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                 // The file may have been saved in the other format than its extension suggests,
                 // so give it a chance to load using that format before reporting a failure.
                 //
-                if (loadFromOriginalFormat == false)
+                if (loaded == false)
                 {
                     try
                     {
@@ -419,7 +419,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                         else
                             this.ToolbarsManager.LoadFromXml(fileName);
 
-                        loadFromOriginalFormat = true;
+                        loaded = true;
                     }
                     catch
                     {
@@ -434,7 +434,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                     }
                 }
 
-                if (loadFromOriginalFormat == true)
+                if (loaded == true)
                 {
                     this.PopulateRibbonLayoutView(this.ToolbarsManager, this.LayoutStyleSelection, true);
                 }
