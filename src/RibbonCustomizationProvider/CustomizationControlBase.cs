@@ -1560,44 +1560,44 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                     {
                         case RibbonItemTreeNodeType.RibbonTabNode:
                             RibbonTabNode ribbonTabNode = node as RibbonTabNode;
-                            ContextualNode ctxNode = Utilities.FindNodeOfType(node, RibbonItemTreeNodeType.ContextualNode) as ContextualNode;
-                            ContextualNode ctxNode2 = Utilities.FindNodeOfType(positionInfo.NewParentNode, 
+                            ContextualNode oldContextualNode = Utilities.FindNodeOfType(node, RibbonItemTreeNodeType.ContextualNode) as ContextualNode;
+                            ContextualNode newContextualNode = Utilities.FindNodeOfType(positionInfo.NewParentNode, 
                                 RibbonItemTreeNodeType.ContextualNode) as ContextualNode;
-                            if (ctxNode != ctxNode2)
+                            if (oldContextualNode != newContextualNode)
                             {
-                                if (!ctxNode.IsMainTabs)
-                                    ctxNode.ContextualTabGroup.Tabs.Remove(ribbonTabNode.Tab);
+                                if (!oldContextualNode.IsMainTabs)
+                                    oldContextualNode.ContextualTabGroup.Tabs.Remove(ribbonTabNode.Tab);
 
-                                if (!ctxNode2.IsMainTabs)
-                                    ctxNode2.ContextualTabGroup.Tabs.Add(ribbonTabNode.Tab);
+                                if (!newContextualNode.IsMainTabs)
+                                    newContextualNode.ContextualTabGroup.Tabs.Add(ribbonTabNode.Tab);
                             }
 
                             RibbonTab tab = ribbonTabNode.Tab;
                             RibbonTabCollection parentCollection = tab.ParentCollection;
                             RibbonTab prevTab = index < newParentCollection.Count ? (newParentCollection[index] as RibbonTabNode).Tab : null;
 
-                            RelativePosition position = direction == Direction.Up || ctxNode != ctxNode2 ? RelativePosition.BeforeItem : RelativePosition.AfterItem;
+                            RelativePosition position = direction == Direction.Up || oldContextualNode != newContextualNode ? RelativePosition.BeforeItem : RelativePosition.AfterItem;
                             ribbonTabNode.Tab.Reposition(prevTab, position);
                             break;
 
                         case RibbonItemTreeNodeType.RibbonGroupNode:
-                            RibbonGroup group2 = ((RibbonGroupNode)node).Group;
-                            RibbonTab tab1 = group2.Tab;
-                            RibbonTab tab2 = ((RibbonTabNode)newParentCollection.ParentNode).Tab;
-                            if (tab1 == tab2)
+                            RibbonGroup movedGroup = ((RibbonGroupNode)node).Group;
+                            RibbonTab oldTab = movedGroup.Tab;
+                            RibbonTab newTab = ((RibbonTabNode)newParentCollection.ParentNode).Tab;
+                            if (oldTab == newTab)
                             {
-                                tab1.Groups.Remove(group2);
-                                tab1.Groups.Insert(index, group2);
+                                oldTab.Groups.Remove(movedGroup);
+                                oldTab.Groups.Insert(index, movedGroup);
                             }
                             else
                             {
                                 // Remove before adding so that if there is an equal group in the tab it won't
                                 // count it a dupe.
-                                tab1.Groups.Remove(group2);
-                                if (tab2.Groups.Exists(group2.Key))
-                                    group2.Key = Guid.NewGuid().ToString();
+                                oldTab.Groups.Remove(movedGroup);
+                                if (newTab.Groups.Exists(movedGroup.Key))
+                                    movedGroup.Key = Guid.NewGuid().ToString();
 
-                                tab2.Groups.Insert(index, group2);
+                                newTab.Groups.Insert(index, movedGroup);
                             }
                             break;
 
