@@ -1365,8 +1365,6 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
             RibbonItemTreeNodeBase nodeRibbonLayoutView = this.SelectedNodeRibbonLayoutView;
 
-            RibbonItemTreeNodeBase nodeAvailableItemView = this.SelectedNodeAvailableItemView;
-
             // determine if llCollapse should be enabled
             if (this.treeAvailableItemView.Nodes.Count == 0 ||
                 this.treeAvailableItemView.Nodes[0] is ContextualNode==false)
@@ -1572,8 +1570,6 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                                     newContextualNode.ContextualTabGroup.Tabs.Add(ribbonTabNode.Tab);
                             }
 
-                            RibbonTab tab = ribbonTabNode.Tab;
-                            RibbonTabCollection parentCollection = tab.ParentCollection;
                             RibbonTab prevTab = index < newParentCollection.Count ? (newParentCollection[index] as RibbonTabNode).Tab : null;
 
                             RelativePosition position = direction == Direction.Up || oldContextualNode != newContextualNode ? RelativePosition.BeforeItem : RelativePosition.AfterItem;
