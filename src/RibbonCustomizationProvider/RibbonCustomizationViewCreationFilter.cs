@@ -107,7 +107,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             }
 
             if (null != this.userDrawFilter
-                && DrawPhase.None != (((IUIElementDrawFilter)userDrawFilter).GetPhasesToFilter(ref drawParams) & drawPhase))
+                && DrawPhase.None != (this.userDrawFilter.GetPhasesToFilter(ref drawParams) & drawPhase))
                 bRetVal = this.userDrawFilter.DrawElement(drawPhase, ref drawParams) || bRetVal;
 
             return bRetVal;
@@ -123,7 +123,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                 drawPhase |= DrawPhase.BeforeDrawFocus;
 
             if (null != this.userDrawFilter)
-                drawPhase |= ((IUIElementDrawFilter)userDrawFilter).GetPhasesToFilter(ref drawParams);
+                drawPhase |= this.userDrawFilter.GetPhasesToFilter(ref drawParams);
 
             return drawPhase;
         }

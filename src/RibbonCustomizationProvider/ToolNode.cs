@@ -135,8 +135,8 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 
 				ToolBase tool = this.Tool;
 
-				if ( !( tool ).SharedProps.Visible
-					|| (tool).RibbonCustomizedVisibility == DefaultableBoolean.False
+				if ( !tool.SharedProps.Visible
+					|| tool.RibbonCustomizedVisibility == DefaultableBoolean.False
 					|| ( tool.RibbonCustomizedVisibility == DefaultableBoolean.Default && this.Tool.InstanceProps.Visible == DefaultableBoolean.False ) )
 					return false;
 
