@@ -507,7 +507,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
 		/// </summary>
 		protected bool ShouldSerializeStockItemModificationOptions( )
 		{
-			return (int)this.stockItemModificationOptions != 0;
+			return this.stockItemModificationOptions != StockItemModificationOption.None;
 		}
 
 		/// <summary>
