@@ -289,8 +289,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             if (!this.IsStockItem || !this.IsOnLayoutView)
                 return true;
 
-            CustomizationControlBase control = this.CustomizationControl;
-            return control.IsAllowed(option);
+            return this.CustomizationControl.IsAllowed(option);
         }
 
         /// <summary>
