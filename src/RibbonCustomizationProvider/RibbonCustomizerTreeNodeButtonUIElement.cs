@@ -286,7 +286,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
         internal int CalculateRequiredWidth( string text )
         {
             if (this.buttonAction != RibbonItemAction.NewGroup)
-                return 20;
+                return RibbonCustomizerTreeNodeUIElement.NODE_BUTTON_WIDTH;
 
             int retVal = 2;
 

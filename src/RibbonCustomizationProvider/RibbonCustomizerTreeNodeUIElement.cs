@@ -134,7 +134,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
             {
                 Pen pen = drawParams.GetPen(DrawCache.PenType.Solid, Color.FromArgb(100, drawParams.AppearanceData.BorderColor));
                 Rectangle r = this.RectInsideBorders;
-                drawParams.Graphics.DrawLine(pen, r.X + 19 + 3, r.Bottom - 2, r.Right - 19, r.Bottom - 2);
+                drawParams.Graphics.DrawLine(pen, r.X + GRABHANDLE_WIDTH + 3, r.Bottom - 2, r.Right - GRABHANDLE_WIDTH, r.Bottom - 2);
             }
 
             base.DrawBorders(ref drawParams);
@@ -261,7 +261,7 @@ namespace Infragistics.Win.SupportDialogs.RibbonCustomizationProvider
                 newGroupButtonElem.ImageAndTextElement.TextHAlign = HAlign.Center;
                 newGroupButtonElem.ImageAndTextElement.TextVAlign = VAlign.Middle;
                 newGroupButtonElem.ImageAndTextElement.Text = text;
-                Rectangle newRect = new Rectangle(rectInside.Left + 19 + node.Control.IndentResolved * node.Level + imgWidth + 10,
+                Rectangle newRect = new Rectangle(rectInside.Left + GRABHANDLE_WIDTH + node.Control.IndentResolved * node.Level + imgWidth + 10,
                     rectInside.Top, textWidth + 25 + imgWidth, rectInside.Height);
                 newRect.Width = newGroupButtonElem.CalculateRequiredWidth(text);
 
